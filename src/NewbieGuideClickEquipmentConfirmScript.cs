@@ -1,0 +1,33 @@
+using UnityEngine;
+using Assets.Scripts.Common;
+
+/// <summary>
+/// Tutorial step on the confirm button of the equipment panel.
+/// </summary>
+public class NewbieGuideClickEquipmentConfirmScript : NewbieGuideBaseScript
+{
+    protected override void Initialize()
+    {
+        GameObject go = MonoSingleton<UIHallManager>.GetInstance().leaderEquipmentControl.GetNewbieGuideConfirmGameObject();
+        if (null != go)
+        {
+            SetClickRegion(go);
+            AddHighLightGameObject(go, true);
+            base.Initialize();
+        }
+        else
+        {
+            Error("NewbieGuideClickEquipmentConfirmScript初始化失败，找不到确定按钮");
+        }
+    }
+
+    protected override bool IsDelegateClickEvent()
+    {
+        return true;
+    }
+
+    protected override bool IsDelegateModalControl()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using Kopio.JsonFx;
+using ProtoTable;
+using Scripts.UI;
+using GameClient;
+using Assets.Scripts.Model;
+using Assets.Scripts.Common;
+using Assets.Scripts.Net;
+
+/// <summary>
+/// Guide step that highlights the family list on the family screen.
+/// </summary>
+public class NewbieGuideClickGongHuiLeft : NewbieGuideBaseScript
+{
+    protected override void Initialize()
+    {
+        // Returns silently when familyControl is absent. The cast assumes it is a UIFamilyControl;
+        // a null cast result would throw.
+        if (null == MonoSingleton<UIHallManager>.GetInstance().familyControl)
+        {
+            return;
+        }
+
+        GameObject go = (MonoSingleton<UIHallManager>.GetInstance().familyControl as UIFamilyControl).familyList.gameObject;
+
+        if (null != go)
+        {
+            SetClickRegion(go);
+            AddHighLightGameObject(go, true);
+            base.Initialize();
+        }
+        else
+        {
+            Error("NewbieGuideClickDeployScript初始化失败，找不到布阵按钮");
+        }
+    }
+
+    protected override bool IsDelegateClickEvent()
+    {
+        return true;
+    }
+
+    protected override bool IsDelegateModalControl()
+    {
+        return true;
+    }
+}

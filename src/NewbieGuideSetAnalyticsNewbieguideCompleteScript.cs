@@ -1,0 +1,14 @@
+using Assets.Scripts.GameSystem;
+
+public class NewbieGuideSetAnalyticsNewbieguideCompleteScript : NewbieGuideBaseScript 
+{
+    /// <summary>
+    /// No action beyond starting; the step completes at once.
+    /// </summary>
+    protected override void Initialize()
+    {
+        base.Initialize();
+
+        CompleteHandler();
+    }
+}

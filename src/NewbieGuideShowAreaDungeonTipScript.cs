@@ -1,0 +1,18 @@
+using UnityEngine;
+using ProtoTable;
+using Assets.Scripts.Sound;
+
+
+/// <summary>
+/// This step always reports an error and never completes.
+/// </summary>
+public class NewbieGuideShowAreaDungeonTipScript : NewbieGuideBaseScript
+{
+	public NewbieGuideShowAreaDungeonTipScript()
+	{}
+	
+	protected override void Initialize()
+	{
+		Error("NewbieGuideShowAreaDungeonTipScript已弃用");
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using ProtoTable;
+using Assets.Scripts.Sound;
+
+
+/// <summary>
+/// This step always reports an error and never completes.
+/// </summary>
+public class NewbieGuideShowDailyActivityTipScript : NewbieGuideBaseScript
+{
+	public NewbieGuideShowDailyActivityTipScript()
+	{}
+
+	protected override void Initialize()
+	{
+		Error("NewbieGuideShowDailyActivityTipScript已弃用");
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using ProtoTable;
+using Assets.Scripts.Sound;
+
+/// <summary>
+/// This step always reports an error and never completes.
+/// </summary>
+public class NewbieGuideShowSkillTipScript : NewbieGuideBaseScript
+{
+	public NewbieGuideShowSkillTipScript()
+	{}
+	
+	protected override void Initialize()
+	{
+		Error("NewbieGuideShowSkillTipScript已弃用");
+	}
+}

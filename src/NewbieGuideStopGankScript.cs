@@ -1,0 +1,19 @@
+using UnityEngine;
+using ProtoTable;
+using Assets.Scripts.Common;
+using Assets.Scripts.Sound;
+
+public class NewbieGuideStopGankScript : NewbieGuideBaseScript
+{
+	public NewbieGuideStopGankScript()
+	{}
+	
+	protected override void Initialize()
+	{
+		// The step completes straight away with no check for a running gank.
+		MonoSingleton<BattleGankManager>.GetInstance().ForcesStopGankAction();
+		
+		base.Initialize();
+		CompleteHandler();
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class NewbieGuideWaitToHall : NewbieGuideBaseScript
+{
+
+    /// <summary>
+    /// Accepts any parameter array, null or empty included.
+    /// </summary>
+    protected override bool CheckPram(uint[] param)
+    {
+        return true;
+    }
+}

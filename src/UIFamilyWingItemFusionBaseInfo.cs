@@ -1,0 +1,25 @@
+using UnityEngine;
+using Assets.Scripts.Common;
+using Assets.Scripts.UI;
+using Assets.Scripts.GameSystem;
+using Assets.Scripts.App;
+using ResData;
+using ProtoTable;
+using PkgCS;
+
+public class UIFamilyWingItemFusionBaseInfo : UIFamilyBuildingBaseInfo
+{
+    [HideInInspector]
+    public bool buildingUsingLock;
+
+    protected override void Awake()
+    {
+        base.Awake();
+
+        // Fixes this base-info panel to the wing fusion building; it runs after base.Awake, which
+        // may rely on buildType having a default.
+        buildType = FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_WINGSDAN;
+
+        buildingUsingLock = false;
+    }
+}

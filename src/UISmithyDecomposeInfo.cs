@@ -1,0 +1,72 @@
+using UnityEngine;
+using Assets.Scripts.Common;
+using Assets.Scripts.Model;
+using ProtoBuf;
+
+/// <summary>
+/// Shows the gold and the first listed item returned by breaking down the selected equipment.
+/// </summary>
+public class UISmithyDecomposeInfo : UISmithyBaseInfo
+{	
+	public UILabel awardMoneyLabel;
+	public UITexture awardItemIcon;
+	public UILabel awardItemLabel;
+	
+	/// <summary>
+	/// Kept between calls, so equipment without data shows the previous item's gold.
+	/// </summary>
+	private long mAwardMoney = 0;
+	
+	public void RefreshContent(Character character, Equipment item)
+	{
+		mCharacter = character;
+		mSource = item;
+		if (null == mSource)
+		{
+			return;
+		}
+		
+		if (null != mSource.data)
+		{
+			// The payout is the base decompose gold plus everything spent strengthening to the
+			// current level.
+			mAwardMoney = mSource.data.iDcomposeBaseMoney + Singleton<EquipmentStrengthenDataManager>.GetInstance().GetStrengthenTotalMoney(mSource.strengthenLv, mSource.quality);
+		}
+		awardMoneyLabel.text = mAwardMoney.ToString();
+		if (null != mSource.data && null != mSource.data.astDecompose && mSource.data.astDecompose.Length > 0)
+		{
+			// Only the first decompose entry is shown. A type of 0 means no item.
+			PkgData.EquipDecomposeGet decomposeData = mSource.data.astDecompose[0];
+			if (null != decomposeData && decomposeData.dwType != 0)
+			{
+				BaseGoods item = null;
+				switch ((PkgCS.GoodsType)decomposeData.dwType)
+				{
+				case PkgCS.GoodsType.GOODS_TYPE_ITEM:
+					item = new BaseItem(decomposeData.dwID, decomposeData.dwNum);
+					break;
+				case PkgCS.GoodsType.GOODS_TYPE_EQUIP:
+					item = new Equipment(decomposeData.dwID, decomposeData.dwNum);
+					break;
+				}
+				if (null != item)
+				{
+					awardItemIcon.mainTexture = item.GetIconTextrue();
+					awardItemLabel.text = item.name;
+				}
+				else
+				{
+					awardItemIcon.mainTexture = null;
+					awardItemLabel.text = null;
+				}
+			}
+			else
+			{
+				awardItemIcon.mainTexture = null;
+				awardItemLabel.text = null;
+			}
+			// Refresh runs only when decompose entries exist.
+			Refresh();
+		}
+	}
+}
