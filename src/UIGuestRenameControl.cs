@@ -40,7 +40,7 @@ public class UIGuestRenameControl : UIBaseControl
     {
         // Anything other than a clean reply to this exact command drops through to the error log
         // below.
-        if (result == CSMsgResult.MsgNone && msg != null)
+        if (result == CSMsgResult.Success && msg != null)
         {
             if (msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_CHANGE_GUEST_NAME_RES)
             {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.PatchScript;
-using ProtoTable;
 
 public class UILaunchManager : UIManager<UILaunchManager>
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PkgData;
 using Assets.Scripts.Common;
 
 [RequireComponent(typeof(UITabBarItem))]

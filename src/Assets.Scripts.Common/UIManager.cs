@@ -1,0 +1,62 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Common
+{
+    /// <summary>
+    /// A screen's UI root. Controls are loaded from their prefab under this object on first use,
+    /// kept hidden, and shown or hidden with SwitchControl.
+    /// </summary>
+    public class UIManager<T> : MonoSingleton<T> where T : UIManager<T>
+    {
+        protected override void Awake()
+        {
+            base.Awake();
+            PostAwake();
+        }
+
+        protected virtual void PostAwake()
+        {
+        }
+
+        protected virtual void PreDestroySelf()
+        {
+        }
+
+        public override void DestroySelf()
+        {
+            PreDestroySelf();
+            base.DestroySelf();
+        }
+
+        protected void RegisterControl<C>(ref C control, string prefabPath) where C : UIBaseControl
+        {
+            GameObject prefab = Resources.Load(prefabPath) as GameObject;
+            if (prefab == null)
+            {
+                ssLogger.LogError("UI prefab not found: " + prefabPath);
+                return;
+            }
+            GameObject go = Object.Instantiate(prefab, transform) as GameObject;
+            go.name = prefab.name;
+            control = go.GetComponent<C>();
+            go.SetActive(false);
+        }
+
+        protected void SwitchControl(UIBaseControl control, bool enable)
+        {
+            if (control != null)
+            {
+                control.controlEnabled = enable;
+            }
+        }
+
+        public void UnRegisterControl(UIBaseControl control)
+        {
+            if (control != null)
+            {
+                control.Dispose();
+                Object.Destroy(control.gameObject);
+            }
+        }
+    }
+}

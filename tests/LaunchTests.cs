@@ -1,0 +1,56 @@
+using Assets.Scripts.Common;
+using UnityEngine;
+using Xunit;
+
+public class LaunchTests
+{
+    private const string TwoServers = "{ \"groups\": [ { \"name\": \"Group 1\", \"servers\": [" +
+        " { \"id\": 1, \"name\": \"Server 1\", \"ip\": \"127.0.0.1\", \"port\": \"8001\", \"status\": 3, \"recommended\": true }," +
+        " { \"id\": 2, \"name\": \"Server 2\", \"ip\": \"127.0.0.1\", \"port\": \"8002\", \"status\": 1, \"flag\": 1, \"roleCount\": 2 } ] } ] }";
+
+    [Fact]
+    public void BootStartsInTheLaunchState()
+    {
+        GameHost.Start(TwoServers);
+        Assert.Equal("LaunchState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+        Assert.True(MonoSingleton<UILaunchManager>.HasInstance());
+    }
+
+    [Fact]
+    public void SignInShowsTheDefaultServerAndEnteringAsksForTheRoles()
+    {
+        GameHost.Start(TwoServers);
+        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
+        Singleton<OnlineModule>.GetInstance().Login(null, null);
+        GameHost.Settle();
+        Assert.Contains("/UIRoot/UILoginSvrControl/defaultSvrItem/label \"Server 1\"", GameHost.Screen());
+
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CSCMDC104"));
+        Assert.Equal("8001", SSNetwork.ConnectedPort);
+    }
+
+    [Fact]
+    public void TheServerListShowsTheRecommendedAndOwnedServersAndEntersTheChosenOne()
+    {
+        GameHost.Start(TwoServers);
+        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
+        Singleton<OnlineModule>.GetInstance().Login(null, null);
+        GameHost.Settle();
+
+        GameHost.Tap("/UIRoot/UILoginSvrControl/defaultSvrItem");
+        string screen = GameHost.Screen();
+        Assert.DoesNotContain("UILoginSvrControl", screen);
+        Assert.Contains("/UIRoot/UISvrListControl/SvrList/SvrList/SvrTabBarItem/label \"Server 1\"", screen);
+
+        GameHost.Tap("/UIRoot/UISvrListControl/MySvrBtn");
+        screen = GameHost.Screen();
+        Assert.DoesNotContain("Server 1", screen);
+        Assert.Contains("/UIRoot/UISvrListControl/MyOwnSvrList/SvrList/SvrTabBarItem/roleCount \"Roles: 2\"", screen);
+        GameHost.Tap("/UIRoot/UISvrListControl/MyOwnSvrList/SvrList/SvrTabBarItem");
+
+        GameHost.Tap("/UIRoot/UISvrListControl/EnterGameBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CSCMDC104"));
+        Assert.Equal("8002", SSNetwork.ConnectedPort);
+    }
+}
