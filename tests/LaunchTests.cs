@@ -53,4 +53,44 @@ public class LaunchTests
         Assert.Single(GameServer.Server.RequestsOf("CSCMDC104"));
         Assert.Equal("8002", SSNetwork.ConnectedPort);
     }
+
+    [Fact]
+    public void EnteringBeforeTheUpdateFinishedAsksFirstAndOkLetsThePlayerIn()
+    {
+        GameHost.Start(TwoServers);
+        Singleton<OnlineModule>.GetInstance().Login(null, null);
+        GameHost.Settle();
+
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMDC104"));
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/UIMessageBox/content \"The update did not finish (code 0). Enter the game anyway?\"", GameHost.Screen());
+
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/UIMessageBox/confirmButton");
+        Assert.True(MonoSingleton<Boot>.GetInstance().IsUpdateSuccess);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CSCMDC104"));
+    }
+
+    [Fact]
+    public void AGuestNamesTheAccountBeforeTheRolesAreListedAgain()
+    {
+        GameHost.Start(TwoServers);
+        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
+        Singleton<OnlineModule>.GetInstance().Login(null, null);
+        GameHost.Settle();
+        GameServer.Server.SetReply("CSCMDC104", "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"bGuestNeedRename\":1}}}");
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        Assert.Contains("/UIRoot/UIGuestRenameControl/nameInput [input] \"\"", GameHost.Screen());
+
+        GameHost.Tap("/UIRoot/UIGuestRenameControl/confirmButton");
+        Assert.Contains("\"Enter a name.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_CHANGE_GUEST_NAME_REQ"));
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/UIMessageBox/confirmButton");
+
+        GameServer.Server.SetReply("CSCMDID_CHANGE_GUEST_NAME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_CHANGE_GUEST_NAME_RES\"},\"stBody\":{\"stCSChangeGuestNameRes\":{\"iResult\":0}}}");
+        Assert.True(UIScreenReader.Type("/UIRoot/UIGuestRenameControl/nameInput", "Aki"));
+        GameHost.Tap("/UIRoot/UIGuestRenameControl/confirmButton");
+        Assert.Contains("\"szRoleName\":\"Aki\"", GameServer.Server.RequestsOf("CSCMDID_CHANGE_GUEST_NAME_REQ")[0].Json);
+        Assert.Equal(2, GameServer.Server.RequestsOf("CSCMDC104").Count);
+    }
 }

@@ -39,12 +39,6 @@ public class UIInput : MonoBehaviour
         set { this.value = value; }
     }
 
-    private void Awake()
-    {
-        // A copy made with Instantiate must not share the original's list.
-        onChange = new List<EventDelegate>(onChange);
-    }
-
     /// <summary>What typing the text and submitting it does: the text is cut to characterLimit.</summary>
     internal void Type(string typed)
     {

@@ -29,12 +29,6 @@ public class UIToggle : MonoBehaviour
         }
     }
 
-    private void Awake()
-    {
-        // A copy made with Instantiate must not share the original's list.
-        onChange = new List<EventDelegate>(onChange);
-    }
-
     private void OnClick()
     {
         if (enabled)

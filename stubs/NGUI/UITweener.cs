@@ -49,12 +49,6 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
 
-    protected virtual void Awake()
-    {
-        // A copy made with Instantiate must not share the original's list.
-        onFinished = new List<EventDelegate>(onFinished);
-    }
-
     protected virtual void Update()
     {
         float step = duration > 0f ? RealTime.deltaTime / duration : 1f;
