@@ -1,10 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.Framework;
-using ProtoTable;
-using Apollo;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Keeps a local copy of each month card's status, loaded from the server and counted down each day
@@ -53,7 +47,7 @@ public class ActivityMonthCard : ActivityDefault
         {
             ActivityManager.Instance.WaitNetWork(false);
         }
-        if (result == CSMsgResult.Succeed && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.CS_CMD_CS_MONTHCARD_DETAIL_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.CS_CMD_CS_MONTHCARD_DETAIL_RES)
         {
             PkgCS.CSMonthCardDetailRes res = msg.stBody.stCSMonthCardDetailRes;
             if (res == null)
@@ -118,7 +112,7 @@ public class ActivityMonthCard : ActivityDefault
     {
         // Always paired with the WaitNetWork(true) in ReqGetRestore, whatever the result.
         ActivityManager.Instance.WaitNetWork(false);
-        if (result == CSMsgResult.Succeed && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.CS_CMD_CS_MONTHCARD_GETPRESENT_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.CS_CMD_CS_MONTHCARD_GETPRESENT_RES)
         {
             PkgCS.CSMonthCardGetPresentRes res = msg.stBody.stCSMonthCardGetPresentRes;
             if (res != null)

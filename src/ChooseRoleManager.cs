@@ -1,7 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.GameLogic;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
 
 /// <summary>
 /// Switches the character screen between choosing, creating, customising and the server list, with

@@ -422,13 +422,13 @@ public class ChooseRoleScene : MonoBehaviour
                     // The common bundle and the "_anim" bundle are each loaded only if they are
                     // not already loaded, and they are awaited one after the other before the
                     // actor is created.
-                    if (!MonoSingleton<BundleMgr>.GetInstance().IsBundleLoaded(EBundleType.LEADER_COMMON, bundleName, true))
+                    if (!MonoSingleton<BundleMgr>.GetInstance().IsBundleLoaded(EBundleType.EBundlePlayer, bundleName, true))
                     {
-                        yield return base.StartCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.LEADER_COMMON, bundleName, ELoadBundleType.Resource, null, null));
+                        yield return base.StartCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayer, bundleName, ELoadBundleType.Resource, null, null));
                     }
-                    if (!MonoSingleton<BundleMgr>.GetInstance().IsBundleLoaded(EBundleType.LEADER_ANIM, bundleName + "_anim", true))
+                    if (!MonoSingleton<BundleMgr>.GetInstance().IsBundleLoaded(EBundleType.EBundlePlayerAnim, bundleName + "_anim", true))
                     {
-                        yield return base.StartCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.LEADER_ANIM, bundleName + "_anim", ELoadBundleType.Resource, null, null));
+                        yield return base.StartCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, bundleName + "_anim", ELoadBundleType.Resource, null, null));
                     }
                 }
                 GameObject selectedRole = null;

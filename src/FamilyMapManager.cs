@@ -764,12 +764,12 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
             }
             string bunleName = StringHelper.BytesToString(charData.szAssetBundle);
             //加载mesh
-            yield return Boot.StartGlobalCoroutine(BundleMgr.GetInstance().LoadBundleCoroutine(EBundleType.EBT_CHARACTER_MESH, bunleName));
-            mBundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBT_CHARACTER_MESH, bunleName));
+            yield return Boot.StartGlobalCoroutine(BundleMgr.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayer, bunleName));
+            mBundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayer, bunleName));
 
             //加载animation
-            yield return Boot.StartGlobalCoroutine(BundleMgr.GetInstance().LoadBundleCoroutine(EBundleType.EBT_CHARACTER_ANIM, bunleName + "_anim"));
-            mBundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBT_CHARACTER_ANIM, bunleName + "_anim"));
+            yield return Boot.StartGlobalCoroutine(BundleMgr.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, bunleName + "_anim"));
+            mBundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayerAnim, bunleName + "_anim"));
         }
 
 

@@ -15,7 +15,7 @@ public class FamilyStoreItem
         {
             var baseItemBind=BaseGoodsUtil.CreateBaseItem((uint)source.iItemID, (uint)source.iItemNum);
             mBindGoods = baseItemBind;
-        }else if (source.chItemType == (sbyte) PkgCS.GoodsType.GOODS_TYPE_EQUIPMENT)
+        }else if (source.chItemType == (sbyte) PkgCS.GoodsType.GOODS_TYPE_EQUIP)
         {
             mBindGoods=BaseGoodsUtil.CreateEquipment((uint)source.iItemID, (uint)source.iItemNum);
         }

@@ -1,8 +1,6 @@
-using DataCenter;
 using UnityEngine;
 using Assets.Scripts.Common;
 using PkgCS;
-using ProtoTable;
 
 /// <summary>
 /// 英雄融合 收藏进度

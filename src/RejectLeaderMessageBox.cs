@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using ProtoTable;
-using Assets.Scripts.GameLogic;
 using System;
 
 public class RejectLeaderMessageBox : MonoBehaviour

@@ -1,5 +1,3 @@
-using Assets.Scripts.UI;
-using ProtoTable;
 using UnityEngine;
 using PkgCS;
 using Assets.Scripts.Common;

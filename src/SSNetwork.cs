@@ -152,6 +152,10 @@ public class SSNetwork : MonoSingleton<SSNetwork>
             {
                 continue;
             }
+            if (msg.stHead.ullServerTime != 0)
+            {
+                HeartBeat.Instance.SetServerTime(msg.stHead.ullServerTime);
+            }
             PendingRequest pending = mPendingRequests.Find(p => p.requestId == arrived.answersRequest);
             if (pending != null)
             {

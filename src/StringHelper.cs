@@ -191,21 +191,21 @@ public static class StringHelper
         return date;
     }
 
-    // The server's clock: the device clock, in seconds since 1970.
+    // The server's clock, in seconds since 1970.
     private static ulong ServerSec()
     {
-        return (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        return HeartBeat.Instance.CurrentServerSec;
     }
 
     // The server's clock with the local time delta added.
     private static ulong ServerLocalSec()
     {
-        return (ulong)((long)ServerSec() + LocalTimeDelta());
+        return HeartBeat.Instance.CurrentServerLocalSec;
     }
 
     // Seconds between the local time zone and UTC.
     private static long LocalTimeDelta()
     {
-        return (long)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
+        return HeartBeat.Instance.GetLocalTimeDelta();
     }
 }

@@ -121,7 +121,7 @@ public class SubmitFamilyTaskControl : UIBaseControl
 	/// </summary>
 	private void SetShowItem()
 	{
-		ListView<BaseGoods> baseGoodsByType = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsByType(BaseGoods.GoodsType.Eqiup);
+		ListView<BaseGoods> baseGoodsByType = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsByType(BaseGoods.GoodsType.EQUIPMENT);
 		int i = 0;
 		while (i < baseGoodsByType.Count)
 		{

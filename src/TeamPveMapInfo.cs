@@ -1,10 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.Common;
 using PkgData;
-using UserData;
-using DataCenter;
-using ProtoTable;
-using PkgCS;
 
 public class MonsterMapInfo
 {

@@ -1397,7 +1397,7 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
     private void ReqStartMatirx()
     {
         // The screen stays locked until ResStartMatirx arrives.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.SelfDefine, string.Empty, false);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty, false);
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_TEAM_PVE_WETHER_CAN_START_MATRIX_REQ);
         CSTeamPveWetherCanStartMatrixReq wetherReq = msg.stBody.stCSTeamPveWetherCanStartMatrixReq;
         wetherReq.bNone = 0;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PkgCS;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
 
 /// <summary>
 /// Activity panel listing month cards; rows are pooled prefab instances under mList, one per card

@@ -1,9 +1,6 @@
-using ProtoBuf;
 using UnityEngine;
 using PkgCS;
 using PkgData;
-using PkgCC;
-using Assets.Scripts.GameSystem;
 using Assets.Scripts.Common;
 
 /// <summary>

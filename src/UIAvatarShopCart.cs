@@ -1,11 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.GameSystem;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.Utils;
-using Assets.Scripts.UI;
-using ProtoTable;
-using Apollo;
-using Assets.Scripts.Common.Apollos;
 using PkgData;
 using PkgCS;
 

@@ -1,10 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.Common.Utils;
-using Assets.Scripts.UI;
-using PkgData;
 using PkgCS;
-using Assets.Scripts.GameSystem;
-using ProtoTable;
 using Assets.Scripts.Common;
 
 public class UIAvatarShopCartItem : MonoBehaviour

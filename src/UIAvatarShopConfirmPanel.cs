@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Common.Utils;
 using Assets.Scripts.Common;
 
 /// <summary>

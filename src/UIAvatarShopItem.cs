@@ -94,7 +94,7 @@ public class UIAvatarShopItem : MonoBehaviour
 
                     // Shop items that cannot be sold hide both the owned and unowned panels and
                     // show only the not-for-sale label.
-                    if (data.showInShop == AvatarItemData.SellType.E_SELL_TYPE_NOT_SELL)//不可出售
+                    if (data.showInShop == AvatarItemData.SellType.Disable)//不可出售
                     {
                         notSellLabel.gameObject.SetActive(true);
                         ownState.SetActive(false);
@@ -177,12 +177,12 @@ public class UIAvatarShopItem : MonoBehaviour
         }
 
         //价格
-        if (data.costType == AvatarItemData.CostType.E_COST_TYPE_MONEY)
+        if (data.costType == AvatarItemData.CostType.MONEY)
         {
             moneyIcon.SetActive(true);
             diamondIcon.SetActive(false);
         }
-        else if (data.costType == AvatarItemData.CostType.E_COST_TYPE_DIAMOND)
+        else if (data.costType == AvatarItemData.CostType.DIAMOND)
         {
             moneyIcon.SetActive(false);
             diamondIcon.SetActive(true);
@@ -194,11 +194,11 @@ public class UIAvatarShopItem : MonoBehaviour
         ulong nowTime = UITools.Now(0);
 
         //折扣时间
-        if (data.discountType == AvatarItemData.DiscountType.parts && nowTime > data.discountStartTime && nowTime < data.discountEndTime)
+        if (data.discountType == AvatarItemData.DiscountType.Sole && nowTime > data.discountStartTime && nowTime < data.discountEndTime)
         {
             // A suit whose discounted total works out to 0 is shown at full price with no discount
             // label or countdown.
-            if (data.partType == PkgCS.AvatarPartType.Suit &&
+            if (data.partType == PkgCS.AvatarPartType.AVATAR_PART_SUIT &&
                 (AvatarDataManager.GetInstance().GetSuitCostDiscount(data)) == 0)
             {
                 desc.gameObject.SetActive(false);
@@ -210,7 +210,7 @@ public class UIAvatarShopItem : MonoBehaviour
             {
                 desc.text = "折扣";
                 desc.gameObject.SetActive(true);
-                if (data.partType == PkgCS.AvatarPartType.Suit)
+                if (data.partType == PkgCS.AvatarPartType.AVATAR_PART_SUIT)
                 {
                     // A suit's discounted price comes from the manager, not from
                     // discountCostValue.
@@ -307,7 +307,7 @@ public class UIAvatarShopItem : MonoBehaviour
 
 
             // The sale countdown shows only for time-limited sale items the player does not own.
-            if (data.showInShop == AvatarItemData.SellType.E_SELL_TYPE_TIMELIMIT_SELL && !data.own)
+            if (data.showInShop == AvatarItemData.SellType.TimeShow && !data.own)
             {
                 RefreshLeftTime();
             }

@@ -281,7 +281,7 @@ public class UIAvatarShopPanel : UIBasePanel
                     continue;
                 }
 
-                if (item.costType != AvatarItemData.CostType.Diamond && item.costType != AvatarItemData.CostType.RMB)
+                if (item.costType != AvatarItemData.CostType.DIAMOND && item.costType != AvatarItemData.CostType.RMB)
                 {
                     continue;
                 }
@@ -792,7 +792,7 @@ public class UIAvatarShopPanel : UIBasePanel
     /// </summary>
     private void SingleBuyCostHandle(AvatarItemData selectData)
     {
-        if (selectData.costType == AvatarItemData.CostType.Diamond)
+        if (selectData.costType == AvatarItemData.CostType.DIAMOND)
         {
             mShopCartList.Add(selectData);
 
@@ -1011,7 +1011,7 @@ public class UIAvatarShopPanel : UIBasePanel
                         switch (itemData.costType)
                         {
                             case AvatarItemData.CostType.RMB:
-                            case AvatarItemData.CostType.Diamond:
+                            case AvatarItemData.CostType.DIAMOND:
                                 newShoppingCartDataList.Add(itemData);
                                 break;
                         }

@@ -1,9 +1,6 @@
 using PkgCS;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.DataStruct;
-using Assets.Scripts.UI;
-using ProtoTable;
 
 /// <summary>
 /// Preview of stat bonuses from owned parts, tried-on parts and both together.

@@ -196,7 +196,7 @@ public class UIAwardShowControl : UIBaseControl
             // A single instance is passed by ref for every entry, so each added reward depends on
             // TransformForEffect replacing it rather than refilling it.
             BaseGoods info = new BaseGoods();
-            BaseGoodsUtil.SpecialAwardDisplayType type = BaseGoodsUtil.SpecialAwardDisplayType.NONE;
+            BaseGoodsUtil.SpecialAwardDisplayType type = BaseGoodsUtil.SpecialAwardDisplayType.Normal;
 
             if (grid == null) return;
 
@@ -211,7 +211,7 @@ public class UIAwardShowControl : UIBaseControl
             {
                 if (BaseGoodsUtil.TransformForEffect(ref info, ref type, AwardList[i]))
                 {
-                    if (type != BaseGoodsUtil.SpecialAwardDisplayType.NONE)
+                    if (type != BaseGoodsUtil.SpecialAwardDisplayType.Normal)
                     {
                         baseGoods.Add(info);
                         displayTypes.Add(type);
@@ -264,12 +264,12 @@ public class UIAwardShowControl : UIBaseControl
 
         // Input stays locked across the delay and the reveal; it is released when the whole chain
         // ends or after a decompose reveal.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.LOCK_ALL);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
         yield return new WaitForSeconds(0.5f);
 
         switch (displayTypes[index])
         {
-            case BaseGoodsUtil.SpecialAwardDisplayType.SPLIT_CHARACTER:
+            case BaseGoodsUtil.SpecialAwardDisplayType.Decomposed:
                 // Each reveal's end callback increments currentIndex and starts the next step, so
                 // index and currentIndex stay equal.
                 MonoSingleton<CharacterManager>.GetInstance().PlayNewCharacterAction((ushort)baseGoods[index].id, transform, 300, this.PlayDecomposeCharacterEnd);

@@ -51,7 +51,7 @@ public class UIBackPackCollectionBagItem : UIBaseBagItem
                 {
                     switch (item.itemType)
                     {
-                        case PkgData.ItemType.IT_EQUIPPIECE:
+                        case PkgData.ItemType.EQUIP_PIECE:
                             PkgData.EquipDetailConf eConf = EquipmentDataManager.GetInstance().GetDatabyPieceID((int)item.id);
                             if (eConf == null)
                             {
@@ -92,7 +92,7 @@ public class UIBackPackCollectionBagItem : UIBaseBagItem
                             lvLabel.gameObject.SetActive(true);
                             break;
 
-                        case PkgData.ItemType.IT_BOX:
+                        case PkgData.ItemType.TREASURE_CHEST:
                             icon.mainTexture = item.GetIconTextrue();
                             uint curCount3 = item.num;
                             lvLabel.text = curCount3 + "";

@@ -111,7 +111,7 @@ public class UIBackPackCollectionControl : UIBaseCollection
 
     private void SortWhenHasChest()
     {
-        var HasChest = MonoSingleton<BackpackManager>.GetInstance().HasItemType(PkgData.ItemType.IT_CHEST);
+        var HasChest = MonoSingleton<BackpackManager>.GetInstance().HasItemType(PkgData.ItemType.TREASURE_CHEST);
 
         if (HasChest)
         {

@@ -254,7 +254,7 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		// This is an if, not part of the else-if chain below, so a coin falls through to the
 		// border and sell-button code. Its count comes from the family shop manager rather than
 		// from the goods themselves.
-		if (baseGoods.goodsType == BaseGoods.GoodsType.COIN)
+		if (baseGoods.goodsType == BaseGoods.GoodsType.HelpGong)
 		{
 			this.nameLabel.text = baseGoods.name;
 			this.descLabel.text = null;
@@ -300,7 +300,7 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 				PkgData.ItemType itemType = baseItem.itemType;
 				switch (itemType)
 				{
-				case PkgData.ItemType.PIECEEQUIP:
+				case PkgData.ItemType.EQUIP_PIECE:
 				{
 					PkgData.EquipDetailConf databyPieceID = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)baseItem.id);
 					// Leaving early skips the border and sell-button updates below, so those keep
@@ -940,14 +940,14 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		{
 			// Input is blocked during the half-second delay and the character animation; the end
 			// callbacks unlock the screen or move on to the next entry.
-			MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Transparent, string.Empty, false);
+			MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, string.Empty, false);
 			yield return new WaitForSeconds(0.5f);
 			switch (this.displayTypes[index])
 			{
-			case BaseGoodsUtil.SpecialAwardDisplayType.Decompose:
+			case BaseGoodsUtil.SpecialAwardDisplayType.Decomposed:
 				MonoSingleton<CharacterManager>.GetInstance().PlayNewCharacterAction((ushort)this.baseGoods[index].id, base.transform, 300, new System.Action(this.PlayDecomposeCharacterEnd), null);
 				break;
-			case BaseGoodsUtil.SpecialAwardDisplayType.NewCharacterFirst:
+			case BaseGoodsUtil.SpecialAwardDisplayType.NEW_CHARACTER:
 				MonoSingleton<CharacterManager>.GetInstance().PlayNewCharacterAction((ushort)this.baseGoods[index].id, base.transform, 300, new System.Action(this.PlayNewCharacterEnd), null);
 				break;
 			}

@@ -80,4 +80,11 @@ public class UIBaseControl : MonoBehaviour
     protected virtual void OnDispose()
     {
     }
+
+    /// <summary>
+    /// Unity's message when the control's object is destroyed; controls release what they hold.
+    /// </summary>
+    public virtual void OnDestroy()
+    {
+    }
 }

@@ -1,4 +1,4 @@
-using ProtoTable;
+using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>

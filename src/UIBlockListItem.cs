@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 
 public class UIBlockListItem : MonoBehaviour

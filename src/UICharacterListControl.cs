@@ -590,7 +590,7 @@ public class UICharacterListControl : UIBaseControl
     public void RequestChangeDeployType(uint type, bool isAutoClose)
     {
         this.mIsAutoClose = isAutoClose;
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.WAITNET, string.Empty, false);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty, false);
         CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSID_MATRIX_SWITCH_TYPE_REQ);
         CSMatrixSwitchTypeReq switchTypeReq = cSPKG.stBody.stCSMatrixSwitchTypeReq;
         // Always targets save slot 0.
@@ -716,7 +716,7 @@ public class UICharacterListControl : UIBaseControl
         }
         if (flag)
         {
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.WAITNET, string.Empty, false);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty, false);
             CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSID_MATRIX_UNLOCK_REQ);
             CSMatrixUnlockReq unlockReq = cSPKG.stBody.stCSMatrixUnlockReq;
             unlockReq.iMatrixType = (int)this.mTargetDeployType;

@@ -1,13 +1,6 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Deploy;
-using Assets.Scripts.Framework.MessageSystem;
-using Assets.Scripts.Game;
-using Assets.Scripts.Game.cs;
-using Assets.Scripts.Game.MessageSystem;
-using MMO;
 using PkgCS;
 using PkgData;
-using PkgPublic;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -66,7 +59,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
         {
             // Locks input until DelectCurrentRoleBySrv replies, which prevents a second delete of
             // the same role.
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TransparentNotClicked);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
 
             CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMDC108);
             var roleReq = msg.stBody.stCSDelRoleReq;
@@ -161,7 +154,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
         }
 
         // 选择角色锁屏
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TransparentNotClicked);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
 
         CSPKG msg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMDC106);
         CSPlayerRoleLoginReq req = msg.stBody.stCSPlayerRoleLoginReq;
@@ -170,7 +163,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
         Singleton<OnlineModule>.GetInstance().ConstuctBattleInfo(ref req.stBattleSvrInfo);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, RoleLoginbySrv, true);
         //角色登陆要锁屏，需等到服务器返回再解锁
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.BlurColor);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy);
         return;
     }
 
@@ -226,7 +219,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
             MonoSingleton<LeaderCharacterManager>.GetInstance().mRenameTimes = mLoginRes.wReNameTimes;
 
             //登录时也要锁屏因为还在进行角色数据初始化工作
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TransparentNotClicked);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
             Singleton<OnlineModule>.GetInstance().SetLoginRes(mLoginRes);
             Singleton<ActivityStoreManager>.GetInstance().SetActivityIsFirstTimeLoginToday(mLoginRes.bIsFirstTimeLoginToday);
 

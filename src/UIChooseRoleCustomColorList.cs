@@ -2,8 +2,6 @@ using UnityEngine;
 using PkgData;
 using PkgCS;
 using Assets.Scripts.Common;
-using Protocol;
-using Utils;
 using MainRoleSerialize;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using PkgData;
 using Assets.Scripts.Common;
-using Protocol;
-using Utils;
 using PkgCS;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Protocol;
+using PkgCS;
 
 /// <summary>
 /// Builds one tab per avatar part category that has items on sale, and prunes the data list to

@@ -1,12 +1,9 @@
 using UnityEngine;
-using Protocol;
 using System.Collections.Generic;
 using System;
-using Utils;
 using Assets.Scripts.Common;
 using System.Linq;
 using MainRoleSerialize;
-using TelneTro.Data.GameMobaSchema;
 
 /// <summary>
 /// Lists the character slots of the current page: saved characters, then empty free slots, then

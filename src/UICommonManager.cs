@@ -9,6 +9,9 @@ public class UICommonManager : UIManager<UICommonManager>
 {
     public UIMessageBoxControl mMessageBoxControl;
     public UIBubbleLoopTipsControl mBubbleLoopTipsControl;
+    public UIScreenLockControl mScreenLockControl;
+    public UIStatusTipsControl mStatusTipsControl;
+    public UIHallRankFriendDetailPanel mHallRankFriendDetailPanel;
 
     public UIMessageBoxControl messageBoxControl
     {
@@ -31,6 +34,42 @@ public class UICommonManager : UIManager<UICommonManager>
                 RegisterControl(ref mBubbleLoopTipsControl, "UIPrefabs/Common/UIBubbleLoopTipsControl");
             }
             return mBubbleLoopTipsControl;
+        }
+    }
+
+    public UIStatusTipsControl statusTipsControl
+    {
+        get
+        {
+            if (mStatusTipsControl == null)
+            {
+                RegisterControl(ref mStatusTipsControl, "UIPrefabs/Common/UIStatusTipsControl");
+            }
+            return mStatusTipsControl;
+        }
+    }
+
+    public UIScreenLockControl screenLockControl
+    {
+        get
+        {
+            if (mScreenLockControl == null)
+            {
+                RegisterControl(ref mScreenLockControl, "UIPrefabs/Common/UIScreenLockControl");
+            }
+            return mScreenLockControl;
+        }
+    }
+
+    public UIHallRankFriendDetailPanel hallRankFriendDetailPanel
+    {
+        get
+        {
+            if (mHallRankFriendDetailPanel == null)
+            {
+                RegisterControl(ref mHallRankFriendDetailPanel, "UIPrefabs/Friend/UIHallRankFriendDetailPanel");
+            }
+            return mHallRankFriendDetailPanel;
         }
     }
 }

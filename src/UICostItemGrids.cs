@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Assets.Scripts.Common;
-using PMS;
 using Object = UnityEngine.Object;
 
 public class UICostItemGrids:MonoBehaviour 

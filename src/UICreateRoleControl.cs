@@ -2,8 +2,6 @@ using UnityEngine;
 using Assets.Scripts.Common;
 using PkgCS;
 using PkgData;
-using Avatar;
-using Skill;
 
 public class UICreateRoleControl : UIRoleGroupControl
 {
@@ -90,7 +88,7 @@ public class UICreateRoleControl : UIRoleGroupControl
             data.avtInfo.RoleID = professionData.bID;
             data.avtInfo.Sex = professionData.bSex;
             data.avtInfo.BodyID = professionData.bBodyID;
-            data.avtInfo.Config = Avatar.Avatar.GenerateInitConfig();
+            data.avtInfo.Config = Avatar.GenerateInitConfig();
             data.avtInfo.LeftWeaponID = professionData.astPhases[0].wLeftWeapon;
             data.avtInfo.RightWeaponID = professionData.astPhases[0].wRightWeapon;
 			data.createSceneCameraParam = StringHelper.BytesToString(professionData.szCreateSceneCameraParam);
@@ -186,7 +184,7 @@ public class UICreateRoleControl : UIRoleGroupControl
 
         // The level gate only applies to MAGE and is skipped on the iOS check build; it compares
         // the highest level of the existing roles against 10.
-        if (character.ProfessionType == CharacterProfessionType.MAGE && MonoSingleton<LeaderCharacterManager>.GetInstance().GetRolesMaxLevel() < sagittaryLevelLimit
+        if (character.ProfessionType == CharacterProfessionType.TYPE_MAGE && MonoSingleton<LeaderCharacterManager>.GetInstance().GetRolesMaxLevel() < sagittaryLevelLimit
             && !TdirManager.IsIOSCheckVersion)
         {
             MonoSingleton<UICommonManager>.instance.bubbleLoopTipsControl.ShowTips(Localization.instance.Get("RangerOpenLevelLimit", sagittaryLevelLimit.ToString()));
@@ -270,7 +268,7 @@ public class UICreateRoleControl : UIRoleGroupControl
 
 		// The full-screen lock stays until CreateRolebySrv unlocks it, which blocks a second
 		// create request while one is pending.
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.FULLSCREEN);
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
 
         // Kept in a field because the server reply arrives later in CreateRolebySrv, which fills
         // in the server-assigned ID, level and exp.
@@ -355,7 +353,7 @@ public class UICreateRoleControl : UIRoleGroupControl
                 req.ullHeroID = res.ullRoleID;
 				// Locks again for the login request; RoleLoginbySrv on the choose-role control
 				// gets the reply.
-				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.FULLSCREEN);
+				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
                 MonoSingleton<SSNetwork>.instance.SendCSMsg(ref msg1, MonoSingleton<ChooseRoleManager>.instance.ChooseRoleControl.RoleLoginbySrv);
 			}
 			else

@@ -407,7 +407,7 @@ public class UIDailyTaskControl : UIBaseControl
     private void RequestAward(ulong id)
     {
         // Input stays locked until ResponseAward runs, and ResponseAward unlocks on every path.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Message);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK);
         CSPKG package = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_GET_LIVENESS_AWARD_REQ);
         CSGetLivenessAwardReq reqMsg = package.stBody.stCSGetLivenessAwardReq;
         reqMsg.wLivenessAwardID = (ushort)id;

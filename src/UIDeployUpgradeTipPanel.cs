@@ -33,7 +33,7 @@ public class UIDeployUpgradeTipPanel : MonoBehaviour
     /// <summary>
     /// tip条目预设ID
     /// </summary>
-    private int mPrefabID;
+    private int mPrefabID = -1;
     
     /// <summary>
     /// 等待显示的

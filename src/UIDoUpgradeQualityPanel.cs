@@ -151,7 +151,7 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 			{
 				// The screen stays locked until BuyItemSuccessHandler or BuyItemErrorHandler
 				// unlocks it.
-				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Actived, string.Empty, false);
+				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty, false);
 				MonoSingleton<FamilyWingMgr>.GetInstance().RequestBuyItem(MonoSingleton<FamilyWingMgr>.GetInstance().GetCurrentUpgradeQualityNeedBuyItem(), PkgCS.BuyWingsItemMoneyType.BWIT_TICKET);
 			}
 		}
@@ -198,8 +198,8 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 		Character leaderLeft = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.Clone(false);
 		Character leaderRight = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.Clone(false);
 		List<string> bundleList = new List<string>();
-		yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePrefab, null, ELoadBundleType.SYNC, null, null));
-		bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePrefab, null));
+		yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.Prefab, null, ELoadBundleType.SYNC, null, null));
+		bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.Prefab, null));
 		this.wingShow.SetActive(true);
 		if (leaderLeft != null && null != this.leftMeshPosition)
 		{

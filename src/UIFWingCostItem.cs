@@ -69,7 +69,7 @@ public class UIFWingCostItem : MonoBehaviour
 				this.icon.mainTexture = baseGoods.GetIconTextrue();
 				this.amountLabel.text = NeedAmount.ToString();
 			}
-			else if (baseGoods.goodsType == BaseGoods.GoodsType.Equipment)
+			else if (baseGoods.goodsType == BaseGoods.GoodsType.EQUIPMENT)
 			{
 				this.hasNum = baseGoods.num;
 				Equipment equipment = baseGoods as Equipment;
@@ -79,7 +79,7 @@ public class UIFWingCostItem : MonoBehaviour
 					this.amountLabel.text = equipment.num.ToString() + "/" + NeedAmount;
 				}
 			}
-			else if (baseGoods.goodsType == BaseGoods.GoodsType.Item)
+			else if (baseGoods.goodsType == BaseGoods.GoodsType.ITEM)
 			{
 				this.hasNum = baseGoods.num;
 				BaseItem baseItem = baseGoods as BaseItem;

@@ -74,14 +74,14 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
         icon.mainTexture = shopItem.baseShopGoods.GetIconTextrue();
         nameLabel.text = shopItem.baseShopGoods.name;
 
-        if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.GoodsType_Equip)
+        if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.EQUIPMENT)
         {
             // Equipment and equipment parts put the property text beside the icon, so the icon
             // moves left; other goods show no properties and centre it.
             propertyLabel.text = GetEquipmentPropertyDesc(shopItem.baseShopGoods as Equipment);
             iconGameObject.transform.localPosition = leftIconPosition;
         }
-        else if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.GoodsType_Item && (shopItem.baseShopGoods as BaseItem).itemType == PkgData.ItemType.Type_Equipment_Parts)
+        else if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM && (shopItem.baseShopGoods as BaseItem).itemType == PkgData.ItemType.EQUIP_PIECE)
         {
             // A part has no stats of its own, so the stats shown are those of the equipment it
             // builds. If no config is found, the labels and icon position keep their previous
@@ -103,7 +103,7 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
         ownLabel.text = Localization.instance.Get("HasGetNum", MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(shopItem.baseShopGoods.id, shopItem.baseShopGoods.goodsType));
 
         bool isPieced = false;
-        if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.GoodsType_Item)
+        if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
         {
             BaseItem item = this.shopItem.baseShopGoods as BaseItem;
             if (item != null)

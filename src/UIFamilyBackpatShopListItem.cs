@@ -115,7 +115,7 @@ public class UIFamilyBackpatShopListItem : MonoBehaviour
 
         bool isPieced = false;
 		BaseShopGoods baseShopGoods = data.baseShopGoods;
-		if (baseShopGoods != null && baseShopGoods.goodsType == Assets.Scripts.Common.BaseGoods.GoodsType.GoodsType_Item)
+		if (baseShopGoods != null && baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
 		{
 			BaseItem item = baseShopGoods as BaseItem;
 			if (item != null)

@@ -1,12 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Common;
 
-public enum FamilyGiftRangeType
-{
-	selected,
-	all,
-}
-
 public class UIFamilyGiftRangePanel : MonoBehaviour
 {
 	public UILabel selectOnlyTitle;

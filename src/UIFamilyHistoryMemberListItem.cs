@@ -1,6 +1,5 @@
 using UnityEngine;
 using PkgCS;
-using UI.Develop.udp;
 
 /// <summary>
 /// 历史成员列表项

@@ -683,7 +683,7 @@ public class UIFamilyMapMainControl : UIBaseControl
     /// </summary>
     private void OnFWingUpgrade(GameObject go)
     {
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Common, "FWING_INFO_QUERYING");
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, "FWING_INFO_QUERYING");
         this.clickedWingUpgrade = true;
         MonoSingleton<FamilyWingMgr>.GetInstance().QueryBaseInfo(false);
     }

@@ -86,7 +86,7 @@ public class UIFamilyMapTopBar:MonoBehaviour
     void RequestGetDiamond()
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.
-            LockScreen(UIScreenLockControl.LockType.ScreenBlock, "GetDiamondTip", false);
+            LockScreen(UIScreenLockControl.LockType.TRANSPARENT, "GetDiamondTip", false);
 
         var req = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CMD_GET_DIAMOND_REQ);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref req, ResponseGetDiamond, false);

@@ -2,7 +2,6 @@ using UnityEngine;
 
 
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// 家族商店窗口商店中物品（非生态圈商店）
@@ -60,7 +59,7 @@ public class UIFamilyShopListItem : MonoBehaviour
 
         // Only the item goods type can be pieced, and it is cast to BaseItem to read that flag.
         bool mTmppieced = false;
-        if (this.data.baseShopGoods.goodsType == BaseGoods.GoodsType.Type_item)
+        if (this.data.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
         {
             mTmppieced = (this.data.baseShopGoods as BaseItem).isPieced;
         }

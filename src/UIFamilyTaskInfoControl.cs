@@ -656,7 +656,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
 					// equipment. The count is how many the player currently holds.
 					if (statusData.astShowAward[j].wType == 3)
 					{
-						m_tempDropInfo.curNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(statusData.astShowAward[j].dwId, BaseGoods.GoodsType.Item);
+						m_tempDropInfo.curNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(statusData.astShowAward[j].dwId, BaseGoods.GoodsType.ITEM);
 						if (dropGoods != null)
 						{
 							m_tempDropInfo.name = dropGoods.name;
@@ -664,7 +664,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
 					}
 					else
 					{
-						m_tempDropInfo.curNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(statusData.astShowAward[j].dwId, BaseGoods.GoodsType.Equip);
+						m_tempDropInfo.curNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(statusData.astShowAward[j].dwId, BaseGoods.GoodsType.EQUIPMENT);
 						if (dropGoods != null)
 						{
 							m_tempDropInfo.name = dropGoods.name;

@@ -298,7 +298,7 @@ public class UIFamilyWingBuyItemPanel : MonoBehaviour
         if (this.addCount > 0 && null != mBaseGoods && CheckCost())
         {
             //屏幕锁定
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Loading, string.Empty, false);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty, false);
             //请求购买
             StWingsRankupItem[] items = new StWingsRankupItem[1];
             items[0] = new StWingsRankupItem();

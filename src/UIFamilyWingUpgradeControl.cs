@@ -423,7 +423,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
     {
         // IGNORE_TIMEOUT keeps the lock up however long the bundle load takes. UnlockScreen below
         // is the only release, so the coroutine must always reach it.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.IGNORE_TIMEOUT, string.Empty);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, string.Empty);
 
         // Assigns a fresh list on every run, so bundles collected on an earlier entry are not
         // passed to this load.
@@ -446,7 +446,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
     /// </summary>
     private IEnumerator PreProcessAvatarAssetForReady()
     {
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.IGNORE_TIMEOUT, string.Empty);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, string.Empty);
 
         MonoSingleton<UIHallManager>.GetInstance().WingBundleList = new List<string>();
         yield return Boot.StartGlobalCoroutine(MonoSingleton<CharacterManager>.GetInstance().LoadCharacterBundle(MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter, MonoSingleton<UIHallManager>.GetInstance().WingBundleList));
@@ -869,7 +869,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
     private void RequestChangeWing(bool useWing = true)
     {
         //屏蔽 - 如果在操作过程中，无法继续操作！！！
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NOT_IGNORE_TIMEOUT, string.Empty, false);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty, false);
 
         Character character = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
 
@@ -1004,7 +1004,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
         }
         
         //按下监测
-        if (finger.Phase == FingerGesture.FingerPhase.Began)
+        if (finger.Phase == FingerGesture.FingerPhase.FingerDown)
         {
             if (MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName() == "FamilyMapState")
             {
@@ -1691,7 +1691,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
         string reason = string.Empty;
         if (MonoSingleton<FamilyWingMgr>.GetInstance().UpgradeLevel(WingsUpType.WINGS_UPTYPE_DIAMOND, ref reason))
         {
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NOT_IGNORE_TIMEOUT, string.Empty);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty);
             isOnLevelUpQuering = true;
         }
         else if (string.IsNullOrEmpty(reason))

@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 
 public class UIFriendInviteItem : ScrollViewAdapterItemBase
@@ -65,13 +66,13 @@ public class UIFriendInviteItem : ScrollViewAdapterItemBase
         detail.fightPower = _invite.battlePower;
         detail.frameIconID = _invite.faceFrameID;
         PkgCS.RoleAttrPile pile = new PkgCS.RoleAttrPile();
-        // Builds an empty attribute pile holding only the zone (set from code) and level, so the
+        // Builds an empty attribute pile holding only the role id (code) and level, so the
         // detail panel has enough to request the full profile.
         detail.roleAtttrPile = CommonAttributePile.Transform(pile);
         if (null != detail.roleAtttrPile)
         {
-            detail.roleAtttrPile.AddAttr64((byte)PkgCS.RoleAttr.COMMON_ATTR_TYPE_ZONE_ID_64, _invite.code);
-            detail.roleAtttrPile.AddAttr((byte)PkgCS.RoleAttr.COMMON_ATTR_TYPE_ROLE_LEVEL, _invite.level);
+            detail.roleAtttrPile.AddAttr64((byte)PkgCS.RoleAttr.RA_MEMBERID, _invite.code);
+            detail.roleAtttrPile.AddAttr((byte)PkgCS.RoleAttr.RA_LEVEL, _invite.level);
         }
         MonoSingleton<UICommonManager>.GetInstance().hallRankFriendDetailPanel.RequestRankPlayerInfo(detail);
     }

@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 
 [RequireComponent(typeof(UIScrollView))]//必须挂到有UIScrollView和UIPanel的控件上

@@ -134,7 +134,7 @@ public class UIFriendMgrControl : UIBaseTabBarControl
             case ViewType.FriendList:
 		        // The screen stays locked until the friend rank arrives. ShowFriendListControl
 		        // unlocks it and unsubscribes, so each request is handled once.
-		        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NoMask);
+		        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
 		        Singleton<RankMgr>.GetInstance().onGameFriendRankChanged += ShowFriendListControl;
 		        Singleton<RankMgr>.GetInstance().RequestGameFriendRank((ushort)0, false);
                 break;

@@ -92,7 +92,7 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 			if(baseGoods != null)
 			{
 				//icon
-				if(baseGoods.goodsType == BaseGoods.GoodsType.GOODS_TYPE_EQUIP)
+				if(baseGoods.goodsType == BaseGoods.GoodsType.EQUIPMENT)
 				{
 					Equipment equip = baseGoods as Equipment;
 					if(equip != null && icon != null)
@@ -106,14 +106,14 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 					// count wraps around instead of going negative.
 					numLabel.text = (baseGoods.num - selectCount).ToString();
 				}
-				else if(baseGoods.goodsType == BaseGoods.GoodsType.GOODS_TYPE_ITEM)
+				else if(baseGoods.goodsType == BaseGoods.GoodsType.ITEM)
 				{
 					BaseItem baseItem = baseGoods as BaseItem;
 					if(baseItem != null)
 					{
 						switch(baseItem.itemType)
 						{
-						case PkgData.ItemType.ITEM_TYPE_EQUIPMENT:
+						case PkgData.ItemType.EQUIP_PIECE:
 						{
 							PkgData.EquipDetailConf pair = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)baseGoods.id);
 							if(null == pair)
@@ -145,7 +145,7 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
  							}
 						}
 							break;
-						case PkgData.ItemType.ITEM_TYPE_CHARACTER:
+						case PkgData.ItemType.IT_CHAR_PIECE:
 						{
 							PkgData.CharacterData pair = Singleton<TeammateCombineDataManager>.GetInstance().GetPetInfobyPieceID((int)baseGoods.id);
 							if(pair != null)

@@ -2,7 +2,6 @@ using Assets.Scripts.Common;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Assets.Scripts.Sources.UI.Forms.UIEquipInlay;
 using AGE;
 using PkgCS;
 
@@ -715,7 +714,7 @@ public class UIFusionCollectionControl : UIBaseCollection
             }
         }
 
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.SendingRequest, "FusionTips", false);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, "FusionTips", false);
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_ITEM_MELT);
         CSMeltGoodsReq body = msg.stBody.stCSMeltGoodsReq;
 
@@ -826,14 +825,14 @@ public class UIFusionCollectionControl : UIBaseCollection
 
                     // The reply maps type code 0 to EQUIP_ID and 1 to ITEM_ID, the reverse of the
                     // codes written in the request; codes other than 0 and 1 are skipped.
-                    PkgCS.GoodsType type = PkgCS.GoodsType.ITEM;
+                    PkgCS.GoodsType type = PkgCS.GoodsType.GOODS_TYPE_ITEM;
                     if (body.astGoodsList[i].bGoodsType == 0)
                     {
-                        type = PkgCS.GoodsType.EQUIP_ID;
+                        type = PkgCS.GoodsType.GOODS_TYPE_EQUIP;
                     }
                     else if (body.astGoodsList[i].bGoodsType == 1)
                     {
-                        type = PkgCS.GoodsType.ITEM_ID;
+                        type = PkgCS.GoodsType.GOODS_TYPE_ITEM;
                     }
                     else
                     {
@@ -864,7 +863,7 @@ public class UIFusionCollectionControl : UIBaseCollection
                 if (item != null && item.itemType == PkgData.ItemType.FusionMaterial)
                 {
 
-                    MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.None, string.Empty, false);
+                    MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty, false);
                     {
                         GameObject[] goes = new GameObject[]
                         {
@@ -1020,7 +1019,7 @@ public class UIFusionCollectionControl : UIBaseCollection
 
         if (equipDetailConf != null)
         {
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.SendingRequest, "ComposeEquipTips", false);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, "ComposeEquipTips", false);
             CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_EQUIP_COMPOSE);
             CSComposeEquipReq composeEquipReq = (CSComposeEquipReq)msg.stBody.stCSComposeEquipReq;
             if (composeEquipReq != null)

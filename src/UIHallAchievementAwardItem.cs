@@ -16,7 +16,7 @@ public class UIHallAchievementAwardItem : MonoBehaviour
 		{
 			icon.mainTexture = baseGoods.GetIconTextrue();
 			numLabel.text = baseGoods.num.ToString();
-			if (baseGoods.goodsType == BaseGoods.GoodsType.Item)
+			if (baseGoods.goodsType == BaseGoods.GoodsType.ITEM)
 			{
 				// The pieces marker applies only to items.
 				showPieces = (baseGoods as BaseItem).isPieced;

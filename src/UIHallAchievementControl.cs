@@ -192,7 +192,7 @@ public class UIHallAchievementControl : UIBaseControl
 			Assets.Scripts.Common.MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("AchievementNoSelect"));
 			return;
 		}		
-		Assets.Scripts.Common.MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Persistence);
+		Assets.Scripts.Common.MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
 		
 		PkgCS.CSPKG msg = ssProtocolUtility.BuildCSPKG((PkgCS.CSCMDID)PkgCS.CSCMDID.CMD_CS_GET_ACHIEVEMENT_AWARD_REQ);
 		
@@ -327,7 +327,7 @@ public class UIHallAchievementControl : UIBaseControl
 				{
 					switch ((PkgCS.GoodsType)taskReward.wType)
 					{
-					case PkgCS.GoodsType.PET:
+					case PkgCS.GoodsType.GOODS_TYPE_PET:
 						{
 							// The pet is looked up again after adding, so the displayed object
 							// comes from CharacterManager.
@@ -339,7 +339,7 @@ public class UIHallAchievementControl : UIBaseControl
 							}
 						}
 						break;
-					case PkgCS.GoodsType.EQUIP:
+					case PkgCS.GoodsType.GOODS_TYPE_EQUIP:
 						{
 							Equipment eq = Assets.Scripts.Common.MonoSingleton<BackpackManager>.GetInstance().AddEquipment(taskReward.stInfo.stEquip);
 							if (null != eq)

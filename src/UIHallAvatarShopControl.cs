@@ -65,7 +65,7 @@ public class UIHallAvatarShopControl : UIBaseControl
     {
         // The screen stays locked while the leader's bundles load; their names are stored in
         // _avtBundleList for unloading in OnDispose.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.WAIT);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK);
         _avtBundleList = new System.Collections.Generic.List<string>();
         yield return StartCoroutine(MonoSingleton<CharacterManager>.GetInstance().LoadCharacterBundle(MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter, _avtBundleList));
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();

@@ -71,7 +71,7 @@ public class UIJuexingItemExchangePanel : MonoBehaviour
     private void ConfirmExchange()
     {
         // The screen stays locked until the success or error event unlocks it.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Blocking, "JuexingOnExchange", false);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, "JuexingOnExchange", false);
         // The chosen count is narrowed to ushort for the request.
         this._logicManager.RequestDoItemExchange((ushort)commonExchangePanel.currentNum);
     }

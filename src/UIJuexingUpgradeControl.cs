@@ -148,16 +148,16 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 						// entry itself is changed in place.
 						uint requestNum = baseGoods.num;
 						uint cost = 0;
-						if (BaseGoods.GoodsType.GOODS_TYPE_ITEM == baseGoods.goodsType)
+						if (BaseGoods.GoodsType.ITEM == baseGoods.goodsType)
 						{
 							// Items and equipment are counted differently in the backpack; other
 							// goods types keep num as the required amount and a cost of 0.
 							baseGoods.num = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
 							cost = (baseGoods as BaseItem).GetDiamondCost();
 						}
-						else if (BaseGoods.GoodsType.GOODS_TYPE_EQUIPMENT == baseGoods.goodsType)
+						else if (BaseGoods.GoodsType.EQUIPMENT == baseGoods.goodsType)
 						{
-							baseGoods.num = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(baseGoods.id, BaseGoods.GoodsType.GOODS_TYPE_EQUIPMENT);
+							baseGoods.num = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(baseGoods.id, BaseGoods.GoodsType.EQUIPMENT);
 							cost = (baseGoods as Equipment).GetDiamondCost();
 						}
 						costItem.RefreshContent(baseGoods, requestNum, cost);

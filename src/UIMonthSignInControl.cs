@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoTable;
 using System.Collections.Generic;
 
 public class UIMonthSignInControl : UIBaseControl

@@ -517,7 +517,7 @@ public class UIPayShopNewLottery : MonoBehaviour
         {
             // The lock uses a timeout type, so the screen does not stay locked if no response ever
             // comes back.
-            MonoSingleton<UICommonManager>.instance.screenLockControl.LockScreen(UIScreenLockControl.LockType.TIMEOUT, string.Empty, false);
+            MonoSingleton<UICommonManager>.instance.screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty, false);
             PkgCS.CSPKG csPkg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMDID_SHOPBUYREQ);
             PkgCS.CSBoxPurchaseReq req = csPkg.stBody.stCSBoxPurchaseReq;
             if (req == null)
@@ -567,7 +567,7 @@ public class UIPayShopNewLottery : MonoBehaviour
             {
                 // The screen is locked again right after the unlock above, so input stays blocked
                 // once a draw succeeds. Another lock type is used here than for the request.
-                MonoSingleton<UICommonManager>.instance.screenLockControl.LockScreen(UIScreenLockControl.LockType.DEFAULT, string.Empty, false);
+                MonoSingleton<UICommonManager>.instance.screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty, false);
                 switch (mCostType)
                 {
                     case LotteryCostType.MoneyCost:

@@ -228,7 +228,7 @@ public class UIPayshopAwardBase : MonoBehaviour
         {
             switch(displayType)
             {
-                case BaseGoodsUtil.SpecialAwardDisplayType.NewPet:
+                case BaseGoodsUtil.SpecialAwardDisplayType.NEW_CHARACTER:
                     // A new pet first plays its character reveal and then flies from that
                     // callback.
                     MonoSingleton<CharacterManager>.GetInstance().PlayNewCharacterAction(mCurAward.stGoodsInfo.stPetData.wResID, petAward.transform, 300, UpdateItemFly);

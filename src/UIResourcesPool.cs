@@ -23,6 +23,84 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
         return id;
     }
 
+    /// <summary>
+    /// Whether a prefab was registered under this id.
+    /// </summary>
+    public bool ContainsPrefab(int id)
+    {
+        return id >= 0 && id < mPrefabPaths.Count;
+    }
+
+    /// <summary>
+    /// Registers the path and makes sure preloadCount hidden instances wait in the pool.
+    /// </summary>
+    public int AddPrefab(string path, uint preloadCount)
+    {
+        int id = AddPrefab(path);
+        Stack<GameObject> free;
+        if (!mFreeInstances.TryGetValue(id, out free))
+        {
+            free = new Stack<GameObject>();
+            mFreeInstances[id] = free;
+        }
+        GameObject prefab = Resources.Load(mPrefabPaths[id]) as GameObject;
+        while (prefab != null && free.Count < preloadCount)
+        {
+            GameObject go = Object.Instantiate(prefab, transform) as GameObject;
+            go.name = prefab.name;
+            go.SetActive(false);
+            mInstancePrefabs[go] = id;
+            free.Push(go);
+        }
+        return id;
+    }
+
+    /// <summary>
+    /// Like GetPrefabInstance(id, parent), then resets the chosen parts of the local transform
+    /// and shows or hides the instance.
+    /// </summary>
+    public GameObject GetPrefabInstance(int id, Transform parent, bool resetPosition, bool resetRotation = true,
+                                        bool resetScale = true, bool active = true)
+    {
+        GameObject go = GetPrefabInstance(id, parent);
+        if (go == null)
+        {
+            return null;
+        }
+        if (resetPosition)
+        {
+            go.transform.localPosition = Vector3.zero;
+        }
+        if (resetRotation)
+        {
+            go.transform.localRotation = Quaternion.identity;
+        }
+        if (resetScale)
+        {
+            go.transform.localScale = Vector3.one;
+        }
+        go.SetActive(active);
+        return go;
+    }
+
+    /// <summary>
+    /// Destroys the hidden instances kept for the prefab id; instances in use stay.
+    /// </summary>
+    public void Clear(int id)
+    {
+        Stack<GameObject> free;
+        if (!mFreeInstances.TryGetValue(id, out free))
+        {
+            return;
+        }
+        while (free.Count > 0)
+        {
+            GameObject go = free.Pop();
+            mInstancePrefabs.Remove(go);
+            Object.Destroy(go);
+        }
+    }
+
     public GameObject GetPrefabInstance(int id, Transform parent)
     {
         Stack<GameObject> free;
@@ -62,5 +140,67 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
         go.SetActive(false);
         go.transform.SetParent(transform, false);
         free.Push(go);
+    }
+
+    /// <summary>The icon of a status (buff) by its id: Resources/UITexture/Status/&lt;id&gt;.</summary>
+    public Texture GetStatusTexture(uint statusID)
+    {
+        return Resources.Load("UITexture/Status/" + statusID) as Texture;
+    }
+
+    /// <summary>The icon of an item or equipment by its icon name: Resources/UITexture/Item/&lt;name&gt;.</summary>
+    public Texture GetItemTexture(string iconName)
+    {
+        return Resources.Load("UITexture/Item/" + iconName) as Texture;
+    }
+
+    /// <summary>A character's or NPC's dialogue head by its icon id: Resources/UITexture/CutSceneHead/&lt;id&gt;.</summary>
+    public Texture GetCutSceneHeadTexture(uint iconID)
+    {
+        return Resources.Load("UITexture/CutSceneHead/" + iconID) as Texture;
+    }
+
+    private const string AvatorIconPath = "Icon/Avatar/";
+
+    private Dictionary<string, Texture2D> mAvatorIcons = new Dictionary<string, Texture2D>();
+
+    /// <summary>
+    /// The avatar icon texture of that name (Resources/Icon/Avatar/NAME), kept until
+    /// UnloadAvatorIconTexture.
+    /// </summary>
+    public Texture2D GetAvatorIconTexture(string iconString)
+    {
+        Texture2D texture;
+        if (!mAvatorIcons.TryGetValue(iconString, out texture) || texture == null)
+        {
+            texture = Resources.Load(AvatorIconPath + iconString, typeof(Texture2D)) as Texture2D;
+            mAvatorIcons[iconString] = texture;
+        }
+        return texture;
+    }
+
+    /// <summary>Forgets the avatar icons loaded so far.</summary>
+    public void UnloadAvatorIconTexture()
+    {
+        foreach (Texture2D texture in mAvatorIcons.Values)
+        {
+            if (texture != null)
+            {
+                Resources.UnloadAsset(texture);
+            }
+        }
+        mAvatorIcons.Clear();
+    }
+
+    private const string HeadIconPath = "Icon/Head/";
+
+    /// <summary>The head icon texture of that name (Resources/Icon/Head/NAME), or null.</summary>
+    public Texture2D GetHeadTexture(string iconName)
+    {
+        if (string.IsNullOrEmpty(iconName))
+        {
+            return null;
+        }
+        return Resources.Load(HeadIconPath + iconName, typeof(Texture2D)) as Texture2D;
     }
 }

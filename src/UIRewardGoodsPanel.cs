@@ -74,7 +74,7 @@ public class UIRewardGoodsPanel : UIBaseControl
             return;
 
         BaseGoods outTest = null;
-        BaseGoodsUtil.SpecialAwardDisplayType testtype = BaseGoodsUtil.SpecialAwardDisplayType.InValied;
+        BaseGoodsUtil.SpecialAwardDisplayType testtype = BaseGoodsUtil.SpecialAwardDisplayType.Normal;
         // Freeing each first child detaches it from the grid; without that the loop would not end.
         while (girdList.gameObject.transform.childCount != 0)
         {
@@ -131,7 +131,7 @@ public class UIRewardGoodsPanel : UIBaseControl
             return;
 
         BaseGoods outTest = null;
-        BaseGoodsUtil.SpecialAwardDisplayType testtype = BaseGoodsUtil.SpecialAwardDisplayType.InValied;
+        BaseGoodsUtil.SpecialAwardDisplayType testtype = BaseGoodsUtil.SpecialAwardDisplayType.Normal;
         while (girdList.gameObject.transform.childCount != 0)
         {
             MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(girdList.gameObject.transform.GetChild(0).gameObject);

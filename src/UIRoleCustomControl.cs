@@ -150,7 +150,7 @@ public class UIRoleCustomControl : UIBaseControl
 
         // The archer-only tip is hidden for every other profession, so a label left over from a
         // previous character does not stay visible.
-        if (mCharacter.ProfessionType == PkgData.CharacterProfessionType.CPT_ARCHER)
+        if (mCharacter.ProfessionType == PkgData.CharacterProfessionType.TYPE_RANGER)
         {
             if (mGongShouTips != null)
             {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DataCenter;
 using Assets.Scripts.Common;
-using ProtoTable;
 using PkgCS;
 
 public class UISearchFriendItem : ScrollViewAdapterItemBase

@@ -1,6 +1,5 @@
 using Assets.Scripts.Common;
 using PkgCS;
-using ProtoTable;
 using System;
 using UnityEngine;
 

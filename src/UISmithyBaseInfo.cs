@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>
@@ -57,7 +58,7 @@ public class UISmithyBaseInfo : MonoBehaviour
                 proType = Equipment.GetProTypeByDataId((uint)mSource.data.MainProp[i]);
 
                 // MaxHP main properties are never listed.
-                if (proType == BattleEnum.FightProType.MaxHP)
+                if (proType == BattleEnum.FightProType.FP_MAXHP)
                 {
                     continue;
                 }
@@ -169,7 +170,7 @@ public class UISmithyBaseInfo : MonoBehaviour
             {
                 // With no wearer, the text says whether the backpack holds this equipment code or
                 // not.
-                if (MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsByCode(mSource.code, BaseGoods.GoodsType.TYPE_EQIP) != null)
+                if (MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsByCode(mSource.code, BaseGoods.GoodsType.EQUIPMENT) != null)
                 {
                     ownTitle.text = Localization.instance.Get("NotEquipment");
                 }

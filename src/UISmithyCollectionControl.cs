@@ -261,7 +261,7 @@ public class UISmithyCollectionControl : UIBaseCollection
             if (item != null && item.data != null 
                 && item.data.iPieceId != 0)
             {
-                var haveNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum((uint)item.data.iPieceId, BaseGoods.GoodsType.TYPE_PART);
+                var haveNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum((uint)item.data.iPieceId, BaseGoods.GoodsType.ITEM);
                 if(haveNum >= item.data.iPieceNum)
                 {
                     collectionBag.SetPage(collectionBag.GetItemPageIndex(unownData[i], false, i));

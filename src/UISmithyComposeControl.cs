@@ -127,7 +127,7 @@ public class UISmithyComposeControl : UIBaseControl
 			return;
 		}
 		// Locks input until ResponseCompose unlocks it, so the request is not sent twice.
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.INVALID, "ComposeEquipTips");
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, "ComposeEquipTips");
 		CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_COMPOSE_EQUIP_REQ);
 		CSComposeEquipReq stCSComposeEquipReq = cSPKG.stBody.stCSComposeEquipReq;
 		if (stCSComposeEquipReq != null)
@@ -191,7 +191,7 @@ public class UISmithyComposeControl : UIBaseControl
 	private void ShowEffect()
 	{
 		// Keeps input blocked while the NPC animation plays; EffectCompleteHandler unlocks it.
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NONE);
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default);
 		Singleton<UIHallManagerRegister>.GetInstance().smithyTabControl.npcAction.PlayActionType(HallNpcAnimationChange.Action_Type.ACTION_FUSION4_STRENGTH, false, EffectCompleteHandler, composeInfo.item);
 	}
 

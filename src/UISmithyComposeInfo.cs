@@ -20,7 +20,7 @@ public class UISmithyComposeInfo : UISmithyBaseInfo
 	public void RefreshContent(Character character, Equipment equipment)
 	{
 		mSource = equipment;
-		mSource.num = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(mSource.id, BaseGoods.GoodsType.EQUIP);
+		mSource.num = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(mSource.id, BaseGoods.GoodsType.EQUIPMENT);
 		mCharacter = character;
 		uint baseItemNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum((uint)equipment.pieceId);
 		costItemLabel.text = baseItemNum + "/" + equipment.pieceNum;

@@ -70,10 +70,10 @@ public class UISmithyDecomposeConfirmPanel : UIBasePanel
 				// Entries of any type other than item or equipment are not shown.
 				switch ((GoodsType)equipDecomposeGet.dwType)
 				{
-				case GoodsType.ITEM:
+				case GoodsType.GOODS_TYPE_ITEM:
 					baseGoods = new BaseItem(equipDecomposeGet.dwID, equipDecomposeGet.dwNum);
 					break;
-				case GoodsType.EQUIP:
+				case GoodsType.GOODS_TYPE_EQUIP:
 					baseGoods = new Equipment(equipDecomposeGet.dwID, equipDecomposeGet.dwNum);
 					break;
 				}

@@ -46,7 +46,7 @@ public class UISmithyDecomposeControl : UIBaseControl
 
 	private void ConfirmDecomposeHandler()
 	{
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.INVALID, string.Empty);
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty);
 		CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_DECOMPOSE_EQIUP_REQ);
 		CSDecomposeEquipReq stCSDecomposeEquipReq = cSPKG.stBody.stCSDecomposeEquipReq;
 		if (stCSDecomposeEquipReq != null)
@@ -120,7 +120,7 @@ public class UISmithyDecomposeControl : UIBaseControl
 					BaseGoods baseGoods = null;
 					if (equipDecomposeAwards.stGoodsInfo.stEquip != null)
 					{
-						baseGoods = MonoSingleton<BackpackManager>.GetInstance().AddGoods(equipDecomposeAwards.stGoodsInfo.stEquip, BaseGoods.GoodsType.EQUIP);
+						baseGoods = MonoSingleton<BackpackManager>.GetInstance().AddGoods(equipDecomposeAwards.stGoodsInfo.stEquip, BaseGoods.GoodsType.EQUIPMENT);
 					}
 					else if (equipDecomposeAwards.stGoodsInfo.stItem != null)
 					{

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
-using ProtoBuf;
 
 /// <summary>
 /// Shows the gold and the first listed item returned by breaking down the selected equipment.
@@ -39,20 +37,20 @@ public class UISmithyDecomposeInfo : UISmithyBaseInfo
 			PkgData.EquipDecomposeGet decomposeData = mSource.data.astDecompose[0];
 			if (null != decomposeData && decomposeData.dwType != 0)
 			{
-				BaseGoods item = null;
+				BaseGoods awardGoods = null;
 				switch ((PkgCS.GoodsType)decomposeData.dwType)
 				{
 				case PkgCS.GoodsType.GOODS_TYPE_ITEM:
-					item = new BaseItem(decomposeData.dwID, decomposeData.dwNum);
+					awardGoods = new BaseItem(decomposeData.dwID, decomposeData.dwNum);
 					break;
 				case PkgCS.GoodsType.GOODS_TYPE_EQUIP:
-					item = new Equipment(decomposeData.dwID, decomposeData.dwNum);
+					awardGoods = new Equipment(decomposeData.dwID, decomposeData.dwNum);
 					break;
 				}
-				if (null != item)
+				if (null != awardGoods)
 				{
-					awardItemIcon.mainTexture = item.GetIconTextrue();
-					awardItemLabel.text = item.name;
+					awardItemIcon.mainTexture = awardGoods.GetIconTextrue();
+					awardItemLabel.text = awardGoods.name;
 				}
 				else
 				{

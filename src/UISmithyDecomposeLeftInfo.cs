@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
-using ProtoBuf;
 
 /// <summary>
 /// Left panel of the decompose view. Confirming goes through an OK/Cancel box before ConfirmEvent

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
-using ProtoBuf;
 
 /// <summary>
 /// One equipment slot in the bag list. It shows the icon and level and plays the upgrade burst.

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
-using ProtoBuf;
 
 /// <summary>
 /// Drives strengthening. The button is press-and-hold: each finished upgrade animation starts
@@ -150,7 +148,7 @@ public class UISmithyStrengthenControl : UIBaseControl
 		}
 		// Stays locked until StrengthenEffectAllComplete. The early returns below leave the screen
 		// locked.
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.BulrOnly);
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy);
 		if (mEquipment.strengthenLv >= mEquipment.maxStrengthenLv)
 		{
 			return;
@@ -259,7 +257,7 @@ public class UISmithyStrengthenControl : UIBaseControl
 
     void TaskCheck()
     {
-        Singleton<TaskTrigger>.GetInstance().CheckComplete(PkgCS.TASK_CONDITION_MACRO.TC_UPGRADE_EQUIP, 1);
+        Singleton<TaskTrigger>.GetInstance().CheckComplete(PkgCS.TASK_CONDITION_MACRO.TCM_EQUIP_STRENGTHEN, 1);
 		MonoSingleton<NewbieGuideManager>.GetInstance ().CheckSkipCondition (NewbieGuideSkipConditionType.TASK_SMITHY_STRENGTHEN_EQUIPMENT);
     }
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
-using ProtoBuf;
 
 /// <summary>
 /// Shows the current level, the next level, the cap and the gold needed for one step and for all

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
 
 public class UISmithyStrengthenPropertyCompareItem : MonoBehaviour
 {

@@ -100,7 +100,7 @@ public class UISmithyTabControl : UIBaseTabBarControl
 	{
 		// Every path through this method must reach an UnlockScreen call, otherwise the screen
 		// stays locked; the nav branches unlock before their early returns.
-		MonoSingleton<UICommonManager>.GetInstance ().screenLockControl.LockScreen (UIScreenLockControl.LockType.Clear);
+		MonoSingleton<UICommonManager>.GetInstance ().screenLockControl.LockScreen (UIScreenLockControl.LockType.TRANSPARENT);
 		if (go == leftNavBtn) {
 			int _cnt = mEquipmentPieceList.Count;
 			for (int i = 0; i < _cnt; ++i) {

@@ -67,7 +67,7 @@ public class UISummonBeastDetailInfo : UISummonBeastBaseInfo {
 	/// </summary>
 	private void ShowEffect()
 	{
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Normal, string.Empty, false);
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty, false);
 		if(ShowEffectEvent != null)
 		{
 			ShowEffectEvent();
@@ -94,7 +94,7 @@ public class UISummonBeastDetailInfo : UISummonBeastBaseInfo {
     /// </summary>
     public void RequestSummonBeastChange(uint id)
     {
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Guild, string.Empty, false);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.FAMILY, string.Empty, false);
 
         PkgCS.CSPKG req = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CS_CMD_SUMMON_BEAST_EQUIP_REQ);
         // If the packet or its body cannot be built, nothing is sent and the lock taken above is

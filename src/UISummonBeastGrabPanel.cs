@@ -230,7 +230,7 @@ public class UISummonBeastGrabPanel : UIBaseControl
     {
         // The screen stays locked while the three hall controls switch, so no input lands on a
         // half-changed screen.
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.BlockSwitch);
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
         Singleton<UIHallManagerRegister>.GetInstance().summonBeastGrabPanel.controlEnabled = false;
         Singleton<UIHallManagerRegister>.GetInstance().summonBeastInfoCommonControl.controlEnabled = true;
         Singleton<UIHallManagerRegister>.GetInstance().summonBeastStrengthenControl.controlEnabled = true;

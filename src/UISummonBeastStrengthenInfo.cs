@@ -97,7 +97,7 @@ public class UISummonBeastStrengthenInfo : UISummonBeastBaseInfo
     //召唤妖灵出战请求
     private void RequestSummonBeastChange(uint id)
     {
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.BLOCK_INPUT, "SummonbeastEquip");
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, "SummonbeastEquip");
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_SUMMON_BEAST_EQUIP_REQ);
         if (msg != null)
         {
@@ -335,7 +335,7 @@ public class UISummonBeastStrengthenInfo : UISummonBeastBaseInfo
         }
         if ((mSource.Level + 1) % 5 == 0 || !MonoSingleton<SummonBeastManager>.GetInstance().HasSummonBeast(mSource.summonBeastId))
         {
-            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.BLOCK_SCREEN);
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
             if (ShowEffectEvent != null)
             {
                 ShowEffectEvent();
@@ -394,7 +394,7 @@ public class UISummonBeastStrengthenInfo : UISummonBeastBaseInfo
 
     public void RequestSummonBeastStrengthen(uint level)
     {
-        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.BLOCK_INPUT, "SummonBeastStrengthenTips");
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, "SummonBeastStrengthenTips");
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_SUMMON_BEAST_MIX_REQ);
         CSSummonBeastMixReq pkg;
         if (msg != null)

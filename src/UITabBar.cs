@@ -38,4 +38,16 @@ public class UITabBar : MonoBehaviour
         list.Add(item);
         item.SetTabBar(this);
     }
+
+    /// <summary>
+    /// Adds the tab; with selectOriginal a tab marked originalSelected becomes the current one.
+    /// </summary>
+    public void AddItem(UITabBarItem item, bool selectOriginal)
+    {
+        AddItem(item);
+        if (selectOriginal && item.originalSelected)
+        {
+            currentIndex = list.Count - 1;
+        }
+    }
 }

@@ -7,7 +7,12 @@ public class UITabBarItem : MonoBehaviour
 {
     public UILabel label;
 
+    /// <summary>The tab the bar starts on (see UITabBar.AddItem).</summary>
+    public bool originalSelected;
+
     private UITabBar mTabBar;
+
+    private bool mEnable = true;
 
     public void SetTabBar(UITabBar tabBar)
     {
@@ -19,9 +24,21 @@ public class UITabBarItem : MonoBehaviour
         label.text = text;
     }
 
+    /// <summary>The text in two parts, written one after the other.</summary>
+    public void SetText(string preText, string postText)
+    {
+        label.text = preText + postText;
+    }
+
+    /// <summary>A disabled tab ignores taps.</summary>
+    public void SetEnable(bool enable)
+    {
+        mEnable = enable;
+    }
+
     private void OnClick()
     {
-        if (mTabBar != null && mTabBar.list.Contains(this))
+        if (mEnable && mTabBar != null && mTabBar.list.Contains(this))
         {
             mTabBar.currentIndex = mTabBar.list.IndexOf(this);
         }

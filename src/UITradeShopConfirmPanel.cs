@@ -75,12 +75,12 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 		}
 		this.icon.mainTexture = shopItem.baseShopGoods.GetIconTextrue();
 		this.nameLabel.text = shopItem.baseShopGoods.name;
-		if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.Equipment)
+		if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.EQUIPMENT)
 		{
 			this.propertyLabel.text = this.GetEquipmentPropertyDesc(shopItem.baseShopGoods as Equipment);
 			this.iconGameObject.transform.localPosition = this.leftIconPosition;
 		}
-		else if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.Item && ((BaseItem)shopItem.baseShopGoods).itemType == ItemType.EquipPiece)
+		else if (shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM && ((BaseItem)shopItem.baseShopGoods).itemType == ItemType.EQUIP_PIECE)
 		{
 			EquipDetailConf databyPieceID = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)shopItem.baseShopGoods.id);
 			if (databyPieceID != null)
@@ -110,11 +110,11 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 		this.m_moneyType = shopItem.currencyType;
 		this.costLabel.color = UITools.GetMoneyColor(this.IsCurrencyEnough(shopItem));
 		bool flag = false;
-		if (this.shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.Item)
+		if (this.shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
 		{
 			flag = (this.shopItem.baseShopGoods as BaseItem).isPieced;
 		}
-		if (this.shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.Rune)
+		if (this.shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.GT_SIGIL)
 		{
 			SigilData sigilData = Singleton<RuneDataMgr>.GetInstance().GetSigilData(this.shopItem.baseShopGoods.id);
 			this.baseGoodsBorder.pieceGameObject.SetActive(false);
@@ -144,7 +144,7 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 			{
 				// Currency icons are indexed from MONEY_TYPE_COIN. Example: the type right after
 				// coin selects icon 1.
-				if (i == (int)(shopItem.currencyType - MONEY_TYPE_MACRO.MONEY_TYPE_COIN))
+				if (i == (int)(shopItem.currencyType - MONEY_TYPE_MACRO.MONEY_TYPE_MONEY))
 				{
 					this.currencyTypeLabel[i].SetActive(true);
 				}
@@ -166,16 +166,16 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 		uint num = 0u;
 		switch (item.currencyType)
 		{
-		case MONEY_TYPE_MACRO.MONEY_TYPE_COIN:
+		case MONEY_TYPE_MACRO.MONEY_TYPE_MONEY:
 			num = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney;
 			break;
 		case MONEY_TYPE_MACRO.MONEY_TYPE_DIAMOND:
 			num = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond;
 			break;
-		case MONEY_TYPE_MACRO.MONEY_TYPE_REPUTATION:
+		case MONEY_TYPE_MACRO.MONEY_TYPE_RONGYU:
 			num = MonoSingleton<LeaderCharacterManager>.GetInstance().mReputation;
 			break;
-		case MONEY_TYPE_MACRO.MONEY_TYPE_KUNGFU_COIN:
+		case MONEY_TYPE_MACRO.MONEY_TYPE_KUNGFU:
 			num = MonoSingleton<LeaderCharacterManager>.GetInstance().mKungFuCoin;
 			break;
 		}

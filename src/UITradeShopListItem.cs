@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameLogic.GameUtility;
 
 /// <summary>
 /// One row of the trade shop list; RefreshContent must run before the row shows anything
@@ -50,7 +49,7 @@ public class UITradeShopListItem : MonoBehaviour
 
         sellIcon.SetActive(tradeShopItem.isSell);
         bool pieced = false;
-        if (data.baseShopGoods != null && data.baseShopGoods.goodsType == BaseGoods.GoodsType.GT_ITEM)
+        if (data.baseShopGoods != null && data.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
         {
             // This assumes every GT_ITEM goods object is a BaseItem; any other type here makes the
             // cast null and throws.
@@ -136,16 +135,16 @@ public class UITradeShopListItem : MonoBehaviour
 
         switch (item.currencyType)
         {
-            case(PkgCS.MONEY_TYPE_MACRO.MONET_MONEY):
+            case(PkgCS.MONEY_TYPE_MACRO.MONEY_TYPE_MONEY):
                 total = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney;
                 break;
-            case(PkgCS.MONEY_TYPE_MACRO.MONET_DIAMOND):
+            case(PkgCS.MONEY_TYPE_MACRO.MONEY_TYPE_DIAMOND):
                 total = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond;
                 break;
-            case(PkgCS.MONEY_TYPE_MACRO.MONET_REPUTATION):
+            case(PkgCS.MONEY_TYPE_MACRO.MONEY_TYPE_RONGYU):
                 total = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mReputation;
                 break;
-            case(PkgCS.MONEY_TYPE_MACRO.MONET_KUNGFU):
+            case(PkgCS.MONEY_TYPE_MACRO.MONEY_TYPE_KUNGFU):
                 total = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mKungFuCoin;
                 break;
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Common;
 using PkgCS;
-using Assets.Scripts.Common.mobileApiProtocol;
 
 public class WantBeLeaderMessageBox:MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.GameLogic;
 
 /// <summary>
 /// Parameterless event handler with no return value.

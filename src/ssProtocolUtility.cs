@@ -29,6 +29,100 @@ public static class ssProtocolUtility
             case CSCMDID.CMD_ROLE_LOGIN_REQ:
                 msg.stBody.stCSPlayerRoleLoginReq = new CSPlayerRoleLoginReq();
                 break;
+            case CSCMDID.CSCMD_JUEXING_REQ:
+                msg.stBody.stCSJuexingReq = new CSJuexingReq();
+                break;
+            case CSCMDID.CSCMD_BACKPACK_SYNC_REQ:
+                msg.stBody.stCSBackpackSyncReq = new CSBackpackSyncReq();
+                break;
+            case CSCMDID.CSCMD_ITEM_USE_REQ:
+                msg.stBody.stCSItemUseReq = new CSItemUseReq();
+                break;
+            case CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ:
+                msg.stBody.stCSUseAddTimesItemReq = new CSUseAddTimesItemReq();
+                break;
+            case CSCMDID.CSCMD_OPEN_TREASURE_CHEST_REQ:
+                msg.stBody.stCSOpenTreasureChestReq = new CSOpenTreasureChestReq();
+                break;
+            case CSCMDID.CSCMD_SELL_ITEM_REQ:
+                msg.stBody.stCSSellItemReq = new CSSellItemReq();
+                break;
+            case CSCMDID.CSCMD_COMPOSE_EQUIP_REQ:
+            case CSCMDID.CS_CMD_EQUIP_COMPOSE:
+                msg.stBody.stCSComposeEquipReq = new CSComposeEquipReq();
+                break;
+            case CSCMDID.CSCMD_DECOMPOSE_EQIUP_REQ:
+                msg.stBody.stCSDecomposeEquipReq = new CSDecomposeEquipReq();
+                break;
+            case CSCMDID.CS_CMD_ITEM_MELT:
+                msg.stBody.stCSMeltGoodsReq = new CSMeltGoodsReq();
+                break;
+            case CSCMDID.CSCMD_BLOCK_LIST_REQ:
+                msg.stBody.stCSBlockListReq = new CSBlockListReq();
+                break;
+            case CSCMDID.CSCMD_BLOCK_ADD_REQ:
+                msg.stBody.stCSBlockAddReq = new CSBlockAddReq();
+                break;
+            case CSCMDID.CSCMD_BLOCK_REMOVE_REQ:
+                msg.stBody.stCSBlockRemoveReq = new CSBlockRemoveReq();
+                break;
+            case CSCMDID.CS_QUERY_ROLE_BRIEF_BY_ID_REQ:
+                msg.stBody.stCSQueryRoleBriefByIDReq = new CSQueryRoleBriefByIDReq();
+                break;
+            case CSCMDID.CSCMD_FRIEND_INVITE_LIST_REQ:
+                msg.stBody.stCSFriendInviteListReq = new CSFriendInviteListReq();
+                break;
+            case CSCMDID.CSCMD_FRIEND_REPLY_INVITE_REQ:
+                msg.stBody.stCSFriendReplyInviteReq = new CSFriendReplyInviteReq();
+                break;
+            case CSCMDID.CSCMD_FRIEND_ADD_REQ:
+                msg.stBody.stCSFriendAddReq = new CSFriendAddReq();
+                break;
+            case CSCMDID.CSCMD_FRIEND_RECOMMEND_REQ:
+                msg.stBody.stCSFriendRecommendReq = new CSFriendRecommendReq();
+                break;
+            case CSCMDID.CSCMD_GAME_FRIEND_RANK_REQ:
+                msg.stBody.stCSGameFriendRankReq = new CSGameFriendRankReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_BRIEF_INFO_REQ:
+                msg.stBody.stCSFamilyBriefInfoReq = new CSFamilyBriefInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SET_MANIFESTO_REQ:
+                msg.stBody.stCSFamilySetManifestoReq = new CSFamilySetManifestoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_ADD_NOTICE_REQ:
+                msg.stBody.stCSFamilyAddNoticeReq = new CSFamilyAddNoticeReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_DEL_NOTICE_REQ:
+                msg.stBody.stCSFamilyDelNoticeReq = new CSFamilyDelNoticeReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_GET_AUTO_JOIN_REQ:
+                msg.stBody.stCSFamilyGetAutoJoinReq = new CSFamilyGetAutoJoinReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SET_AUTO_JOIN_REQ:
+                msg.stBody.stCSFamilySetAutoJoinReq = new CSFamilyAutoJoinInfo();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_HISTORY_MEMBER_LIST_REQ:
+                msg.stBody.stCSFamilyHistoryMemberListReq = new CSFamilyHistoryMemberListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_APPLYER_LIST_REQ:
+                msg.stBody.stCSFamilyApplyerListReq = new CSFamilyApplyerListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_APPROVE_JOIN_REQ:
+                msg.stBody.stCSFamilyApproveJoinReq = new CSFamilyApproveJoinReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_MEMBER_LIST_REQ:
+                msg.stBody.stCSFamilyMemberListReq = new CSFamilyMemberListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SHOP_DATA_REQ:
+                msg.stBody.stCSFamilyShopDataReq = new CSFamilyShopDataReq();
+                break;
+            case CSCMDID.CS_CMD_CS_MONTHCARD_DETAIL_REQ:
+                msg.stBody.stCSMonthCardDetailReq = new CSMonthCardDetailReq();
+                break;
+            case CSCMDID.CS_CMD_CS_MONTHCARD_GETPRESENT_REQ:
+                msg.stBody.stCSMonthCardGetPresentReq = new CSMonthCardGetPresentReq();
+                break;
         }
         return msg;
     }

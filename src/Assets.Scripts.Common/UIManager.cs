@@ -42,6 +42,38 @@ namespace Assets.Scripts.Common
             go.SetActive(false);
         }
 
+        /// <summary>
+        /// The control on this manager's child of that name, or, when there is none, a new one from
+        /// the prefab at prefabPath (empty: none) given that name. It starts hidden; unless
+        /// lazyLoad, it is pre-initialised at once instead of on its first show.
+        /// </summary>
+        protected void RegisterControl<C>(string name, ref C control, string prefabPath, bool lazyLoad) where C : UIBaseControl
+        {
+            Transform child = transform.Find(name);
+            if (child != null)
+            {
+                control = child.GetComponent<C>();
+            }
+            else if (!string.IsNullOrEmpty(prefabPath))
+            {
+                RegisterControl(ref control, prefabPath);
+                if (control != null)
+                {
+                    control.name = name;
+                }
+            }
+            if (control == null)
+            {
+                ssLogger.LogError("UI control not found: " + name);
+                return;
+            }
+            control.gameObject.SetActive(false);
+            if (!lazyLoad)
+            {
+                control.PreInitialize();
+            }
+        }
+
         protected void SwitchControl(UIBaseControl control, bool enable)
         {
             if (control != null)

@@ -4,7 +4,8 @@ namespace PkgCS
     /// The command of a package, kept in CSPKGHead.dwCmd. The role commands are numbered after their
     /// names (CSCMDC104 to CSCMDC109); the others are numbered from 1001. Callers compare dwCmd with
     /// (ushort) casts, so every value stays below 65536, and none meets the bare numbers that
-    /// callers compare dwCmd with (603, 660, 731, 742, 757, 792, 905, 943, 981, 2339).
+    /// callers compare dwCmd with (603, 660, 731, 742, 757, 792, 905, 943, 981, 2339), except the
+    /// replies given those numbers on purpose (660, 731, 757).
     /// </summary>
     public enum CSCMDID
     {
@@ -126,6 +127,60 @@ namespace PkgCS
         kCSDoRobSummonBeastChipReq = 1110,
         kCSDoRobSummonBeastChipRes = 1111,
         showAvatarReq = 1112,
-        showAvatarRes = 1113
+        showAvatarRes = 1113,
+        // Block list (no caller names these; numbered apart from the others)
+        CSCMD_BLOCK_LIST_REQ = 9101,
+        CSCMD_BLOCK_LIST_RES = 9102,
+        CSCMD_BLOCK_ADD_REQ = 9103,
+        CSCMD_BLOCK_ADD_RES = 9104,
+        CSCMD_BLOCK_REMOVE_REQ = 9105,
+        CSCMD_BLOCK_REMOVE_RES = 9106,
+        // Friends and the game-friend ranking (no caller names these either)
+        CSCMD_FRIEND_INVITE_LIST_REQ = 9111,
+        CSCMD_FRIEND_INVITE_LIST_RES = 9112,
+        CSCMD_FRIEND_REPLY_INVITE_REQ = 9113,
+        CSCMD_FRIEND_REPLY_INVITE_RES = 9114,
+        CSCMD_FRIEND_ADD_REQ = 9115,
+        CSCMD_FRIEND_ADD_RES = 9116,
+        CSCMD_FRIEND_RECOMMEND_REQ = 9117,
+        CSCMD_FRIEND_RECOMMEND_RES = 9118,
+        CSCMD_GAME_FRIEND_RANK_REQ = 9121,
+        CSCMD_GAME_FRIEND_RANK_RES = 9122,
+        // Guild (family) from the hall
+        CS_CMD_FAMILY_BRIEF_INFO_REQ = 9301,
+        CS_CMD_FAMILY_BRIEF_INFO_RES = 9302,
+        CS_CMD_FAMILY_SET_MANIFESTO_REQ = 9303,
+        CS_CMD_FAMILY_SET_MANIFESTO_RES = 9304,
+        CS_CMD_FAMILY_ADD_NOTICE_REQ = 9305,
+        CS_CMD_FAMILY_ADD_NOTICE_RES = 9306,
+        CS_CMD_FAMILY_DEL_NOTICE_REQ = 9307,
+        CS_CMD_FAMILY_DEL_NOTICE_RES = 9308,
+        CS_CMD_FAMILY_GET_AUTO_JOIN_REQ = 9309,
+        CS_CMD_FAMILY_GET_AUTO_JOIN_RES = 9310,
+        CS_CMD_FAMILY_SET_AUTO_JOIN_REQ = 9311,
+        CS_CMD_FAMILY_SET_AUTO_JOIN_RES = 9312,
+        CS_CMD_FAMILY_HISTORY_MEMBER_LIST_REQ = 9313,
+        CS_CMD_FAMILY_HISTORY_MEMBER_LIST_RES = 9314,
+        CS_CMD_FAMILY_APPLYER_LIST_REQ = 9315,
+        CS_CMD_FAMILY_APPLYER_LIST_RES = 9316,
+        CS_CMD_FAMILY_APPROVE_JOIN_REQ = 9317,
+        CS_CMD_FAMILY_APPROVE_JOIN_RES = 9318,
+        CS_CMD_FAMILY_MEMBER_LIST_REQ = 9319,
+        CS_CMD_FAMILY_MEMBER_LIST_RES = 9320,
+        CS_CMD_FAMILY_SHOP_DATA_REQ = 9321,
+        CS_CMD_FAMILY_SHOP_DATA_RES = 9322,
+        // Awakening (no caller names these; numbered apart from the others)
+        CSCMD_JUEXING_REQ = 9701,
+        CSCMD_JUEXING_RES = 9702,
+        // Backpack (no caller names these; BackpackManager.SyncBackpack asks for the whole bag)
+        CSCMD_BACKPACK_SYNC_REQ = 9401,
+        CSCMD_BACKPACK_SYNC_RES = 9402,
+        // Selling items to the shop (TradeShopManager.RequestSellBaseItem; no caller names these)
+        CSCMD_SELL_ITEM_REQ = 9403,
+        CSCMD_SELL_ITEM_RES = 9404,
+        // Replies whose numbers the callers compare dwCmd with
+        CSCMD_DECOMPOSE_EQIUP_RES = 660,
+        CSCMD_COMPOSE_EQUIP_RES = 731,
+        CSCMD_UPGRADE_EQUIP_RES = 757
     }
 }

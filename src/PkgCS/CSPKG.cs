@@ -14,6 +14,8 @@ namespace PkgCS
     {
         /// <summary>A CSCMDID value.</summary>
         public uint dwCmd;
+        /// <summary>The server's time when it sent the package (seconds since 1970, UTC); 0 if not given.</summary>
+        public ulong ullServerTime;
     }
 
     /// <summary>One member per request/response struct, named as the callers read them.</summary>
@@ -32,5 +34,81 @@ namespace PkgCS
         public CSDelRoleRes stCSDelRoleRes;
         public CSPlayerRoleLoginReq stCSPlayerRoleLoginReq;
         public CSPlayerRoleLoginRes stCSPlayerRoleLoginRes;
+
+        // Backpack
+        public CSBackpackSyncReq stCSBackpackSyncReq;
+        public CSBackpackSyncRes stCSBackpackSyncRes;
+        public CSItemUseReq stCSItemUseReq;
+        public CSItemUseRes stCSItemUseRes;
+        public CSUseAddTimesItemReq stCSUseAddTimesItemReq;
+        public CSUseAddTimesItemRes stCSUseAddTimesItemRes;
+        public CSOpenTreasureChestReq stCSOpenTreasureChestReq;
+        public CSOpenTreasureChestRes stCSOpenTreasureChestRes;
+        public CSSellItemReq stCSSellItemReq;
+        public CSSellItemRes stCSSellItemRes;
+
+        // Smithy and fusion
+        public CSComposeEquipReq stCSComposeEquipReq;
+        public CSComposeEquipRes stCSComposeEquipRes;
+        public CSDecomposeEquipReq stCSDecomposeEquipReq;
+        public CSDecomposeEquipRes stCSDecomposeEquipRes;
+        public CSUpgradeEquipRes stCSUpgradeEquipRes;
+        public CSMeltGoodsReq stCSMeltGoodsReq;
+        public CSMeltGoodsRes stCSMeltGoodsRes;
+
+        // Block list
+        public CSBlockListReq stCSBlockListReq;
+        public CSBlockListRes stCSBlockListRes;
+        public CSBlockAddReq stCSBlockAddReq;
+        public CSBlockAddRes stCSBlockAddRes;
+        public CSBlockRemoveReq stCSBlockRemoveReq;
+        public CSBlockRemoveRes stCSBlockRemoveRes;
+
+        // Friends: find by id, requests, game-friend ranking
+        public CSQueryRoleBriefByIDReq stCSQueryRoleBriefByIDReq;
+        public CSQueryRoleBriefByIDRes stCSQueryRoleBriefByIDRes;
+        public CSFriendInviteListReq stCSFriendInviteListReq;
+        public CSFriendInviteListRes stCSFriendInviteListRes;
+        public CSFriendReplyInviteReq stCSFriendReplyInviteReq;
+        public CSFriendReplyInviteRes stCSFriendReplyInviteRes;
+        public CSFriendAddReq stCSFriendAddReq;
+        public CSFriendAddRes stCSFriendAddRes;
+        public CSFriendRecommendReq stCSFriendRecommendReq;
+        public CSFriendRecommendRes stCSFriendRecommendRes;
+        public CSGameFriendRankReq stCSGameFriendRankReq;
+        public CSGameFriendRankRes stCSGameFriendRankRes;
+
+        // Awakening
+        public CSJuexingReq stCSJuexingReq;
+        public CSJuexingRsp stCSJuexingRsp;
+
+        // Guild (family) from the hall
+        public CSFamilyBriefInfoReq stCSFamilyBriefInfoReq;
+        public CSFamilyBriefInfoRes stCSFamilyBriefInfoRes;
+        public CSFamilySetManifestoReq stCSFamilySetManifestoReq;
+        public CSFamilySetManifestoRes stCSFamilySetManifestoRes;
+        public CSFamilyAddNoticeReq stCSFamilyAddNoticeReq;
+        public CSFamilyAddNoticeRes stCSFamilyAddNoticeRes;
+        public CSFamilyDelNoticeReq stCSFamilyDelNoticeReq;
+        public CSFamilyDelNoticeRes stCSFamilyDelNoticeRes;
+        public CSFamilyGetAutoJoinReq stCSFamilyGetAutoJoinReq;
+        public CSFamilyAutoJoinInfo stCSFamilyGetAutoJoinRes;
+        public CSFamilyAutoJoinInfo stCSFamilySetAutoJoinReq;
+        public CSFamilySetAutoJoinRes stCSFamilySetAutoJoinRes;
+        public CSFamilyHistoryMemberListReq stCSFamilyHistoryMemberListReq;
+        public CSFamilyHistoryMemberListRes stCSFamilyHistoryMemberListRes;
+        public CSFamilyApplyerListReq stCSFamilyApplyerListReq;
+        public CSFamilyApplyerListRes stCSFamilyApplyerListRes;
+        public CSFamilyApproveJoinReq stCSFamilyApproveJoinReq;
+        public CSFamilyApproveJoinRes stCSFamilyApproveJoinRes;
+        public CSFamilyMemberListReq stCSFamilyMemberListReq;
+        public CSFamilyMemberListRes stCSFamilyMemberListRes;
+        public CSFamilyShopDataReq stCSFamilyShopDataReq;
+        public CSFamilyShopDataRes stCSFamilyShopDataRes;
+
+        // Month card
+        public CSMonthCardDetailReq stCSMonthCardDetailReq;
+        public CSMonthCardDetailRes stCSMonthCardDetailRes;
+        public CSMonthCardGetPresentReq stCSMonthCardGetPresentReq;
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's assets: TextAsset holds real bytes; textures, materials and
 // shaders are blank placeholders that keep the values the code sets.
+using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine
@@ -112,6 +113,33 @@ namespace UnityEngine
             shader = source.shader;
             color = source.color;
             mainTexture = source.mainTexture;
+        }
+
+        private readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+        private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        private int m_Pass;
+
+        /// <summary>Makes the given shader pass the current one; true while the pass number is valid.</summary>
+        public bool SetPass(int pass)
+        {
+            m_Pass = pass;
+            return pass >= 0;
+        }
+
+        public void SetVector(string propertyName, Vector4 vector)
+        {
+            m_Vectors[propertyName] = vector;
+        }
+
+        public void SetTexture(string propertyName, Texture texture)
+        {
+            m_Textures[propertyName] = texture;
+        }
+
+        public void SetFloat(string propertyName, float value)
+        {
+            m_Floats[propertyName] = value;
         }
     }
 }

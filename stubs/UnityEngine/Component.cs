@@ -32,6 +32,12 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
+        /// <summary>The old engine's shorthand for whether the object is active in the scene.</summary>
+        public bool active
+        {
+            get { return m_GameObject != null && m_GameObject.activeInHierarchy; }
+        }
+
         public Collider collider
         {
             get { return GetComponent<Collider>(); }

@@ -21,6 +21,8 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public Color backgroundColor = Color.black;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        /// <summary>The part of the screen, in pixels, this camera draws to.</summary>
+        public Rect pixelRect = new Rect(0f, 0f, 1280f, 720f);
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -60,6 +62,12 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             return position;
+        }
+
+        /// <summary>The ray from the screen point into the scene, along the camera's view.</summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
         }
     }
 

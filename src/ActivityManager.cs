@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.Common;
+
+/// <summary>
+/// Keeps the activities the activity screen shows, ticks their logic, refreshes their views and
+/// carries out the actions their panels start (such as buying diamonds for a month card).
+/// </summary>
+public class ActivityManager : Singleton<ActivityManager>
+{
+    private List<ActivityInfo> mActivityList = new List<ActivityInfo>();
+
+    /// <summary>Actions started with DoActivityAct that wait for the diamond store.</summary>
+    private List<KeyValuePair<ActivityInfo, string>> mPendingActs = new List<KeyValuePair<ActivityInfo, string>>();
+
+    public static ActivityManager Instance
+    {
+        get { return GetInstance(); }
+    }
+
+    /// <summary>Adds an activity; its logic is bound to it.</summary>
+    public void AddActivity(ActivityInfo info)
+    {
+        if (info == null || mActivityList.Contains(info))
+        {
+            return;
+        }
+        if (info.logic != null)
+        {
+            info.logic.mInfo = info;
+        }
+        mActivityList.Add(info);
+    }
+
+    /// <summary>Ticks every activity's logic.</summary>
+    public void DoUpdate()
+    {
+        for (int i = 0; i < mActivityList.Count; i++)
+        {
+            if (mActivityList[i].logic != null)
+            {
+                mActivityList[i].logic.DoUpdate();
+            }
+        }
+    }
+
+    /// <summary>Locks the screen while an activity request waits for its reply, and unlocks it after.</summary>
+    public void WaitNetWork(bool wait)
+    {
+        UIScreenLockControl screenLock = MonoSingleton<UICommonManager>.GetInstance().screenLockControl;
+        if (wait)
+        {
+            screenLock.LockScreen(UIScreenLockControl.LockType.NETWORK);
+        }
+        else
+        {
+            screenLock.UnlockScreen();
+        }
+    }
+
+    public void LogMsg(string msg)
+    {
+        ssLogger.Log("[Activity] " + msg);
+    }
+
+    /// <summary>Now, in seconds since 1970 (UTC).</summary>
+    public ulong Now()
+    {
+        return (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+    }
+
+    /// <summary>
+    /// Shows each activity's latest data on its panel, if the panel is open (or always, with force).
+    /// </summary>
+    public void CheckRefreshActivityControl(bool force)
+    {
+        for (int i = 0; i < mActivityList.Count; i++)
+        {
+            ActivityInfo info = mActivityList[i];
+            if (info.ui != null && info.ui.panel != null && (force || info.ui.panel.gameObject.activeInHierarchy))
+            {
+                info.ui.panel.RefreshActivityPanel(info);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Refreshes each activity's button (its red point), if the button is shown (or always, with force).
+    /// </summary>
+    public void CheckShowActivityBtn(bool force)
+    {
+        for (int i = 0; i < mActivityList.Count; i++)
+        {
+            ActivityInfo info = mActivityList[i];
+            if (info.ui != null && info.ui.btn != null && (force || info.ui.btn.gameObject.activeInHierarchy))
+            {
+                info.ui.btn.RefreshActivityBtn(info);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Starts an activity's action. "buydiamond" opens the diamond store; the action finishes
+    /// (ActivityDefault.OnDoActFinish) once diamonds have been bought there.
+    /// </summary>
+    public void DoActivityAct(ActivityInfo info, string act)
+    {
+        LogMsg("DoActivityAct " + act);
+        if (info == null)
+        {
+            return;
+        }
+        if ("buydiamond" == act)
+        {
+            mPendingActs.Add(new KeyValuePair<ActivityInfo, string>(info, act));
+            DiamondStoreMgr store = Singleton<DiamondStoreMgr>.GetInstance();
+            store.DiamondBoughtEvent -= OnDiamondBought;
+            store.DiamondBoughtEvent += OnDiamondBought;
+            store.ShowDiamondStore();
+        }
+    }
+
+    private void OnDiamondBought()
+    {
+        List<KeyValuePair<ActivityInfo, string>> finished = new List<KeyValuePair<ActivityInfo, string>>(mPendingActs);
+        mPendingActs.Clear();
+        for (int i = 0; i < finished.Count; i++)
+        {
+            if (finished[i].Key.logic != null)
+            {
+                finished[i].Key.logic.OnDoActFinish(finished[i].Value);
+            }
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using PkgCS;
+using UnityEngine;
+
+/// <summary>
+/// The look of a hero model: which part, in which colour, fills each avatar slot.
+/// </summary>
+public class Avatar : MonoBehaviour
+{
+    /// <summary>The part and colour in one slot; partID 0 is an empty slot.</summary>
+    public class AvatarPartInfo
+    {
+        public int partID;
+        public byte colorIdx;
+    }
+
+    private AvatarPartInfo[] mConfig = GenerateInitConfig();
+
+    /// <summary>A config with every slot empty and in its first colour.</summary>
+    public static AvatarPartInfo[] GenerateInitConfig()
+    {
+        AvatarPartInfo[] config = new AvatarPartInfo[(int)CharAvatarPos.ECOUNT];
+        for (int i = 0; i < config.Length; i++)
+        {
+            config[i] = new AvatarPartInfo();
+        }
+        return config;
+    }
+
+    /// <summary>The slots as shown now (the same array, not a copy).</summary>
+    public AvatarPartInfo[] GetConfig()
+    {
+        return mConfig;
+    }
+
+    /// <summary>Shows config; missing slots are filled empty.</summary>
+    public void SetConfig(AvatarPartInfo[] config)
+    {
+        mConfig = GenerateInitConfig();
+        for (int i = 0; config != null && i < config.Length && i < mConfig.Length; i++)
+        {
+            if (config[i] != null)
+            {
+                mConfig[i].partID = config[i].partID;
+                mConfig[i].colorIdx = config[i].colorIdx;
+            }
+        }
+    }
+
+    /// <summary>Puts part partID into the slot, keeping its colour.</summary>
+    public void ChangePart(AvatarPartType partType, int partID)
+    {
+        mConfig[(int)partType].partID = partID;
+    }
+
+    public void ChangePartColor(AvatarPartType partType, byte colorIdx)
+    {
+        mConfig[(int)partType].colorIdx = colorIdx;
+    }
+
+    /// <summary>Puts on suit index (the equipment slot's part).</summary>
+    public void ChnageSuit(ushort index)
+    {
+        ChangePart(AvatarPartType.AVATAR_PART_EQUIPMENT, index);
+    }
+}

@@ -1,0 +1,57 @@
+using Assets.Scripts.Common;
+
+namespace Deploy
+{
+    /// <summary>
+    /// The player's formations and which one is current. LoadData/UnloadData fill and clear them.
+    /// </summary>
+    public class DeployManager : MonoSingleton<DeployManager>
+    {
+        protected ListView<Deploy> mDeploys = new ListView<Deploy>();
+        protected int mCurrentIndex;
+
+        /// <summary>
+        /// The current formation. When the current index points at none, fallBack gives the first
+        /// formation instead of null.
+        /// </summary>
+        public Deploy GetCurrentDeploy(bool fallBack)
+        {
+            if (mCurrentIndex >= 0 && mCurrentIndex < mDeploys.Count && mDeploys[mCurrentIndex] != null)
+            {
+                return mDeploys[mCurrentIndex];
+            }
+            if (fallBack)
+            {
+                for (int i = 0; i < mDeploys.Count; i++)
+                {
+                    if (mDeploys[i] != null)
+                    {
+                        return mDeploys[i];
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Readies the logged-in role's formations (a first, default one when it has none yet) and
+        /// goes into the hall.
+        /// </summary>
+        public void LoadData()
+        {
+            if (mDeploys.Count == 0)
+            {
+                mDeploys.Add(new Deploy());
+            }
+            mCurrentIndex = 0;
+            MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("HallState");
+        }
+
+        /// <summary>Forgets the formations (before another role logs in).</summary>
+        public void UnloadData()
+        {
+            mDeploys.Clear();
+            mCurrentIndex = 0;
+        }
+    }
+}

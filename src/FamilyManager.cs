@@ -1,0 +1,517 @@
+using Assets.Scripts.Common;
+using PkgCS;
+using PkgData;
+using UnityEngine;
+
+/// <summary>
+/// The player's guild as the server tells it: the overview of my guild (myfamilyBriefInfo), the
+/// player's rights in it, and the rules for accepting applicants; sends the guild requests and
+/// raises an event when a reply changes the data.
+/// </summary>
+public class FamilyManager : Singleton<FamilyManager>
+{
+    /// <summary>One value per Enum_AutoJoin_Condition; 0 means the condition is off.</summary>
+    public uint[] autoJoinCondition = new uint[4];
+
+    /// <summary>The overview of my guild; null until the first brief info reply.</summary>
+    public MyFamilyBriefInfo myfamilyBriefInfo;
+
+    /// <summary>The player's rights in the guild: bit (1 &lt;&lt; FamilyRightType) per right held.</summary>
+    private uint mRights;
+
+    public event FamilyManagerVoidEvent MyFamilyBriefInfoResEvent;
+    public event FamilyManagerVoidEvent RecieveAutoSettingJoin;
+    /// <summary>The seats taken per rank (myfamilyBriefInfo.positionNums) changed.</summary>
+    public event FamilyManagerVoidEvent FamilyMemberCountChanged;
+    public event FamilyManagerVoidEvent FamilyHistoryMemberListChangeEvent;
+    public event FamilyManagerVoidEvent FamilyApplyListChangeEvent;
+    public event FamilyManagerVoidEvent FamilyMemberListChangeEvent;
+    /// <summary>Another member was selected (selectRoleID); carries the member's role id.</summary>
+    public event FamilyManagerDataEvent<ulong> SelectMemeberEvent;
+
+    private ListView<FamilyMemberInfo> mMemberList = new ListView<FamilyMemberInfo>();
+    private ulong mSelectRoleID;
+
+    /// <summary>The member selected in the member list; setting it raises SelectMemeberEvent.</summary>
+    public ulong selectRoleID
+    {
+        get { return mSelectRoleID; }
+        set
+        {
+            mSelectRoleID = value;
+            if (SelectMemeberEvent != null)
+            {
+                SelectMemeberEvent(value);
+            }
+        }
+    }
+
+    private ListView<FamilyHistoryMemberInfo> mHistoryMemberList = new ListView<FamilyHistoryMemberInfo>();
+    private ListView<FamilyApplyerInfo> mApplyerList = new ListView<FamilyApplyerInfo>();
+
+    /// <summary>Whether the player holds the right in the guild.</summary>
+    public bool CheckFamilyRight(FamilyRightType right)
+    {
+        return (mRights & (1u << (int)right)) != 0;
+    }
+
+    /// <summary>
+    /// Binds onClick to the button when the player holds the right. Without it the button is not
+    /// bound: it stays shown but grayed when shouldBeGray, and is hidden otherwise.
+    /// </summary>
+    public void SetRightBtn(FamilyRightType right, UIEventListener btn, UIEventListener.VoidDelegate onClick, bool shouldBeGray = true)
+    {
+        if (btn == null)
+        {
+            return;
+        }
+        if (CheckFamilyRight(right))
+        {
+            btn.gameObject.SetActive(true);
+            btn.onClick = onClick;
+            SetButtonGray(btn, false);
+        }
+        else
+        {
+            btn.onClick = null;
+            if (shouldBeGray)
+            {
+                btn.gameObject.SetActive(true);
+                SetButtonGray(btn, true);
+            }
+            else
+            {
+                btn.gameObject.SetActive(false);
+            }
+        }
+    }
+
+    private void SetButtonGray(UIEventListener btn, bool gray)
+    {
+        UIWidget[] widgets = btn.GetComponentsInChildren<UIWidget>(true);
+        for (int i = 0; i < widgets.Length; i++)
+        {
+            widgets[i].color = gray ? Color.gray : Color.white;
+        }
+    }
+
+    /// <summary>The seats of a rank (a FAMILY_MEMBER_POSITION value) in my guild; null if not known.</summary>
+    public OfficerPositionNum GetPositionNum(int position)
+    {
+        if (myfamilyBriefInfo == null || myfamilyBriefInfo.positionNums == null)
+        {
+            return null;
+        }
+        for (int i = 0; i < myfamilyBriefInfo.positionNums.Length; i++)
+        {
+            OfficerPositionNum num = myfamilyBriefInfo.positionNums[i];
+            if (num != null && num.position == position)
+            {
+                return num;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>Asks for the overview of my guild; the reply raises MyFamilyBriefInfoResEvent.</summary>
+    public void RequestMyFamilyBriefInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_BRIEF_INFO_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnMyFamilyBriefInfoRes);
+    }
+
+    private void OnMyFamilyBriefInfoRes(CSMsgResult result, CSPKG msg)
+    {
+        if (!IsAnswer(result, msg, CSCMDID.CS_CMD_FAMILY_BRIEF_INFO_RES))
+        {
+            return;
+        }
+        CSFamilyBriefInfoRes res = msg.stBody.stCSFamilyBriefInfoRes;
+        if (res == null || !CheckResult(res.iResult))
+        {
+            return;
+        }
+        MyFamilyBriefInfo info = new MyFamilyBriefInfo();
+        info.familyId = res.ullFamilyGUID;
+        info.familyName = StringHelper.BytesToString(res.szFamilyName);
+        info.ownerRoleName = StringHelper.BytesToString(res.szOwnerRoleName);
+        info.familyLevel = res.dwLevel;
+        info.familyMoney = res.iMoney;
+        info.familyMaintainMoney = res.dwMaintainMoney;
+        info.familyCurMemberNum = res.dwCurMemberNum;
+        info.familyMaxMemberNum = res.dwMaxMemberNum;
+        info.familyTotalFightPoint = res.dwTotalFightPoint;
+        info.manifesto = StringHelper.BytesToString(res.szManifesto);
+        info.familyMinPopularity = res.dwMinPopularity;
+        info.familyPopularityNum = res.dwPopularity;
+        info.familyContructPower = res.dwConstructPower;
+        info.isOpenBackPat = res.bIsOpenBackPat != 0;
+        if (res.astPositionNum != null)
+        {
+            info.positionNums = res.astPositionNum;
+        }
+        if (res.astNotice != null)
+        {
+            for (int i = 0; i < res.astNotice.Length; i++)
+            {
+                if (res.astNotice[i] != null)
+                {
+                    info.noticeList.Add(ToNoticeInfo(res.astNotice[i]));
+                }
+            }
+        }
+        myfamilyBriefInfo = info;
+        mRights = res.dwRights;
+        RaiseBriefInfoChanged();
+        if (FamilyMemberCountChanged != null)
+        {
+            FamilyMemberCountChanged();
+        }
+    }
+
+    /// <summary>Sets the guild manifesto; on success the overview shows it.</summary>
+    public void RequestSetFamilyXuanyan(string text)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_SET_MANIFESTO_REQ);
+        msg.stBody.stCSFamilySetManifestoReq.szManifesto = StringHelper.StringToUTF8Bytes(text);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_SET_MANIFESTO_RES) || res.stBody.stCSFamilySetManifestoRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilySetManifestoRes.iResult) && myfamilyBriefInfo != null)
+            {
+                myfamilyBriefInfo.manifesto = text;
+                RaiseBriefInfoChanged();
+            }
+        });
+    }
+
+    /// <summary>Posts a guild notice; on success the notice list shows it.</summary>
+    public void RequestSetFamilyNotice(string text)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_ADD_NOTICE_REQ);
+        msg.stBody.stCSFamilyAddNoticeReq.szContent = StringHelper.StringToUTF8Bytes(text);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_ADD_NOTICE_RES) || res.stBody.stCSFamilyAddNoticeRes == null)
+            {
+                return;
+            }
+            CSFamilyAddNoticeRes body = res.stBody.stCSFamilyAddNoticeRes;
+            if (CheckResult(body.iResult) && myfamilyBriefInfo != null && body.stNotice != null)
+            {
+                myfamilyBriefInfo.noticeList.Add(ToNoticeInfo(body.stNotice));
+                RaiseBriefInfoChanged();
+            }
+        });
+    }
+
+    /// <summary>Deletes a guild notice; on success it leaves the notice list.</summary>
+    public void RequestDelNotice(FamilyNoticeInfo info)
+    {
+        if (info == null)
+        {
+            return;
+        }
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_DEL_NOTICE_REQ);
+        CSFamilyNotice notice = new CSFamilyNotice();
+        notice.szContent = StringHelper.StringToUTF8Bytes(info.content);
+        notice.dwTime = info.time;
+        msg.stBody.stCSFamilyDelNoticeReq.stNotice = notice;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_DEL_NOTICE_RES) || res.stBody.stCSFamilyDelNoticeRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilyDelNoticeRes.iResult) && myfamilyBriefInfo != null)
+            {
+                myfamilyBriefInfo.noticeList.Remove(info);
+                RaiseBriefInfoChanged();
+            }
+        });
+    }
+
+    /// <summary>Asks for the rules for accepting applicants; the reply raises RecieveAutoSettingJoin.</summary>
+    public void RequestCheckAutoJoinInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_GET_AUTO_JOIN_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_GET_AUTO_JOIN_RES) || res.stBody.stCSFamilyGetAutoJoinRes == null)
+            {
+                return;
+            }
+            CSFamilyAutoJoinInfo body = res.stBody.stCSFamilyGetAutoJoinRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            for (int i = 0; i < autoJoinCondition.Length; i++)
+            {
+                autoJoinCondition[i] = body.adwCondition != null && i < body.adwCondition.Length ? body.adwCondition[i] : 0u;
+            }
+            if (RecieveAutoSettingJoin != null)
+            {
+                RecieveAutoSettingJoin();
+            }
+        });
+    }
+
+    /// <summary>Sends the rules for accepting applicants as autoJoinCondition holds them.</summary>
+    public void RequestSettingAutoJoinInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_SET_AUTO_JOIN_REQ);
+        msg.stBody.stCSFamilySetAutoJoinReq.adwCondition = (uint[])autoJoinCondition.Clone();
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_SET_AUTO_JOIN_RES) && res.stBody.stCSFamilySetAutoJoinRes != null)
+            {
+                CheckResult(res.stBody.stCSFamilySetAutoJoinRes.iResult);
+            }
+        });
+    }
+
+    /// <summary>The title of a guild rank (a PkgCS.FAMILY_MEMBER_POSITION value); empty for an unknown one.</summary>
+    public static string GetPositionString(int position)
+    {
+        switch ((FAMILY_MEMBER_POSITION)position)
+        {
+            case FAMILY_MEMBER_POSITION.FAMILY_P_NOT_DEAL:
+                return Localization.instance.Get("FAMILY_POSITIONE_NOT_DEAL");
+            case FAMILY_MEMBER_POSITION.FAMILY_P_PRESIDENT:
+                return Localization.instance.Get("FAMILY_PRESIDENT");
+            case FAMILY_MEMBER_POSITION.FAMILY_P_VICE_PRESIDENT:
+                return Localization.instance.Get("FAMILY_VICE_PRESIDENT");
+            case FAMILY_MEMBER_POSITION.FAMILY_P_SENIOR_STATESMEN:
+                return Localization.instance.Get("FAMILY_SENIOR_STATESMAN");
+            case FAMILY_MEMBER_POSITION.FAMILY_P_OFFICER:
+                return Localization.instance.Get("FAMILY_OFFICER");
+            case FAMILY_MEMBER_POSITION.FAMILY_P_MEMBER:
+                return Localization.instance.Get("FAMILY_NORMAL_MEMBER");
+        }
+        return string.Empty;
+    }
+
+    /// <summary>The name of a profession, from the Localization key PROFESSION_&lt;value&gt;.</summary>
+    public string GetProfessionText(uint profession)
+    {
+        return Localization.instance.Get("PROFESSION_" + profession);
+    }
+
+    /// <summary>The members of my guild, as the last reply gave them.</summary>
+    public ListView<FamilyMemberInfo> GetFamilyMemberList()
+    {
+        return mMemberList;
+    }
+
+    /// <summary>The member with the role id, or null.</summary>
+    public FamilyMemberInfo GetFamilyMemberInfo(ulong roleId)
+    {
+        for (int i = 0; i < mMemberList.Count; i++)
+        {
+            if (mMemberList[i].roleId == roleId)
+            {
+                return mMemberList[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>Asks for the members; the reply raises FamilyMemberListChangeEvent.</summary>
+    public void RequestMemberList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_MEMBER_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_MEMBER_LIST_RES) || res.stBody.stCSFamilyMemberListRes == null)
+            {
+                return;
+            }
+            CSFamilyMemberListRes body = res.stBody.stCSFamilyMemberListRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mMemberList.Clear();
+            for (int i = 0; body.astMember != null && i < body.astMember.Length; i++)
+            {
+                CSFamilyMember m = body.astMember[i];
+                if (m == null)
+                {
+                    continue;
+                }
+                FamilyMemberInfo info = new FamilyMemberInfo();
+                info.roleId = m.ullRoleID;
+                info.roleName = StringHelper.BytesToString(m.szRoleName);
+                info.level = m.dwLevel;
+                info.position = m.bPosition;
+                info.historyTotalContribute = m.dwHistoryContribute;
+                info.historyTotalMoney = m.dwHistoryMoney;
+                info.historyTotalContructPower = m.dwHistoryConstructPower;
+                info.isShutup = m.bShutup;
+                info.isOnline = m.bOnline;
+                info.lastLoginTime = m.dwLastLoginTime;
+                mMemberList.Add(info);
+            }
+            if (FamilyMemberListChangeEvent != null)
+            {
+                FamilyMemberListChangeEvent();
+            }
+        });
+    }
+
+    /// <summary>The former members of my guild, as the last reply gave them.</summary>
+    public ListView<FamilyHistoryMemberInfo> GetFamilyHistoryMemberList()
+    {
+        return mHistoryMemberList;
+    }
+
+    /// <summary>Asks for the former members; the reply raises FamilyHistoryMemberListChangeEvent.</summary>
+    public void RequestHistoryMemberList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_HISTORY_MEMBER_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_HISTORY_MEMBER_LIST_RES) || res.stBody.stCSFamilyHistoryMemberListRes == null)
+            {
+                return;
+            }
+            CSFamilyHistoryMemberListRes body = res.stBody.stCSFamilyHistoryMemberListRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mHistoryMemberList.Clear();
+            for (int i = 0; body.astMember != null && i < body.astMember.Length; i++)
+            {
+                CSFamilyHistoryMember m = body.astMember[i];
+                if (m == null)
+                {
+                    continue;
+                }
+                FamilyHistoryMemberInfo info = new FamilyHistoryMemberInfo();
+                info.roleId = m.ullRoleID;
+                info.roleName = StringHelper.BytesToString(m.szRoleName);
+                info.level = m.dwLevel;
+                info.fightPoint = m.dwFightPoint;
+                info.contribute = m.dwContribute;
+                info.leaveTime = m.dwLeaveTime;
+                info.leaveStatus = m.bLeaveStatus;
+                info.isComplaint = m.bAppealStatus;
+                mHistoryMemberList.Add(info);
+            }
+            if (FamilyHistoryMemberListChangeEvent != null)
+            {
+                FamilyHistoryMemberListChangeEvent();
+            }
+        });
+    }
+
+    /// <summary>The players asking to join my guild, as the last reply gave them.</summary>
+    public ListView<FamilyApplyerInfo> GetFamilyApplyerList()
+    {
+        return mApplyerList;
+    }
+
+    /// <summary>Asks for the applicants; the reply raises FamilyApplyListChangeEvent.</summary>
+    public void RequestApplyerList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_APPLYER_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_APPLYER_LIST_RES) || res.stBody.stCSFamilyApplyerListRes == null)
+            {
+                return;
+            }
+            CSFamilyApplyerListRes body = res.stBody.stCSFamilyApplyerListRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mApplyerList.Clear();
+            for (int i = 0; body.astApplyer != null && i < body.astApplyer.Length; i++)
+            {
+                CSFamilyApplyer a = body.astApplyer[i];
+                if (a == null)
+                {
+                    continue;
+                }
+                FamilyApplyerInfo info = new FamilyApplyerInfo();
+                info.roleId = a.ullRoleID;
+                info.roleName = StringHelper.BytesToString(a.szRoleName);
+                info.level = a.dwLevel;
+                info.profession = a.dwProfession;
+                info.recommerRoleName = StringHelper.BytesToString(a.szRecommerRoleName);
+                info.applyPosition = a.bApplyPosition;
+                mApplyerList.Add(info);
+            }
+            RaiseApplyListChanged();
+        });
+    }
+
+    /// <summary>
+    /// Lets the applicant in (approve) or turns them away; on success they leave the applicant list.
+    /// </summary>
+    public void RequestApproveOrRejectJoin(FamilyApplyerInfo applyer, bool approve)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_APPROVE_JOIN_REQ);
+        msg.stBody.stCSFamilyApproveJoinReq.ullRoleID = applyer.roleId;
+        msg.stBody.stCSFamilyApproveJoinReq.bApprove = (byte)(approve ? 1 : 0);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_APPROVE_JOIN_RES) || res.stBody.stCSFamilyApproveJoinRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilyApproveJoinRes.iResult))
+            {
+                mApplyerList.Remove(applyer);
+                RaiseApplyListChanged();
+            }
+        });
+    }
+
+    private void RaiseApplyListChanged()
+    {
+        if (FamilyApplyListChangeEvent != null)
+        {
+            FamilyApplyListChangeEvent();
+        }
+    }
+
+    private static FamilyNoticeInfo ToNoticeInfo(CSFamilyNotice notice)
+    {
+        FamilyNoticeInfo info = new FamilyNoticeInfo();
+        info.content = StringHelper.BytesToString(notice.szContent);
+        info.time = notice.dwTime;
+        return info;
+    }
+
+    private void RaiseBriefInfoChanged()
+    {
+        if (MyFamilyBriefInfoResEvent != null)
+        {
+            MyFamilyBriefInfoResEvent();
+        }
+    }
+
+    /// <summary>Whether the server answered with the expected reply command.</summary>
+    private static bool IsAnswer(CSMsgResult result, CSPKG msg, CSCMDID cmd)
+    {
+        return result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)cmd;
+    }
+
+    /// <summary>True for 0; otherwise shows the failure tip with the code and returns false.</summary>
+    private static bool CheckResult(int result)
+    {
+        if (result == 0)
+        {
+            return true;
+        }
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_OPER_FAILED", result));
+        return false;
+    }
+}

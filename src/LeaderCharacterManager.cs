@@ -1,0 +1,160 @@
+using Assets.Scripts.Common;
+using MainRoleSerialize;
+using PkgCS;
+using PkgData;
+using UnityEngine;
+
+/// <summary>
+/// The account's roles (as the server listed them in OnlineModule.RoleList, plus those created
+/// since) and their leader characters, index for index; and the leader the player logged in with.
+/// </summary>
+public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
+{
+    private const string LastLeaderKey = "LastLeaderCode";
+
+    /// <summary>The newbie dungeon is done (from the login reply).</summary>
+    public bool isNewbieDungeonFinish;
+
+    /// <summary>How often the role was renamed (from the login reply).</summary>
+    public ushort mRenameTimes;
+
+    /// <summary>When the role was created, in seconds since 1970.</summary>
+    public uint RoleCreateTime;
+
+    /// <summary>The model of the logged-in leader, kept across scenes.</summary>
+    public GameObject leaderGO;
+
+    private ListView<MainRole> mRoles = new ListView<MainRole>();
+    private ListView<Character> mLeaders = new ListView<Character>();
+    private CSRoleBrief[] mRoleSource = new CSRoleBrief[0];
+
+    /// <summary>The leader the player logged in with (null before).</summary>
+    public Character LeaderCharacter { get; private set; }
+
+    /// <summary>
+    /// The account's roles. After each login the list is built again from OnlineModule.RoleList;
+    /// otherwise it is the same list each time, with the roles added and removed since.
+    /// </summary>
+    public ListView<MainRole> GetAllRoles()
+    {
+        ListView<CSRoleBrief> source = Singleton<OnlineModule>.GetInstance().RoleList;
+        if (!IsSameSource(source))
+        {
+            mRoleSource = source.ToArray();
+            mRoles.Clear();
+            mLeaders.Clear();
+            for (int i = 0; i < mRoleSource.Length; i++)
+            {
+                MainRole role = CreateRole(mRoleSource[i]);
+                mRoles.Add(role);
+                mLeaders.Add(MonoSingleton<CharacterManager>.GetInstance().CreateLeader(role));
+            }
+        }
+        return mRoles;
+    }
+
+    private bool IsSameSource(ListView<CSRoleBrief> source)
+    {
+        if (source.Count != mRoleSource.Length)
+        {
+            return false;
+        }
+        for (int i = 0; i < mRoleSource.Length; i++)
+        {
+            if (source[i] != mRoleSource[i])
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    private MainRole CreateRole(CSRoleBrief brief)
+    {
+        MainRole role = new MainRole();
+        role.Code = brief.ullRoleID;
+        role.RoleName = StringHelper.BytesToString(brief.szRoleName);
+        role.RoleLevel = brief.wLevel;
+        role.RoleExp = brief.dwExp;
+        role.CharacterID = brief.dwResJobID;
+        CharacterData data = Singleton<CharacterDataManager>.GetInstance().GetCharacterData(brief.dwResJobID);
+        role.PrefabName = data == null ? string.Empty : data.PrefabName;
+        role.avtInfo = new AvatarInfo();
+        role.avtInfo.Config = Avatar.GenerateInitConfig();
+        return role;
+    }
+
+    /// <summary>The leader of the role at that index of GetAllRoles, or null.</summary>
+    public Character GetLeader(int index)
+    {
+        GetAllRoles();
+        if (index < 0 || index >= mLeaders.Count)
+        {
+            return null;
+        }
+        return mLeaders[index];
+    }
+
+    public int GetLeaderCnt()
+    {
+        GetAllRoles();
+        return mLeaders.Count;
+    }
+
+    /// <summary>Adds the leader of a role just created (its role is added to GetAllRoles by the caller).</summary>
+    public void AddLeader(Character leader)
+    {
+        GetAllRoles();
+        mLeaders.Add(leader);
+    }
+
+    /// <summary>Removes the leader at that index (its role is removed from GetAllRoles by the caller).</summary>
+    public void RemoveLeader(int index)
+    {
+        if (index >= 0 && index < mLeaders.Count)
+        {
+            mLeaders.RemoveAt(index);
+        }
+    }
+
+    /// <summary>Makes the leader at that index the one the player logs in with.</summary>
+    public void SetCurrentLeader(int index)
+    {
+        LeaderCharacter = GetLeader(index);
+    }
+
+    /// <summary>Remembers the logged-in leader's role ID for the next start.</summary>
+    public void SaveCurrentLeader()
+    {
+        if (LeaderCharacter != null)
+        {
+            PlayerPrefs.SetString(LastLeaderKey, LeaderCharacter.code.ToString());
+        }
+    }
+
+    /// <summary>The highest level among the account's roles (0 without roles).</summary>
+    public uint GetRolesMaxLevel()
+    {
+        uint maxLevel = 0;
+        ListView<MainRole> roles = GetAllRoles();
+        for (int i = 0; i < roles.Count; i++)
+        {
+            if (roles[i].RoleLevel > maxLevel)
+            {
+                maxLevel = roles[i].RoleLevel;
+            }
+        }
+        return maxLevel;
+    }
+
+    public bool IsNewbieDungeonFinish()
+    {
+        return isNewbieDungeonFinish;
+    }
+
+    /// <summary>The id other players find this role by (its role id; 0 before login).</summary>
+    public ulong GetSearchID()
+    {
+        return LeaderCharacter == null ? 0uL : LeaderCharacter.code;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The button of one activity; its red point shows while the activity has an award to claim.
+/// </summary>
+public class UIActivityBtn : MonoBehaviour
+{
+    public GameObject redPoint;
+
+    public void RefreshActivityBtn(ActivityInfo info)
+    {
+        if (redPoint != null)
+        {
+            redPoint.SetActive(info != null && info.logic != null && info.logic.IsCanGetAward());
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// A goods cell used in award and drop lists: icon, name, count and quality border of one goods,
+/// with an optional VIP flag.
+/// </summary>
+public class UIDropCommonItem : MonoBehaviour
+{
+    public UITexture icon;
+    public UILabel nameLabel;
+    public UILabel numLabel;
+    public UIBaseGoodsBorder baseGoodsBorder;
+    public GameObject vipFlag;
+
+    /// <summary>The goods the cell shows.</summary>
+    public BaseGoods baseGoods;
+
+    protected virtual void Awake()
+    {
+        if (vipFlag != null)
+        {
+            vipFlag.SetActive(false);
+        }
+    }
+
+    /// <summary>Shows the goods (nothing for null); showVipFlag shows the VIP flag.</summary>
+    public virtual void RefreshContentByBaseGood(BaseGoods award, bool showVipFlag = false)
+    {
+        baseGoods = award;
+        if (vipFlag != null)
+        {
+            vipFlag.SetActive(showVipFlag);
+        }
+        if (icon != null)
+        {
+            icon.mainTexture = award == null ? null : award.GetIconTextrue();
+        }
+        if (nameLabel != null)
+        {
+            nameLabel.text = award == null ? string.Empty : award.name;
+        }
+        if (numLabel != null)
+        {
+            numLabel.text = award == null ? string.Empty : award.num.ToString();
+        }
+        if (baseGoodsBorder != null && award != null)
+        {
+            BaseItem item = award as BaseItem;
+            baseGoodsBorder.Formart(item != null && item.isPieced, award.GetQuality());
+        }
+    }
+}

@@ -1,0 +1,496 @@
+using Assets.Scripts.Common;
+
+/// <summary>
+/// The guild map's UI: its main screen and the guild windows opened from it. Each window is loaded
+/// the first time it is asked for, from UIPrefabs/Family/&lt;its class&gt; (windows shared with the
+/// hall from UIPrefabs/Hall/&lt;its class&gt;), and kept hidden under this object until shown.
+/// </summary>
+public class UIFamilyManager : UIManager<UIFamilyManager>
+{
+    public delegate void EnableJoyStickDelegate(bool enable);
+
+    /// <summary>
+    /// Raised by EnableJoyStick; the map's main screen shows or hides its joystick.
+    /// </summary>
+    public event EnableJoyStickDelegate EnableJoyStickEvent;
+
+    private UIBaseControl mFamilyMapMainControl;
+    private UIBaseControl mFamilyCreateControl;
+    private UIBaseControl mFamilyListTabControl;
+    private UIBaseControl mMyFamilyTabControl;
+    private UIBaseControl mCommonNPCControl;
+    private UIBaseControl mInteralNPCControl;
+    private UIBaseControl mBuildingManangeControl;
+    private UIBaseControl mFamilyBuildingTopBarControl;
+    private UIBaseControl mFamilyRestRoomControl;
+    private UIBaseControl mFamilyLibraryControl;
+    private UIBaseControl mFamilyProcessingFactoryControl;
+    private UIBaseControl mFamilyWingItemFusionControl;
+    private UIBaseControl mFamilyWingUpgradeControl;
+    private UIBaseControl mFamilyStoreControl;
+    private UIBaseControl mMyFamilyShopControl;
+    private UIBaseControl mFamilyTaskNPCControl;
+    private UIBaseControl mFamilyTaskControl;
+    private UIBaseControl mMyFamilySubmitTaskControl;
+    private UIBaseControl mFamilyTaskInfoTabControl;
+    private UIBaseControl mFamilyGiftListTabControl;
+    private UIBaseControl mFamilyGiftSelectMemberControl;
+    private UIBaseControl mFamilyDacneRewardGoodsPanel;
+    private UIBaseControl mFamilyCountDownTaskFinishPanel;
+    private UIBaseControl mBackPackTabControl;
+    private UIBaseControl mBackPackCollectionControl;
+    private UIBaseControl mBackPackSellItemControl;
+    private UIBaseControl mExpBookUseControl;
+    private UIBaseControl mTeammateItemDungeonControl;
+    private UIBaseControl mFightValueIncreaseControl;
+    private UIBaseControl mAwardShowControl;
+
+    public UIBaseControl familyMapMainControl
+    {
+        get
+        {
+            if (mFamilyMapMainControl == null)
+            {
+                RegisterControl(ref mFamilyMapMainControl, "UIPrefabs/Family/UIFamilyMapMainControl");
+            }
+            return mFamilyMapMainControl;
+        }
+    }
+
+    public UIBaseControl familyCreateControl
+    {
+        get
+        {
+            if (mFamilyCreateControl == null)
+            {
+                RegisterControl(ref mFamilyCreateControl, "UIPrefabs/Family/UIFamilyCreateControl");
+            }
+            return mFamilyCreateControl;
+        }
+    }
+
+    public UIBaseControl familyListTabControl
+    {
+        get
+        {
+            if (mFamilyListTabControl == null)
+            {
+                RegisterControl(ref mFamilyListTabControl, "UIPrefabs/Family/UIFamilyListTabControl");
+            }
+            return mFamilyListTabControl;
+        }
+    }
+
+    public UIBaseControl myFamilyTabControl
+    {
+        get
+        {
+            if (mMyFamilyTabControl == null)
+            {
+                RegisterControl(ref mMyFamilyTabControl, "UIPrefabs/Family/UIMyFamilyTabControl");
+            }
+            return mMyFamilyTabControl;
+        }
+    }
+
+    public UIBaseControl commonNPCControl
+    {
+        get
+        {
+            if (mCommonNPCControl == null)
+            {
+                RegisterControl(ref mCommonNPCControl, "UIPrefabs/Family/CommonNPCTalk");
+            }
+            return mCommonNPCControl;
+        }
+    }
+
+    public UIBaseControl interalNPCControl
+    {
+        get
+        {
+            if (mInteralNPCControl == null)
+            {
+                RegisterControl(ref mInteralNPCControl, "UIPrefabs/Family/UIInteralNPCControl");
+            }
+            return mInteralNPCControl;
+        }
+    }
+
+    public UIBaseControl buildingManangeControl
+    {
+        get
+        {
+            if (mBuildingManangeControl == null)
+            {
+                RegisterControl(ref mBuildingManangeControl, "UIPrefabs/Family/UIBuildingManageControl");
+            }
+            return mBuildingManangeControl;
+        }
+    }
+
+    public UIBaseControl familyBuildingTopBarControl
+    {
+        get
+        {
+            if (mFamilyBuildingTopBarControl == null)
+            {
+                RegisterControl(ref mFamilyBuildingTopBarControl, "UIPrefabs/Family/UIFamilyBuildingTopBar");
+            }
+            return mFamilyBuildingTopBarControl;
+        }
+    }
+
+    public UIBaseControl familyRestRoomControl
+    {
+        get
+        {
+            if (mFamilyRestRoomControl == null)
+            {
+                RegisterControl(ref mFamilyRestRoomControl, "UIPrefabs/Family/UIRestRoomControl");
+            }
+            return mFamilyRestRoomControl;
+        }
+    }
+
+    public UIBaseControl familyLibraryControl
+    {
+        get
+        {
+            if (mFamilyLibraryControl == null)
+            {
+                RegisterControl(ref mFamilyLibraryControl, "UIPrefabs/Family/UILibraryControl");
+            }
+            return mFamilyLibraryControl;
+        }
+    }
+
+    public UIBaseControl familyProcessingFactoryControl
+    {
+        get
+        {
+            if (mFamilyProcessingFactoryControl == null)
+            {
+                RegisterControl(ref mFamilyProcessingFactoryControl, "UIPrefabs/Family/UIFamilyProcessingFactoryControl");
+            }
+            return mFamilyProcessingFactoryControl;
+        }
+    }
+
+    public UIBaseControl familyWingItemFusionControl
+    {
+        get
+        {
+            if (mFamilyWingItemFusionControl == null)
+            {
+                RegisterControl(ref mFamilyWingItemFusionControl, "UIPrefabs/Family/UIFWingItemFusionControl");
+            }
+            return mFamilyWingItemFusionControl;
+        }
+    }
+
+    public UIBaseControl familyWingUpgradeControl
+    {
+        get
+        {
+            if (mFamilyWingUpgradeControl == null)
+            {
+                RegisterControl(ref mFamilyWingUpgradeControl, "UIPrefabs/Family/UIFamilyWingUpgradeControl");
+            }
+            return mFamilyWingUpgradeControl;
+        }
+    }
+
+    public UIBaseControl familyStoreControl
+    {
+        get
+        {
+            if (mFamilyStoreControl == null)
+            {
+                RegisterControl(ref mFamilyStoreControl, "UIPrefabs/Family/UIFamilyStoreControl");
+            }
+            return mFamilyStoreControl;
+        }
+    }
+
+    public UIBaseControl myFamilyShopControl
+    {
+        get
+        {
+            if (mMyFamilyShopControl == null)
+            {
+                RegisterControl(ref mMyFamilyShopControl, "UIPrefabs/Family/UIFamilyShopControl");
+            }
+            return mMyFamilyShopControl;
+        }
+    }
+
+    public UIBaseControl familyTaskNPCControl
+    {
+        get
+        {
+            if (mFamilyTaskNPCControl == null)
+            {
+                RegisterControl(ref mFamilyTaskNPCControl, "UIPrefabs/Family/UIFamilyNPCTaskControl");
+            }
+            return mFamilyTaskNPCControl;
+        }
+    }
+
+    public UIBaseControl familyTaskControl
+    {
+        get
+        {
+            if (mFamilyTaskControl == null)
+            {
+                RegisterControl(ref mFamilyTaskControl, "UIPrefabs/Family/UIFamilyTaskControl");
+            }
+            return mFamilyTaskControl;
+        }
+    }
+
+    public UIBaseControl myFamilySubmitTaskControl
+    {
+        get
+        {
+            if (mMyFamilySubmitTaskControl == null)
+            {
+                RegisterControl(ref mMyFamilySubmitTaskControl, "UIPrefabs/Family/SubmitFamilyTaskControl");
+            }
+            return mMyFamilySubmitTaskControl;
+        }
+    }
+
+    public UIBaseControl familyTaskInfoTabControl
+    {
+        get
+        {
+            if (mFamilyTaskInfoTabControl == null)
+            {
+                RegisterControl(ref mFamilyTaskInfoTabControl, "UIPrefabs/Family/UITaskInfoTabControl");
+            }
+            return mFamilyTaskInfoTabControl;
+        }
+    }
+
+    public UIBaseControl familyGiftListTabControl
+    {
+        get
+        {
+            if (mFamilyGiftListTabControl == null)
+            {
+                RegisterControl(ref mFamilyGiftListTabControl, "UIPrefabs/Family/UIFamilyGifTabControl");
+            }
+            return mFamilyGiftListTabControl;
+        }
+    }
+
+    public UIBaseControl familyGiftSelectMemberControl
+    {
+        get
+        {
+            if (mFamilyGiftSelectMemberControl == null)
+            {
+                RegisterControl(ref mFamilyGiftSelectMemberControl, "UIPrefabs/Family/UIFamilyGiftSelectMemberControl");
+            }
+            return mFamilyGiftSelectMemberControl;
+        }
+    }
+
+    public UIBaseControl familyDacneRewardGoodsPanel
+    {
+        get
+        {
+            if (mFamilyDacneRewardGoodsPanel == null)
+            {
+                RegisterControl(ref mFamilyDacneRewardGoodsPanel, "UIPrefabs/Family/UIRewardGoodsPanel");
+            }
+            return mFamilyDacneRewardGoodsPanel;
+        }
+    }
+
+    public UIBaseControl familyCountDownTaskFinishPanel
+    {
+        get
+        {
+            if (mFamilyCountDownTaskFinishPanel == null)
+            {
+                RegisterControl(ref mFamilyCountDownTaskFinishPanel, "UIPrefabs/Family/UICountdownFinishPanel");
+            }
+            return mFamilyCountDownTaskFinishPanel;
+        }
+    }
+
+    public UIBaseControl backPackTabControl
+    {
+        get
+        {
+            if (mBackPackTabControl == null)
+            {
+                RegisterControl(ref mBackPackTabControl, "UIPrefabs/Hall/UIBackPackTabControl");
+            }
+            return mBackPackTabControl;
+        }
+    }
+
+    public UIBaseControl backPackCollectionControl
+    {
+        get
+        {
+            if (mBackPackCollectionControl == null)
+            {
+                RegisterControl(ref mBackPackCollectionControl, "UIPrefabs/Hall/UIBackPackCollectionControl");
+            }
+            return mBackPackCollectionControl;
+        }
+    }
+
+    public UIBaseControl backPackSellItemControl
+    {
+        get
+        {
+            if (mBackPackSellItemControl == null)
+            {
+                RegisterControl(ref mBackPackSellItemControl, "UIPrefabs/Hall/UIBackPackSellItemControl");
+            }
+            return mBackPackSellItemControl;
+        }
+    }
+
+    public UIBaseControl ExpBookUseControl
+    {
+        get
+        {
+            if (mExpBookUseControl == null)
+            {
+                RegisterControl(ref mExpBookUseControl, "UIPrefabs/Hall/UIExpBookUseControl");
+            }
+            return mExpBookUseControl;
+        }
+    }
+
+    public UIBaseControl teammateItemDungeonControl
+    {
+        get
+        {
+            if (mTeammateItemDungeonControl == null)
+            {
+                RegisterControl(ref mTeammateItemDungeonControl, "UIPrefabs/Hall/UITeammateItemDungeonControl");
+            }
+            return mTeammateItemDungeonControl;
+        }
+    }
+
+    public UIBaseControl fightValueIncreaseControl
+    {
+        get
+        {
+            if (mFightValueIncreaseControl == null)
+            {
+                RegisterControl(ref mFightValueIncreaseControl, "UIPrefabs/Hall/UIFightValueGrowControl");
+            }
+            return mFightValueIncreaseControl;
+        }
+    }
+
+    public UIBaseControl awardShowControl
+    {
+        get
+        {
+            if (mAwardShowControl == null)
+            {
+                RegisterControl(ref mAwardShowControl, "UIPrefabs/Hall/UIAwardShowControl");
+            }
+            return mAwardShowControl;
+        }
+    }
+
+    /// <summary>
+    /// Shows or hides the map's main screen (its buttons and joystick) while a guild window is up.
+    /// </summary>
+    public void SwitchMainControlEnable(bool enable)
+    {
+        SwitchControl(enable ? familyMapMainControl : mFamilyMapMainControl, enable);
+    }
+
+    /// <summary>
+    /// Asks the main screen to show or hide the joystick, for dialogs that leave the map visible.
+    /// </summary>
+    public void EnableJoyStick(bool enable)
+    {
+        if (EnableJoyStickEvent != null)
+        {
+            EnableJoyStickEvent(enable);
+        }
+    }
+
+    /// <summary>
+    /// Hides the window of a view; a window never loaded has nothing to hide.
+    /// </summary>
+    public void CloseControl(UIFamilyManagerViewType viewType)
+    {
+        switch (viewType)
+        {
+            case UIFamilyManagerViewType.MAIN_PANEL_TYPE:
+                SwitchControl(mFamilyTaskNPCControl, false);
+                break;
+            case UIFamilyManagerViewType.VT_MY_FAMILY:
+                SwitchControl(mMyFamilyTabControl, false);
+                break;
+            case UIFamilyManagerViewType.FAMILY_AREA_CONTAINER:
+                SwitchControl(mFamilyListTabControl, false);
+                break;
+            case UIFamilyManagerViewType.Npc:
+                SwitchControl(mInteralNPCControl, false);
+                break;
+            case UIFamilyManagerViewType.UIBuildingManageFrame:
+                SwitchControl(mBuildingManangeControl, false);
+                break;
+            case UIFamilyManagerViewType.UIBuildingBgFrame:
+                SwitchControl(mFamilyBuildingTopBarControl, false);
+                break;
+            case UIFamilyManagerViewType.FAMILY_RESTROOM:
+                SwitchControl(mFamilyRestRoomControl, false);
+                break;
+            case UIFamilyManagerViewType.FAMILY_LIBRARY:
+                SwitchControl(mFamilyLibraryControl, false);
+                break;
+            case UIFamilyManagerViewType.BuildingProcessingFactory:
+                SwitchControl(mFamilyProcessingFactoryControl, false);
+                break;
+            case UIFamilyManagerViewType.FamilyWingItemFusionControl:
+                SwitchControl(mFamilyWingItemFusionControl, false);
+                break;
+            case UIFamilyManagerViewType.E_FAMILY_MANAGER_STORE:
+                SwitchControl(mFamilyStoreControl, false);
+                break;
+            case UIFamilyManagerViewType.FamilyShop:
+                SwitchControl(mMyFamilyShopControl, false);
+                break;
+            case UIFamilyManagerViewType.UIFamilyTask:
+                SwitchControl(mFamilyTaskControl, false);
+                break;
+            case UIFamilyManagerViewType.SubmitTaskPanel:
+                SwitchControl(mMyFamilySubmitTaskControl, false);
+                break;
+            case UIFamilyManagerViewType.Gift:
+                SwitchControl(mFamilyGiftListTabControl, false);
+                break;
+            case UIFamilyManagerViewType.GiftServerPackFrmPanel:
+                SwitchControl(mFamilyGiftSelectMemberControl, false);
+                break;
+            case UIFamilyManagerViewType.REWARD_GOODS_PANEL:
+                SwitchControl(mFamilyDacneRewardGoodsPanel, false);
+                break;
+            case UIFamilyManagerViewType.BACKPACK:
+                SwitchControl(mBackPackCollectionControl, false);
+                SwitchControl(mBackPackTabControl, false);
+                break;
+            case UIFamilyManagerViewType.WING:
+                SwitchControl(mFamilyWingUpgradeControl, false);
+                break;
+            default:
+                break;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Small helpers the screens share.
+/// </summary>
+public class UITools
+{
+    /// <summary>The colour of a price: white when the player can pay it, red when short.</summary>
+    public static Color GetMoneyColor(bool enough)
+    {
+        return enough ? Color.white : Color.red;
+    }
+
+    /// <summary>
+    /// A copy of prefab under parent, its local position, rotation and scale reset as asked.
+    /// </summary>
+    public static GameObject Instantiate(GameObject prefab, Transform parent, bool resetPosition = true,
+                                         bool resetRotation = true, bool resetScale = true)
+    {
+        GameObject go = Object.Instantiate(prefab) as GameObject;
+        go.transform.SetParent(parent, false);
+        if (resetPosition)
+        {
+            go.transform.localPosition = Vector3.zero;
+        }
+        if (resetRotation)
+        {
+            go.transform.localRotation = Quaternion.identity;
+        }
+        if (resetScale)
+        {
+            go.transform.localScale = Vector3.one;
+        }
+        return go;
+    }
+
+    /// <summary>
+    /// The grey a widget is tinted with when what it shows is not available.
+    /// </summary>
+    public static Color GetDisabledColor()
+    {
+        return new Color(0.5f, 0.5f, 0.5f, 1f);
+    }
+
+    /// <summary>Now on the server, in seconds since 1970 (UTC), plus offsetSeconds.</summary>
+    public static ulong Now(int offsetSeconds = 0)
+    {
+        return (ulong)((long)HeartBeat.Instance.CurrentServerSec + offsetSeconds);
+    }
+}
