@@ -95,4 +95,94 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
         }
         return suit.costValueForever - discount;
     }
+
+    /// <summary>
+    /// The avatar item ID of part partID in the slot as character wears it (the item whose
+    /// classification fits the character, or else one that fits everyone); 0 when there is none.
+    /// </summary>
+    public uint TransPartID2ID(uint partID, AvatarPartType partType, Character character)
+    {
+        AvatarPartDefData partDef = GetPartDefData(partType);
+        uint fallback = 0;
+        for (int i = 0; i < mItemList.Count; i++)
+        {
+            AvatarItemData item = mItemList[i];
+            if (item.partType != partType || item.partID != (int)partID)
+            {
+                continue;
+            }
+            if (item.classifyType == 0)
+            {
+                fallback = item.itemId;
+            }
+            else if (partDef != null && character != null && item.classifyType == GetClassify((AvatarPartResClassify)partDef.bResClassify, character))
+            {
+                return item.itemId;
+            }
+        }
+        return fallback;
+    }
+
+    private uint GetClassify(AvatarPartResClassify classify, Character character)
+    {
+        switch (classify)
+        {
+            case AvatarPartResClassify.AVATARPARTTYPE_RESCLASSIFY_BODY:
+                return character.avtInfo == null ? 0 : character.avtInfo.BodyID;
+            case AvatarPartResClassify.AVATARPARTTYPE_RESCLASSIFY_PROFESSION:
+                return (uint)character.ProfessionType;
+            case AvatarPartResClassify.AVATARPARTTYPE_RESCLASSIFY_SEX:
+                return character.avtInfo == null ? 0 : character.avtInfo.Sex;
+            default:
+                return 0;
+        }
+    }
+
+    /// <summary>Every item of the slot.</summary>
+    public ListView<AvatarItemData> GetAvatarItemDataList(AvatarPartType partType)
+    {
+        ListView<AvatarItemData> list = new ListView<AvatarItemData>();
+        for (int i = 0; i < mItemList.Count; i++)
+        {
+            if (mItemList[i].partType == partType)
+            {
+                list.Add(mItemList[i]);
+            }
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// The parts a suit stands for: its hair, chest (fashion) and cloak items; a part the suit
+    /// names but the table lacks is a null entry.
+    /// </summary>
+    public ListView<AvatarItemData> GetSuitAvatarContainsList(AvatarItemData suit)
+    {
+        ListView<AvatarItemData> list = new ListView<AvatarItemData>();
+        if (suit.HairPartId != 0)
+        {
+            list.Add(FindItemByPart(AvatarPartType.AVATARPARTTYPE_HAIR, suit.HairPartId));
+        }
+        if (suit.ChestPartId != 0)
+        {
+            list.Add(FindItemByPart(AvatarPartType.AVATARPARTTYPE_FASHION, suit.ChestPartId));
+        }
+        if (suit.CloakPartId != 0)
+        {
+            list.Add(FindItemByPart(AvatarPartType.AVATARPARTTYPE_CLOAK, suit.CloakPartId));
+        }
+        return list;
+    }
+
+    private AvatarItemData FindItemByPart(AvatarPartType partType, int partID)
+    {
+        for (int i = 0; i < mItemList.Count; i++)
+        {
+            if (mItemList[i].partType == partType && mItemList[i].partID == partID)
+            {
+                return mItemList[i];
+            }
+        }
+        return null;
+    }
 }

@@ -76,4 +76,9 @@ public class AvatarItemData
     public ulong expireTime;
     /// <summary>When a bought item runs out (0: never).</summary>
     public ulong avatarEndTime;
+
+    /// <summary>For a suit: the partID of its hair, chest and cloak parts (0: the suit has none there).</summary>
+    public int HairPartId;
+    public int ChestPartId;
+    public int CloakPartId;
 }

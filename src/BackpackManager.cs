@@ -439,4 +439,49 @@ public class BackpackManager : MonoSingleton<BackpackManager>
         }
         return list;
     }
+
+    /// <summary>
+    /// Takes in the first num awards of a reply: money to the leader, items and equipment into the
+    /// bag (a hero award is not a bag good and is left to the role's own data). With showTips a
+    /// tip lists what was got.
+    /// </summary>
+    public void AddAward(int num, CommonRandomReward[] awards, bool showTips)
+    {
+        if (awards == null)
+        {
+            return;
+        }
+        string tips = string.Empty;
+        for (int i = 0; i < num && i < awards.Length; i++)
+        {
+            CommonRandomReward award = awards[i];
+            if (award == null || award.stGoodsInfo == null)
+            {
+                continue;
+            }
+            BaseGoods got = null;
+            switch ((RandomRewardType)award.wType)
+            {
+                case RandomRewardType.RANDOM_REWARD_TYPE_MONEY:
+                    MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney += (int)award.stGoodsInfo.dwMoney;
+                    tips += (tips.Length > 0 ? "\n" : "") + Localization.instance.Get("GetMoney") + award.stGoodsInfo.dwMoney;
+                    break;
+                case RandomRewardType.RANDOM_REWARD_TYPE_ITEM:
+                    got = AddBaseItem(award.stGoodsInfo.stItem);
+                    break;
+                case RandomRewardType.RANDOM_REWARD_TYPE_EQUIP:
+                    got = AddEquipment(award.stGoodsInfo.stEquip);
+                    break;
+            }
+            if (got != null)
+            {
+                Item info = award.wType == (ushort)RandomRewardType.RANDOM_REWARD_TYPE_ITEM ? award.stGoodsInfo.stItem : award.stGoodsInfo.stEquip;
+                tips += (tips.Length > 0 ? "\n" : "") + got.name + " x" + info.dwNum;
+            }
+        }
+        if (showTips && tips.Length > 0)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tips);
+        }
+    }
 }

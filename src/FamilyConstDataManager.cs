@@ -4,13 +4,25 @@ using PkgData;
 using UnityEngine;
 
 /// <summary>
-/// The guild config tables: for now the founding row (createData), read from Config/FamilyCreate.
+/// The guild config tables: the founding row (createData, Config/FamilyCreate), the guild constants
+/// (Config/FamilyConst), the building levels (Config/FamilyBuildUpgrade) and the rest room levels
+/// (Config/FamilyHouseUpgrade).
 /// </summary>
 public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
 {
     private const string FamilyCreatePath = "Config/FamilyCreate";
 
+    private const string FamilyConstPath = "Config/FamilyConst";
+    private const string BuildUpgradePath = "Config/FamilyBuildUpgrade";
+    private const string HouseUpgradePath = "Config/FamilyHouseUpgrade";
+
     public FamilyCreateData createData;
+
+    /// <summary>The rest room levels, in table order.</summary>
+    public FamilyHouseUpgradeData[] houseUpgradeDatas;
+
+    private Dictionary<PkgCS.FAMILY_CONST_TYPE, uint> mConstValues = new Dictionary<PkgCS.FAMILY_CONST_TYPE, uint>();
+    private List<FamilyBuildUpgradeData> mBuildUpgradeDatas = new List<FamilyBuildUpgradeData>();
 
     /// <summary>
     /// Reads the founding table: one "name<TAB>value" a line (lines starting with # are comments);
@@ -71,5 +83,82 @@ public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
             }
         }
         createData = data;
+
+        List<FamilyConstData> consts = ConfTable.Load<FamilyConstData>(FamilyConstPath);
+        for (int i = 0; i < consts.Count; i++)
+        {
+            mConstValues[consts[i].eKey] = consts[i].dwValue;
+        }
+        mBuildUpgradeDatas = ConfTable.Load<FamilyBuildUpgradeData>(BuildUpgradePath);
+        houseUpgradeDatas = ConfTable.Load<FamilyHouseUpgradeData>(HouseUpgradePath).ToArray();
+    }
+
+    /// <summary>A guild constant, or 0 when the table does not give it.</summary>
+    public uint GetConstantValue(PkgCS.FAMILY_CONST_TYPE type)
+    {
+        uint val;
+        return mConstValues.TryGetValue(type, out val) ? val : 0u;
+    }
+
+    /// <summary>The row of a building (a FAMILY_BUILD_TYPE_INDEX value) at a level, or null.</summary>
+    public FamilyBuildUpgradeData GetBuildUpgradeData(uint buildType, uint level)
+    {
+        for (int i = 0; i < mBuildUpgradeDatas.Count; i++)
+        {
+            if (mBuildUpgradeDatas[i].dwBuildType == buildType && mBuildUpgradeDatas[i].dwLevel == level)
+            {
+                return mBuildUpgradeDatas[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>All the levels of a building, in table order.</summary>
+    public ListView<FamilyBuildUpgradeData> GetBuildUpgradeDataList(uint buildType)
+    {
+        ListView<FamilyBuildUpgradeData> list = new ListView<FamilyBuildUpgradeData>();
+        for (int i = 0; i < mBuildUpgradeDatas.Count; i++)
+        {
+            if (mBuildUpgradeDatas[i].dwBuildType == buildType)
+            {
+                list.Add(mBuildUpgradeDatas[i]);
+            }
+        }
+        return list;
+    }
+
+    /// <summary>The guild level a building needs to reach the level; 0 when the table has no such row.</summary>
+    public uint GetUpNeedFamilyLevelByBuildLevel(uint level, uint buildType)
+    {
+        FamilyBuildUpgradeData data = GetBuildUpgradeData(buildType, level);
+        return data != null ? data.dwUpNeedFamilyLevel : 0u;
+    }
+
+    /// <summary>The highest level of a building that a guild of the level may have (0: none).</summary>
+    public int GetBuildingMaxLevel(uint familyLevel, uint buildType)
+    {
+        uint max = 0;
+        for (int i = 0; i < mBuildUpgradeDatas.Count; i++)
+        {
+            FamilyBuildUpgradeData data = mBuildUpgradeDatas[i];
+            if (data.dwBuildType == buildType && data.dwUpNeedFamilyLevel <= familyLevel && data.dwLevel > max)
+            {
+                max = data.dwLevel;
+            }
+        }
+        return (int)max;
+    }
+
+    /// <summary>The rest room row of a level, or null.</summary>
+    public FamilyHouseUpgradeData GetRestRoomInfo(uint level)
+    {
+        for (int i = 0; houseUpgradeDatas != null && i < houseUpgradeDatas.Length; i++)
+        {
+            if (houseUpgradeDatas[i].dwLevel == level)
+            {
+                return houseUpgradeDatas[i];
+            }
+        }
+        return null;
     }
 }

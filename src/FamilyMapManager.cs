@@ -1633,10 +1633,10 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
         switch (type)
         {
             case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_LIBRARY: key = "FamilyLibraryLevel"; break;
-            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_HOU: key = "FamilyHouseLevel"; break;
-            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_STORAGE: key = "FamilySotrageLevel"; break;
-            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_WING_HALL: key = "FamilyWinghallLevel"; break;
-            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_PROCESSING_FACTORY: key = "FamilyProcessingFactoryLevel"; break;
+            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_HOUSE: key = "FamilyHouseLevel"; break;
+            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_STORE: key = "FamilySotrageLevel"; break;
+            case PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL: key = "FamilyWinghallLevel"; break;
+            case PkgCS.FAMILY_BUILD_TYPE_INDEX.PROCESSING_FACTORY: key = "FamilyProcessingFactoryLevel"; break;
         }
         return key;
     }

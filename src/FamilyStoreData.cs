@@ -53,7 +53,7 @@ public class FamilyStoreDataManager : Singleton<FamilyStoreDataManager>
             target.dwLevel = ori.dwLevel;
             target.dwStoreSlotNum = ori.dwStoreSlotNum;
 
-			FamilyBuildUpgradeData upInfo = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((uint)eFamilyBuildPos.FAMILY_BUILD_POS_STORE, target.dwLevel);
+			FamilyBuildUpgradeData upInfo = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((uint)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_STORE, target.dwLevel);
             if (upInfo == null) {
                 target.dwUpNeedBP = 0;
                 target.dwUpNeedTime = 0;
@@ -66,7 +66,7 @@ public class FamilyStoreDataManager : Singleton<FamilyStoreDataManager>
                 target.dwUpNeedMoney = upInfo.dwUpNeedMoney;
                 target.dwMaintainMoney = upInfo.dwMaintainMoney;
             }
-            target.dwUpNeedFamilyLevel = Singleton<FamilyConstDataManager>.GetInstance().GetUpNeedFamilyLevelByBuildLevel(ori.dwLevel, (uint)eFamilyBuildPos.FAMILY_BUILD_POS_STORE);
+            target.dwUpNeedFamilyLevel = Singleton<FamilyConstDataManager>.GetInstance().GetUpNeedFamilyLevelByBuildLevel(ori.dwLevel, (uint)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_STORE);
 			
             mStoreInfos.Add(target);
         }

@@ -1,4 +1,3 @@
-using Assets.Scripts.Model;
 using PkgCS;
 
 public class FamilyStoreRecord

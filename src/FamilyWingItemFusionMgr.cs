@@ -126,13 +126,13 @@ public class FamilyWingItemFusionMgr : MonoSingleton<FamilyWingItemFusionMgr>
 
     public uint GetCurrentBuildingLevel()
     {
-        FamilyMapBuildingInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_DIVIDE);
+        FamilyMapBuildingInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
         return info.level;
     }
 
     public uint GetCurrentBuildingTmpLevel()
     {
-        FamilyMapBuildingInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_DIVIDE);
+        FamilyMapBuildingInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
         return info.tmpLevel;
     }
 

@@ -603,7 +603,7 @@ public class LaunchScene : MonoBehaviour
 
     private IEnumerator PrepareToLoginCoroutine()
     {
-        MSDKLog.GetInstance().AddLog(MSDKLog.LogLevel.MSDK_LOG_LEVEL_NORMAL, MSDKLog.LogType.LOAD_RES_TYPE, "LaunchScene.PrepareToLoginCoroutine0", new object[0]);
+        MSDKLog.GetInstance().AddLog(MSDKLog.LogLevel.Info, MSDKLog.LogType.LOAD_RES_TYPE, "LaunchScene.PrepareToLoginCoroutine0", new object[0]);
         Debug.Log("PrepareToLogin...");
         // The PrepareToLogin pref is 0 while preparation is running and 1 only after it finishes,
         // so a 0 left over marks an interrupted run.
@@ -630,7 +630,7 @@ public class LaunchScene : MonoBehaviour
         PlayerPrefs.SetInt("PrepareToLogin", 1);
         MonoSingleton<Boot>.GetInstance().bCheckUpdate = true;
         WgPlatform.isReadyLogin = true;
-        MSDKLog.GetInstance().AddLog(MSDKLog.LogLevel.MSDK_LOG_LEVEL_NORMAL, MSDKLog.LogType.LOAD_RES_TYPE, "LaunchScene.PrepareToLoginCoroutine1", new object[0]);
+        MSDKLog.GetInstance().AddLog(MSDKLog.LogLevel.Info, MSDKLog.LogType.LOAD_RES_TYPE, "LaunchScene.PrepareToLoginCoroutine1", new object[0]);
         if (Localization.instance.reloadFlag)
         {
             Debug.Log("Localization   reloadFlag LaunchScene");

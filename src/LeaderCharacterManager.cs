@@ -21,6 +21,12 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
     /// <summary>When the role was created, in seconds since 1970.</summary>
     public uint RoleCreateTime;
 
+    /// <summary>The role's balances: gold, diamonds, reputation (prestige) and kung-fu coins.</summary>
+    public int mMoney;
+    public int mDiamond;
+    public uint mReputation;
+    public uint mKungFuCoin;
+
     /// <summary>The model of the logged-in leader, kept across scenes.</summary>
     public GameObject leaderGO;
 

@@ -1,6 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Tutorial step that gives the player battle crystals, then finishes at once.

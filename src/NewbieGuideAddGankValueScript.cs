@@ -1,6 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Tutorial step that gives the player gank value, then finishes at once. It mirrors the crystal

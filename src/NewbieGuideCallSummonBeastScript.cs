@@ -1,5 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Tutorial step that summons the beast.

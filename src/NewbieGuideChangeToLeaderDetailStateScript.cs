@@ -1,5 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Makes sure the leader info tab is showing its detail view, then completes the step.

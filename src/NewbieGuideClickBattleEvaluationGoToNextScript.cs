@@ -1,11 +1,5 @@
 using UnityEngine;
-using Kopio.JsonFx;
-using ProtoTable;
-using Scripts.UI;
-using GameClient;
-using Assets.Scripts.Model;
 using Assets.Scripts.Common;
-using Assets.Scripts.Net;
 
 /// <summary>
 /// Guide step for the battle evaluation screen's go-to-next button; evaluationControl must already

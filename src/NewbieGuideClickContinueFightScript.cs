@@ -1,6 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
 using UnityEngine;
 
 /// <summary>

@@ -1,11 +1,5 @@
 using UnityEngine;
-using Kopio.JsonFx;
-using ProtoTable;
-using Scripts.UI;
-using GameClient;
-using Assets.Scripts.Model;
 using Assets.Scripts.Common;
-using Assets.Scripts.Net;
 
 /// <summary>
 /// Battle guide step that highlights a gank target chosen by Param[0]; Param[1] == 1 selects it

@@ -1,11 +1,5 @@
 using UnityEngine;
-using Kopio.JsonFx;
-using ProtoTable;
-using Scripts.UI;
-using GameClient;
-using Assets.Scripts.Model;
 using Assets.Scripts.Common;
-using Assets.Scripts.Net;
 
 /// <summary>
 /// Hall guide step that shows the configured task's description on the trunk task control and

@@ -1,11 +1,5 @@
 using UnityEngine;
-using Kopio.JsonFx;
-using ProtoTable;
-using Scripts.UI;
-using GameClient;
-using Assets.Scripts.Model;
 using Assets.Scripts.Common;
-using Assets.Scripts.Net;
 
 /// <summary>
 /// Hall guide step that highlights the friend button; mainControl and friendButton must already

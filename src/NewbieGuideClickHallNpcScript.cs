@@ -1,11 +1,5 @@
 using UnityEngine;
-using Kopio.JsonFx;
-using ProtoTable;
-using Scripts.UI;
-using GameClient;
-using Assets.Scripts.Model;
 using Assets.Scripts.Common;
-using Assets.Scripts.Net;
 
 /// <summary>
 /// Guide step that highlights a hall-scene NPC chosen by Param[0] and forwards the tap to the

@@ -1,9 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Payshop;
-using Assets.Scripts.UI.Newbie;
 using UnityEngine;
 /// <summary>
 /// Guide step that highlights the pay shop reward confirm button and finishes when the shop reports

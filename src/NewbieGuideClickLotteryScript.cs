@@ -1,9 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Payshop;
-using Assets.Scripts.UI.Newbie;
 using UnityEngine;
 /// <summary>
 /// Guide step for a pay shop draw button, with the slot chosen by Param[0] and Param[1]; it ends

@@ -1,9 +1,5 @@
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
 using Assets.Scripts.Common;
-using Assets.Scripts.UI.Common;
 using UnityEngine;
-using Assets.Scripts.UI.Newbie;
 /// <summary>
 /// Waits for the message box confirm button, which may not exist yet when the step starts.
 /// </summary>

@@ -1,8 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Newbie;
 using UnityEngine;
 /// <summary>
 /// Opens the rating prompt with localized title and body; no click region or highlight is set.

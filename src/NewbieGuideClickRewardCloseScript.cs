@@ -1,8 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Newbie;
 using UnityEngine;
 /// <summary>
 /// Guide step for the task info close button, ending on the click.

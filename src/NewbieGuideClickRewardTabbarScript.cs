@@ -1,8 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Newbie;
 using UnityEngine;
 /// <summary>
 /// Guide step for a reward tab chosen by Param[0]; when Param[1] is 1, the click is also made at

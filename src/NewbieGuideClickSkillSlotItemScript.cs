@@ -1,8 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Newbie;
 using UnityEngine;
 /// <summary>
 /// Guide step for a leader skill slot, chosen by Param[0] cast to uint, ending on the click.

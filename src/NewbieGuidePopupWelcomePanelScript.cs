@@ -1,7 +1,5 @@
 using UnityEngine;
-using Logic;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
 
 public class NewbieGuidePopupWelcomePanelScript : NewbieGuideBaseScript
 {

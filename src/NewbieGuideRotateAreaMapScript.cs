@@ -1,6 +1,4 @@
-using Logic;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
 
 /// <summary>
 /// 参数0 -180~180 旋转角度

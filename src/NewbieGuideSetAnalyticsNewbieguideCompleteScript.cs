@@ -1,4 +1,3 @@
-using Assets.Scripts.GameSystem;
 
 public class NewbieGuideSetAnalyticsNewbieguideCompleteScript : NewbieGuideBaseScript 
 {

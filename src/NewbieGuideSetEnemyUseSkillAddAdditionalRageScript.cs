@@ -1,4 +1,3 @@
-using Logic;
 using Assets.Scripts.Common;
 
 public class NewbieGuideSetEnemyUseSkillAddAdditionalRageScript : NewbieGuideBaseScript

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ProtoTable;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// The step completes whether or not the arrow was shown; the arrow only appears in the NORMAL hall

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ProtoTable;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// This step always reports an error and never completes.

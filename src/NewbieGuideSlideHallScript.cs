@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// Param[0] is the slide direction code, Param[1] the number of slides needed, and Param[2] the

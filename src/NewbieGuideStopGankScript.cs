@@ -1,7 +1,5 @@
 using UnityEngine;
-using ProtoTable;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 public class NewbieGuideStopGankScript : NewbieGuideBaseScript
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// With bStopGame 0 the game keeps running: clicks pass through and the step ends by itself.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// Param[0] to Param[2] locate the skill button and Param[3] is the seconds after a WIN before

@@ -1,7 +1,5 @@
 using Assets.Scripts.Common;
 using UnityEngine;
-using DataCenter;
-using ProtoTable;
 
 public class NewbieGuideUseSummonBeastScript : NewbieGuideBaseScript
 {

@@ -113,7 +113,7 @@ public class UIAvatarShoppingCart : UIBaseControl
         {
             MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(
            Localization.instance.Get("ConfirmDiamondConsume", m_confirmPrice),
-           UIMessageBox.Type.CANCEL_CONFIRM,
+           UIMessageBox.Type.OKCancel,
            new UIMessageBox.ConfirmDelegate(ConfirmDiamondConsumeHandler),
            null,
            null,

@@ -122,7 +122,7 @@ public class UIBackPackSellItemControl : UIBaseControl
     void ConfirmHandle(GameObject go)
     {
         // Selling waits for a yes/no confirmation; the request is sent from ConfirmSellHandle.
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("SellItemConfirm", mOwnCnt,  mBaseItem.name), UIMessageBox.Type.YESNO, ConfirmSellHandle);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("SellItemConfirm", mOwnCnt,  mBaseItem.name), UIMessageBox.Type.OKCancel, ConfirmSellHandle);
     }
 
     // 取消出售

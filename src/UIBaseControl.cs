@@ -11,6 +11,7 @@ public class UIBaseControl : MonoBehaviour
     private bool mPreInitialized;
     private bool mInitialized;
     private bool mControlEnabled;
+    private UINotificationHandler mNotificationHandler = new UINotificationHandler();
 
     public bool controlEnabled
     {
@@ -86,5 +87,82 @@ public class UIBaseControl : MonoBehaviour
     /// </summary>
     public virtual void OnDestroy()
     {
+    }
+
+    /// <summary>Shows a panel of this control and initialises it for the show.</summary>
+    protected void SwitchPanel(UIBasePanel panel)
+    {
+        SwitchPanel(panel, true);
+    }
+
+    /// <summary>Shows (and initialises) or hides a panel of this control.</summary>
+    protected void SwitchPanel(UIBasePanel panel, bool show)
+    {
+        if (panel == null)
+        {
+            return;
+        }
+        panel.gameObject.SetActive(show);
+        if (show)
+        {
+            panel.Initialize();
+        }
+    }
+
+    /// <summary>The back key while the control is shown; controls that close on it override this.</summary>
+    public virtual void OnBack()
+    {
+    }
+
+    /// <summary>Shows the control's current data again; controls that show data override this.</summary>
+    public virtual void Refresh()
+    {
+    }
+
+    /// <summary>A call whose arguments only the control knows (see the override).</summary>
+    public virtual void CustomMethod(params object[] args)
+    {
+    }
+
+    /// <summary>Unity's per-frame message; controls that animate or count down override it.</summary>
+    protected virtual void Update()
+    {
+    }
+
+    /// <summary>Has handler called when the notification name is sent to this control.</summary>
+    protected void RegisterNotification(string name, UINotificationHandler.NotificationDelgate handler)
+    {
+        mNotificationHandler.Register(name, handler);
+    }
+
+    /// <summary>Sends this control the notification name with its arguments.</summary>
+    public void SendNotification(string name, params object[] args)
+    {
+        mNotificationHandler.Send(name, args);
+    }
+
+    /// <summary>
+    /// Loads a panel of this control from its prefab under the control, hidden and
+    /// pre-initialised; SwitchPanel shows it.
+    /// </summary>
+    protected void RegisterPanel<T>(ref T panel, string prefabPath) where T : UIBasePanel
+    {
+        int prefabId = Assets.Scripts.Common.MonoSingleton<UIResourcesPool>.GetInstance().AddPrefab(prefabPath);
+        GameObject go = Assets.Scripts.Common.MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(prefabId, transform);
+        panel = go.GetComponent<T>();
+        go.SetActive(false);
+        panel.PreInitialize();
+    }
+
+    /// <summary>Disposes and destroys a panel loaded by RegisterPanel, and clears the field.</summary>
+    protected void UnRegisterPanel<T>(ref T panel) where T : UIBasePanel
+    {
+        if (panel == null)
+        {
+            return;
+        }
+        panel.Dispose();
+        Object.Destroy(panel.gameObject);
+        panel = null;
     }
 }

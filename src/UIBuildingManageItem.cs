@@ -117,15 +117,15 @@ public class UIBuildingManageItem : MonoBehaviour
                         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_SOTRAGE_UPGRADE_SUCCESS", info.level));
                         break;
 
-                    case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_LIBRARY:
+                    case FAMILY_BUILD_TYPE_INDEX.FAMILY_LIBRARY:
                         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_LIBRARY_UPGRADE_SUCCESS", info.level));
                         break;
 
-                    case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_WING:
+                    case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL:
                         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_WINGHALL_UPGRADE_SUCCESS", info.level));
                         break;
 
-                    case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_FACTORY:
+                    case FAMILY_BUILD_TYPE_INDEX.PROCESSING_FACTORY:
                         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_FACTORY_UPGRADE_SUCCESS", info.level));
                         break;
 
@@ -152,16 +152,16 @@ public class UIBuildingManageItem : MonoBehaviour
             case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_STORE:
                 MonoSingleton<UIFamilyManager>.GetInstance().familyStoreControl.controlEnabled = true;
                 break;
-            case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_LIBRARY:
+            case FAMILY_BUILD_TYPE_INDEX.FAMILY_LIBRARY:
                 MonoSingleton<UIFamilyManager>.GetInstance().familyLibraryControl.controlEnabled = true;
                 break;
-            case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_WING:
+            case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL:
                 if (CheckFamilyMoney())
                 {
                     MonoSingleton<UIFamilyManager>.GetInstance().familyWingItemFusionControl.controlEnabled = true;
                 }
                 break;
-            case FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_FACTORY:
+            case FAMILY_BUILD_TYPE_INDEX.PROCESSING_FACTORY:
                 if (CheckFamilyMoney())
                 {
                     MonoSingleton<UIFamilyManager>.GetInstance().familyProcessingFactoryControl.controlEnabled = true;

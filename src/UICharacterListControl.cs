@@ -672,14 +672,14 @@ public class UICharacterListControl : UIBaseControl
 					{
 						matrixType.dwUnlockParam,
 						StringHelper.BytesToString(matrixType.szName)
-					}), UIMessageBox.Type.MESSAGEBOX_OKCANCEL, new UIMessageBox.ConfirmDelegate(this.ConfirmUnlockHandler), null, null, null);
+					}), UIMessageBox.Type.OKCancel, new UIMessageBox.ConfirmDelegate(this.ConfirmUnlockHandler), null, null, null);
                     return;
                 case 3:
                     MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("DeployStateUnlockTip2", new object[]
 					{
 						matrixType.dwUnlockParam,
 						StringHelper.BytesToString(matrixType.szName)
-					}), UIMessageBox.Type.MESSAGEBOX_OKCANCEL, new UIMessageBox.ConfirmDelegate(this.ConfirmUnlockHandler), null, null, null);
+					}), UIMessageBox.Type.OKCancel, new UIMessageBox.ConfirmDelegate(this.ConfirmUnlockHandler), null, null, null);
                     return;
                 case 4:
                     break;

@@ -1,6 +1,5 @@
 using Assets.Scripts.Common;
 using Deploy;
-using ProtoTable;
 using System.Collections.Generic;
 using UnityEngine;
 

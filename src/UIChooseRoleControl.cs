@@ -186,7 +186,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
         //此处发送进入新手副本请求
         MonoSingleton<DungeonMgr>.GetInstance().EnterDungeon(
             (ushort)Singleton<NewbieGuideDataManager>.GetInstance().GetRoleInitDataConf().dwDungeonID
-            , DungeonEnterType.DET_Normal);
+            , DungeonEnterType.NORMAL);
     }
 
     //角色登陆服务器
@@ -580,7 +580,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
         else
         {
             MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("DeleteRoleConfirm"),
-                UIMessageBox.Type.Confirm, DelectCurrentRole);
+                UIMessageBox.Type.OKCancel, DelectCurrentRole);
         }
     }
 

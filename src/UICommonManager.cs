@@ -12,6 +12,12 @@ public class UICommonManager : UIManager<UICommonManager>
     public UIScreenLockControl mScreenLockControl;
     public UIStatusTipsControl mStatusTipsControl;
     public UIHallRankFriendDetailPanel mHallRankFriendDetailPanel;
+    public UINoticeBoxControl mNoticeBoxControl;
+    public UIGameUpdateControl mGameUpdateControl;
+    public UICommonRuleControl mCommonRuleControl;
+    public UIBubbleTipsControl mBubbleTipsControl;
+    public UIPressTipControl mPressTipControl;
+    public UIItemTipsControl mItemTipsControl;
 
     public UIMessageBoxControl messageBoxControl
     {
@@ -70,6 +76,78 @@ public class UICommonManager : UIManager<UICommonManager>
                 RegisterControl(ref mHallRankFriendDetailPanel, "UIPrefabs/Friend/UIHallRankFriendDetailPanel");
             }
             return mHallRankFriendDetailPanel;
+        }
+    }
+
+    public UINoticeBoxControl noticeBoxControl
+    {
+        get
+        {
+            if (mNoticeBoxControl == null)
+            {
+                RegisterControl(ref mNoticeBoxControl, "UIPrefabs/Common/UINoticeBoxControl");
+            }
+            return mNoticeBoxControl;
+        }
+    }
+
+    public UIGameUpdateControl gameUpdateControl
+    {
+        get
+        {
+            if (mGameUpdateControl == null)
+            {
+                RegisterControl(ref mGameUpdateControl, "UIPrefabs/Common/UIGameUpdateControl");
+            }
+            return mGameUpdateControl;
+        }
+    }
+
+    public UICommonRuleControl commonRuleControl
+    {
+        get
+        {
+            if (mCommonRuleControl == null)
+            {
+                RegisterControl(ref mCommonRuleControl, "UIPrefabs/Common/UICommonRuleControl");
+            }
+            return mCommonRuleControl;
+        }
+    }
+
+    public UIBubbleTipsControl bubbleTipsControl
+    {
+        get
+        {
+            if (mBubbleTipsControl == null)
+            {
+                RegisterControl(ref mBubbleTipsControl, "UIPrefabs/Common/UIBubbleTipsControl");
+            }
+            return mBubbleTipsControl;
+        }
+    }
+
+    public UIPressTipControl pressTipControl
+    {
+        get
+        {
+            if (mPressTipControl == null)
+            {
+                RegisterControl(ref mPressTipControl, "UIPrefabs/Common/UIPressTipControl");
+            }
+            return mPressTipControl;
+        }
+    }
+
+    public UIItemTipsControl itemTipsControl
+    {
+        get
+        {
+            if (mItemTipsControl == null)
+            {
+                RegisterControl(ref mItemTipsControl, "UIPrefabs/Common/UIItemTipsControl");
+            }
+            return mItemTipsControl;
         }
     }
 }

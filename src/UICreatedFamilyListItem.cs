@@ -1,6 +1,4 @@
-using JetBrains.Annotations;
 using Assets.Scripts.Common;
-using ProtoBuf;
 using UnityEngine;
 
 /// <summary>
@@ -71,17 +69,17 @@ public class UICreatedFamilyListItem : ScrollViewAdapterItemBase
 
         switch ((PkgCS.FAMILY_CAN_APPLY_STATE)item.applyState)
         {
-            case PkgCS.FAMILY_CAN_APPLY_STATE.CAN_APPLY:
+            case PkgCS.FAMILY_CAN_APPLY_STATE.FAMILY_CAN_APPLY_STATE_INVALID:
                 ApplyButton.gameObject.SetActive(true);
                 CheckButton.gameObject.SetActive(true);
                 break;
-            case PkgCS.FAMILY_CAN_APPLY_STATE.APPLYED:
+            case PkgCS.FAMILY_CAN_APPLY_STATE.FAMILY_CAN_APPLY_STATE_APPLY:
                 applyStatus.gameObject.SetActive(true);
                 applyStatus.text = Localization.instance.Get("FAMILY_APPLYED");
                 applyStatusTime.text = StringHelper.GetFormatEndTime(familyInfo.outTimeSec);
                 timerEnable = true;
                 break;
-            case PkgCS.FAMILY_CAN_APPLY_STATE.BE_REJECTED:
+            case PkgCS.FAMILY_CAN_APPLY_STATE.FAMILY_CAN_APPLY_STATE_REJECT:
                 applyStatus.gameObject.SetActive(true);
                 applyStatus.text = Localization.instance.Get("FAMILY_REJECTED");
                 applyStatusTime.text = StringHelper.GetFormatEndTime(familyInfo.outTimeSec);
@@ -90,8 +88,8 @@ public class UICreatedFamilyListItem : ScrollViewAdapterItemBase
             case PkgCS.FAMILY_CAN_APPLY_STATE.BE_INVITED:
                 // beInvited is true only when the player is already a full member of some clan;
                 // the apply button then shows but explains that the player cannot apply.
-                beInvited = Singleton<FamilyManager>.GetInstance().status == PkgCS.FAMILY_STATUS_TYPE.FAMILY_STATUS_TYPE_MEMBER &&
-                    Singleton<FamilyManager>.GetInstance().belongInfo.memberState == (int)PkgCS.FAMILY_JOIN_STATE.FAMILY_JOIN_STATE_MEMBER;
+                beInvited = Singleton<FamilyManager>.GetInstance().status == PkgCS.FAMILY_STATUS_TYPE.FAMILY_STATUS_FULFILLED &&
+                    Singleton<FamilyManager>.GetInstance().belongInfo.memberState == (int)PkgCS.family_member_state.FAMILY_MEMBER_STATE_MEMBER;
                 ApplyButton.gameObject.SetActive(beInvited);
 
                 // A non-full member whose own clan matches this row gets a "current family" label

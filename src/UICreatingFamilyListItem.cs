@@ -73,7 +73,7 @@ public class UICreatingFamilyListItem : ScrollViewAdapterItemBase
     private void OnOkButtonClick(GameObject obj)
     {
         string stepStr = Localization.instance.Get("CREATE_FAMILY_SIGN", new object[] { creatingInfo.ownerRoleName, creatingInfo.familyName });
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(stepStr, UIMessageBox.Type.OKCANCLE, ApplyOKHandler);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(stepStr, UIMessageBox.Type.OKCancel, ApplyOKHandler);
     }
 
     private void ApplyOKHandler(UIMessageBox mb)

@@ -157,7 +157,7 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 		}
 		else
 		{
-			MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("FWING_UPGRADE_USE_DIAMOND2"), UIMessageBox.Type.OKCancle, new UIMessageBox.ConfirmDelegate(this.ConfirmUseDiamondBuyItem));
+			MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("FWING_UPGRADE_USE_DIAMOND2"), UIMessageBox.Type.OKCancel, new UIMessageBox.ConfirmDelegate(this.ConfirmUseDiamondBuyItem));
 		}
 	}
 

@@ -86,7 +86,7 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
             // A part has no stats of its own, so the stats shown are those of the equipment it
             // builds. If no config is found, the labels and icon position keep their previous
             // values.
-            PkgData.EquipDetailConf conf = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID(shopItem.baseShopGoods.id);
+            PkgData.EquipDetailConf conf = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)shopItem.baseShopGoods.id);
             if (null != conf)
             {
                 propertyLabel.text = GetEquipmentPropertyDesc(BaseGoodsUtil.CreateEquipment(conf.wID));

@@ -16,7 +16,7 @@ public class UIFamilyBuildingRestRoomInfo : UIFamilyBuildingBaseInfo
 	protected override void Awake()
 	{
 		base.Awake();
-		buildType = FAMILY_BUILD_TYPE_INDEX.REST_ROOM;
+		buildType = FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_HOUSE;
 	}
 
 	public override void RefreshContent(FamilyBuildBaseInfo buidingBaseInfo)

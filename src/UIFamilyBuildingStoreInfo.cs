@@ -12,7 +12,7 @@ public class UIFamilyBuildingStoreInfo : UIFamilyBuildingBaseInfo
         base.Awake();
         // Sets the building type before the first refresh, since the lookup below and every later
         // refresh key on it.
-        buildType = FAMILY_BUILD_TYPE_INDEX.E_FAMILY_BUILD_STORE;
+        buildType = FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_STORE;
 
         FamilyBuildBaseInfo bBaseInfo = FamilyMapManager.GetInstance().GetBuildingInfo(buildType);
 

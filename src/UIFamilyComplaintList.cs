@@ -2,10 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
 using Assets.Scripts;
-using ProtoTable;
-using Mvc;
 
 /// <summary>
 /// Pooled, virtualised list of guild complaints; only enough rows for the visible area are kept,

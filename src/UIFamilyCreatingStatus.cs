@@ -77,7 +77,7 @@ public class UIFamilyCreatingStatus : MonoBehaviour
 
     void OnCancelButtonClick(GameObject obj)
     {
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("CREATE_FAMILY_CANCEL"), UIMessageBox.Type.Cancel_Confirm, ConfirmCancel);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("CREATE_FAMILY_CANCEL"), UIMessageBox.Type.OKCancel, ConfirmCancel);
     }
 
     void ConfirmCancel(UIMessageBox mb)

@@ -5,7 +5,7 @@ public class UIFamilyLibraryBaseInfo : UIFamilyBuildingBaseInfo
     {
         base.Awake();
         // Set after base.Awake, so base Awake runs before buildType has this value.
-        buildType = PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_TYPE_LIBRARY;
+        buildType = PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_LIBRARY;
     }
 
     public void Show()

@@ -774,7 +774,7 @@ public class UIFamilyMapMainControl : UIBaseControl
     {
         // The dialog is modal. The joystick is turned off until ComfirmNotice gives control back
         // to the main screen.
-        UINoticeBox mbx = MonoSingleton<UICommonManager>.GetInstance().noticeBoxControl.ShowMessage(3, null, null, "LoadingBg/family2", null, ComfirmNotice, null, null);
+        UINoticeBox mbx = MonoSingleton<UICommonManager>.GetInstance().noticeBoxControl.ShowMessage((CommonBoxPriority)3, null, null, "LoadingBg/family2", null, ComfirmNotice, null, null);
         MonoSingleton<UIFamilyManager>.GetInstance().EnableJoyStick(false);
     }
 

@@ -173,7 +173,7 @@ public class UIFamilyMemberInfo : MonoBehaviour {
         }
 		
 		string messageBoxStr = Localization.instance.Get(tip, mInfo.roleName);
-	    MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(messageBoxStr, UIMessageBox.Type.MESSAGE_BOX_TYPE_NORMAL, OkShutUpMessage);
+	    MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(messageBoxStr, UIMessageBox.Type.OKCancel, OkShutUpMessage);
     }
 
 	void OkShutUpMessage(UIMessageBox mb)
@@ -213,7 +213,7 @@ public class UIFamilyMemberInfo : MonoBehaviour {
         }
 
         string messageBoxStr = Localization.instance.Get("FAMILY_BOSS_TRANS_CONFIRM", mInfo.roleName);
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(messageBoxStr, UIMessageBox.Type.MESSAGE_BOX_TYPE_NORMAL, OkBossTransMessage);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(messageBoxStr, UIMessageBox.Type.OKCancel, OkBossTransMessage);
     }
 
     void OkBossTransMessage(UIMessageBox mb)
@@ -249,7 +249,7 @@ public class UIFamilyMemberInfo : MonoBehaviour {
         }
 
         string messageBoxStr = Localization.instance.Get("FAMILY_REMOVE_CONFIRM", mInfo.roleName);
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(messageBoxStr, UIMessageBox.Type.MESSAGE_BOX_TYPE_NORMAL, OkRemoveMessage);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(messageBoxStr, UIMessageBox.Type.OKCancel, OkRemoveMessage);
     }
 
     void OkRemoveMessage(UIMessageBox mb)

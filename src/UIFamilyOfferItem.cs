@@ -1,7 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.Common.Runtime;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.UI;
 
 public class UIFamilyOfferItem : MonoBehaviour
 {

@@ -16,8 +16,8 @@ public class UIFamilyRestRoomInfoListItem : MonoBehaviour
             return;
         }
         // The house level is used both for the family level it needs and for its upkeep data.
-        uint needFamilyLevel = Singleton<FamilyConstDataManager>.GetInstance().GetUpNeedFamilyLevelByBuildLevel(houseData.dwLevel, (int)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_TYPE_HOUSE);
-        PkgData.FamilyBuildUpgradeData maintainMoney = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((int)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_TYPE_HOUSE, houseData.dwLevel);
+        uint needFamilyLevel = Singleton<FamilyConstDataManager>.GetInstance().GetUpNeedFamilyLevelByBuildLevel(houseData.dwLevel, (int)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_HOUSE);
+        PkgData.FamilyBuildUpgradeData maintainMoney = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((int)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_HOUSE, houseData.dwLevel);
         // Without upkeep data the labels keep their previous text, including the level fields.
         if (null == maintainMoney)
         {

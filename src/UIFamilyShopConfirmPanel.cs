@@ -397,7 +397,7 @@ public class UIFamilyShopConfirmPanel : MonoBehaviour
         if (Singleton<FamilyManager>.GetInstance().myfamilyBriefInfo.familyMoney >= 0)
         {
             // Both modes confirm through ConfirmItem, which raises ConfirmEvent with the quantity.
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(promp, UIMessageBox.Type.OK_CANCEL, ConfirmItem);
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(promp, UIMessageBox.Type.OKCancel, ConfirmItem);
         }
         else
         {
@@ -419,13 +419,13 @@ public class UIFamilyShopConfirmPanel : MonoBehaviour
         {
             uint maintain = Singleton<FamilyManager>.GetInstance().ComputePutOnGetMaitainMoney(shopItem.baseShopGoods.id, mCurBuyNum);
             string promp = string.Format(Localization.instance.Get("FAMILY_PUT_ON_HELP_GONG"), shopItem.baseShopGoods.name, mCurBuyNum, paybackBoon, maintain);
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(promp, UIMessageBox.Type.OK_CANCEL, ConfirmItem);
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(promp, UIMessageBox.Type.OKCancel, ConfirmItem);
         }
         else
         {
             uint maintain = Singleton<FamilyManager>.GetInstance().ComputePutOnGetBuildPower(shopItem.baseShopGoods.id, mCurBuyNum);
             string promp = string.Format(Localization.instance.Get("FAMILY_PUT_ON_HELP_GONG_2"), shopItem.baseShopGoods.name, mCurBuyNum, paybackBoon, maintain);
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(promp, UIMessageBox.Type.OK_CANCEL, ConfirmItem);
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(promp, UIMessageBox.Type.OKCancel, ConfirmItem);
         }
     }
     private void AddNumHandler(GameObject go)

@@ -1,15 +1,7 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.ResourceManager;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Tabbar;
-using Assets.Scripts.UI.UIFamily;
-using Assets.Scripts.UI.Window;
-using Assets.Scripts.UI.Window.UIMessageBox;
 using PkgCS;
 using System;
 using UnityEngine;
-using Assets.Scripts.Boot;
 
 /// <summary>
 /// Screen for the guild shop; tab 0 is the normal shop, and tab 1 is the auction, which is only

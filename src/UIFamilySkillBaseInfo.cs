@@ -298,7 +298,7 @@ public class UIFamilySkillBaseInfo : MonoBehaviour
         }
 
         string content = UIBuildingManageControl.GetConstructConfirmContent(nextLevelData.dwUpNeedBP, nextLevelData.dwUpNeedTime, nextLevelData.dwUpNeedMoney);
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(content, UIMessageBox.Type.OK_CANCEL, OkUpgrade);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(content, UIMessageBox.Type.OKCancel, OkUpgrade);
 
     }
 

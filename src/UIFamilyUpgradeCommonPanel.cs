@@ -261,7 +261,7 @@ public class UIFamilyUpgradeCommonPanel : MonoBehaviour
         {
             content = UIBuildingManageControl.GetConstructConfirmContent(_nextLevelData.dwUpNeedBP, _nextLevelData.dwUpNeedTime, _nextLevelData.dwUpNeedMoney);            
         }
-        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(content, UIMessageBox.Type.OkCancel, OkUpgrade);
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(content, UIMessageBox.Type.OKCancel, OkUpgrade);
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ public class UIFamilyUpgradeCommonPanel : MonoBehaviour
     /// </summary>
     protected bool CheckBuildSpecialUpgradeCondition(FamilyBuildBaseInfo buildbaseInfo)
     {
-        if (buildbaseInfo.type == (int)PkgCS.FAMILY_BUILD_TYPE_INDEX.LIBRARY)
+        if (buildbaseInfo.type == (int)PkgCS.FAMILY_BUILD_TYPE_INDEX.FAMILY_LIBRARY)
         {
             if (Singleton<FamilyLibraryManager>.GetInstance().CheckSkillUpgradeStatus())
             {
@@ -310,7 +310,7 @@ public class UIFamilyUpgradeCommonPanel : MonoBehaviour
             {
                 content = Localization.instance.Get("FamilyCancelConstructBuilding");
             }
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(content, UIMessageBox.Type.OkCancel, OkCancel);
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(content, UIMessageBox.Type.OKCancel, OkCancel);
         }
         else
         {

@@ -18,7 +18,7 @@ public class UIFamilyWingItemFusionBaseInfo : UIFamilyBuildingBaseInfo
 
         // Fixes this base-info panel to the wing fusion building; it runs after base.Awake, which
         // may rely on buildType having a default.
-        buildType = FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_WINGSDAN;
+        buildType = FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL;
 
         buildingUsingLock = false;
     }

@@ -38,7 +38,7 @@ public class UIFamilyWingItemFusionHelpBox : MonoBehaviour {
 
         WingsHallData[] wingItemFusionBaseArray = MonoSingleton<FamilyWingItemFusionMgr>.GetInstance().GetWingItemFusionBaseArr();
 
-        ListView<FamilyBuildUpgradeData> listAllBaseBuild = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeDataList((UInt32)FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_WINGSDAN);
+        ListView<FamilyBuildUpgradeData> listAllBaseBuild = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeDataList((UInt32)FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
 
         //移除旧的列表
         while (helpListGrid.transform.childCount > 0)

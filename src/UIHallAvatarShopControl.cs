@@ -203,7 +203,7 @@ public class UIHallAvatarShopControl : UIBaseControl
         else
         {
             m_IsSave = false;
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("AvatarNoSaveAndQuit"), UIMessageBox.Type.CANCEL_CONFIRM, Back);
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("AvatarNoSaveAndQuit"), UIMessageBox.Type.OKCancel, Back);
         }
     }
 

@@ -637,7 +637,7 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 					{	//引导购买钻石;
 						MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(
 							errorTips,
-							UIMessageBox.Type.OK_CANCEL,
+							UIMessageBox.Type.OKCancel,
 							new UIMessageBox.ConfirmDelegate(ConfirmDiamondHanler));
 					}
 					break;
@@ -645,7 +645,7 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 					{	//引导购买金币;
 						MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(
 							errorTips,
-							UIMessageBox.Type.OK_CANCEL,
+							UIMessageBox.Type.OKCancel,
 							new UIMessageBox.ConfirmDelegate(ConfirmMoneyHanler));
 					}
 					break;

@@ -30,13 +30,39 @@ public class UIMessageBoxControl : UIBaseControl
 
     public UIMessageBox ShowMessage(string text, UIMessageBox.ConfirmDelegate confirm, UIMessageBox.CancelDelegate cancel)
     {
+        // A box with a cancel delegate asks a question; one without only has its OK button.
+        return ShowMessage(text, cancel != null ? UIMessageBox.Type.OKCancel : UIMessageBox.Type.OK, confirm, cancel, null, null, null);
+    }
+
+    /// <summary>A box of the given type; param comes back as the box's delegateParam.</summary>
+    public UIMessageBox ShowMessage(string text, UIMessageBox.Type type, UIMessageBox.ConfirmDelegate confirm, object param)
+    {
+        return ShowMessage(text, type, confirm, null, param, null, null);
+    }
+
+    /// <summary>
+    /// A box of the given type; param comes back as the box's delegateParam, and confirmText /
+    /// cancelText (when given) replace the button texts.
+    /// </summary>
+    public UIMessageBox ShowMessage(string text, UIMessageBox.Type type, UIMessageBox.ConfirmDelegate confirm, UIMessageBox.CancelDelegate cancel = null, object param = null, string confirmText = null, string cancelText = null)
+    {
         controlEnabled = true;
         GameObject go = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mMessageBoxPrefabID, transform);
         go.transform.SetAsLastSibling();
         UIMessageBox box = go.GetComponent<UIMessageBox>();
-        box.Show(text, confirm, cancel);
+        box.Show(text, type, confirm, cancel, param, confirmText, cancelText);
         mBoxes.Add(box);
         return box;
+    }
+
+    /// <summary>The OK button of the top box, for the newbie guide to point at; null when no box is open.</summary>
+    public GameObject GetNewbieGuideConfirmGameObject()
+    {
+        if (mBoxes.Count == 0)
+        {
+            return null;
+        }
+        return mBoxes[mBoxes.Count - 1].confirmButton;
     }
 
     public void RemoveBox(UIMessageBox box)

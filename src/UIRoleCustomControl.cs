@@ -143,7 +143,7 @@ public class UIRoleCustomControl : UIBaseControl
 
     public void RefreshData(Character character, Avatar avatar)
     {
-        avtCustomPanel.RefreshData(character, avatar);
+        avtCustomPanel.RefreshData(character, avatar, true);
 
         mAvatar = avatar;
         mCharacter = character;
@@ -169,7 +169,7 @@ public class UIRoleCustomControl : UIBaseControl
     {
         // Coming from role selection, confirm only returns to that view instead of creating a
         // role.
-        if (MonoSingleton<ChooseRoleManager>.GetInstance().lastViewType == ChooseRoleManager.ViewType.SelectRole)
+        if (MonoSingleton<ChooseRoleManager>.GetInstance().lastViewType == ChooseRoleManager.ViewType.Choose)
         {
 				if (onConfirm != null)
 				{
@@ -205,7 +205,7 @@ public class UIRoleCustomControl : UIBaseControl
             mLastUserInputName = StringHelper.FilterString(nameInput.value);
             nameInput.value = mLastUserInputName;
 
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("CreateRoleConfirm", mLastUserInputName), UIMessageBox.Type.MB_YESANDNO, CreateRole);
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("CreateRoleConfirm", mLastUserInputName), UIMessageBox.Type.OKCancel, CreateRole);
         }
     }
 

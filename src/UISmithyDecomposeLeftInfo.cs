@@ -25,7 +25,7 @@ public class UISmithyDecomposeLeftInfo : MonoBehaviour
 	
 	void ConfirmClickHandler(GameObject go)
 	{
-		MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("IsSureDeCompose"), UIMessageBox.Type.OKCANCEL, ComfirmHandler);
+		MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("IsSureDeCompose"), UIMessageBox.Type.OKCancel, ComfirmHandler);
 	}
 	
 	/// <summary>

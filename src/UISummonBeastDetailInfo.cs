@@ -96,7 +96,7 @@ public class UISummonBeastDetailInfo : UISummonBeastBaseInfo {
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.FAMILY, string.Empty, false);
 
-        PkgCS.CSPKG req = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CS_CMD_SUMMON_BEAST_EQUIP_REQ);
+        PkgCS.CSPKG req = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_SUMMON_BEAST_EQUIP_REQ);
         // If the packet or its body cannot be built, nothing is sent and the lock taken above is
         // not released here.
         if (req != null)

@@ -47,4 +47,13 @@ public class UITools
     {
         return (ulong)((long)HeartBeat.Instance.CurrentServerSec + offsetSeconds);
     }
+
+    /// <summary>The border of a sigil (rune) by its rank ("RuneBorder_&lt;rank&gt;").</summary>
+    public static void FormartRuneBorder(UISprite border, byte rank)
+    {
+        if (border != null)
+        {
+            border.spriteName = "RuneBorder_" + rank;
+        }
+    }
 }

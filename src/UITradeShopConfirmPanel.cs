@@ -142,8 +142,8 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 			int num = this.currencyTypeLabel.Length;
 			for (int i = 0; i < num; i++)
 			{
-				// Currency icons are indexed from MONEY_TYPE_COIN. Example: the type right after
-				// coin selects icon 1.
+				// Currency icons are indexed from MONEY_TYPE_MONEY. Example: the type right after
+				// money selects icon 1.
 				if (i == (int)(shopItem.currencyType - MONEY_TYPE_MACRO.MONEY_TYPE_MONEY))
 				{
 					this.currencyTypeLabel[i].SetActive(true);
@@ -191,7 +191,7 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 			MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("ConfirmDiamondConsume", new object[]
 			{
 				this.m_confirmPrice
-			}), UIMessageBox.Type.TwoButton, new UIMessageBox.ConfirmDelegate(this.ConfirmDiamondConsumeHandler), null, null, Localization.instance.Get("MESSAGE_BOX_CONFIRM"), Localization.instance.Get("MESSAGE_BOX_CANCEL"));
+			}), UIMessageBox.Type.OKCancel, new UIMessageBox.ConfirmDelegate(this.ConfirmDiamondConsumeHandler), null, null, Localization.instance.Get("MESSAGE_BOX_CONFIRM"), Localization.instance.Get("MESSAGE_BOX_CANCEL"));
 		}
 		else
 		{

@@ -29,6 +29,15 @@ public static class ssProtocolUtility
             case CSCMDID.CMD_ROLE_LOGIN_REQ:
                 msg.stBody.stCSPlayerRoleLoginReq = new CSPlayerRoleLoginReq();
                 break;
+            case CSCMDID.CSCMD_SUMMON_BEAST_EQUIP_REQ:
+                msg.stBody.stCSSummonBeastEquipReq = new CSSummonBeastEquipReq();
+                break;
+            case CSCMDID.CSCMD_SUMMON_BEAST_MIX_REQ:
+                msg.stBody.stCSSummonBeastMixReq = new CSSummonBeastMixReq();
+                break;
+            case CSCMDID.kCSDoRobSummonBeastChipReq:
+                msg.stBody.stCSDoRobSummonBeastChipReq = new CSDoRobSummonBeastChipReq();
+                break;
             case CSCMDID.CSCMD_JUEXING_REQ:
                 msg.stBody.stCSJuexingReq = new CSJuexingReq();
                 break;

@@ -8,6 +8,9 @@ namespace Assets.Scripts.Common
     /// </summary>
     public class UIManager<T> : MonoSingleton<T> where T : UIManager<T>
     {
+        /// <summary>The camera that draws this UI.</summary>
+        public Camera uiCamera;
+
         protected override void Awake()
         {
             base.Awake();

@@ -5,7 +5,7 @@ namespace PkgCS
     /// names (CSCMDC104 to CSCMDC109); the others are numbered from 1001. Callers compare dwCmd with
     /// (ushort) casts, so every value stays below 65536, and none meets the bare numbers that
     /// callers compare dwCmd with (603, 660, 731, 742, 757, 792, 905, 943, 981, 2339), except the
-    /// replies given those numbers on purpose (660, 731, 757).
+    /// replies given those numbers on purpose (660, 731, 757, 943).
     /// </summary>
     public enum CSCMDID
     {
@@ -44,7 +44,6 @@ namespace PkgCS
         CSCMD_ITEM_USE_REQ = 1027,
         CSCMD_OPEN_TREASURE_CHEST_REQ = 1028,
         CSCMD_SUMMON_BEAST_EQUIP_REQ = 1029,
-        CSCMD_SUMMON_BEAST_EQUIP_RES = 1030,
         CSCMD_SUMMON_BEAST_MIX_REQ = 1031,
         CSCMD_SUMMON_BEAST_MIX_RES = 1032,
         CSCMD_TEAM_PVE_APPLY_JOIN_REQ = 1033,
@@ -109,7 +108,6 @@ namespace PkgCS
         CS_CMD_STOP_DANCE_NTF = 1092,
         CS_CMD_STOP_DANCE_REQ = 1093,
         CS_CMD_STOP_DANCE_RES = 1094,
-        CS_CMD_SUMMON_BEAST_EQUIP_REQ = 1095,
         CS_CMD_UPDATEPOS_NTF = 1096,
         CS_CMD_UPDATEPOS_REQ = 1097,
         CS_CMD_UPGRADE_FAMILY_BUILD_REQ = 1098,
@@ -181,6 +179,7 @@ namespace PkgCS
         // Replies whose numbers the callers compare dwCmd with
         CSCMD_DECOMPOSE_EQIUP_RES = 660,
         CSCMD_COMPOSE_EQUIP_RES = 731,
-        CSCMD_UPGRADE_EQUIP_RES = 757
+        CSCMD_UPGRADE_EQUIP_RES = 757,
+        CSCMD_SUMMON_BEAST_EQUIP_RES = 943
     }
 }

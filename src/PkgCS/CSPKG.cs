@@ -110,5 +110,15 @@ namespace PkgCS
         public CSMonthCardDetailReq stCSMonthCardDetailReq;
         public CSMonthCardDetailRes stCSMonthCardDetailRes;
         public CSMonthCardGetPresentReq stCSMonthCardGetPresentReq;
+        public CSMonthCardGetPresentRes stCSMonthCardGetPresentRes;
+
+        // Summon beasts: summon or level up, follow, raid for fragments
+        public CSSummonBeastEquipReq stCSSummonBeastEquipReq;
+        public CSSummonBeastEquipRes stCSSummonBeastEquipRes;
+        public CSSummonBeastMixReq stCSSummonBeastMixReq;
+        public CSSummonBeastMixRes stCSSummonBeastMixRes;
+        public CSRobSummonBeastChipInfoRes stCSRobSummonBeastChipInfoRes;
+        public CSDoRobSummonBeastChipReq stCSDoRobSummonBeastChipReq;
+        public CSDoRobSummonBeastChipRes stCSDoRobSummonBeastChipRes;
     }
 }

@@ -49,6 +49,14 @@ namespace PkgCS
         public uint dwId;
     }
 
+    /// <summary>CS_CMD_CS_MONTHCARD_GETPRESENT_RES: the card claimed and the iAwardNum awards given.</summary>
+    public class CSMonthCardGetPresentRes
+    {
+        public uint dwId;
+        public int iAwardNum;
+        public CommonRandomReward[] astAwardList;
+    }
+
     /// <summary>Pushed by the server when a card's state changes.</summary>
     public class CSMonthCardNtf
     {

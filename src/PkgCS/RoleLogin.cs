@@ -63,6 +63,8 @@ namespace PkgCS
     /// </summary>
     public class RoleAttrInfo
     {
+        /// <summary>The summon beast following this character (0: none).</summary>
+        public uint dwSummonBeastID;
     }
 
     /// <summary>Read by CharacterManager.InitTeammatesSkills; its members come with that code.</summary>
@@ -75,9 +77,17 @@ namespace PkgCS
         public CSSummonBeastInfo[] astInfo = new CSSummonBeastInfo[0];
     }
 
-    /// <summary>Read by SummonBeastManager.Refresh; its members come with that code.</summary>
+    /// <summary>
+    /// A summon beast the player owns: its level, the levels given for diamonds today, and today's
+    /// use of its active skill (uses, and when its cooldown ends in server seconds).
+    /// </summary>
     public class CSSummonBeastInfo
     {
+        public uint dwSummonBeastID;
+        public uint dwLevel;
+        public uint dwDiamondStrengthTime;
+        public uint dwSkillUseCount;
+        public ulong ullSkillCDEndTime;
     }
 
     /// <summary>Read by RuneMgr.InitPutOnRune; its members come with that code.</summary>

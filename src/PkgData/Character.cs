@@ -48,5 +48,10 @@ namespace PkgData
         /// <summary>UTF-8.</summary>
         public byte[] szCreateModelName;
         public RoleProfessionPhase[] astPhases = new RoleProfessionPhase[0];
+        /// <summary>The ratings shown on the create screen, 0-100.</summary>
+        public byte bAttack;
+        public byte bMagic;
+        public byte bHP;
+        public byte bSpeed;
     }
 }

@@ -21,7 +21,7 @@ namespace PkgData
     {
         public uint dwID;
         public ushort wType;
-        public uint[] Param;
+        public ushort[] Param;
         public byte bShowArrow;
         public byte bStopGame;
         public ushort wSpecialTip;

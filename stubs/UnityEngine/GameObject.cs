@@ -57,6 +57,12 @@ namespace UnityEngine
             get { return this; }
         }
 
+        /// <summary>The ParticleSystem on this object, or null (the engine's old shortcut).</summary>
+        public ParticleSystem particleSystem
+        {
+            get { return GetComponent<ParticleSystem>(); }
+        }
+
         public bool activeSelf
         {
             get { return m_ActiveSelf; }

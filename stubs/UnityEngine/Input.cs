@@ -10,6 +10,9 @@ namespace UnityEngine
         private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         private static bool s_MouseDown;
 
+        /// <summary>Whether more than one finger is taken at a time; only kept.</summary>
+        public static bool multiTouchEnabled = true;
+
         /// <summary>The pointer's screen position in pixels.</summary>
         public static Vector3 mousePosition { get; private set; }
 
