@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Assets.Scripts.Common;
 
@@ -63,10 +62,10 @@ public class ActivityManager : Singleton<ActivityManager>
         ssLogger.Log("[Activity] " + msg);
     }
 
-    /// <summary>Now, in seconds since 1970 (UTC).</summary>
+    /// <summary>Now on the server, in seconds since 1970 (UTC).</summary>
     public ulong Now()
     {
-        return (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        return HeartBeat.Instance.CurrentServerSec;
     }
 
     /// <summary>
@@ -131,5 +130,34 @@ public class ActivityManager : Singleton<ActivityManager>
                 finished[i].Key.logic.OnDoActFinish(finished[i].Value);
             }
         }
+    }
+
+    /// <summary>The picture notices the server gave after login, to show in the hall.</summary>
+    public List<string> picNoticeUrls = new List<string>();
+
+    /// <summary>Asks for the picture notices; once they arrive the session's notice counts as given.</summary>
+    public void ReqActivityPicNotice()
+    {
+        PkgCS.CSPKG msg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_ACTIVITY_PIC_NOTICE_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnActivityPicNoticeRes);
+    }
+
+    private void OnActivityPicNoticeRes(CSMsgResult result, PkgCS.CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || msg == null || msg.stHead.dwCmd != (uint)PkgCS.CSCMDID.CSCMD_ACTIVITY_PIC_NOTICE_RES
+            || msg.stBody.stCSActivityPicNoticeRes == null || msg.stBody.stCSActivityPicNoticeRes.iResult != 0)
+        {
+            return;
+        }
+        picNoticeUrls.Clear();
+        PkgCS.CSPicNotice[] notices = msg.stBody.stCSActivityPicNoticeRes.astNotice;
+        for (int i = 0; i < notices.Length; i++)
+        {
+            if (notices[i] != null)
+            {
+                picNoticeUrls.Add(StringHelper.BytesToString(notices[i].szPicUrl));
+            }
+        }
+        MonoSingleton<Boot>.GetInstance().hasShowNotice = true;
     }
 }

@@ -185,4 +185,31 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
         }
         return null;
     }
+
+    /// <summary>Asks which avatar items are on sale now; the answer updates showInShop.</summary>
+    public void RequestCS_ITEM_CFG_REQ()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_ITEM_CFG_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnItemCfgRes);
+    }
+
+    private void OnItemCfgRes(CSMsgResult result, CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || msg == null || msg.stHead.dwCmd != (uint)CSCMDID.CS_ITEM_CFG_RES
+            || msg.stBody.stCSItemCfgRes == null || msg.stBody.stCSItemCfgRes.iResult != 0)
+        {
+            return;
+        }
+        CSAvatarItemCfg[] items = msg.stBody.stCSItemCfgRes.astItem;
+        for (int i = 0; i < items.Length; i++)
+        {
+            for (int j = 0; items[i] != null && j < mItemList.Count; j++)
+            {
+                if (mItemList[j].itemId == items[i].dwItemID)
+                {
+                    mItemList[j].showInShop = (AvatarItemData.SellType)items[i].bShowInShop;
+                }
+            }
+        }
+    }
 }

@@ -41,4 +41,101 @@ public class BaseGoodsUtil
                 return null;
         }
     }
+
+    /// <summary>
+    /// The goods an award shows as, and how it is shown: gold as a currency goods, an item or an
+    /// equipment as itself, a hero as a goods of the hero's id and name, shown with the new-hero
+    /// animation. False (goods and type left as they were) for an award of no known type.
+    /// </summary>
+    public static bool TransformForEffect(ref BaseGoods goods, ref SpecialAwardDisplayType displayType, CommonRandomReward award)
+    {
+        if (award == null || award.stGoodsInfo == null)
+        {
+            return false;
+        }
+        CSGoodsInfo info = award.stGoodsInfo;
+        switch ((RandomRewardType)award.wType)
+        {
+            case RandomRewardType.RANDOM_REWARD_TYPE_MONEY:
+                BaseGoods money = new BaseGoods();
+                money.goodsType = BaseGoods.GoodsType.GOODS_CURRENCY;
+                money.num = info.dwMoney;
+                money.name = Localization.instance.Get("Money");
+                goods = money;
+                displayType = SpecialAwardDisplayType.Normal;
+                return true;
+            case RandomRewardType.RANDOM_REWARD_TYPE_ITEM:
+                if (info.stItem == null)
+                {
+                    return false;
+                }
+                goods = CreateBaseItem(info.stItem.dwId, info.stItem.dwNum);
+                displayType = SpecialAwardDisplayType.Normal;
+                return true;
+            case RandomRewardType.RANDOM_REWARD_TYPE_EQUIP:
+                if (info.stEquip == null)
+                {
+                    return false;
+                }
+                goods = CreateEquipment(info.stEquip.dwId, info.stEquip.dwNum);
+                displayType = SpecialAwardDisplayType.Normal;
+                return true;
+            case RandomRewardType.RANDOM_REWARD_TYPE_PET:
+                if (info.stPetData == null)
+                {
+                    return false;
+                }
+                BaseGoods hero = new BaseGoods();
+                hero.id = info.stPetData.wResID;
+                hero.num = 1;
+                PkgData.CharacterData data = Assets.Scripts.Common.Singleton<CharacterDataManager>.GetInstance().GetCharacterData(hero.id);
+                if (data != null)
+                {
+                    hero.name = StringHelper.BytesToString(data.szName);
+                    hero.icon = data.PrefabName;
+                }
+                goods = hero;
+                displayType = SpecialAwardDisplayType.NEW_CHARACTER;
+                return true;
+            default:
+                return false;
+        }
+    }
+
+    /// <summary>
+    /// The goods a guild red-packet gift shows as (always shown as it is); false when its goods
+    /// type is not a bag good (goods and type left as they were).
+    /// </summary>
+    public static bool TransformGiftForEffect(ref BaseGoods goods, ref SpecialAwardDisplayType displayType, CSFamilyRedPacketGoods gift)
+    {
+        if (gift == null)
+        {
+            return false;
+        }
+        BaseGoods created = CreateBaseGoods((GoodsType)gift.dwType, gift.dwID, gift.dwCount);
+        if (created == null)
+        {
+            return false;
+        }
+        goods = created;
+        displayType = SpecialAwardDisplayType.Normal;
+        return true;
+    }
+
+    /// <summary>
+    /// The avatar item of part id in slot partType, with its table row when the avatar table has
+    /// one (otherwise an entry of that part and slot only).
+    /// </summary>
+    public static AvatarItem CreateAvatarItem(uint id, AvatarPartType partType)
+    {
+        ListView<AvatarItemData> list = Assets.Scripts.Common.Singleton<AvatarDataManager>.GetInstance().GetAvatarItemDataList(partType);
+        for (int i = 0; i < list.Count; i++)
+        {
+            if (list[i] != null && list[i].partID == (int)id)
+            {
+                return new AvatarItem(list[i]);
+            }
+        }
+        return new AvatarItem((int)id, partType);
+    }
 }

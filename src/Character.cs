@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using PkgData;
 
 /// <summary>
@@ -14,6 +15,15 @@ public class Character
     public ushort Quality = 1;
     /// <summary>The awakening level.</summary>
     public uint JuexingLevel;
+    /// <summary>The blessing gathered toward the next awakening level.</summary>
+    public uint JuexingBless;
+    /// <summary>Skill points it has, and how many of them are spent.</summary>
+    public uint SkillCost;
+    public uint UseSkillCost;
+    /// <summary>The equipment it wears.</summary>
+    public ListView<Equipment> EquipmentList = new ListView<Equipment>();
+    /// <summary>The avatar items its look is made of (set by SetAvatarProperty).</summary>
+    public ListView<uint> avatarItemIds = new ListView<uint>();
     /// <summary>The stage of its profession, from 1 (RoleProfession.astPhases[Phase - 1]).</summary>
     public int Phase = 1;
     public CharacterData data;
@@ -34,6 +44,12 @@ public class Character
         return Quality;
     }
 
+    /// <summary>Its head icon (UIResourcesPool.GetHeadTexture of icon).</summary>
+    public UnityEngine.Texture GetIconTextrue()
+    {
+        return Assets.Scripts.Common.MonoSingleton<UIResourcesPool>.GetInstance().GetHeadTexture(icon);
+    }
+
     public CharacterProfessionType ProfessionType
     {
         get { return data == null ? 0 : (CharacterProfessionType)data.bProfession; }
@@ -46,5 +62,30 @@ public class Character
     public static bool IsPrecentage(BattleEnum.FightProType type)
     {
         return type.ToString().EndsWith("RATE");
+    }
+
+    /// <summary>
+    /// Takes the avatar items of its look (one a filled slot of avtInfo) as the items whose
+    /// properties it has.
+    /// </summary>
+    public void SetAvatarProperty()
+    {
+        avatarItemIds.Clear();
+        if (avtInfo == null || avtInfo.Config == null)
+        {
+            return;
+        }
+        for (int i = 0; i < avtInfo.Config.Length; i++)
+        {
+            if (avtInfo.Config[i] == null || avtInfo.Config[i].partID == 0)
+            {
+                continue;
+            }
+            uint itemId = Singleton<AvatarDataManager>.GetInstance().TransPartID2ID((uint)avtInfo.Config[i].partID, (PkgCS.AvatarPartType)i, this);
+            if (itemId != 0)
+            {
+                avatarItemIds.Add(itemId);
+            }
+        }
     }
 }

@@ -24,7 +24,7 @@ public class CharacterDataManager : Singleton<CharacterDataManager>
     {
         for (int i = 0; i < mCharacterList.Count; i++)
         {
-            if (mCharacterList[i].dwID == id)
+            if (mCharacterList[i].wID == id)
             {
                 return mCharacterList[i];
             }

@@ -1,5 +1,6 @@
 using Assets.Scripts.Common;
 using MainRoleSerialize;
+using PkgCS;
 using PkgData;
 
 /// <summary>
@@ -8,6 +9,9 @@ using PkgData;
 /// </summary>
 public class CharacterManager : MonoSingleton<CharacterManager>
 {
+    /// <summary>The logged-in role's teammates.</summary>
+    private ListView<Character> mCharacters = new ListView<Character>();
+
     /// <summary>
     /// A character of table row id at that level, star, quality, profession stage and awakening;
     /// avtInfo is its look (null: none).
@@ -40,5 +44,65 @@ public class CharacterManager : MonoSingleton<CharacterManager>
         leader.code = role.Code;
         leader.name = role.RoleName;
         return leader;
+    }
+
+    /// <summary>The logged-in role's teammates (the list itself).</summary>
+    public ListView<Character> GetAllCharacter()
+    {
+        return mCharacters;
+    }
+
+    public void SetCharacterJuexingInfo(Character character, uint juexingLevel, uint blessValue)
+    {
+        character.JuexingLevel = juexingLevel;
+        character.JuexingBless = blessValue;
+    }
+
+    /// <summary>
+    /// Puts on equipmentList the equipment of the first attribute entry (the character's own),
+    /// after emptying it when clear.
+    /// </summary>
+    public void RefreshEquipmentAndMagicWeapon(Character character, ListView<Equipment> equipmentList, ref RoleAttrInfo[] infos, bool clear)
+    {
+        if (clear)
+        {
+            equipmentList.Clear();
+        }
+        if (infos == null || infos.Length == 0 || infos[0] == null)
+        {
+            return;
+        }
+        for (int i = 0; i < infos[0].adwEquipID.Length; i++)
+        {
+            if (infos[0].adwEquipID[i] != 0)
+            {
+                equipmentList.Add(new Equipment(infos[0].adwEquipID[i]));
+            }
+        }
+    }
+
+    /// <summary>Gives each teammate the skills the login reply lists for it.</summary>
+    public void InitTeammatesSkills(CSPetSkill petSkill)
+    {
+        for (int i = 0; i < mCharacters.Count; i++)
+        {
+            mCharacters[i].SkillList = new ListView<Skill>();
+        }
+        for (int i = 0; i < petSkill.astSkill.Length; i++)
+        {
+            CSPetSkillInfo info = petSkill.astSkill[i];
+            for (int j = 0; j < mCharacters.Count; j++)
+            {
+                if (info != null && mCharacters[j].code == info.ullPetID)
+                {
+                    Skill skill = new Skill();
+                    skill.id = info.dwSkillID;
+                    skill.Data = new SkillConf();
+                    skill.Data.dwSkillID = info.dwSkillID;
+                    skill.Level = info.dwLevel;
+                    mCharacters[j].SkillList.Add(skill);
+                }
+            }
+        }
     }
 }

@@ -36,4 +36,11 @@ public class DiamondStoreMgr : Singleton<DiamondStoreMgr>
             DiamondBoughtEvent();
         }
     }
+
+    /// <summary>Forgets the screens listening to the store (before another role logs in).</summary>
+    public void UnLoadData()
+    {
+        ShowStoreEvent = null;
+        DiamondBoughtEvent = null;
+    }
 }

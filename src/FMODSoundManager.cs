@@ -40,7 +40,7 @@ public class FMODSoundManager : Singleton<FMODSoundManager>
         mInitialized = true;
     }
 
-    /// <summary>The voice row of a character (CharacterData.dwID), or null when it has none.</summary>
+    /// <summary>The voice row of a character (CharacterData.wID), or null when it has none.</summary>
     public RoleVoiceData GetRolemData(uint characterID)
     {
         InitializeBankListAndDataBin();
@@ -118,7 +118,7 @@ public class FMODSoundManager : Singleton<FMODSoundManager>
         {
             return;
         }
-        PlayVoice(EventPrefix + "Voice/Character/" + character.data.dwID + "/" + line);
+        PlayVoice(EventPrefix + "Voice/Character/" + character.data.wID + "/" + line);
     }
 
     private void PlayVoice(string eventPath)

@@ -26,6 +26,8 @@ public class FamilyManager : Singleton<FamilyManager>
     public event FamilyManagerVoidEvent FamilyHistoryMemberListChangeEvent;
     public event FamilyManagerVoidEvent FamilyApplyListChangeEvent;
     public event FamilyManagerVoidEvent FamilyMemberListChangeEvent;
+    /// <summary>The member list was emptied (the player no longer has a guild).</summary>
+    public event FamilyManagerVoidEvent familyResetMemberListEvent;
     /// <summary>Another member was selected (selectRoleID); carries the member's role id.</summary>
     public event FamilyManagerDataEvent<ulong> SelectMemeberEvent;
 
@@ -348,6 +350,7 @@ public class FamilyManager : Singleton<FamilyManager>
                 info.roleName = StringHelper.BytesToString(m.szRoleName);
                 info.level = m.dwLevel;
                 info.position = m.bPosition;
+                info.contribute = m.dwContribute;
                 info.historyTotalContribute = m.dwHistoryContribute;
                 info.historyTotalMoney = m.dwHistoryMoney;
                 info.historyTotalContructPower = m.dwHistoryConstructPower;
@@ -482,6 +485,196 @@ public class FamilyManager : Singleton<FamilyManager>
         }
     }
 
+    /// <summary>The player's guild status; the guild it is about is belongInfo.</summary>
+    public FAMILY_STATUS_TYPE status = FAMILY_STATUS_TYPE.FAMILY_STATUS_REVOCABLE;
+
+    /// <summary>The guild the player belongs to, is founding, or was invited to or applied to.</summary>
+    public FamilyBelongInfo belongInfo = new FamilyBelongInfo();
+
+    /// <summary>An application to a founded guild went through; carries its updated row.</summary>
+    public event FamilyManagerDataEvent<CreatedFamilyInfo> ApplyJoinFamilySucess;
+    /// <summary>A sign-up for a guild being founded went through; carries the guild id.</summary>
+    public event FamilyManagerDataEvent<ulong> ApplyJoinCreatingFamilySucess;
+    public event FamilyManagerVoidEvent FamilyComplaintListChangeEvent;
+
+    private ListView<CreatedFamilyInfo> mCreatedList = new ListView<CreatedFamilyInfo>();
+    private ListView<FamilyComplaintInfo> mComplaintList = new ListView<FamilyComplaintInfo>();
+
+    /// <summary>The founded guilds, as the guild list shows them.</summary>
+    public ListView<CreatedFamilyInfo> GetFamilyCreatedList()
+    {
+        return mCreatedList;
+    }
+
+    /// <summary>
+    /// Applies to join a founded guild; on success its row in the guild list takes the apply state
+    /// and time the server gives, and ApplyJoinFamilySucess carries it.
+    /// </summary>
+    public void RequestJoin(ulong familyId)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_JOIN_REQ);
+        msg.stBody.stCSFamilyJoinReq.ullFamilyGUID = familyId;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_JOIN_RES) || res.stBody.stCSFamilyJoinRes == null)
+            {
+                return;
+            }
+            CSFamilyJoinRes body = res.stBody.stCSFamilyJoinRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            for (int i = 0; i < mCreatedList.Count; i++)
+            {
+                CreatedFamilyInfo info = mCreatedList[i];
+                if (info.familyId == familyId)
+                {
+                    info.applyState = body.bApplyState;
+                    info.outTimeSec = body.ullOutTimeSec;
+                    if (ApplyJoinFamilySucess != null)
+                    {
+                        ApplyJoinFamilySucess(info);
+                    }
+                }
+            }
+        });
+    }
+
+    /// <summary>
+    /// Signs up for a guild being founded; on success the row shows it as applied and
+    /// ApplyJoinCreatingFamilySucess carries the guild id.
+    /// </summary>
+    public void RequestApplySignNormalCreatingFamily(CreatingFamilyInfo info)
+    {
+        if (info == null)
+        {
+            return;
+        }
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_SIGN_CREATING_REQ);
+        msg.stBody.stCSFamilySignCreatingReq.ullFamilyGUID = info.familyId;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_SIGN_CREATING_RES) || res.stBody.stCSFamilySignCreatingRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilySignCreatingRes.iResult))
+            {
+                info.aplyStatus = (int)FAMILY_CAN_APPLY_STATE.FAMILY_CAN_APPLY_STATE_APPLY;
+                if (ApplyJoinCreatingFamilySucess != null)
+                {
+                    ApplyJoinCreatingFamilySucess(info.familyId);
+                }
+            }
+        });
+    }
+
+    /// <summary>Disbands my guild; on success the player no longer belongs to a guild.</summary>
+    public void RequestDismissFamily()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_DISMISS_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_DISMISS_RES) || res.stBody.stCSFamilyDismissRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilyDismissRes.iResult))
+            {
+                status = FAMILY_STATUS_TYPE.FAMILY_STATUS_REVOCABLE;
+                belongInfo = new FamilyBelongInfo();
+                myfamilyBriefInfo = null;
+                mRights = 0;
+                mMemberList.Clear();
+                if (familyResetMemberListEvent != null)
+                {
+                    familyResetMemberListEvent();
+                }
+            }
+        });
+    }
+
+    /// <summary>Volunteers to become the guild leader; a failure shows its tip.</summary>
+    public void RequestZijianOwner()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_ZIJIAN_OWNER_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_ZIJIAN_OWNER_RES) && res.stBody.stCSFamilyZijianOwnerRes != null)
+            {
+                CheckResult(res.stBody.stCSFamilyZijianOwnerRes.iResult);
+            }
+        });
+    }
+
+    /// <summary>The reports against guilds, as the last reply gave them.</summary>
+    public ListView<FamilyComplaintInfo> GetFamilyComplaintList()
+    {
+        return mComplaintList;
+    }
+
+    /// <summary>Asks for the reports; the reply raises FamilyComplaintListChangeEvent.</summary>
+    public void RequestComplaintList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_COMPLAINT_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_COMPLAINT_LIST_RES) || res.stBody.stCSFamilyComplaintListRes == null)
+            {
+                return;
+            }
+            CSFamilyComplaintListRes body = res.stBody.stCSFamilyComplaintListRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mComplaintList.Clear();
+            for (int i = 0; body.astComplaint != null && i < body.astComplaint.Length; i++)
+            {
+                CSFamilyComplaint c = body.astComplaint[i];
+                if (c == null)
+                {
+                    continue;
+                }
+                FamilyComplaintInfo info = new FamilyComplaintInfo();
+                info.familyId = c.ullFamilyGUID;
+                info.familyName = StringHelper.BytesToString(c.szFamilyName);
+                info.ownerName = StringHelper.BytesToString(c.szOwnerName);
+                info.roleId = c.ullRoleID;
+                info.complainterName = StringHelper.BytesToString(c.szComplainterName);
+                info.contribute = c.dwContribute;
+                info.time = c.dwTime;
+                mComplaintList.Add(info);
+            }
+            if (FamilyComplaintListChangeEvent != null)
+            {
+                FamilyComplaintListChangeEvent();
+            }
+        });
+    }
+
+    /// <summary>Asks for one report (guild, reporter, time); its text is shown in a message box.</summary>
+    public void RequestComplaintDetail(ulong familyId, ulong roleId, uint time)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_COMPLAINT_DETAIL_REQ);
+        msg.stBody.stCSFamilyComplaintDetailReq.ullFamilyGUID = familyId;
+        msg.stBody.stCSFamilyComplaintDetailReq.ullRoleID = roleId;
+        msg.stBody.stCSFamilyComplaintDetailReq.dwTime = time;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_COMPLAINT_DETAIL_RES) || res.stBody.stCSFamilyComplaintDetailRes == null)
+            {
+                return;
+            }
+            CSFamilyComplaintDetailRes body = res.stBody.stCSFamilyComplaintDetailRes;
+            if (CheckResult(body.iResult))
+            {
+                MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(StringHelper.BytesToString(body.szContent));
+            }
+        });
+    }
+
     private static FamilyNoticeInfo ToNoticeInfo(CSFamilyNotice notice)
     {
         FamilyNoticeInfo info = new FamilyNoticeInfo();
@@ -513,5 +706,17 @@ public class FamilyManager : Singleton<FamilyManager>
         }
         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_OPER_FAILED", result));
         return false;
+    }
+
+    /// <summary>At role login: asks for the overview of the player's guild.</summary>
+    public void RequestBelongInfoOnInit()
+    {
+        RequestMyFamilyBriefInfo();
+    }
+
+    /// <summary>At role login: asks for the guild reports.</summary>
+    public void RequestComplaintInitInfo()
+    {
+        RequestComplaintList();
     }
 }

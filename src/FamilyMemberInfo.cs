@@ -6,6 +6,8 @@ public class FamilyMemberInfo
     public uint level;
     /// <summary>A PkgCS.FAMILY_MEMBER_POSITION value.</summary>
     public byte position;
+    /// <summary>The contribution the member holds now (historyTotalContribute: all ever given).</summary>
+    public uint contribute;
     public uint historyTotalContribute;
     public uint historyTotalMoney;
     public uint historyTotalContructPower;
@@ -15,4 +17,10 @@ public class FamilyMemberInfo
     public byte isOnline;
     /// <summary>Seconds since 1970.</summary>
     public uint lastLoginTime;
+
+    /// <summary>Whether the member may be given items from the guild store: only a member with a rank.</summary>
+    public bool JudgeIsCanDisStoreItem()
+    {
+        return position != (byte)PkgCS.FAMILY_MEMBER_POSITION.FAMILY_P_NOT_DEAL;
+    }
 }

@@ -1,5 +1,6 @@
 using Assets.Scripts.Common;
 using PkgCS;
+using PkgData;
 
 /// <summary>
 /// Awakening (Juexing) of heroes: sends the awakening requests and tells the screens how they went.
@@ -9,6 +10,20 @@ public class JuexingManager : MonoSingleton<JuexingManager>
     public delegate void IntDelegate(int val);
 
     public delegate void VoidDelegate();
+
+    public delegate void RspDelegate(CSJuexingRsp rsp);
+
+    /// <summary>An upgrade attempt gained bless or a level (the character is already updated).</summary>
+    public event JuexingManager.RspDelegate onUpgradeSuccessEvent;
+
+    /// <summary>An upgrade attempt gained nothing.</summary>
+    public event JuexingManager.RspDelegate onUpgradeFailEvent;
+
+    /// <summary>An upgrade was refused; the argument is the server's result code, or -1 when no reply came.</summary>
+    public event JuexingManager.IntDelegate onUpgradeErrorEvent;
+
+    /// <summary>A character's awakening level or bless changed.</summary>
+    public event JuexingManager.VoidDelegate onInfoNTF;
 
     /// <summary>An item exchange failed; the argument is the server's result code, or -1 when no reply came.</summary>
     public event JuexingManager.IntDelegate onExchangeErrorEvent;
@@ -59,6 +74,174 @@ public class JuexingManager : MonoSingleton<JuexingManager>
         if (onExchangeSuccessEvent != null)
         {
             onExchangeSuccessEvent();
+        }
+    }
+
+    /// <summary>The bless that fills the character's current awakening level (0 past the table).</summary>
+    public uint GetMaxBlessValue(Character character)
+    {
+        JuexingLevelConf conf = Singleton<JuexingDataManager>.GetInstance().GetLevelConf(character.JuexingLevel);
+        return conf == null ? 0u : conf.dwMaxBless;
+    }
+
+    /// <summary>The gold of one upgrade attempt at the character's awakening level.</summary>
+    public uint GetCostMoney(Character character)
+    {
+        JuexingLevelConf conf = Singleton<JuexingDataManager>.GetInstance().GetLevelConf(character.JuexingLevel);
+        return conf == null ? 0u : conf.dwCostMoney;
+    }
+
+    /// <summary>The diamonds of one upgrade attempt at the character's awakening level.</summary>
+    public uint GetCostDiamond(Character character)
+    {
+        JuexingLevelConf conf = Singleton<JuexingDataManager>.GetInstance().GetLevelConf(character.JuexingLevel);
+        return conf == null ? 0u : conf.dwCostDiamond;
+    }
+
+    /// <summary>The items one upgrade attempt at the character's awakening level takes (null past the table).</summary>
+    public ListView<BaseGoods> GetCostBaseGoodsList(Character character)
+    {
+        JuexingLevelConf conf = Singleton<JuexingDataManager>.GetInstance().GetLevelConf(character.JuexingLevel);
+        if (conf == null)
+        {
+            return null;
+        }
+        ListView<BaseGoods> list = new ListView<BaseGoods>();
+        for (int i = 0; i < conf.astCostItem.Length; i++)
+        {
+            JuexingCostItem item = conf.astCostItem[i];
+            if (item != null && item.dwID != 0)
+            {
+                list.Add(BaseGoodsUtil.CreateBaseItem(item.dwID, item.dwNum));
+            }
+        }
+        return list;
+    }
+
+    /// <summary>Whether the guild factory's awakening fusion makes the item.</summary>
+    public bool IsJuexingFusionOutputItem(uint itemId)
+    {
+        return Singleton<JuexingDataManager>.GetInstance().IsFusionItem(itemId);
+    }
+
+    /// <summary>
+    /// Whether an upgrade attempt may be asked for: the awakening is below its top (gold) level, the
+    /// items are owned, and the gold (or diamonds and a diamond upgrade left) are enough. Otherwise
+    /// errorCode and errorTips say why.
+    /// </summary>
+    public bool CanUpgrade(EJuexingOperationDef opType, Character character, out EJuexingErrorCodeDef errorCode, out string errorTips)
+    {
+        errorCode = 0;
+        errorTips = string.Empty;
+        uint topLevel = Singleton<JuexingDataManager>.GetInstance().GetMainConfUintVal(JUEXING_MAIN_CONTROL_DATA.JUEXING_MAIN_CONTROL_DATA_GOLDMAXLEVEL);
+        JuexingLevelConf conf = Singleton<JuexingDataManager>.GetInstance().GetLevelConf(character.JuexingLevel);
+        LeaderCharacterManager leader = MonoSingleton<LeaderCharacterManager>.GetInstance();
+        if (character.JuexingLevel >= topLevel || conf == null)
+        {
+            errorCode = EJuexingErrorCodeDef.ERR_JUEXING_LEVEL_IS_MAX;
+        }
+        else if (!HasCostItems(conf))
+        {
+            errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NOT_ENOUGH_ITEM;
+        }
+        else if (opType == EJuexingOperationDef.EJuexingOperationDef_BUY_BLESS_BY_DIAMOND)
+        {
+            if (mLeftDiamondUpgradeCount == 0)
+            {
+                errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NO_DIAMOND_UPGRADE_COUNT;
+            }
+            else if (leader.mDiamond < conf.dwCostDiamond)
+            {
+                errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NOT_ENOUGH_DIAMOND;
+            }
+        }
+        else if (leader.mMoney < conf.dwCostMoney)
+        {
+            errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NOT_ENOUGH_MONEY;
+        }
+        if (errorCode != 0)
+        {
+            errorTips = GetErrorStringInfo(errorCode, false);
+            return false;
+        }
+        return true;
+    }
+
+    private bool HasCostItems(JuexingLevelConf conf)
+    {
+        for (int i = 0; i < conf.astCostItem.Length; i++)
+        {
+            JuexingCostItem item = conf.astCostItem[i];
+            if (item != null && item.dwID != 0 && MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(item.dwID) < item.dwNum)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>The text of an error (Localization key JuexingError_&lt;name&gt;), with its number when withCode.</summary>
+    public string GetErrorStringInfo(EJuexingErrorCodeDef errorCode, bool withCode)
+    {
+        string text = Localization.instance.Get("JuexingError_" + errorCode);
+        return withCode ? text + "(" + (int)errorCode + ")" : text;
+    }
+
+    /// <summary>Asks the server for an upgrade attempt of the character's awakening.</summary>
+    public void RequestDoUpgrade(EJuexingOperationDef opType, Character character)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_JUEXING_REQ);
+        msg.stBody.stCSJuexingReq.bOperation = (byte)opType;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate(CSMsgResult result, CSPKG res)
+        {
+            OnUpgradeRes(opType, character, result, res);
+        });
+    }
+
+    /// <summary>
+    /// A diamond attempt uses up one of the day's diamond upgrades; the character takes the level
+    /// and bless of the reply.
+    /// </summary>
+    private void OnUpgradeRes(EJuexingOperationDef opType, Character character, CSMsgResult result, CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || null == msg || null == msg.stBody.stCSJuexingRsp)
+        {
+            ssLogger.LogError(string.Format("Juexing upgrade request failed: {0}", result));
+            if (onUpgradeErrorEvent != null)
+            {
+                onUpgradeErrorEvent(-1);
+            }
+            return;
+        }
+        CSJuexingRsp res = msg.stBody.stCSJuexingRsp;
+        if (res.iResult != 0)
+        {
+            if (onUpgradeErrorEvent != null)
+            {
+                onUpgradeErrorEvent(res.iResult);
+            }
+            return;
+        }
+        if (opType == EJuexingOperationDef.EJuexingOperationDef_BUY_BLESS_BY_DIAMOND && mLeftDiamondUpgradeCount > 0)
+        {
+            mLeftDiamondUpgradeCount--;
+        }
+        character.JuexingLevel = res.wJuexingLevel;
+        character.JuexingBless = res.dwBlessVal;
+        if (onInfoNTF != null)
+        {
+            onInfoNTF();
+        }
+        if (res.bSuccess != 0)
+        {
+            if (onUpgradeSuccessEvent != null)
+            {
+                onUpgradeSuccessEvent(res);
+            }
+        }
+        else if (onUpgradeFailEvent != null)
+        {
+            onUpgradeFailEvent(res);
         }
     }
 }

@@ -27,6 +27,16 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
     public uint mReputation;
     public uint mKungFuCoin;
 
+    /// <summary>The role's fusion points (gained by melting goods, spent on exchanges).</summary>
+    public uint mFusionPoint;
+
+    /// <summary>Fusion recipe exchanges used, by recipe quality.</summary>
+    private DictionaryView<uint, uint> mRecipeExchangeTimes = new DictionaryView<uint, uint>();
+
+    /// <summary>The role's hearts (stamina) and dungeon tickets (from the login reply).</summary>
+    public RecoverableValue mHeart = new RecoverableValue();
+    public RecoverableValue mKey = new RecoverableValue();
+
     /// <summary>The model of the logged-in leader, kept across scenes.</summary>
     public GameObject leaderGO;
 
@@ -162,5 +172,36 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
     public ulong GetSearchID()
     {
         return LeaderCharacter == null ? 0uL : LeaderCharacter.code;
+    }
+
+    /// <summary>Takes the logged-in leader's level from its (first) attribute entry.</summary>
+    public void RefreshLeaderInfo(RoleAttrPile pile)
+    {
+        if (LeaderCharacter == null || pile == null || pile.astInfo.Length == 0 || pile.astInfo[0] == null)
+        {
+            return;
+        }
+        if (pile.astInfo[0].dwLevel != 0)
+        {
+            LeaderCharacter.Level = pile.astInfo[0].dwLevel;
+        }
+    }
+
+    /// <summary>The exchanges used of the recipe of a quality; false when none is stored (count is left as it was).</summary>
+    public bool GetRecipeExchangeTime(uint quality, ref uint count)
+    {
+        uint used;
+        if (!mRecipeExchangeTimes.TryGetValue(quality, out used))
+        {
+            return false;
+        }
+        count = used;
+        return true;
+    }
+
+    /// <summary>Stores the exchanges used of the recipe of a quality.</summary>
+    public void SetRecipeExchangeTime(uint quality, uint count)
+    {
+        mRecipeExchangeTimes[quality] = count;
     }
 }

@@ -92,12 +92,12 @@ public class NewbieGuideBaseScript : MonoBehaviour
 
     /// <summary>
     /// Marks the step initialized and shows its guide, at once or, while a step it depends on is not
-    /// done yet, from Update once they all are.
+    /// done yet, from Update once they all are; a step that has already ended shows nothing.
     /// </summary>
     protected virtual void Initialize()
     {
         isInitialize = true;
-        if (DependsDone())
+        if (!mCleared && !mCompleted && DependsDone())
         {
             ShowGuide();
         }
@@ -106,7 +106,7 @@ public class NewbieGuideBaseScript : MonoBehaviour
     /// <summary>Shows the guide of a step still waiting on the steps it depends on, once they are done.</summary>
     protected virtual void Update()
     {
-        if (isInitialize && !mShown && !mCleared && DependsDone())
+        if (isInitialize && !mShown && !mCleared && !mCompleted && DependsDone())
         {
             ShowGuide();
         }

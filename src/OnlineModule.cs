@@ -39,6 +39,9 @@ public class OnlineModule : Singleton<OnlineModule>
 
     public bool ForceHideLoginBtn { get; set; }
 
+    /// <summary>The server's answer to the role login (null before).</summary>
+    public CSPlayerRoleLoginRes LoginRes { get; private set; }
+
     /// <summary>The roles the game server listed for the account on its last login.</summary>
     public ListView<CSRoleBrief> RoleList = new ListView<CSRoleBrief>();
 
@@ -90,6 +93,56 @@ public class OnlineModule : Singleton<OnlineModule>
         mIsOnline = false;
         RoleList.Clear();
         MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("LaunchState");
+    }
+
+    /// <summary>
+    /// Leaves the game server for the launch screen; with showSvrList the launch screen opens at
+    /// the server list.
+    /// </summary>
+    public void CancelLogin(bool showSvrList)
+    {
+        CancelLogin();
+        if (showSvrList && TdirReSyncEvent != null)
+        {
+            TdirReSyncEvent(true);
+        }
+    }
+
+    public void SetLoginRes(CSPlayerRoleLoginRes res)
+    {
+        LoginRes = res;
+    }
+
+    /// <summary>Tells the server where this client reaches it: the address of the current session.</summary>
+    public void ConstuctBattleInfo(ref CSBattleSvrInfo info)
+    {
+        info.szIP = StringHelper.StringToUTF8Bytes(SSNetwork.ConnectedIP);
+        info.szPort = StringHelper.StringToUTF8Bytes(SSNetwork.ConnectedPort);
+    }
+
+    /// <summary>
+    /// Makes the role's teammates from the login reply: every attribute entry after the leader's
+    /// (the first) is a teammate.
+    /// </summary>
+    public void InitTeammateInfo()
+    {
+        ListView<Character> characters = MonoSingleton<CharacterManager>.GetInstance().GetAllCharacter();
+        characters.Clear();
+        if (LoginRes == null)
+        {
+            return;
+        }
+        RoleAttrInfo[] infos = LoginRes.stRoleInfo.astInfo;
+        for (int i = 1; i < infos.Length; i++)
+        {
+            if (infos[i] == null || infos[i].dwResID == 0)
+            {
+                continue;
+            }
+            Character character = MonoSingleton<CharacterManager>.GetInstance().CreateCharacter(infos[i].dwResID, infos[i].dwLevel);
+            character.code = infos[i].ullRoleID;
+            characters.Add(character);
+        }
     }
 
     /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Assets.Scripts.UI;
 using PkgData;
 using PkgCS;
-using Assets.Scripts.GameSystem;
 
 /// <summary>
 /// Joins the part list and the colour list, and forwards both lists' events to its own listeners.

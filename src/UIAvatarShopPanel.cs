@@ -341,19 +341,19 @@ public class UIAvatarShopPanel : UIBasePanel
             {
                 switch ((AvatarPartResClassify)partData.bResClassify)
                 {
-                    case AvatarPartResClassify.BODY:
+                    case AvatarPartResClassify.AVATARPARTTYPE_RESCLASSIFY_BODY:
                         if (item.classifyType != mCharacter.avtInfo.BodyID)
                         {
                             continue;
                         }
                         break;
-                    case AvatarPartResClassify.PROFESSION:
+                    case AvatarPartResClassify.AVATARPARTTYPE_RESCLASSIFY_PROFESSION:
                         if (item.classifyType != (uint)mCharacter.ProfessionType)
                         {
                             continue;
                         }
                         break;
-                    case AvatarPartResClassify.SEX:
+                    case AvatarPartResClassify.AVATARPARTTYPE_RESCLASSIFY_SEX:
                         if (item.classifyType != mCharacter.avtInfo.Sex)
                         {
                             continue;

@@ -95,6 +95,9 @@ public class UIBaseControl : MonoBehaviour
         SwitchPanel(panel, true);
     }
 
+    /// <summary>The panel SwitchPanel showed last (null once it is hidden).</summary>
+    protected UIBasePanel currentPanel { get; private set; }
+
     /// <summary>Shows (and initialises) or hides a panel of this control.</summary>
     protected void SwitchPanel(UIBasePanel panel, bool show)
     {
@@ -105,7 +108,12 @@ public class UIBaseControl : MonoBehaviour
         panel.gameObject.SetActive(show);
         if (show)
         {
+            currentPanel = panel;
             panel.Initialize();
+        }
+        else if (currentPanel == panel)
+        {
+            currentPanel = null;
         }
     }
 

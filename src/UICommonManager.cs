@@ -19,6 +19,9 @@ public class UICommonManager : UIManager<UICommonManager>
     public UIPressTipControl mPressTipControl;
     public UIItemTipsControl mItemTipsControl;
 
+    /// <summary>The angle (degrees, mod 360) the area map was last turned to; the guide sets it.</summary>
+    public float lastAreaMapRotateAngle;
+
     public UIMessageBoxControl messageBoxControl
     {
         get

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Apollo.Scripts.Common.BaseScript;
 using Assets.Scripts.Common;
 using PkgCS;
 

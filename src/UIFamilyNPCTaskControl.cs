@@ -302,7 +302,7 @@ public class UIFamilyNPCTaskControl : UIBaseControl
                     singleTask = MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(getTasks[i].wTaskID, getTasks[i].wVersion);
                     // Only tasks whose state is ACCEPTABLE are requested; each one sends its own
                     // accept request, so several requests can go out in one tap.
-                    if (singleTask.curState == taskState.ACCEPTABLE)
+                    if (singleTask.curState == taskState.TASK_STATE_CAN_ACCEPT)
                     {
                         MonoSingleton<NewTaskManager>.GetInstance().RequestAcceptTask((uint)getTasks[i].wTaskID, (uint)getTasks[i].wVersion);
                         isNotHaveTask = true;

@@ -1,7 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.GameLogic;
-using Assets.Scripts.UI;
-using Assets.Scripts.Utility;
 using PkgCS;
 using System;
 using UnityEngine;
@@ -171,7 +168,7 @@ public class UIFamilyTaskControl : UIBaseControl
             
             mConfirmAccept.onClick = OnAcceptTask;
         }
-        else if (mCurSelectedTask.curState == taskState.TASK_STATE_NO_CAN)
+        else if (mCurSelectedTask.curState == taskState.TASK_STATE_CANNOT_ACCEPT)
         {
             this.taskDoneTimesLabel.text = Localization.instance.Get(Localization.instance.Get("FAMILY_TASK_EVERYDAY_ONE_TIME", mAwardNumDaily));
             this.taskResetLabel.text = Localization.instance.Get(Localization.instance.Get("FAMILY_TASK_EVERYDAY_RESET_TIME"));

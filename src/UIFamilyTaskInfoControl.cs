@@ -1,6 +1,4 @@
 using UnityEngine;
-using ProtoTable;
-using Assets.Scripts.UI;
 using Assets.Scripts.Common;
 using PkgCS;
 
@@ -344,12 +342,12 @@ public class UIFamilyTaskInfoControl : UIBaseControl
                     // 支线任务和系列任务 只显示已开启的任务
                     if (i == taskType.TASK_TYPE_PART || i == taskType.TASK_TYPE_LINE)
                     {
-                        if (childItemTaskList[j].curState != taskState.TASK_STATE_OPEN)
+                        if (childItemTaskList[j].curState != taskState.TASK_STATE_NOT_SUBMIT)
                         {
                             continue;
                         }
                     }
-                    else if ((childItemTaskList[j].curState == taskState.TASK_STATE_FINISH && childItemTaskList[j].finishTimes >= Singleton<TaskConfigDataManager>.GetInstance().MaxFinishTimes(childItemTaskList[j].taskID)) || childItemTaskList[j].curState == taskState.TASK_STATE_CANNOT_ACCEPT)
+                    else if ((childItemTaskList[j].curState == taskState.TASK_STATE_GOT_SUBMIT && childItemTaskList[j].finishTimes >= Singleton<TaskConfigDataManager>.GetInstance().MaxFinishTimes(childItemTaskList[j].taskID)) || childItemTaskList[j].curState == taskState.TASK_STATE_CANNOT_ACCEPT)
                     {
                         continue;
                     }
@@ -689,7 +687,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
 		switch (state)
 		{
 		// 任务开启状态
-		case taskState.TASK_STATE_OPEN:
+		case taskState.TASK_STATE_NOT_SUBMIT:
 			// The give-up button appears only when the config's abort flag equals 1.
 			if (currentTaskData != null && currentTaskData.bCanAbort == 1)
 			{
@@ -773,7 +771,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
             break;
 
 		// 任务开放状态
-		case taskState.TASK_STATE_DOING:
+		case taskState.TASK_STATE_CAN_ACCEPT:
 			mBtnGiveUpTask.gameObject.SetActive(false);
 			mCannotAccept.gameObject.SetActive(false);
 
@@ -820,7 +818,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
 			break;
 
             // 任务成功状态
-            case taskState.TASK_STATE_SUCCESS:
+            case taskState.TASK_STATE_GOT_SUCCEEDED:
             if (currentTaskData != null && currentTaskData.bCanAbort == 1)
             {
                 mBtnGiveUpTask.gameObject.SetActive(true);
@@ -922,7 +920,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
 				{
 					if (this.mCurSelectTaskData.wFinishType == 1 || this.mCurSelectTaskData.wFinishType == 3)
 					{
-						if (this.mCurSelectTask.curState == taskState.TASK_STATE_OPEN)
+						if (this.mCurSelectTask.curState == taskState.TASK_STATE_NOT_SUBMIT)
 						{
 							this.RefreshTaskEndTime();
 						}

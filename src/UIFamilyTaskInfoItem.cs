@@ -1,6 +1,5 @@
 using UnityEngine;
 using PkgData;
-using ProtoTable;
 using Assets.Scripts.Common;
 
 
@@ -128,31 +127,31 @@ public class UIFamilyTaskInfoItem : MonoBehaviour
         m_spriteCanBeDown.gameObject.SetActive(false);
 
         //未接受
-        if (state == taskState.TASK_YET_CAN_ACCEPT)
+        if (state == taskState.TASK_STATE_CAN_ACCEPT)
         {
             m_spriteNotAccept.gameObject.SetActive(true);
             SetTrackShowOrHide(false);
         }
         //进行中（|未达成）
-        else if(state == taskState.TASK_YET_ACCEPT)
+        else if(state == taskState.TASK_STATE_NOT_SUBMIT)
         {
             m_spriteDoing.gameObject.SetActive(true);
             SetTrackShowOrHide(true);
         }
         //失败标识
-        else if (state == taskState.TASK_FAIL)
+        else if (state == taskState.TASK_STATE_LIMITED)
         {
             m_spriteFailure.gameObject.SetActive(true);
             SetTrackShowOrHide(true);
         }
         //可递交
-        else if (state == taskState.TASK_YET_FINISH)
+        else if (state == taskState.TASK_STATE_GOT_SUCCEEDED)
         {
             m_spriteCanBeDown.gameObject.SetActive(true);
             SetTrackShowOrHide(true);
         }
         //无法接收
-        else if (state == taskState.TASK_YET_NOACCEPT)
+        else if (state == taskState.TASK_STATE_CANNOT_ACCEPT)
         {
             m_spriteCannotAccept.gameObject.SetActive(true);
             SetTrackShowOrHide(false);

@@ -40,8 +40,8 @@ public class UIFusionRecipeItem : UIDropCommonItem
         uint num = 0u;
         uint num2 = 0u;
         uint qua = award.GetQuality();
-        MonoSingleton<LeaderCharacterManager>.GetInstance().GetRecipeExchangeTime(qua, out num);
-        Singleton<FusionRecipeDataManager>.GetInstance().GetRecipeExchangeTimeLimit(qua, out num2, true);
+        MonoSingleton<LeaderCharacterManager>.GetInstance().GetRecipeExchangeTime(qua, ref num);
+        Singleton<FusionRecipeDataManager>.GetInstance().GetRecipeExchangeTimeLimit(qua, ref num2, true);
         if (this.times != null)
         {
             this.times.text = Localization.instance.Get("FusionRecipeTimes", new object[]

@@ -7,6 +7,9 @@ public class UIGridExtended : UIGrid
 
     public event CompleteDelegate CompleteEvent;
 
+    /// <summary>The UIResourcesPool id of the cell prefab the grid is filled with.</summary>
+    public int PrefabID;
+
     public override void Reposition()
     {
         base.Reposition();

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One message box: its text and buttons. A tap on a button closes the box and calls the
-/// delegate given for that button with the box.
+/// The message box of UIMessageBoxControl: its text and buttons. A tap on a button closes the box
+/// and calls the delegate given for that button with the box.
 /// </summary>
 public class UIMessageBox : MonoBehaviour
 {
@@ -85,7 +85,6 @@ public class UIMessageBox : MonoBehaviour
 
     private void Close()
     {
-        UIMessageBoxControl control = GetComponentInParent<UIMessageBoxControl>();
-        control.RemoveBox(this);
+        GetComponent<UIMessageBoxControl>().CloseBox();
     }
 }

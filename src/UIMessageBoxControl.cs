@@ -1,22 +1,24 @@
 using System.Collections.Generic;
-using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>
-/// Shows message boxes over every screen. Each ShowMessage opens a box of its own on top of the
-/// others; the control hides when the last box is closed.
+/// Shows the message box (the UIMessageBox on this control) over every screen. A message asked for
+/// while the box is open waits its turn; the control hides when no message is left.
 /// </summary>
 public class UIMessageBoxControl : UIBaseControl
 {
-    private const string MessageBoxPrefabPath = "UIPrefabs/Common/UIMessageBox";
-
-    private int mMessageBoxPrefabID;
-    private List<UIMessageBox> mBoxes = new List<UIMessageBox>();
-
-    protected override void OnPreInitialize()
+    private class Message
     {
-        mMessageBoxPrefabID = MonoSingleton<UIResourcesPool>.GetInstance().AddPrefab(MessageBoxPrefabPath);
+        public string text;
+        public UIMessageBox.Type type;
+        public UIMessageBox.ConfirmDelegate confirm;
+        public UIMessageBox.CancelDelegate cancel;
+        public object param;
+        public string confirmText;
+        public string cancelText;
     }
+
+    private Queue<Message> mWaitList = new Queue<Message>();
 
     public UIMessageBox ShowMessage(string text)
     {
@@ -46,30 +48,43 @@ public class UIMessageBoxControl : UIBaseControl
     /// </summary>
     public UIMessageBox ShowMessage(string text, UIMessageBox.Type type, UIMessageBox.ConfirmDelegate confirm, UIMessageBox.CancelDelegate cancel = null, object param = null, string confirmText = null, string cancelText = null)
     {
-        controlEnabled = true;
-        GameObject go = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mMessageBoxPrefabID, transform);
-        go.transform.SetAsLastSibling();
-        UIMessageBox box = go.GetComponent<UIMessageBox>();
-        box.Show(text, type, confirm, cancel, param, confirmText, cancelText);
-        mBoxes.Add(box);
-        return box;
+        Message message = new Message();
+        message.text = text;
+        message.type = type;
+        message.confirm = confirm;
+        message.cancel = cancel;
+        message.param = param;
+        message.confirmText = confirmText;
+        message.cancelText = cancelText;
+        mWaitList.Enqueue(message);
+        if (!controlEnabled)
+        {
+            controlEnabled = true;
+            ShowNext();
+        }
+        return GetComponent<UIMessageBox>();
     }
 
-    /// <summary>The OK button of the top box, for the newbie guide to point at; null when no box is open.</summary>
+    private void ShowNext()
+    {
+        Message message = mWaitList.Dequeue();
+        GetComponent<UIMessageBox>().Show(message.text, message.type, message.confirm, message.cancel, message.param, message.confirmText, message.cancelText);
+    }
+
+    /// <summary>The box's OK button, for the newbie guide to point at; null when no box is open.</summary>
     public GameObject GetNewbieGuideConfirmGameObject()
     {
-        if (mBoxes.Count == 0)
-        {
-            return null;
-        }
-        return mBoxes[mBoxes.Count - 1].confirmButton;
+        return controlEnabled ? GetComponent<UIMessageBox>().confirmButton : null;
     }
 
-    public void RemoveBox(UIMessageBox box)
+    /// <summary>The box was answered: the next message waiting shows, or the control hides.</summary>
+    public void CloseBox()
     {
-        mBoxes.Remove(box);
-        MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(box.gameObject);
-        if (mBoxes.Count == 0)
+        if (mWaitList.Count > 0)
+        {
+            ShowNext();
+        }
+        else
         {
             controlEnabled = false;
         }

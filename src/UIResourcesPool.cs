@@ -154,6 +154,12 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
         return Resources.Load("UITexture/Item/" + iconName) as Texture;
     }
 
+    /// <summary>A shared picture of the screens (e.g. a reward box) by name: Resources/UITexture/Common/&lt;name&gt;.</summary>
+    public Texture GetCommonTexture(string textureName)
+    {
+        return Resources.Load("UITexture/Common/" + textureName) as Texture;
+    }
+
     /// <summary>A character's or NPC's dialogue head by its icon id: Resources/UITexture/CutSceneHead/&lt;id&gt;.</summary>
     public Texture GetCutSceneHeadTexture(uint iconID)
     {

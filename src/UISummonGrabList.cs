@@ -1,7 +1,5 @@
 using UnityEngine;
-using ProtoTable;
 using Assets.Scripts.Common;
-using ResData;
 
 /// <summary>
 /// Grab-list buttons: buying extra raid attempts and a placeholder for an unopened feature. Both

@@ -10,6 +10,15 @@ public class UITabBarItem : MonoBehaviour
     /// <summary>The tab the bar starts on (see UITabBar.AddItem).</summary>
     public bool originalSelected;
 
+    /// <summary>The red-dot tip shown on the tab (RefreshTips).</summary>
+    public GameObject tips;
+
+    /// <summary>The icon of a tab that shows one (UICommonTabBar.AddItem with an icon name).</summary>
+    public UISprite icon;
+
+    /// <summary>The tab's on/off state when it is used as a toggle button.</summary>
+    public bool selected;
+
     private UITabBar mTabBar;
 
     private bool mEnable = true;
@@ -28,6 +37,15 @@ public class UITabBarItem : MonoBehaviour
     public void SetText(string preText, string postText)
     {
         label.text = preText + postText;
+    }
+
+    /// <summary>Shows or hides the tab's tip.</summary>
+    public void RefreshTips(bool show)
+    {
+        if (tips != null)
+        {
+            tips.SetActive(show);
+        }
     }
 
     /// <summary>A disabled tab ignores taps.</summary>

@@ -63,23 +63,23 @@ public class UITaskItem : MonoBehaviour
 		this.m_spriteFailure.gameObject.SetActive(false);
 		this.m_spriteCannotAccept.gameObject.SetActive(false);
 		this.m_spriteCanBeDown.gameObject.SetActive(false);
-		if (state == taskState.statAccept)
+		if (state == taskState.TASK_STATE_CAN_ACCEPT)
 		{
 			this.m_spriteNotAccept.gameObject.SetActive(true);
 		}
-		else if (state == taskState.statAlready)
+		else if (state == taskState.TASK_STATE_NOT_SUBMIT)
 		{
 			this.m_spriteDoing.gameObject.SetActive(true);
 		}
-		else if (state == taskState.statFail)
+		else if (state == taskState.TASK_STATE_LIMITED)
 		{
 			this.m_spriteFailure.gameObject.SetActive(true);
 		}
-		else if (state == taskState.statReady)
+		else if (state == taskState.TASK_STATE_GOT_SUCCEEDED)
 		{
 			this.m_spriteCanBeDown.gameObject.SetActive(true);
 		}
-		else if (state == taskState.statNot)
+		else if (state == taskState.TASK_STATE_CANNOT_ACCEPT)
 		{
 			this.m_spriteCannotAccept.gameObject.SetActive(true);
 		}

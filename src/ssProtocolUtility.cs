@@ -13,6 +13,17 @@ public static class ssProtocolUtility
         msg.stHead.dwCmd = (uint)cmd;
         switch (cmd)
         {
+            case CSCMDID.CSCMD_TASK_INFO_REQ:
+                msg.stBody.stCSTaskInfoReq = new CSTaskInfoReq();
+                break;
+            case CSCMDID.CSCMD_TASK_ACCEPT_REQ:
+            case CSCMDID.CSCMD_TASK_COMMIT_REQ:
+            case CSCMDID.CSCMD_TASK_GIVEUP_REQ:
+                msg.stBody.stCSTaskOperateReq = new CSTaskOperateReq();
+                break;
+            case CSCMDID.CSCMD_NEWBIE_TASK_PROGRESS_REQ:
+                msg.stBody.stCSNewbieTaskProgressReq = new CSNewbieTaskProgressReq();
+                break;
             case CSCMDID.CSCMDID_CHANGE_GUEST_NAME_REQ:
                 msg.stBody.stCSChangeGuestNameReq = new CSChangeGuestNameReq();
                 break;
@@ -37,6 +48,15 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.kCSDoRobSummonBeastChipReq:
                 msg.stBody.stCSDoRobSummonBeastChipReq = new CSDoRobSummonBeastChipReq();
+                break;
+            case CSCMDID.CSCMD_DIAMOND_CONSUME_REQ:
+                msg.stBody.stCSDiamondConsumeReq = new CSDiamondConsumeReq();
+                break;
+            case CSCMDID.CSCMD_DIAMOND_CONSUME_INFO_REQ:
+                msg.stBody.stCSDiamondConsumeInfoReq = new CSDiamondConsumeInfoReq();
+                break;
+            case CSCMDID.CSID_MATRIX_UPGRADE_POS_REQ:
+                msg.stBody.stCSMatrixUpgradePosReq = new CSMatrixUpgradePosReq();
                 break;
             case CSCMDID.CSCMD_JUEXING_REQ:
                 msg.stBody.stCSJuexingReq = new CSJuexingReq();
@@ -123,6 +143,24 @@ public static class ssProtocolUtility
             case CSCMDID.CS_CMD_FAMILY_MEMBER_LIST_REQ:
                 msg.stBody.stCSFamilyMemberListReq = new CSFamilyMemberListReq();
                 break;
+            case CSCMDID.CS_CMD_FAMILY_JOIN_REQ:
+                msg.stBody.stCSFamilyJoinReq = new CSFamilyJoinReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SIGN_CREATING_REQ:
+                msg.stBody.stCSFamilySignCreatingReq = new CSFamilySignCreatingReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_DISMISS_REQ:
+                msg.stBody.stCSFamilyDismissReq = new CSFamilyDismissReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_ZIJIAN_OWNER_REQ:
+                msg.stBody.stCSFamilyZijianOwnerReq = new CSFamilyZijianOwnerReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_COMPLAINT_LIST_REQ:
+                msg.stBody.stCSFamilyComplaintListReq = new CSFamilyComplaintListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_COMPLAINT_DETAIL_REQ:
+                msg.stBody.stCSFamilyComplaintDetailReq = new CSFamilyComplaintDetailReq();
+                break;
             case CSCMDID.CS_CMD_FAMILY_SHOP_DATA_REQ:
                 msg.stBody.stCSFamilyShopDataReq = new CSFamilyShopDataReq();
                 break;
@@ -131,6 +169,24 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CS_CMD_CS_MONTHCARD_GETPRESENT_REQ:
                 msg.stBody.stCSMonthCardGetPresentReq = new CSMonthCardGetPresentReq();
+                break;
+            case CSCMDID.CS_ITEM_CFG_REQ:
+                msg.stBody.stCSItemCfgReq = new CSItemCfgReq();
+                break;
+            case CSCMDID.CSCMD_DUNGEON_AREA_INFO_REQ:
+                msg.stBody.stCSDungeonAreaInfoReq = new CSDungeonAreaInfoReq();
+                break;
+            case CSCMDID.CSCMD_ACTIVITY_PIC_NOTICE_REQ:
+                msg.stBody.stCSActivityPicNoticeReq = new CSActivityPicNoticeReq();
+                break;
+            case CSCMDID.CSCMD_ACTIVITY_STORE_OPEN_CFG_REQ:
+                msg.stBody.stCSActivityStoreOpenCfgReq = new CSActivityStoreOpenCfgReq();
+                break;
+            case CSCMDID.CSCMD_ACTIVITY_FUND_RED_FLAG_REQ:
+                msg.stBody.stCSActivityFundRedFlagReq = new CSActivityFundRedFlagReq();
+                break;
+            case CSCMDID.CSCMD_ACTIVITY_FUND_CONF_REQ:
+                msg.stBody.stCSActivityFundConfReq = new CSActivityFundConfReq();
                 break;
         }
         return msg;

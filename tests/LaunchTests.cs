@@ -63,9 +63,9 @@ public class LaunchTests
 
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         Assert.Empty(GameServer.Server.RequestsOf("CSCMDC104"));
-        Assert.Contains("/UICommonManager/UIMessageBoxControl/UIMessageBox/content \"The update did not finish (code 0). Enter the game anyway?\"", GameHost.Screen());
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"The update did not finish (code 0). Enter the game anyway?\"", GameHost.Screen());
 
-        GameHost.Tap("/UICommonManager/UIMessageBoxControl/UIMessageBox/confirmButton");
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.True(MonoSingleton<Boot>.GetInstance().IsUpdateSuccess);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         Assert.Single(GameServer.Server.RequestsOf("CSCMDC104"));
@@ -85,7 +85,7 @@ public class LaunchTests
         GameHost.Tap("/UIRoot/UIGuestRenameControl/confirmButton");
         Assert.Contains("\"Enter a name.\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_CHANGE_GUEST_NAME_REQ"));
-        GameHost.Tap("/UICommonManager/UIMessageBoxControl/UIMessageBox/confirmButton");
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
 
         GameServer.Server.SetReply("CSCMDID_CHANGE_GUEST_NAME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_CHANGE_GUEST_NAME_RES\"},\"stBody\":{\"stCSChangeGuestNameRes\":{\"iResult\":0}}}");
         Assert.True(UIScreenReader.Type("/UIRoot/UIGuestRenameControl/nameInput", "Aki"));

@@ -34,6 +34,47 @@ namespace Deploy
         }
 
         /// <summary>
+        /// The index of the current formation; with fallBack, that of the first formation when the
+        /// current index points at none. -1 when there is none.
+        /// </summary>
+        public int GetCurrentMatrixIndex(bool fallBack)
+        {
+            if (mCurrentIndex >= 0 && mCurrentIndex < mDeploys.Count && mDeploys[mCurrentIndex] != null)
+            {
+                return mCurrentIndex;
+            }
+            if (fallBack)
+            {
+                for (int i = 0; i < mDeploys.Count; i++)
+                {
+                    if (mDeploys[i] != null)
+                    {
+                        return i;
+                    }
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The index of the next formation after index, going round to the first; -1 when there is
+        /// none.
+        /// </summary>
+        public int GetNextValidDeployIndex(int index)
+        {
+            int count = mDeploys.Count;
+            for (int step = 1; step <= count; step++)
+            {
+                int i = ((index + step) % count + count) % count;
+                if (mDeploys[i] != null)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// Readies the logged-in role's formations (a first, default one when it has none yet) and
         /// goes into the hall.
         /// </summary>

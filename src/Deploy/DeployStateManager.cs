@@ -16,6 +16,8 @@ namespace Deploy
         private MatrixType[] mMatrixTypeArr = new MatrixType[0];
         private DictionaryView<uint, DeployState> mDeployStates = new DictionaryView<uint, DeployState>();
         private List<uint> mDeployCostItems = new List<uint>();
+        private DictionaryView<uint, MatrixUpgrade> mMatrixUpgrades = new DictionaryView<uint, MatrixUpgrade>();
+        private uint mMaxUpgradeLevel;
 
         /// <summary>
         /// Reads the formation type table (see ConfTable). Every type gets a state, unlocked when it
@@ -48,6 +50,11 @@ namespace Deploy
             uint specialItem = 0;
             for (int i = 0; i < rows.Count; i++)
             {
+                mMatrixUpgrades[rows[i].dwLevel] = rows[i];
+                if (rows[i].dwLevel > mMaxUpgradeLevel)
+                {
+                    mMaxUpgradeLevel = rows[i].dwLevel;
+                }
                 MatrixUpgradeItem[] items = rows[i].astMatrixUpgradeItem;
                 for (int j = 0; j < items.Length; j++)
                 {
@@ -80,6 +87,20 @@ namespace Deploy
             {
                 return mDeployCostItems;
             }
+        }
+
+        /// <summary>The slot upgrade row that reaches a level, or null.</summary>
+        public MatrixUpgrade GetMatrixUpgrade(uint level)
+        {
+            MatrixUpgrade upgrade;
+            mMatrixUpgrades.TryGetValue(level, out upgrade);
+            return upgrade;
+        }
+
+        /// <summary>The highest level of the slot upgrade table.</summary>
+        public uint GetMaxUpgradeLevel()
+        {
+            return mMaxUpgradeLevel;
         }
 
         public DictionaryView<uint, DeployState> DeployStates

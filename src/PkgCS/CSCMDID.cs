@@ -167,6 +167,18 @@ namespace PkgCS
         CS_CMD_FAMILY_MEMBER_LIST_RES = 9320,
         CS_CMD_FAMILY_SHOP_DATA_REQ = 9321,
         CS_CMD_FAMILY_SHOP_DATA_RES = 9322,
+        CS_CMD_FAMILY_JOIN_REQ = 9323,
+        CS_CMD_FAMILY_JOIN_RES = 9324,
+        CS_CMD_FAMILY_SIGN_CREATING_REQ = 9325,
+        CS_CMD_FAMILY_SIGN_CREATING_RES = 9326,
+        CS_CMD_FAMILY_DISMISS_REQ = 9327,
+        CS_CMD_FAMILY_DISMISS_RES = 9328,
+        CS_CMD_FAMILY_ZIJIAN_OWNER_REQ = 9329,
+        CS_CMD_FAMILY_ZIJIAN_OWNER_RES = 9330,
+        CS_CMD_FAMILY_COMPLAINT_LIST_REQ = 9331,
+        CS_CMD_FAMILY_COMPLAINT_LIST_RES = 9332,
+        CS_CMD_FAMILY_COMPLAINT_DETAIL_REQ = 9333,
+        CS_CMD_FAMILY_COMPLAINT_DETAIL_RES = 9334,
         // Awakening (no caller names these; numbered apart from the others)
         CSCMD_JUEXING_REQ = 9701,
         CSCMD_JUEXING_RES = 9702,
@@ -180,6 +192,43 @@ namespace PkgCS
         CSCMD_DECOMPOSE_EQIUP_RES = 660,
         CSCMD_COMPOSE_EQUIP_RES = 731,
         CSCMD_UPGRADE_EQUIP_RES = 757,
-        CSCMD_SUMMON_BEAST_EQUIP_RES = 943
+        CSCMD_SUMMON_BEAST_EQUIP_RES = 943,
+        // Tasks (NewTaskManager; no caller names these)
+        CSCMD_TASK_INFO_REQ = 9801,
+        CSCMD_TASK_INFO_RES = 9802,
+        CSCMD_TASK_ACCEPT_REQ = 9803,
+        CSCMD_TASK_ACCEPT_RES = 9804,
+        CSCMD_TASK_COMMIT_REQ = 9805,
+        CSCMD_TASK_COMMIT_RES = 9806,
+        CSCMD_TASK_GIVEUP_REQ = 9807,
+        CSCMD_TASK_GIVEUP_RES = 9808,
+        CSCMD_NEWBIE_TASK_PROGRESS_REQ = 9809,
+        CSCMD_NEWBIE_TASK_PROGRESS_RES = 9810,
+        // Spending diamonds (DiamondConsumeMgr; no caller names these)
+        CSCMD_DIAMOND_CONSUME_REQ = 9901,
+        CSCMD_DIAMOND_CONSUME_RES = 9902,
+        CSCMD_DIAMOND_CONSUME_INFO_REQ = 9903,
+        CSCMD_DIAMOND_CONSUME_INFO_RES = 9904,
+        // Upgrading a formation position (DeployModifer.OnUpgradePos; no caller names these)
+        CSID_MATRIX_UPGRADE_POS_REQ = 9905,
+        CSID_MATRIX_UPGRADE_POS_RES = 9906,
+        // Avatar item sale state (AvatarDataManager.RequestCS_ITEM_CFG_REQ)
+        CS_ITEM_CFG_REQ = 9561,
+        CS_ITEM_CFG_RES = 9562,
+        // Dungeon progress at login (DungeonSerialize; no caller names these)
+        CSCMD_DUNGEON_AREA_INFO_REQ = 9563,
+        CSCMD_DUNGEON_AREA_INFO_RES = 9564,
+        // Picture notices after login (ActivityManager; no caller names these)
+        CSCMD_ACTIVITY_PIC_NOTICE_REQ = 9565,
+        CSCMD_ACTIVITY_PIC_NOTICE_RES = 9566,
+        // Activity store open state (ActivityStoreNetwork; no caller names these)
+        CSCMD_ACTIVITY_STORE_OPEN_CFG_REQ = 9567,
+        CSCMD_ACTIVITY_STORE_OPEN_CFG_RES = 9568,
+        // Growth fund red dot (ActivityFundManager; no caller names these)
+        CSCMD_ACTIVITY_FUND_RED_FLAG_REQ = 9569,
+        CSCMD_ACTIVITY_FUND_RED_FLAG_RES = 9570,
+        // Growth funds on offer (ActivityFundManager; no caller names these)
+        CSCMD_ACTIVITY_FUND_CONF_REQ = 9571,
+        CSCMD_ACTIVITY_FUND_CONF_RES = 9572
     }
 }

@@ -56,6 +56,14 @@ namespace PkgCS
         public CSMeltGoodsReq stCSMeltGoodsReq;
         public CSMeltGoodsRes stCSMeltGoodsRes;
 
+        // Tasks
+        public CSTaskInfoReq stCSTaskInfoReq;
+        public CSTaskInfoRes stCSTaskInfoRes;
+        public CSTaskOperateReq stCSTaskOperateReq;
+        public CSTaskOperateRes stCSTaskOperateRes;
+        public CSNewbieTaskProgressReq stCSNewbieTaskProgressReq;
+        public CSNewbieTaskProgressRes stCSNewbieTaskProgressRes;
+
         // Block list
         public CSBlockListReq stCSBlockListReq;
         public CSBlockListRes stCSBlockListRes;
@@ -105,6 +113,18 @@ namespace PkgCS
         public CSFamilyMemberListRes stCSFamilyMemberListRes;
         public CSFamilyShopDataReq stCSFamilyShopDataReq;
         public CSFamilyShopDataRes stCSFamilyShopDataRes;
+        public CSFamilyJoinReq stCSFamilyJoinReq;
+        public CSFamilyJoinRes stCSFamilyJoinRes;
+        public CSFamilySignCreatingReq stCSFamilySignCreatingReq;
+        public CSFamilySignCreatingRes stCSFamilySignCreatingRes;
+        public CSFamilyDismissReq stCSFamilyDismissReq;
+        public CSFamilyDismissRes stCSFamilyDismissRes;
+        public CSFamilyZijianOwnerReq stCSFamilyZijianOwnerReq;
+        public CSFamilyZijianOwnerRes stCSFamilyZijianOwnerRes;
+        public CSFamilyComplaintListReq stCSFamilyComplaintListReq;
+        public CSFamilyComplaintListRes stCSFamilyComplaintListRes;
+        public CSFamilyComplaintDetailReq stCSFamilyComplaintDetailReq;
+        public CSFamilyComplaintDetailRes stCSFamilyComplaintDetailRes;
 
         // Month card
         public CSMonthCardDetailReq stCSMonthCardDetailReq;
@@ -120,5 +140,29 @@ namespace PkgCS
         public CSRobSummonBeastChipInfoRes stCSRobSummonBeastChipInfoRes;
         public CSDoRobSummonBeastChipReq stCSDoRobSummonBeastChipReq;
         public CSDoRobSummonBeastChipRes stCSDoRobSummonBeastChipRes;
+
+        // Spending diamonds
+        public CSDiamondConsumeReq stCSDiamondConsumeReq;
+        public CSDiamondConsumeRes stCSDiamondConsumeRes;
+        public CSDiamondConsumeInfoReq stCSDiamondConsumeInfoReq;
+        public CSDiamondConsumeInfoRes stCSDiamondConsumeInfoRes;
+
+        // Formation position upgrade
+        public CSMatrixUpgradePosReq stCSMatrixUpgradePosReq;
+        public CSMatrixUpgradePosRes stCSMatrixUpgradePosRes;
+
+        // Login-time state (LoginInit.cs)
+        public CSItemCfgReq stCSItemCfgReq;
+        public CSItemCfgRes stCSItemCfgRes;
+        public CSDungeonAreaInfoReq stCSDungeonAreaInfoReq;
+        public CSDungeonAreaInfoRes stCSDungeonAreaInfoRes;
+        public CSActivityPicNoticeReq stCSActivityPicNoticeReq;
+        public CSActivityPicNoticeRes stCSActivityPicNoticeRes;
+        public CSActivityStoreOpenCfgReq stCSActivityStoreOpenCfgReq;
+        public CSActivityStoreOpenCfgRes stCSActivityStoreOpenCfgRes;
+        public CSActivityFundRedFlagReq stCSActivityFundRedFlagReq;
+        public CSActivityFundRedFlagRes stCSActivityFundRedFlagRes;
+        public CSActivityFundConfReq stCSActivityFundConfReq;
+        public CSActivityFundConfRes stCSActivityFundConfRes;
     }
 }

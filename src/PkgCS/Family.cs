@@ -227,6 +227,7 @@ namespace PkgCS
         public byte[] szRoleName;
         public uint dwLevel;
         public byte bPosition;
+        public uint dwContribute;
         public uint dwHistoryContribute;
         public uint dwHistoryMoney;
         public uint dwHistoryConstructPower;

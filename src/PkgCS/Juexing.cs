@@ -25,7 +25,9 @@ namespace PkgCS
     {
         ERR_JUEXING_NOT_ENOUGH_DIAMOND = 1,
         ERR_JUEXING_NOT_ENOUGH_MONEY = 2,
-        ERR_JUEXING_LEVEL_IS_MAX = 3
+        ERR_JUEXING_LEVEL_IS_MAX = 3,
+        ERR_JUEXING_NOT_ENOUGH_ITEM = 4,
+        ERR_JUEXING_NO_DIAMOND_UPGRADE_COUNT = 5
     }
 
     /// <summary>An awakening request: the operation, and for an exchange how many items to make.</summary>
@@ -35,10 +37,16 @@ namespace PkgCS
         public ushort wExchangeNum;
     }
 
-    /// <summary>The reply to an awakening request.</summary>
+    /// <summary>
+    /// The reply to an awakening request; for an upgrade, whether the attempt gained (bSuccess 1)
+    /// and the role's awakening level and bless after it.
+    /// </summary>
     public class CSJuexingRsp
     {
         public int iResult;
         public byte bOperation;
+        public byte bSuccess;
+        public ushort wJuexingLevel;
+        public uint dwBlessVal;
     }
 }

@@ -14,6 +14,10 @@ namespace PkgCS
     /// </summary>
     public class CSBattleSvrInfo
     {
+        /// <summary>UTF-8, zero-terminated.</summary>
+        public byte[] szIP;
+        /// <summary>UTF-8, zero-terminated.</summary>
+        public byte[] szPort;
     }
 
     /// <summary>CSCMDC107: the logged-in role's state, read by every system when the login succeeds.</summary>
@@ -63,6 +67,15 @@ namespace PkgCS
     /// </summary>
     public class RoleAttrInfo
     {
+        /// <summary>Whose entry it is (the role ID, or the teammate's code).</summary>
+        public ulong ullRoleID;
+        /// <summary>The character table ID of a teammate.</summary>
+        public uint dwResID;
+        public uint dwLevel;
+        /// <summary>The portrait frame it shows.</summary>
+        public uint dwFrameIconID;
+        /// <summary>The equipment it wears (0: empty slot).</summary>
+        public uint[] adwEquipID = new uint[0];
         /// <summary>The summon beast following this character (0: none).</summary>
         public uint dwSummonBeastID;
     }
@@ -70,6 +83,16 @@ namespace PkgCS
     /// <summary>Read by CharacterManager.InitTeammatesSkills; its members come with that code.</summary>
     public class CSPetSkill
     {
+        public CSPetSkillInfo[] astSkill = new CSPetSkillInfo[0];
+    }
+
+    /// <summary>A skill a teammate has learnt.</summary>
+    public class CSPetSkillInfo
+    {
+        /// <summary>The teammate's code.</summary>
+        public ulong ullPetID;
+        public uint dwSkillID;
+        public uint dwLevel;
     }
 
     public class CSSummonBeastList

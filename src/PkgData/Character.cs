@@ -13,7 +13,7 @@ namespace PkgData
     /// <summary>One row of the character table (Resources/Config/CharacterData.txt).</summary>
     public class CharacterData
     {
-        public uint dwID;
+        public uint wID;
         /// <summary>UTF-8.</summary>
         public byte[] szName;
         /// <summary>A CharacterProfessionType.</summary>

@@ -7,3 +7,32 @@ namespace PkgData
         public uint dwValue;
     }
 }
+
+namespace PkgData
+{
+    /// <summary>
+    /// What raising the awakening from level wLevel costs (Resources/Config/JuexingLevelConf): the
+    /// bless that fills it, the gold or diamonds of one attempt, and the items it takes.
+    /// </summary>
+    public class JuexingLevelConf
+    {
+        public ushort wLevel;
+        public uint dwMaxBless;
+        public uint dwCostMoney;
+        public uint dwCostDiamond;
+        public JuexingCostItem[] astCostItem = new JuexingCostItem[0];
+    }
+
+    /// <summary>An item an awakening attempt takes, and how many.</summary>
+    public class JuexingCostItem
+    {
+        public uint dwID;
+        public uint dwNum;
+    }
+
+    /// <summary>An item the guild factory's awakening fusion makes (Resources/Config/JuexingFusionItems).</summary>
+    public class JuexingFusionItems
+    {
+        public uint dwID;
+    }
+}
