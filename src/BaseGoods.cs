@@ -20,7 +20,11 @@ public class BaseGoods
         /// <summary>A sigil (rune) sold in the trade shop.</summary>
         GT_SIGIL,
         /// <summary>A summon beast fragment.</summary>
-        kSummonChip
+        kSummonChip,
+        /// <summary>Stamina (hearts).</summary>
+        GOODS_HEART,
+        /// <summary>Experience points.</summary>
+        GOODS_EXP
     }
 
     public GoodsType goodsType;

@@ -123,6 +123,80 @@ public class BaseGoodsUtil
     }
 
     /// <summary>
+    /// The goods a list of awards shows as, one for each award that is a goods (param[0] the id,
+    /// param[1] the count), in the list's order; with merge, awards of the same kind and id
+    /// are shown as one goods of their added counts. Null for a null list.
+    /// </summary>
+    public static BaseGoods[] Transform(ListView<AwardData> awards, bool merge = true)
+    {
+        if (awards == null)
+        {
+            return null;
+        }
+        ListView<BaseGoods> list = new ListView<BaseGoods>();
+        ListView<AwardData> shown = new ListView<AwardData>();
+        for (int i = 0; i < awards.Count; i++)
+        {
+            AwardData award = awards[i];
+            if (award == null || award.param == null || award.param.Length < 2)
+            {
+                continue;
+            }
+            uint id = (uint)award.param[0];
+            uint num = (uint)award.param[1];
+            if (merge)
+            {
+                int same = -1;
+                for (int j = 0; j < shown.Count; j++)
+                {
+                    if (shown[j].type == award.type && shown[j].param[0] == award.param[0])
+                    {
+                        same = j;
+                    }
+                }
+                if (same >= 0)
+                {
+                    list[same].num += num;
+                    continue;
+                }
+            }
+            BaseGoods goods = CreateAwardGoods(award.type, id, num);
+            if (goods != null)
+            {
+                list.Add(goods);
+                shown.Add(award);
+            }
+        }
+        return list.ToArray();
+    }
+
+    /// <summary>
+    /// The goods a table award of a DungeonAwardType kind shows as: gold, diamonds, stamina and
+    /// experience as their currency goods of num, an item or an equipment of id; null for other
+    /// kinds (heroes and costumes are no goods objects).
+    /// </summary>
+    public static BaseGoods CreateAwardGoods(PkgData.DungeonAwardType type, uint id, uint num)
+    {
+        switch (type)
+        {
+            case PkgData.DungeonAwardType.DA_MONEY:
+                return new MoneyGoods(num);
+            case PkgData.DungeonAwardType.DA_DIAMOND:
+                return new DiamondGoods(num);
+            case PkgData.DungeonAwardType.DA_POWER:
+                return new HeartGoods(num);
+            case PkgData.DungeonAwardType.DA_EXP:
+                return new ExpGoods(num);
+            case PkgData.DungeonAwardType.DA_ITEM:
+                return CreateBaseItem(id, num);
+            case PkgData.DungeonAwardType.DA_EQUIP:
+                return CreateEquipment(id, num);
+            default:
+                return null;
+        }
+    }
+
+    /// <summary>
     /// The avatar item of part id in slot partType, with its table row when the avatar table has
     /// one (otherwise an entry of that part and slot only).
     /// </summary>

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Common;
 using PkgCS;
@@ -53,6 +54,62 @@ public class Boot : MonoSingleton<Boot>
     /// <summary>How many chat bubbles the family map shows at once (PlayerTalkControlManager).</summary>
     public int maxTalkBubbles = 6;
 
+    /// <summary>Time (realtimeSinceStartup) the player pressed enter game on the launch screen.</summary>
+    public static float timeflag;
+
+    /// <summary>Offline play: local data is saved and read instead of asking the server.</summary>
+    public static bool EnableSerialize;
+
+    /// <summary>The game was not yet entered in this session (the update check runs first).</summary>
+    public bool m_isFirstTimeEnterGame = true;
+
+    /// <summary>The update check already ran in this session.</summary>
+    public bool bCheckUpdate;
+
+    /// <summary>Extra logging of the update (IIPS) steps.</summary>
+    public bool debugIIPS;
+
+    /// <summary>Free memory (MB) at or below which the launch screen warns the player.</summary>
+    public long memWarningValue = 100;
+
+    /// <summary>The version of the app's resources, compared with the stored one for updates.</summary>
+    public string AppVersion = "1.0.0";
+
+    /// <summary>The build number of the installed package.</summary>
+    public string BuildVersion = "1";
+
+    /// <summary>The build number the launch screen shows.</summary>
+    public string newBuildVersion = "1";
+
+    /// <summary>Counts the windows closed with the back action (hall screens' OnBack).</summary>
+    public int CloseWindowFlag;
+
+    /// <summary>The hall scene is the animated one (its look depends on the hall type).</summary>
+    public bool dynamicHall;
+
+    /// <summary>Several deploys (formations) can be kept and switched.</summary>
+    public bool hasOpenMultiDeploy;
+
+    /// <summary>The rate-the-game comment is offered.</summary>
+    public bool IsOpenComment;
+
+    /// <summary>The activities and battles the server keeps closed.</summary>
+    public List<ActivityBattleID> serverLockedIDs = new List<ActivityBattleID>();
+
+    /// <summary>
+    /// Tuning of the family map: players shown at once on each device class (0 or less: the
+    /// constant table's value), how often the position is sent with few or many players around
+    /// and the player count between the two, and whether other players use the lowest model.
+    /// </summary>
+    public int familyMaxDisplayCountForLowestend;
+    public int familyMaxDisplayCountForLowend;
+    public int familyMaxDisplayCountForMediumend;
+    public int familyMaxDisplayCountForHighend;
+    public int familySendPosTimeWhenPlayerLess;
+    public int familySendPosTimeWhenPlayerMore;
+    public int familySendPosPlayerNum;
+    public bool isFamilyPlayerUseLod2;
+
     protected override void Init()
     {
         Object.DontDestroyOnLoad(gameObject);
@@ -93,6 +150,54 @@ public class Boot : MonoSingleton<Boot>
     public bool IsProfessionOpen(CharacterProfessionType profession)
     {
         return System.Array.IndexOf(openProfessions, (int)profession) >= 0;
+    }
+
+    /// <summary>
+    /// Whether the server has this activity or battle open; when it is closed and showTips is
+    /// set, the player is told it is not open yet.
+    /// </summary>
+    public bool IsServerUnlock(ActivityBattleID id, bool showTips = true)
+    {
+        bool unlock = !serverLockedIDs.Contains(id);
+        if (!unlock && showTips)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("NotOpen"));
+        }
+        return unlock;
+    }
+
+    /// <summary>Runs a coroutine on Boot, so it goes on across scene loads.</summary>
+    public static Coroutine StartGlobalCoroutine(IEnumerator routine)
+    {
+        return GetInstance().StartCoroutine(routine);
+    }
+
+    /// <summary>Destroys the object of that name once delay seconds have passed.</summary>
+    public void LateDestroyGameObject(string name, float delay)
+    {
+        StartCoroutine(DestroyAfter(name, delay));
+    }
+
+    private IEnumerator DestroyAfter(string name, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        GameObject go = GameObject.Find(name);
+        if (go != null)
+        {
+            Object.Destroy(go);
+        }
+    }
+
+    /// <summary>Quits the game (sender: whatever asked, unused).</summary>
+    public void QuitApplication(object sender)
+    {
+        Application.Quit();
+    }
+
+    /// <summary>Raises a runtime error with this message, for the crash report.</summary>
+    public void ThrowRuntimeException(string message)
+    {
+        throw new System.Exception(message);
     }
 
     /// <summary>Gives the scene these lightmaps (append: after the ones it has).</summary>

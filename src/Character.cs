@@ -9,6 +9,11 @@ public class Character
 {
     /// <summary>The role ID (0 for a character that is not a role).</summary>
     public ulong code;
+    /// <summary>The role ID under the name the guild screens use; the same value as code.</summary>
+    public ulong mCode
+    {
+        get { return code; }
+    }
     public string name;
     public uint Level;
     public uint Star;
@@ -39,6 +44,32 @@ public class Character
     /// <summary>The look it was created with.</summary>
     public AvatarInfo originalAvtInfo;
 
+    /// <summary>A blank character; its creator fills the fields.</summary>
+    public Character()
+    {
+    }
+
+    /// <summary>
+    /// A character of table row id (its name, icon and profession from the table) at that level,
+    /// quality, profession stage and awakening; avtInfo is its look (null: none).
+    /// </summary>
+    public Character(uint id, uint level = 1, ushort quality = 1, AvatarInfo avtInfo = null, uint phase = 1, uint juexingLevel = 0)
+    {
+        data = Singleton<CharacterDataManager>.GetInstance().GetCharacterData(id);
+        if (data != null)
+        {
+            name = StringHelper.BytesToString(data.szName);
+            icon = data.PrefabName;
+            professionData = Singleton<CharacterDataManager>.GetInstance().GetProfession(data.bProfession);
+        }
+        Level = level;
+        Quality = quality;
+        Phase = (int)phase;
+        JuexingLevel = juexingLevel;
+        this.avtInfo = avtInfo;
+        originalAvtInfo = avtInfo;
+    }
+
     public ushort GetQuality()
     {
         return Quality;
@@ -53,6 +84,25 @@ public class Character
     public CharacterProfessionType ProfessionType
     {
         get { return data == null ? 0 : (CharacterProfessionType)data.bProfession; }
+    }
+
+    /// <summary>
+    /// A copy to show or try changes on: its own equipment and avatar lists; the skills are
+    /// copied only if withSkills (else null: not known).
+    /// </summary>
+    public Character Clone(bool withSkills)
+    {
+        Character copy = (Character)MemberwiseClone();
+        copy.EquipmentList = new ListView<Equipment>(EquipmentList);
+        copy.avatarItemIds = new ListView<uint>(avatarItemIds);
+        copy.SkillList = (withSkills && SkillList != null) ? new ListView<Skill>(SkillList) : null;
+        return copy;
+    }
+
+    /// <summary>The sprite of a profession's icon ("profession_" and the profession's number).</summary>
+    public static string GetProfessionIconName(CharacterProfessionType profession)
+    {
+        return "profession_" + (int)profession;
     }
 
     /// <summary>

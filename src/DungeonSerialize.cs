@@ -14,6 +14,20 @@ public class DungeonSerialize
         return sSerialize;
     }
 
+    /// <summary>The stars won in a dungeon (0: not cleared).</summary>
+    public byte GetDungeonStar(ushort dungeonID)
+    {
+        byte star;
+        return mDungeonStars.TryGetValue(dungeonID, out star) ? star : (byte)0;
+    }
+
+    /// <summary>The stars won in the dungeon at that place (area, group, place in group, difficulty).</summary>
+    public byte GetDungeonStar(ushort area, byte group, byte groupIndex, byte difficulty)
+    {
+        PkgData.DungeonInfo info = Singleton<DungeonDataManager>.GetInstance().GetDungeonInfo(area, group, groupIndex, difficulty);
+        return info == null ? (byte)0 : GetDungeonStar(info.wID);
+    }
+
     /// <summary>Asks the server for the progress; the answer replaces what is known.</summary>
     public void RequestDugeonAreaInfoData()
     {

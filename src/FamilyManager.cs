@@ -30,6 +30,17 @@ public class FamilyManager : Singleton<FamilyManager>
     public event FamilyManagerVoidEvent familyResetMemberListEvent;
     /// <summary>Another member was selected (selectRoleID); carries the member's role id.</summary>
     public event FamilyManagerDataEvent<ulong> SelectMemeberEvent;
+    /// <summary>The guild map scene and its screens are up (FamilyMapLoadingState, through NotifyEnterFamilyMapFinish).</summary>
+    public event FamilyManagerVoidEvent EnterFamilyMapFinish;
+
+    /// <summary>Tells EnterFamilyMapFinish's listeners that the guild map is ready.</summary>
+    public void NotifyEnterFamilyMapFinish()
+    {
+        if (EnterFamilyMapFinish != null)
+        {
+            EnterFamilyMapFinish();
+        }
+    }
 
     private ListView<FamilyMemberInfo> mMemberList = new ListView<FamilyMemberInfo>();
     private ulong mSelectRoleID;
@@ -357,8 +368,113 @@ public class FamilyManager : Singleton<FamilyManager>
                 info.isShutup = m.bShutup;
                 info.isOnline = m.bOnline;
                 info.lastLoginTime = m.dwLastLoginTime;
+                info.joinTime = m.dwJoinTime;
+                info.openId = StringHelper.BytesToString(m.szOpenID);
+                info.fightPoint = m.dwFightPoint;
+                info.faceFrameId = m.dwFaceFrameID;
+                info.iconUrl = StringHelper.BytesToString(m.szIconUrl);
+                info.profession = m.iProfession;
                 mMemberList.Add(info);
             }
+            if (FamilyMemberListChangeEvent != null)
+            {
+                FamilyMemberListChangeEvent();
+            }
+        });
+    }
+
+    /// <summary>
+    /// Mutes, unmutes, hands the leadership over to, or removes a member of the guild familyId.
+    /// On success the member list shows the change (after a hand-over the overview and the list
+    /// are asked for again, as ranks and rights changed); a refusal shows its tip.
+    /// </summary>
+    public void RequestManageMemeber(MANAGE_FAMILY_MEMBER_OPER oper, ulong roleId, ulong familyId)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_MANAGE_MEMBER_REQ);
+        msg.stBody.stCSFamilyManageMemberReq.bOper = (byte)oper;
+        msg.stBody.stCSFamilyManageMemberReq.ullRoleID = roleId;
+        msg.stBody.stCSFamilyManageMemberReq.ullFamilyGUID = familyId;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_MANAGE_MEMBER_RES) || res.stBody.stCSFamilyManageMemberRes == null)
+            {
+                return;
+            }
+            CSFamilyManageMemberRes body = res.stBody.stCSFamilyManageMemberRes;
+            if (body.bErrorCode != (byte)MANAGE_FAMILY_MEMBER_ERRORCODE.MFM_SUCCESS)
+            {
+                FamilyMessage.ShowMemberManageResult(body.bEnterCode, body.bErrorCode);
+                return;
+            }
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            FamilyMemberInfo member = GetFamilyMemberInfo(roleId);
+            switch (oper)
+            {
+                case MANAGE_FAMILY_MEMBER_OPER.MFM_SHUTUP:
+                    if (member != null)
+                    {
+                        member.isShutup = 1;
+                    }
+                    break;
+                case MANAGE_FAMILY_MEMBER_OPER.MFM_UNSHUTUP:
+                    if (member != null)
+                    {
+                        member.isShutup = 0;
+                    }
+                    break;
+                case MANAGE_FAMILY_MEMBER_OPER.MFM_REMOVE:
+                    if (member != null)
+                    {
+                        mMemberList.Remove(member);
+                    }
+                    break;
+                case MANAGE_FAMILY_MEMBER_OPER.MFM_BOSS_TRANSFORM:
+                    belongInfo.ownerRoleID = roleId;
+                    RequestMyFamilyBriefInfo();
+                    RequestMemberList();
+                    return;
+            }
+            if (FamilyMemberListChangeEvent != null)
+            {
+                FamilyMemberListChangeEvent();
+            }
+        });
+    }
+
+    /// <summary>
+    /// Gives a member a rank (a FAMILY_MEMBER_POSITION value); on success the member list shows it
+    /// and the overview (seats per rank) is asked for again; a refusal shows its tip.
+    /// </summary>
+    public void RequestSetMemberPosition(ulong roleId, byte position)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_SET_POSITION_REQ);
+        msg.stBody.stCSFamilySetPositionReq.ullRoleID = roleId;
+        msg.stBody.stCSFamilySetPositionReq.bPosition = position;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_SET_POSITION_RES) || res.stBody.stCSFamilySetPositionRes == null)
+            {
+                return;
+            }
+            CSFamilySetPositionRes body = res.stBody.stCSFamilySetPositionRes;
+            if (body.bErrorCode != (byte)MANAGE_FAMILY_POSITION_ERRORCODE.MFP_SUCCESS)
+            {
+                FamilyMessage.ShowSetPositionResult(body.bErrorCode);
+                return;
+            }
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            FamilyMemberInfo member = GetFamilyMemberInfo(roleId);
+            if (member != null)
+            {
+                member.position = position;
+            }
+            RequestMyFamilyBriefInfo();
             if (FamilyMemberListChangeEvent != null)
             {
                 FamilyMemberListChangeEvent();
@@ -708,15 +824,129 @@ public class FamilyManager : Singleton<FamilyManager>
         return false;
     }
 
-    /// <summary>At role login: asks for the overview of the player's guild.</summary>
+    /// <summary>At role login: asks for the player's guild status and the overview of the player's guild.</summary>
     public void RequestBelongInfoOnInit()
     {
+        RequestBelongInfo();
         RequestMyFamilyBriefInfo();
+    }
+
+    /// <summary>belongInfo and status were filled from a belong info reply.</summary>
+    public event FamilyManagerVoidEvent FamilyBelongInfoResEvent;
+    /// <summary>The founding of the player's guild was cancelled; carries the new status (a FAMILY_STATUS_TYPE).</summary>
+    public event FamilyManagerDataEvent<byte> CancelCreatFamilyResEvent;
+
+    /// <summary>Asks for the player's guild status; the reply fills belongInfo and status and raises FamilyBelongInfoResEvent.</summary>
+    public void RequestBelongInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_BELONG_INFO_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_BELONG_INFO_RES) || res.stBody.stCSFamilyBelongInfoRes == null)
+            {
+                return;
+            }
+            CSFamilyBelongInfoRes body = res.stBody.stCSFamilyBelongInfoRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            FamilyBelongInfo info = new FamilyBelongInfo();
+            info.familyId = body.ullFamilyGUID;
+            info.familyName = StringHelper.BytesToString(body.szFamilyName);
+            info.ownerRoleID = body.ullOwnerRoleID;
+            info.ownerRoleName = StringHelper.BytesToString(body.szOwnerRoleName);
+            info.memberState = body.bMemberState;
+            info.limitTime = body.ullLimitTime;
+            info.signCount = body.dwSignCount;
+            info.needSignCount = body.dwNeedSignCount;
+            belongInfo = info;
+            status = (FAMILY_STATUS_TYPE)body.bStatus;
+            if (FamilyBelongInfoResEvent != null)
+            {
+                FamilyBelongInfoResEvent();
+            }
+        });
+    }
+
+    /// <summary>
+    /// The founder gives up the guild being founded; on success the player belongs to no guild and
+    /// CancelCreatFamilyResEvent carries the new status.
+    /// </summary>
+    public void RequestCancelCreating(ulong familyId)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_CANCEL_CREATING_REQ);
+        msg.stBody.stCSFamilyCancelCreatingReq.ullFamilyGUID = familyId;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_CANCEL_CREATING_RES) || res.stBody.stCSFamilyCancelCreatingRes == null)
+            {
+                return;
+            }
+            CSFamilyCancelCreatingRes body = res.stBody.stCSFamilyCancelCreatingRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            status = (FAMILY_STATUS_TYPE)body.bStatus;
+            belongInfo = new FamilyBelongInfo();
+            if (CancelCreatFamilyResEvent != null)
+            {
+                CancelCreatFamilyResEvent(body.bStatus);
+            }
+        });
     }
 
     /// <summary>At role login: asks for the guild reports.</summary>
     public void RequestComplaintInitInfo()
     {
         RequestComplaintList();
+    }
+
+    /// <summary>
+    /// Whether the hand-in screen was opened from the guild task list (true) rather than from the
+    /// task NPC's hand-in button; the hand-in screen's close goes back to the matching NPC view.
+    /// </summary>
+    public bool isSubmitTask;
+
+    /// <summary>The items the guild takes in for its tasks came (RequestTaskItemInfoList).</summary>
+    public event FamilyManagerVoidEvent refreshTaskPutOn;
+
+    private ListView<CSFamilyTaskItemInfo> mCurFamilyMaintenList = new ListView<CSFamilyTaskItemInfo>();
+
+    /// <summary>The items the guild takes in for its tasks today, as the last reply gave them.</summary>
+    public ListView<CSFamilyTaskItemInfo> GetCurFamilyMaintenList()
+    {
+        return mCurFamilyMaintenList;
+    }
+
+    /// <summary>Asks for the items the guild takes in for its tasks today; refreshTaskPutOn tells when they came.</summary>
+    public void RequestTaskItemInfoList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_TASK_ITEM_INFO_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_TASK_ITEM_INFO_RES) || res.stBody.stCSFamilyTaskItemInfoRes == null)
+            {
+                return;
+            }
+            CSFamilyTaskItemInfoRes body = res.stBody.stCSFamilyTaskItemInfoRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mCurFamilyMaintenList.Clear();
+            for (int i = 0; body.astItem != null && i < body.astItem.Length; i++)
+            {
+                if (body.astItem[i] != null)
+                {
+                    mCurFamilyMaintenList.Add(body.astItem[i]);
+                }
+            }
+            if (refreshTaskPutOn != null)
+            {
+                refreshTaskPutOn();
+            }
+        });
     }
 }

@@ -17,6 +17,14 @@ public class FamilyMemberInfo
     public byte isOnline;
     /// <summary>Seconds since 1970.</summary>
     public uint lastLoginTime;
+    /// <summary>When the member joined (seconds since 1970).</summary>
+    public uint joinTime;
+    public string openId;
+    /// <summary>Ten times the fight point shown.</summary>
+    public uint fightPoint;
+    public uint faceFrameId;
+    public string iconUrl;
+    public int profession;
 
     /// <summary>Whether the member may be given items from the guild store: only a member with a rank.</summary>
     public bool JudgeIsCanDisStoreItem()

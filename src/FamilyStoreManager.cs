@@ -5,11 +5,6 @@ using PkgCS;
 using UnityEngine;
 using UnityEngine.Events;
 
-public enum FamilyStoreState {
-    Normal = 0,
-    Upgrading = 1
-}
-
 /// <summary>
 /// 公会仓库交互管理器
 /// </summary>

@@ -21,11 +21,41 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
     /// <summary>When the role was created, in seconds since 1970.</summary>
     public uint RoleCreateTime;
 
+    /// <summary>Raised when a balance is set (the screens showing it redraw).</summary>
+    public event System.Action MoneyChangeEvent;
+    public event System.Action DiamondChangeEvent;
+    public event System.Action ReputationChangeEvent;
+    public event System.Action KungFuCoinChangeEvent;
+
+    private int mMoneyValue;
+    private int mDiamondValue;
+    private uint mReputationValue;
+    private uint mKungFuCoinValue;
+
     /// <summary>The role's balances: gold, diamonds, reputation (prestige) and kung-fu coins.</summary>
-    public int mMoney;
-    public int mDiamond;
-    public uint mReputation;
-    public uint mKungFuCoin;
+    public int mMoney
+    {
+        get { return mMoneyValue; }
+        set { mMoneyValue = value; if (MoneyChangeEvent != null) { MoneyChangeEvent(); } }
+    }
+
+    public int mDiamond
+    {
+        get { return mDiamondValue; }
+        set { mDiamondValue = value; if (DiamondChangeEvent != null) { DiamondChangeEvent(); } }
+    }
+
+    public uint mReputation
+    {
+        get { return mReputationValue; }
+        set { mReputationValue = value; if (ReputationChangeEvent != null) { ReputationChangeEvent(); } }
+    }
+
+    public uint mKungFuCoin
+    {
+        get { return mKungFuCoinValue; }
+        set { mKungFuCoinValue = value; if (KungFuCoinChangeEvent != null) { KungFuCoinChangeEvent(); } }
+    }
 
     /// <summary>The role's fusion points (gained by melting goods, spent on exchanges).</summary>
     public uint mFusionPoint;

@@ -12,7 +12,7 @@ public class NewbieGuideShowHallArrowScript : NewbieGuideBaseScript
 
 	protected override void Initialize()
 	{
-        if (MonoSingleton<UIHallManager>.HasInstance() && MonoSingleton<UIHallManager>.GetInstance().currentViewType == UIHallManager.ViewType.NORMAL)
+        if (MonoSingleton<UIHallManager>.HasInstance() && MonoSingleton<UIHallManager>.GetInstance().currentViewType == UIHallManager.ViewType.Default)
 		{
             MonoSingleton<UIHallManager>.GetInstance().mainControl.ShowSlideGuide(true);
 		}

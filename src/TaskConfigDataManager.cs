@@ -58,6 +58,42 @@ public class TaskConfigDataManager : Singleton<TaskConfigDataManager>
         return list;
     }
 
+    /// <summary>The awards a task's row gives, or null when there is no such task.</summary>
+    public ListView<AwardData> GetTaskAwardsDataByID(uint taskID)
+    {
+        NewTaskData data = GetTaskDataByID(taskID);
+        return data == null ? null : ToAwardData(data.astAward);
+    }
+
+    /// <summary>The goods a task's row asks the player to hand in, or null when there is no such task.</summary>
+    public ListView<AwardData> GetTaskGoodsDataByID(uint taskID)
+    {
+        NewTaskData data = GetTaskDataByID(taskID);
+        return data == null ? null : ToAwardData(data.astGoods);
+    }
+
+    /// <summary>
+    /// Goods entries of a task row as awards: wType is the award kind, param[0] the id and
+    /// param[1] the count; empty entries (type 0) are left out.
+    /// </summary>
+    private static ListView<AwardData> ToAwardData(NewTaskGoods[] goods)
+    {
+        ListView<AwardData> list = new ListView<AwardData>();
+        for (int i = 0; goods != null && i < goods.Length; i++)
+        {
+            if (goods[i] == null || goods[i].wType == 0)
+            {
+                continue;
+            }
+            AwardData award = new AwardData();
+            award.type = (PkgData.DungeonAwardType)goods[i].wType;
+            award.param = new int[] { (int)goods[i].dwId, goods[i].dwPara };
+            award.probility = goods[i].iProbility;
+            list.Add(award);
+        }
+        return list;
+    }
+
     public NewTaskStatusData GetStatuDataByStatuID(uint statusID)
     {
         NewTaskStatusData data;

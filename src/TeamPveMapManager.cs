@@ -1,4 +1,3 @@
-using Assets.Scripts.UI;
 using PkgCS;
 using UnityEngine;
 using Assets.Scripts.Common;
@@ -6,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections;
 using PkgData;
 using System.Linq;
-using NGUITools = Utility.NGUITools;
 using System;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
-using ProtoTable;
-using Assets.Scripts.Common.Utils;
 using PkgCS;
 
 /// <summary>

@@ -1,7 +1,5 @@
-using Assets.Scripts.UI;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.DataStruct;
 
 /// <summary>
 /// Cart popup that lists the parts to buy, shows the diamond total and hands confirmed purchases to

@@ -1,6 +1,4 @@
-using Apollo.Utilities;
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -209,7 +207,7 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		{
 			this.backPackTabControl.SendNotification("tabControlChangeViewType", new object[]
 			{
-				UIBackPackNotificationConst.ViewType.EquipSell
+				UIBackPackNotificationConst.ViewType.SellItem
 			});
 		}
 	}

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using ALVOFEN.Item;
-using ALVOFEN.Item.Table;
 
 /// <summary>
 /// Panel for selling part of one backpack stack; the quantity stays between 1 and the owned total,

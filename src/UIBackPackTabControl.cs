@@ -1,7 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
-using ALVOFEN.Item;
-using ALVOFEN.Item.Table;
 
 /// <summary>
 /// Backpack tab bar that switches views and remembers one previous view for BackToLastView.

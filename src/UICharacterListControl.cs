@@ -195,7 +195,7 @@ public class UICharacterListControl : UIBaseControl
         this.characterList.Clear();
         DeployModifer.Instance.ResetScale();
         MonoSingleton<UIHallManager>.GetInstance().deployControl.SendNotification("deployControlClear", new object[0]);
-        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.MainView);
+        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Default);
         Singleton<TipsManager>.GetInstance().TriggerConditionContainer(TipsConditionType.EVENT, false);
     }
 

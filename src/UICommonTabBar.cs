@@ -21,6 +21,20 @@ public class UICommonTabBar : MonoBehaviour
     }
 
     /// <summary>
+    /// Adds a tab with that text; with selectOriginal a tab prefab marked originalSelected becomes
+    /// the current tab.
+    /// </summary>
+    public UITabBarItem AddItem(string text, bool selectOriginal)
+    {
+        UITabBarItem item = AddItem(text, string.Empty, null);
+        if (item != null && selectOriginal && item.originalSelected)
+        {
+            tabBar.currentIndex = tabBar.list.Count - 1;
+        }
+        return item;
+    }
+
+    /// <summary>
     /// Adds a tab whose text is in two parts, with the icon of that sprite name (null: no icon).
     /// Null when the tab prefab cannot be made.
     /// </summary>

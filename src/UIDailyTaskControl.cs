@@ -126,11 +126,11 @@ public class UIDailyTaskControl : UIBaseControl
             }
 
             //任务已完成状态，排在前面
-            if (m.state == BaseTaskItem.State.COMPLETE && n.state != BaseTaskItem.State.COMPLETE)
+            if (m.state == BaseTaskItem.State.Completed && n.state != BaseTaskItem.State.Completed)
             {
                 return -1;
             }
-            else if (m.state != BaseTaskItem.State.COMPLETE && n.state == BaseTaskItem.State.COMPLETE)
+            else if (m.state != BaseTaskItem.State.Completed && n.state == BaseTaskItem.State.Completed)
             {
                 return 1;
             }

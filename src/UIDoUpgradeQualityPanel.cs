@@ -2,7 +2,6 @@ using Assets.Scripts.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ULocalization;
 using UnityEngine;
 
 /// <summary>
@@ -152,7 +151,7 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 				// The screen stays locked until BuyItemSuccessHandler or BuyItemErrorHandler
 				// unlocks it.
 				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty, false);
-				MonoSingleton<FamilyWingMgr>.GetInstance().RequestBuyItem(MonoSingleton<FamilyWingMgr>.GetInstance().GetCurrentUpgradeQualityNeedBuyItem(), PkgCS.BuyWingsItemMoneyType.BWIT_TICKET);
+				MonoSingleton<FamilyWingMgr>.GetInstance().RequestBuyItem(MonoSingleton<FamilyWingMgr>.GetInstance().GetCurrentUpgradeQualityNeedBuyItem(), PkgCS.BuyWingsItemMoneyType.WBIMT_DIAMOND);
 			}
 		}
 		else

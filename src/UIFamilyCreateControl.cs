@@ -152,6 +152,6 @@ public class UIFamilyCreateControl : UIBaseControl
         // Going back closes the whole wizard and returns to the family view, not to the previous
         // step.
         controlEnabled = false;
-        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.FrmFamily);
+        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Family);
     }
 }

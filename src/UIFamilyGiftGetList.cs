@@ -2,11 +2,8 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
 using Assets.Scripts;
 using PkgCS;
-using ProtoTable;
-using Mvc;
 
 [RequireComponent(typeof(UIScrollView))]
 [RequireComponent(typeof(UIPanel))]

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
 using Assets.Scripts;
-using Mvc;
 
 [RequireComponent(typeof(UIPanel))]
 [RequireComponent(typeof(UIScrollView))]

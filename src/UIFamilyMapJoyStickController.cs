@@ -1,4 +1,3 @@
-using Assets.EasyTouch;
 using UnityEngine;
 
 public class UIFamilyMapJoyStickController : MonoBehaviour

@@ -704,7 +704,7 @@ public class UIFamilyMapMainControl : UIBaseControl
         if (!this.clickedWingUpgrade)
         {
             string reasons = string.Empty;
-            if (FamilyWingMgr.GetInstance().CanUpgradeLevelNow(WingsUpType.LEVEL, ref reasons) ||
+            if (FamilyWingMgr.GetInstance().CanUpgradeLevelNow(WingsUpType.WINGS_UPTYPE_MONEY, ref reasons) ||
                 FamilyWingMgr.GetInstance().CanUpgradeQualityNow(ref reasons))
             {
                 FwingDotMsgTips.SetActive(true);
@@ -798,7 +798,7 @@ public class UIFamilyMapMainControl : UIBaseControl
             // Opens on the reward tab when the mail manager reports claimable mail; otherwise it
             // opens on the common tab.
             UIHallMailTabControl.ViewType mailTabIndex = (Singleton<MailManager>.GetInstance().GetOpenMailType() == MailShownType.MST_GETABLE) ? UIHallMailTabControl.ViewType.GETABLE : UIHallMailTabControl.ViewType.COMMON;
-            MonoSingleton<UIFamilyManager>.GetInstance().hallMailTabControl.Change(mailTabIndex);
+            MonoSingleton<UIFamilyManager>.GetInstance().hallMailTabControl.ChangeViewType(mailTabIndex);
         }
     }
 

@@ -7,6 +7,7 @@ public enum FamilypanelType
 {
     FamilyshopPanel,
     PutOnTaskPanel,
+    ExchangeShopPanel,
 }
 
 public enum FamilyCreatePanelType

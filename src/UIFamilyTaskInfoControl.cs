@@ -249,13 +249,13 @@ public class UIFamilyTaskInfoControl : UIBaseControl
 
 
     /// <summary>
-    /// 交换分组中的两个任务
+    /// 交换分组中的两个任务 (entries i and j of the list)
     /// </summary>
-    void Swap(Task a, Task b)
+    void Swap(ListView<Task> list, int i, int j)
     {
-        Task temp = a;
-        a = b;
-        b = temp;
+        Task temp = list[i];
+        list[i] = list[j];
+        list[j] = temp;
     }
 
 
@@ -274,7 +274,7 @@ public class UIFamilyTaskInfoControl : UIBaseControl
             {
                 if (a[i - 1].curState > a[i].curState)
                 {
-                    Swap(a[i - 1], a[i]); length = i;
+                    Swap(a, i - 1, i); length = i;
                 }
             }
         }

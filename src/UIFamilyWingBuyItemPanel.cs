@@ -1,13 +1,7 @@
 using System;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.App;
-using ProtoTable;
-using ResData;
-using Protocol;
 using PkgCS;
-using ResCS;
 
 /// <summary>
 /// Purchase dialog for one wing upgrade material: the player picks an amount in steps of addFactor,

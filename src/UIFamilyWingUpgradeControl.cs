@@ -1885,7 +1885,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
                 uint boughtNum = 0;
                 uint diamondCost = 0;
 
-                if (costType == BuyWingsItemMoneyType.WINGS_BUY_MONEY_DEVOTE 
+                if (costType == BuyWingsItemMoneyType.WBIMT_FAMILY_CONTRIBUTION 
                     && null != currentCostItem.data
                     && currentCostItem.data.goodsType == BaseGoods.GoodsType.ITEM
                     && (currentCostItem.data as BaseItem).itemType == ItemType.ITEM_TYPE_FAMILY_CONTRIBUTION)
@@ -1927,7 +1927,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
     /// <param name="go"></param>
     private void DiamondBuyItem(GameObject go)
     {
-        OpenBuyItemPanel(BuyWingsItemMoneyType.WINGS_BUY_MONEY_DIA);
+        OpenBuyItemPanel(BuyWingsItemMoneyType.WBIMT_DIAMOND);
     }
 
     /// <summary>
@@ -1938,7 +1938,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
     {
         if (Singleton<FamilyManager>.GetInstance().HasFamily())
         {
-            OpenBuyItemPanel(BuyWingsItemMoneyType.WINGS_BUY_MONEY_DEVOTE);
+            OpenBuyItemPanel(BuyWingsItemMoneyType.WBIMT_FAMILY_CONTRIBUTION);
         }
         else
         {

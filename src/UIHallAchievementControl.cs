@@ -114,13 +114,13 @@ public class UIHallAchievementControl : UIBaseControl
 			// with no data are skipped for these conditions.
 			switch (achievement.triggerCondition)
 			{
-			case  PkgCS.UNLOCK_TYPE_MACRO.UNLOCK_TYPE_LEVEL:
+			case  PkgCS.UNLOCK_TYPE_MACRO.UE_UNLOCK_LEVEL:
                 if (achievement.data == null || Assets.Scripts.Common.MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.Level < achievement.data.ACParam[0])
                 {
                     continue;
                 }
 				break;
-			case  PkgCS.UNLOCK_TYPE_MACRO.UNLOCK_TYPE_STAGE:
+			case  PkgCS.UNLOCK_TYPE_MACRO.UE_UNLOCK_PHASE:
                 if (achievement.data == null || Assets.Scripts.Common.MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.Phase < achievement.data.ACParam[0])
                 {
                     continue;

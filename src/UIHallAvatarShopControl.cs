@@ -1,6 +1,4 @@
-using ProtoTable;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.DataStruct;
 using UnityEngine;
 
 /// <summary>
@@ -272,7 +270,7 @@ public class UIHallAvatarShopControl : UIBaseControl
         //清除所有的炫装缓存
         MonoSingleton<AvatarMgr>.GetInstance().ClearAllAvatarAssets();
 
-        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.MAIN_VIEW);
+        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Default);
 
     }
 

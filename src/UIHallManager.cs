@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Assets.Scripts.Common;
+using UnityEngine;
 
 public class XinGePlugin
 {
@@ -178,5 +180,908 @@ public class UIHallManagerRegister: Singleton<UIHallManagerRegister>
     public UIFightValueGrowControl fightValueIncreaseControl
     {
         get { return MonoSingleton<UIHallManager>.GetInstance().fightValueIncreaseControl as UIFightValueGrowControl; }
+    }
+}
+
+/// <summary>
+/// The hall's UI root. The main view (mainControl) is the hall's menu; each hall screen is loaded
+/// the first time it is asked for, from UIPrefabs/Hall/&lt;its class&gt; (guild screens from
+/// UIPrefabs/Family/), and kept hidden under this object. A view (ViewType) is one screen shown
+/// in place of the main view; ChangeViewType hides the screen of the view it leaves.
+/// The m* fields are the controls as loaded so far (null when not yet loaded), so a caller can
+/// hide a control without loading it.
+/// </summary>
+public class UIHallManager : UIManager<UIHallManager>
+{
+    /// <summary>The views of the hall; each is the screen shown in place of the main view.</summary>
+    public enum ViewType
+    {
+        Default,
+        Social,
+        item,
+        TOP_TRADE_SHOP,
+        PayShop_FinishGet,
+        TeamInvite,
+        TeamActivity,
+        BattleHall,
+        Family,
+        UIFamilyListTabControl,
+        UIMyFamilyTabControl,
+        UIFamilyCreateControl,
+        Friend,
+        Deploy,
+        TaskInfo,
+        Smithy,
+        Fusion,
+        PayShop,
+        AvatarShop,
+        SummonBeast,
+        Mail,
+    }
+
+    public delegate void UIHallManagerEvent();
+
+    public delegate void HallManagerDelegate();
+
+    /// <summary>
+    /// Run when the common fusion collection (opened over another screen) closes; a public field,
+    /// as screens combine their refresh into it.
+    /// </summary>
+    public UIHallManagerEvent closeFusionCommonEvent;
+
+    /// <summary>Raised when the dungeon map has finished loading.</summary>
+    public event HallManagerDelegate DungeonMapLoadCompleteEvent;
+
+    /// <summary>The camera behind the hall UI, and the one that draws UI particle effects.</summary>
+    public Camera backUICamera;
+    public Camera particleCamera;
+
+    /// <summary>The UI root's scale: screen pixels per UI unit.</summary>
+    public float scale = 1f;
+
+    /// <summary>Set while the backpack is open from an item's dungeon (drop source) list.</summary>
+    public bool isItemDungeon;
+
+    /// <summary>Set when the task screen is opened by the award button, cleared by that screen.</summary>
+    public bool isAwardBtnClick;
+
+    /// <summary>The asset bundles loaded for the leader's wing preview.</summary>
+    public List<string> WingBundleList = new List<string>();
+    private UIHallMainControl mMainControl;
+    private UIBaseControl mTopControl;
+    private UINpcTalkControl mNpcTalkControl;
+    private UIBaseControl mAwardShowControl;
+    private UIBaseControl mAvtShopControl;
+    private UIBaseControl mShoppingCartControl;
+    private UIBaseControl mAvatarTotalAddProControl;
+    private UIBaseControl mTaskInfoTabControl;
+    public UIBaseControl mDailyTaskControl;
+    public UIBaseControl mHallAchievementControl;
+    public UIBaseControl mMonthSignInControl;
+    public UIBaseControl mTaskControl;
+    private UIBaseControl mTradeShopControl;
+    private UIBaseControl mFriendMgrControl;
+    public UIBaseControl mFriendListControl;
+    public UIBaseControl mAddFriendControl;
+    public UIBaseControl mFriendInviteControl;
+    public UIBaseControl mBlockListControl;
+    private UIBaseControl mSummonBeastInfoTabControl;
+    public UIBaseControl mSummonBeastInfoCommonControl;
+    public UIBaseControl mSummonBeastStrengthenControl;
+    private UIBaseControl mSummonBeastGrabResultControl;
+    private UIBaseControl mSummonBeastGrabPanel;
+    private UIBaseControl mSunmmonBeastGrabStartControl;
+    private UIBaseControl mSmithyTabControl;
+    public UIBaseControl mSmithyComposeControl;
+    public UIBaseControl mSmithyCollectionControl;
+    private UIBaseControl mBackPackTabControl;
+    private UIBaseControl mBackPackCollectionControl;
+    private UIBaseControl mBackPackSellItemControl;
+    private UIExpBookUseControl mExpBookUseControl;
+    private UITeammateItemDungeonControl mTeammateItemDungeonControl;
+    private UIBaseControl mPayShopControl;
+    public UIBaseControl mPayChargeControl;
+    private UIBaseControl mFusionTabControl;
+    public UIBaseControl mFusionCollectionControl;
+    private UIBaseControl mFusionCollectionCommonControl;
+    private UIBaseControl mDeployControl;
+    private UIBaseControl mCharacterListControl;
+    private UIBaseControl mDeployTypeListControl;
+    private UIBaseControl mFightValueIncreaseControl;
+    private UIHallMailTabControl mHallMailTabControl;
+    private UIBaseControl mFamilyControl;
+    private UIBaseControl mFamilyListTabControl;
+    private UIBaseControl mMyFamilyTabControl;
+    private UIBaseControl mFamilyCreateControl;
+    private UIBaseControl mFamilyWingUpgradeControl;
+    private UIBaseControl mJuexingUpgradeControl;
+    private UIBaseControl mTeamInviteControl;
+    private UIBaseControl mTeamActivityControl;
+
+    private ViewType mCurrentViewType = ViewType.Default;
+    private ViewType mLastViewType = ViewType.Default;
+    private UIBaseControl mCurrentScreen;
+
+    /// <summary>The view shown now.</summary>
+    public ViewType currentViewType
+    {
+        get { return mCurrentViewType; }
+    }
+
+    /// <summary>The hall scene (null while it is not loaded).</summary>
+    public HallScene hallScene
+    {
+        get { return HallScene.instance; }
+    }
+
+    public UIHallMainControl mainControl
+    {
+        get
+        {
+            if (mMainControl == null)
+            {
+                RegisterControl(ref mMainControl, "UIPrefabs/Hall/UIHallMainControl");
+            }
+            return mMainControl;
+        }
+    }
+
+    public UIBaseControl topControl
+    {
+        get
+        {
+            if (mTopControl == null)
+            {
+                RegisterControl(ref mTopControl, "UIPrefabs/Hall/UIHallTopControl");
+            }
+            return mTopControl;
+        }
+    }
+
+    public UINpcTalkControl npcTalkControl
+    {
+        get
+        {
+            if (mNpcTalkControl == null)
+            {
+                RegisterControl(ref mNpcTalkControl, "UIPrefabs/Hall/UINpcTalkControl");
+            }
+            return mNpcTalkControl;
+        }
+    }
+
+    public UIBaseControl awardShowControl
+    {
+        get
+        {
+            if (mAwardShowControl == null)
+            {
+                RegisterControl(ref mAwardShowControl, "UIPrefabs/Hall/UIAwardShowControl");
+            }
+            return mAwardShowControl;
+        }
+    }
+
+    public UIBaseControl avtShopControl
+    {
+        get
+        {
+            if (mAvtShopControl == null)
+            {
+                RegisterControl(ref mAvtShopControl, "UIPrefabs/Hall/UIHallAvatarShopControl");
+            }
+            return mAvtShopControl;
+        }
+    }
+
+    public UIBaseControl shoppingCartControl
+    {
+        get
+        {
+            if (mShoppingCartControl == null)
+            {
+                RegisterControl(ref mShoppingCartControl, "UIPrefabs/Hall/UIAvatarShoppingCart");
+            }
+            return mShoppingCartControl;
+        }
+    }
+
+    public UIBaseControl avatarTotalAddProControl
+    {
+        get
+        {
+            if (mAvatarTotalAddProControl == null)
+            {
+                RegisterControl(ref mAvatarTotalAddProControl, "UIPrefabs/Hall/UIAvatarTotalAddpro");
+            }
+            return mAvatarTotalAddProControl;
+        }
+    }
+
+    public UIBaseControl taskInfoTabControl
+    {
+        get
+        {
+            if (mTaskInfoTabControl == null)
+            {
+                RegisterControl(ref mTaskInfoTabControl, "UIPrefabs/Hall/UITaskInfoTabControl");
+            }
+            return mTaskInfoTabControl;
+        }
+    }
+
+    public UIBaseControl dailyTaskControl
+    {
+        get
+        {
+            if (mDailyTaskControl == null)
+            {
+                RegisterControl(ref mDailyTaskControl, "UIPrefabs/Hall/UIDailyTaskControl");
+            }
+            return mDailyTaskControl;
+        }
+    }
+
+    public UIBaseControl hallAchievementControl
+    {
+        get
+        {
+            if (mHallAchievementControl == null)
+            {
+                RegisterControl(ref mHallAchievementControl, "UIPrefabs/Hall/UIHallAchievementControl");
+            }
+            return mHallAchievementControl;
+        }
+    }
+
+    public UIBaseControl monthSignInControl
+    {
+        get
+        {
+            if (mMonthSignInControl == null)
+            {
+                RegisterControl(ref mMonthSignInControl, "UIPrefabs/Hall/UIMonthSignInControl");
+            }
+            return mMonthSignInControl;
+        }
+    }
+
+    public UIBaseControl taskControl
+    {
+        get
+        {
+            if (mTaskControl == null)
+            {
+                RegisterControl(ref mTaskControl, "UIPrefabs/Hall/UITaskControl");
+            }
+            return mTaskControl;
+        }
+    }
+
+    public UIBaseControl tradeShopControl
+    {
+        get
+        {
+            if (mTradeShopControl == null)
+            {
+                RegisterControl(ref mTradeShopControl, "UIPrefabs/Hall/UITradeShopControl");
+            }
+            return mTradeShopControl;
+        }
+    }
+
+    public UIBaseControl friendMgrControl
+    {
+        get
+        {
+            if (mFriendMgrControl == null)
+            {
+                RegisterControl(ref mFriendMgrControl, "UIPrefabs/Hall/UIFriendMgrControl");
+            }
+            return mFriendMgrControl;
+        }
+    }
+
+    public UIBaseControl friendListControl
+    {
+        get
+        {
+            if (mFriendListControl == null)
+            {
+                RegisterControl(ref mFriendListControl, "UIPrefabs/Hall/UIFriendListControl");
+            }
+            return mFriendListControl;
+        }
+    }
+
+    public UIBaseControl addFriendControl
+    {
+        get
+        {
+            if (mAddFriendControl == null)
+            {
+                RegisterControl(ref mAddFriendControl, "UIPrefabs/Hall/UIAddFriendControl");
+            }
+            return mAddFriendControl;
+        }
+    }
+
+    public UIBaseControl friendInviteControl
+    {
+        get
+        {
+            if (mFriendInviteControl == null)
+            {
+                RegisterControl(ref mFriendInviteControl, "UIPrefabs/Hall/UIFriendInviteControl");
+            }
+            return mFriendInviteControl;
+        }
+    }
+
+    public UIBaseControl blockListControl
+    {
+        get
+        {
+            if (mBlockListControl == null)
+            {
+                RegisterControl(ref mBlockListControl, "UIPrefabs/Hall/UIBlockListControl");
+            }
+            return mBlockListControl;
+        }
+    }
+
+    public UIBaseControl summonBeastInfoTabControl
+    {
+        get
+        {
+            if (mSummonBeastInfoTabControl == null)
+            {
+                RegisterControl(ref mSummonBeastInfoTabControl, "UIPrefabs/Hall/UISummonBeastInfoTabControl");
+            }
+            return mSummonBeastInfoTabControl;
+        }
+    }
+
+    public UIBaseControl summonBeastInfoCommonControl
+    {
+        get
+        {
+            if (mSummonBeastInfoCommonControl == null)
+            {
+                RegisterControl(ref mSummonBeastInfoCommonControl, "UIPrefabs/Hall/UISummonBeastInfoCommonControl");
+            }
+            return mSummonBeastInfoCommonControl;
+        }
+    }
+
+    public UIBaseControl summonBeastStrengthenControl
+    {
+        get
+        {
+            if (mSummonBeastStrengthenControl == null)
+            {
+                RegisterControl(ref mSummonBeastStrengthenControl, "UIPrefabs/Hall/UISummonBeastStrengthenControl");
+            }
+            return mSummonBeastStrengthenControl;
+        }
+    }
+
+    public UIBaseControl summonBeastGrabResultControl
+    {
+        get
+        {
+            if (mSummonBeastGrabResultControl == null)
+            {
+                RegisterControl(ref mSummonBeastGrabResultControl, "UIPrefabs/Hall/UISummonBeastGrabResult");
+            }
+            return mSummonBeastGrabResultControl;
+        }
+    }
+
+    public UIBaseControl summonBeastGrabPanel
+    {
+        get
+        {
+            if (mSummonBeastGrabPanel == null)
+            {
+                RegisterControl(ref mSummonBeastGrabPanel, "UIPrefabs/Hall/UISummonBeastGrabPanel");
+            }
+            return mSummonBeastGrabPanel;
+        }
+    }
+
+    public UIBaseControl sunmmonBeastGrabStartControl
+    {
+        get
+        {
+            if (mSunmmonBeastGrabStartControl == null)
+            {
+                RegisterControl(ref mSunmmonBeastGrabStartControl, "UIPrefabs/Hall/UISummonBeastGrabStart");
+            }
+            return mSunmmonBeastGrabStartControl;
+        }
+    }
+
+    public UIBaseControl smithyTabControl
+    {
+        get
+        {
+            if (mSmithyTabControl == null)
+            {
+                RegisterControl(ref mSmithyTabControl, "UIPrefabs/Hall/UISmithyTabControl");
+            }
+            return mSmithyTabControl;
+        }
+    }
+
+    public UIBaseControl smithyComposeControl
+    {
+        get
+        {
+            if (mSmithyComposeControl == null)
+            {
+                RegisterControl(ref mSmithyComposeControl, "UIPrefabs/Hall/UISmithyComposeControl");
+            }
+            return mSmithyComposeControl;
+        }
+    }
+
+    public UIBaseControl smithyCollectionControl
+    {
+        get
+        {
+            if (mSmithyCollectionControl == null)
+            {
+                RegisterControl(ref mSmithyCollectionControl, "UIPrefabs/Hall/UISmithyCollectionControl");
+            }
+            return mSmithyCollectionControl;
+        }
+    }
+
+    public UIBaseControl backPackTabControl
+    {
+        get
+        {
+            if (mBackPackTabControl == null)
+            {
+                RegisterControl(ref mBackPackTabControl, "UIPrefabs/Hall/UIBackPackTabControl");
+            }
+            return mBackPackTabControl;
+        }
+    }
+
+    public UIBaseControl backPackCollectionControl
+    {
+        get
+        {
+            if (mBackPackCollectionControl == null)
+            {
+                RegisterControl(ref mBackPackCollectionControl, "UIPrefabs/Hall/UIBackPackCollectionControl");
+            }
+            return mBackPackCollectionControl;
+        }
+    }
+
+    public UIBaseControl backPackSellItemControl
+    {
+        get
+        {
+            if (mBackPackSellItemControl == null)
+            {
+                RegisterControl(ref mBackPackSellItemControl, "UIPrefabs/Hall/UIBackPackSellItemControl");
+            }
+            return mBackPackSellItemControl;
+        }
+    }
+
+    public UIExpBookUseControl ExpBookUseControl
+    {
+        get
+        {
+            if (mExpBookUseControl == null)
+            {
+                RegisterControl(ref mExpBookUseControl, "UIPrefabs/Hall/UIExpBookUseControl");
+            }
+            return mExpBookUseControl;
+        }
+    }
+
+    public UITeammateItemDungeonControl teammateItemDungeonControl
+    {
+        get
+        {
+            if (mTeammateItemDungeonControl == null)
+            {
+                RegisterControl(ref mTeammateItemDungeonControl, "UIPrefabs/Hall/UITeammateItemDungeonControl");
+            }
+            return mTeammateItemDungeonControl;
+        }
+    }
+
+    public UIBaseControl payShopControl
+    {
+        get
+        {
+            if (mPayShopControl == null)
+            {
+                RegisterControl(ref mPayShopControl, "UIPrefabs/Hall/UIPayShopControl");
+            }
+            return mPayShopControl;
+        }
+    }
+
+    public UIBaseControl payChargeControl
+    {
+        get
+        {
+            if (mPayChargeControl == null)
+            {
+                RegisterControl(ref mPayChargeControl, "UIPrefabs/Hall/UIPayChargeControl");
+            }
+            return mPayChargeControl;
+        }
+    }
+
+    public UIBaseControl fusionTabControl
+    {
+        get
+        {
+            if (mFusionTabControl == null)
+            {
+                RegisterControl(ref mFusionTabControl, "UIPrefabs/Hall/UIFusionTabControl");
+            }
+            return mFusionTabControl;
+        }
+    }
+
+    public UIBaseControl fusionCollectionControl
+    {
+        get
+        {
+            if (mFusionCollectionControl == null)
+            {
+                RegisterControl(ref mFusionCollectionControl, "UIPrefabs/Hall/UIFusionCollectionControl");
+            }
+            return mFusionCollectionControl;
+        }
+    }
+
+    public UIBaseControl fusionCollectionCommonControl
+    {
+        get
+        {
+            if (mFusionCollectionCommonControl == null)
+            {
+                RegisterControl(ref mFusionCollectionCommonControl, "UIPrefabs/Hall/UIFusionCollectionControl");
+            }
+            return mFusionCollectionCommonControl;
+        }
+    }
+
+    public UIBaseControl deployControl
+    {
+        get
+        {
+            if (mDeployControl == null)
+            {
+                RegisterControl(ref mDeployControl, "UIPrefabs/Hall/UIDeployControl");
+            }
+            return mDeployControl;
+        }
+    }
+
+    public UIBaseControl characterListControl
+    {
+        get
+        {
+            if (mCharacterListControl == null)
+            {
+                RegisterControl(ref mCharacterListControl, "UIPrefabs/Hall/UICharacterListControl");
+            }
+            return mCharacterListControl;
+        }
+    }
+
+    public UIBaseControl deployTypeListControl
+    {
+        get
+        {
+            if (mDeployTypeListControl == null)
+            {
+                RegisterControl(ref mDeployTypeListControl, "UIPrefabs/Hall/UIDeployTypeListControl");
+            }
+            return mDeployTypeListControl;
+        }
+    }
+
+    public UIBaseControl fightValueIncreaseControl
+    {
+        get
+        {
+            if (mFightValueIncreaseControl == null)
+            {
+                RegisterControl(ref mFightValueIncreaseControl, "UIPrefabs/Hall/UIFightValueGrowControl");
+            }
+            return mFightValueIncreaseControl;
+        }
+    }
+
+    public UIHallMailTabControl hallMailTabControl
+    {
+        get
+        {
+            if (mHallMailTabControl == null)
+            {
+                RegisterControl(ref mHallMailTabControl, "UIPrefabs/Hall/UIHallMailTabControl");
+            }
+            return mHallMailTabControl;
+        }
+    }
+
+    public UIBaseControl familyControl
+    {
+        get
+        {
+            if (mFamilyControl == null)
+            {
+                RegisterControl(ref mFamilyControl, "UIPrefabs/Hall/UIFamilyControl");
+            }
+            return mFamilyControl;
+        }
+    }
+
+    public UIBaseControl familyListTabControl
+    {
+        get
+        {
+            if (mFamilyListTabControl == null)
+            {
+                RegisterControl(ref mFamilyListTabControl, "UIPrefabs/Family/UIFamilyListTabControl");
+            }
+            return mFamilyListTabControl;
+        }
+    }
+
+    public UIBaseControl myFamilyTabControl
+    {
+        get
+        {
+            if (mMyFamilyTabControl == null)
+            {
+                RegisterControl(ref mMyFamilyTabControl, "UIPrefabs/Family/UIMyFamilyTabControl");
+            }
+            return mMyFamilyTabControl;
+        }
+    }
+
+    public UIBaseControl familyCreateControl
+    {
+        get
+        {
+            if (mFamilyCreateControl == null)
+            {
+                RegisterControl(ref mFamilyCreateControl, "UIPrefabs/Family/UIFamilyCreateControl");
+            }
+            return mFamilyCreateControl;
+        }
+    }
+
+    public UIBaseControl familyWingUpgradeControl
+    {
+        get
+        {
+            if (mFamilyWingUpgradeControl == null)
+            {
+                RegisterControl(ref mFamilyWingUpgradeControl, "UIPrefabs/Family/UIFamilyWingUpgradeControl");
+            }
+            return mFamilyWingUpgradeControl;
+        }
+    }
+
+    public UIBaseControl juexingUpgradeControl
+    {
+        get
+        {
+            if (mJuexingUpgradeControl == null)
+            {
+                RegisterControl(ref mJuexingUpgradeControl, "UIPrefabs/Hall/UIJuexingUpgradeControl");
+            }
+            return mJuexingUpgradeControl;
+        }
+    }
+
+    public UIBaseControl teamInviteControl
+    {
+        get
+        {
+            if (mTeamInviteControl == null)
+            {
+                RegisterControl(ref mTeamInviteControl, "UIPrefabs/Hall/UITeamInviteControl");
+            }
+            return mTeamInviteControl;
+        }
+    }
+
+    public UIBaseControl teamActivityControl
+    {
+        get
+        {
+            if (mTeamActivityControl == null)
+            {
+                RegisterControl(ref mTeamActivityControl, "UIPrefabs/Hall/UITeamActivityControl");
+            }
+            return mTeamActivityControl;
+        }
+    }
+
+    private void Start()
+    {
+        ChangeViewType(ViewType.Default);
+    }
+
+    /// <summary>
+    /// Shows the screen of that view in place of the current one (the main view for Default and
+    /// the views that only close a screen). The view left becomes the last view.
+    /// </summary>
+    public void ChangeViewType(ViewType viewType)
+    {
+        mLastViewType = mCurrentViewType;
+        mCurrentViewType = viewType;
+        UIBaseControl screen = GetScreen(viewType);
+        if (mCurrentScreen != null && mCurrentScreen != screen)
+        {
+            SwitchControl(mCurrentScreen, false);
+        }
+        mCurrentScreen = screen;
+        if (screen != null)
+        {
+            SwitchControl(mMainControl, false);
+            SwitchControl(screen, true);
+        }
+        else
+        {
+            SwitchControl(mainControl, true);
+        }
+    }
+
+    /// <summary>The screen a view shows; null for the main view.</summary>
+    private UIBaseControl GetScreen(ViewType viewType)
+    {
+        switch (viewType)
+        {
+            case ViewType.item:
+                return backPackTabControl;
+            case ViewType.TOP_TRADE_SHOP:
+                return tradeShopControl;
+            case ViewType.TeamInvite:
+                return teamInviteControl;
+            case ViewType.TeamActivity:
+                return teamActivityControl;
+            case ViewType.Family:
+                return familyControl;
+            case ViewType.UIFamilyListTabControl:
+                return familyListTabControl;
+            case ViewType.UIMyFamilyTabControl:
+                return myFamilyTabControl;
+            case ViewType.UIFamilyCreateControl:
+                return familyCreateControl;
+            case ViewType.Friend:
+                return friendMgrControl;
+            case ViewType.Deploy:
+                return deployControl;
+            case ViewType.TaskInfo:
+                return taskInfoTabControl;
+            case ViewType.Smithy:
+                return smithyTabControl;
+            case ViewType.Fusion:
+                return fusionTabControl;
+            case ViewType.PayShop:
+                return payShopControl;
+            case ViewType.AvatarShop:
+                return avtShopControl;
+            case ViewType.SummonBeast:
+                return summonBeastInfoTabControl;
+            case ViewType.Mail:
+                return hallMailTabControl;
+            default:
+                // Default, Social, PayShop_FinishGet and BattleHall show the main view.
+                return null;
+        }
+    }
+
+    /// <summary>Goes back to the view shown before the current one.</summary>
+    public void BackToLastViewType()
+    {
+        ChangeViewType(mLastViewType);
+    }
+
+    /// <summary>Sets the view BackToLastViewType goes back to.</summary>
+    public void SetLastViewType(ViewType viewType)
+    {
+        mLastViewType = viewType;
+    }
+
+    /// <summary>
+    /// When the current screen was opened from the dungeon screen (BattleHall), goes back there
+    /// and returns true; otherwise does nothing and returns false.
+    /// </summary>
+    public bool BackToDungeonDetail()
+    {
+        if (mLastViewType != ViewType.BattleHall)
+        {
+            return false;
+        }
+        ChangeViewType(ViewType.BattleHall);
+        return true;
+    }
+
+    /// <summary>Camera moves tween unless the hall is reached from an item's dungeon list.</summary>
+    public bool CameraTweenEnable()
+    {
+        return !isItemDungeon;
+    }
+
+    /// <summary>Shows the day's picture notice if it has not been shown since login.</summary>
+    public void CheckNotice()
+    {
+        if (!MonoSingleton<Boot>.GetInstance().hasShowNotice)
+        {
+            ActivityManager.Instance.ReqActivityPicNotice();
+        }
+    }
+
+    /// <summary>Leaves the guild screens for the main view.</summary>
+    public void ExitFamily()
+    {
+        SwitchControl(mFamilyListTabControl, false);
+        SwitchControl(mMyFamilyTabControl, false);
+        SwitchControl(mFamilyCreateControl, false);
+        SwitchControl(mFamilyControl, false);
+        ChangeViewType(ViewType.Default);
+    }
+
+    /// <summary>Opens the team activity screen.</summary>
+    public void ChangeToTeamActivity()
+    {
+        ChangeViewType(ViewType.TeamActivity);
+    }
+
+    public void CloseJuexingUpgradeControl()
+    {
+        SwitchControl(mJuexingUpgradeControl, false);
+    }
+
+    public void CloseFamilyWingUpgradeControl()
+    {
+        SwitchControl(mFamilyWingUpgradeControl, false);
+    }
+
+    /// <summary>Hides the common fusion collection and tells the screens under it.</summary>
+    public void CloseFusionCollectionCommon()
+    {
+        SwitchControl(mFusionCollectionCommonControl, false);
+        if (closeFusionCommonEvent != null)
+        {
+            closeFusionCommonEvent();
+        }
+    }
+
+    /// <summary>Drops the raid result screen; it is loaded again for the next raid.</summary>
+    public void UnRegisterSummonBeastGrabResultControl()
+    {
+        if (mSummonBeastGrabResultControl != null)
+        {
+            UnRegisterControl(mSummonBeastGrabResultControl);
+            mSummonBeastGrabResultControl = null;
+        }
+    }
+
+    /// <summary>Raises DungeonMapLoadCompleteEvent; the dungeon map calls it once it is loaded.</summary>
+    public void OnDungeonMapLoadComplete()
+    {
+        if (DungeonMapLoadCompleteEvent != null)
+        {
+            DungeonMapLoadCompleteEvent();
+        }
     }
 }

@@ -259,7 +259,7 @@ public class UIMonthSignInControl : UIBaseControl
     void OnClickAward(UICommAwardItem go)
     {
         // A tap sends a sign request only on the item showing the claimable flag.
-        if (null != go && go.IsFlagShow(UICommAwardItem.ItemFlag_Reward))
+        if (null != go && go.IsFlagShow((uint)UICommAwardItem.ItemFlags.ItemFlag_Reward))
         {
             DailySignInMgr.GetInst(mSignInID).ReqSign();
         }
@@ -275,7 +275,7 @@ public class UIMonthSignInControl : UIBaseControl
         for (int i = 0; i < count; ++i)
         {
             UICommAwardItem item = mAwardList.transform.GetChild(i).GetComponent<UICommAwardItem>();
-            if (null != item && item.IsFlagShow(UICommAwardItem.ItemFlag_Reward))
+            if (null != item && item.IsFlagShow((uint)UICommAwardItem.ItemFlags.ItemFlag_Reward))
             {
                 return item.gameObject;
             }

@@ -312,7 +312,7 @@ public class UIMyFamilyTabControl : UIBaseTabBarControl
 		if (MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() is HallState)
 		{
 			base.controlEnabled = false;
-			MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.FAMILY);
+			MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Family);
 		}
 		else if (MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() is FamilyMapState)
 		{

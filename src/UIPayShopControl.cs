@@ -1,11 +1,7 @@
 using System;
-using ResData;
 using UnityEngine;
-using Module.Log;
 using PkgData;
 using PkgCS;
-using PkgPage;
-using Protocol;
 using Assets.Scripts.Common;
 
 /// <summary>

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ResData;
 using UnityEngine;
-using Module.Log;
 using PkgData;
 using PkgCS;
-using PkgPage;
-using Protocol;
 using Assets.Scripts.Common;
 
 /// <summary>

@@ -151,7 +151,7 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
     /// <summary>The icon of an item or equipment by its icon name: Resources/UITexture/Item/&lt;name&gt;.</summary>
     public Texture GetItemTexture(string iconName)
     {
-        return Resources.Load("UITexture/Item/" + iconName) as Texture;
+        return LoadIcon(mItemTextures, "UITexture/Item/", iconName);
     }
 
     /// <summary>A shared picture of the screens (e.g. a reward box) by name: Resources/UITexture/Common/&lt;name&gt;.</summary>
@@ -207,6 +207,107 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
         {
             return null;
         }
-        return Resources.Load(HeadIconPath + iconName, typeof(Texture2D)) as Texture2D;
+        return LoadIcon(mHeadTextures, HeadIconPath, iconName);
+    }
+
+    /// <summary>The shared icons of the currencies and points the screens show beside amounts.</summary>
+    public enum CommonIconType
+    {
+        Money,
+        Diamond,
+        Heart,
+        Exp
+    }
+
+    private const string CommonIconPath = "UITexture/CommonIcon/";
+    private const string SkillIconPath = "UITexture/Skill/";
+    private const string FrameIconPath = "Icon/Frame/";
+
+    private Dictionary<string, Texture2D> mItemTextures = new Dictionary<string, Texture2D>();
+    private Dictionary<string, Texture2D> mHeadTextures = new Dictionary<string, Texture2D>();
+    private Dictionary<string, Texture2D> mSkillTextures = new Dictionary<string, Texture2D>();
+    private Dictionary<string, Texture2D> mFrameTextures = new Dictionary<string, Texture2D>();
+    private Dictionary<string, Texture2D> mCommonIconTextures = new Dictionary<string, Texture2D>();
+
+    /// <summary>The icon of a currency or points: Resources/UITexture/CommonIcon/&lt;type&gt;.</summary>
+    public Texture2D GetCommonIconTexture(CommonIconType type)
+    {
+        return LoadIcon(mCommonIconTextures, CommonIconPath, type.ToString());
+    }
+
+    /// <summary>A skill icon by its icon name: Resources/UITexture/Skill/&lt;name&gt;.</summary>
+    public Texture2D GetSkillTexture(string iconName)
+    {
+        return LoadIcon(mSkillTextures, SkillIconPath, iconName);
+    }
+
+    /// <summary>A player's head frame by its frame id: Resources/Icon/Frame/&lt;id&gt;.</summary>
+    public Texture2D GetFrameTexture(uint frameID)
+    {
+        return LoadIcon(mFrameTextures, FrameIconPath, frameID.ToString());
+    }
+
+    /// <summary>Forgets the item icons loaded so far.</summary>
+    public void UnloadItemTexture()
+    {
+        UnloadIcons(mItemTextures);
+    }
+
+    /// <summary>Forgets the head icons loaded so far.</summary>
+    public void UnloadHeadTexture()
+    {
+        UnloadIcons(mHeadTextures);
+    }
+
+    /// <summary>Forgets every icon loaded so far (items, heads, skills, frames, avatars).</summary>
+    public void UnloadIcon()
+    {
+        UnloadItemTexture();
+        UnloadHeadTexture();
+        UnloadIcons(mSkillTextures);
+        UnloadIcons(mFrameTextures);
+        UnloadAvatorIconTexture();
+    }
+
+    /// <summary>
+    /// Forgets every texture the pool loaded, the common icons too; with unloadUnusedAssets the
+    /// engine then drops the assets nothing uses any more.
+    /// </summary>
+    public void ClearAllTexture(bool unloadUnusedAssets = true)
+    {
+        UnloadIcon();
+        UnloadIcons(mCommonIconTextures);
+        if (unloadUnusedAssets)
+        {
+            Resources.UnloadUnusedAssets();
+        }
+    }
+
+    /// <summary>The texture at path + name, kept in cache until unloaded; null for no name.</summary>
+    private Texture2D LoadIcon(Dictionary<string, Texture2D> cache, string path, string iconName)
+    {
+        if (string.IsNullOrEmpty(iconName))
+        {
+            return null;
+        }
+        Texture2D texture;
+        if (!cache.TryGetValue(iconName, out texture) || texture == null)
+        {
+            texture = Resources.Load<Texture2D>(path + iconName);
+            cache[iconName] = texture;
+        }
+        return texture;
+    }
+
+    private void UnloadIcons(Dictionary<string, Texture2D> cache)
+    {
+        foreach (Texture2D texture in cache.Values)
+        {
+            if (texture != null)
+            {
+                Resources.UnloadAsset(texture);
+            }
+        }
+        cache.Clear();
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Common;
 using UnityEngine;
 using Object = System.Object;
-using StaticDataMgrCommon;
 
 /// <summary>
 /// Crafting list of equipment that can be made from pieces, filtered by slot bits from the tab bar.

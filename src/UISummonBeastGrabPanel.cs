@@ -1,9 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
-using Assets.Scripts.Model;
-using Assets.Scripts.Event;
-using Assets.Scripts.Sound;
 
 
 //抢碎片列表面板

@@ -1,6 +1,4 @@
-using Assets.Scripts.UI;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 //抢碎片结果面版
 public class UISummonBeastGrabResult : UIBaseControl

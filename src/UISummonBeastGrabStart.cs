@@ -1,7 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.UI;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// Plays the versus intro on a timer run from Update: head icons slide in after 0.8 s, the masks

@@ -1,5 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.UI.Common;
 using UnityEngine;
 /// <summary>
 /// Fills the upgrade material slots with the fragments needed for the beast's next level, or for

@@ -1,5 +1,4 @@
 using Assets.Scripts.Common;
-using Assets.Scripts.UI.Common;
 using PkgCS;
 using UnityEngine;
 

@@ -1,10 +1,5 @@
 using UnityEngine;
-using Protocol;
-using ProtoTable;
-using ResData;
-using GCloud;
 using Assets.Scripts.Common;
-using Assets.Scripts.Model;
 
 //抢夺结果控件
 public class UISummonGrabSuccess : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoTable;
 using Assets.Scripts.Common;
 
 public class UISunmmonBeastGrabTabItem : MonoBehaviour {

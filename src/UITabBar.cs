@@ -11,6 +11,13 @@ public class UITabBar : MonoBehaviour
 
     public event StateChangeDelegate StateChangeEvent;
 
+    public delegate void PreStateChangeDelegate(int index);
+
+    /// <summary>Raised with the tab about to be selected by a tap or SetCurrentIndex; StopEvent cancels the change.</summary>
+    public event PreStateChangeDelegate PreStateChangeEvent;
+
+    private bool mStopped;
+
     public List<UITabBarItem> list = new List<UITabBarItem>();
 
     private int mCurrentIndex = -1;
@@ -31,6 +38,50 @@ public class UITabBar : MonoBehaviour
     public UITabBarItem currentItem
     {
         get { return mCurrentIndex >= 0 && mCurrentIndex < list.Count ? list[mCurrentIndex] : null; }
+    }
+
+    /// <summary>Selects the tab unless a PreStateChangeEvent handler calls StopEvent.</summary>
+    public void SetCurrentIndex(int index)
+    {
+        mStopped = false;
+        if (PreStateChangeEvent != null)
+        {
+            PreStateChangeEvent(index);
+        }
+        if (mStopped)
+        {
+            mStopped = false;
+            return;
+        }
+        currentIndex = index;
+    }
+
+    /// <summary>
+    /// Selects the tab; with checkPreEvent false the PreStateChangeEvent handlers are not asked
+    /// (a forced switch, e.g. back to the first tab).
+    /// </summary>
+    public void SetCurrentIndex(int index, bool checkPreEvent)
+    {
+        if (checkPreEvent)
+        {
+            SetCurrentIndex(index);
+        }
+        else
+        {
+            currentIndex = index;
+        }
+    }
+
+    /// <summary>The number of tabs.</summary>
+    public int count
+    {
+        get { return list.Count; }
+    }
+
+    /// <summary>Called from a PreStateChangeEvent handler: the tab change does not happen.</summary>
+    public void StopEvent()
+    {
+        mStopped = true;
     }
 
     public void AddItem(UITabBarItem item)

@@ -19,6 +19,16 @@ public class UITabBarItem : MonoBehaviour
     /// <summary>The tab's on/off state when it is used as a toggle button.</summary>
     public bool selected;
 
+    /// <summary>The lock shown on a locked tab (ShowLockIcon).</summary>
+    public GameObject lockIcon;
+
+    /// <summary>What the tab shows while it is selected, and while it is not (set by the screen).</summary>
+    public GameObject selectedState;
+    public GameObject unSelectedState;
+
+    /// <summary>The tab is locked (SetLock); the screen's handlers refuse to switch to it.</summary>
+    public bool isLock;
+
     private UITabBar mTabBar;
 
     private bool mEnable = true;
@@ -48,17 +58,41 @@ public class UITabBarItem : MonoBehaviour
         }
     }
 
+    /// <summary>Whether the tab's tip is shown.</summary>
+    public bool GetTipsShow()
+    {
+        return tips != null && tips.activeSelf;
+    }
+
     /// <summary>A disabled tab ignores taps.</summary>
     public void SetEnable(bool enable)
     {
         mEnable = enable;
     }
 
+    /// <summary>A locked tab's label is greyed; a tap still reaches the bar, whose handlers tell why it is locked.</summary>
+    public void SetLock(bool locked)
+    {
+        isLock = locked;
+        if (label != null)
+        {
+            label.color = locked ? Color.gray : Color.white;
+        }
+    }
+
+    public void ShowLockIcon(bool show)
+    {
+        if (lockIcon != null)
+        {
+            lockIcon.SetActive(show);
+        }
+    }
+
     private void OnClick()
     {
         if (mEnable && mTabBar != null && mTabBar.list.Contains(this))
         {
-            mTabBar.currentIndex = mTabBar.list.IndexOf(this);
+            mTabBar.SetCurrentIndex(mTabBar.list.IndexOf(this));
         }
     }
 }

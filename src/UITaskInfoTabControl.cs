@@ -235,7 +235,7 @@ public class UITaskInfoTabControl : UIBaseTabBarControl
 		// of the previous screen, then checks notices and clears the flag.
 		if (this.autoCheckNewbieGuide)
 		{
-			MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.mainView);
+			MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Default);
 		}
 		else
 		{

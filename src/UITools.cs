@@ -48,6 +48,19 @@ public class UITools
         return (ulong)((long)HeartBeat.Instance.CurrentServerSec + offsetSeconds);
     }
 
+    /// <summary>
+    /// A text from a table or the localization file as it is shown: each written "\n" (a
+    /// backslash and n) becomes a line break.
+    /// </summary>
+    public static string TransformText(string text)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return string.Empty;
+        }
+        return text.Replace("\\n", "\n");
+    }
+
     /// <summary>The border of a sigil (rune) by its rank ("RuneBorder_&lt;rank&gt;").</summary>
     public static void FormartRuneBorder(UISprite border, byte rank)
     {

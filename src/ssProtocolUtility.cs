@@ -13,6 +13,15 @@ public static class ssProtocolUtility
         msg.stHead.dwCmd = (uint)cmd;
         switch (cmd)
         {
+            case CSCMDID.CSCMD_DAILY_SIGN_IN_INFO_REQ:
+                msg.stBody.stCSDailySignInInfoReq = new CSDailySignInInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_TASK_ITEM_INFO_REQ:
+                msg.stBody.stCSFamilyTaskItemInfoReq = new CSFamilyTaskItemInfoReq();
+                break;
+            case CSCMDID.CSCMD_DAILY_SIGN_IN_REQ:
+                msg.stBody.stCSDailySignInReq = new CSDailySignInReq();
+                break;
             case CSCMDID.CSCMD_TASK_INFO_REQ:
                 msg.stBody.stCSTaskInfoReq = new CSTaskInfoReq();
                 break;
@@ -75,6 +84,27 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CSCMD_SELL_ITEM_REQ:
                 msg.stBody.stCSSellItemReq = new CSSellItemReq();
+                break;
+            case CSCMDID.CSCMDID_SHOP_BUY_CD_TIME_REQ:
+                msg.stBody.stCSShopBuyCDTimeReq = new CSShopBuyCDTimeReq();
+                break;
+            case CSCMDID.CS_CMD_BUY_DIAMOND_REQ:
+                msg.stBody.stCSBuyDiamondReq = new CSBuyDiamondReq();
+                break;
+            case CSCMDID.CS_CMD_BUY_ITEM_BY_DIAMOND_REQ:
+                msg.stBody.stCSBuyItemByDiamondReq = new CSBuyItemByDiamondReq();
+                break;
+            case CSCMDID.CSCMDID_SHOPBUYREQ:
+                msg.stBody.stCSBoxPurchaseReq = new CSBoxPurchaseReq();
+                break;
+            case CSCMDID.CSCMD_TRADE_SHOP_DATA_REQ:
+                msg.stBody.stCSTradeShopDataReq = new CSTradeShopDataReq();
+                break;
+            case CSCMDID.CSCMD_TRADE_SHOP_BUY_REQ:
+                msg.stBody.stCSTradeShopBuyReq = new CSTradeShopBuyReq();
+                break;
+            case CSCMDID.CSCMD_TRADE_SHOP_REFRESH_REQ:
+                msg.stBody.stCSTradeShopRefreshReq = new CSTradeShopRefreshReq();
                 break;
             case CSCMDID.CSCMD_COMPOSE_EQUIP_REQ:
             case CSCMDID.CS_CMD_EQUIP_COMPOSE:
@@ -164,6 +194,18 @@ public static class ssProtocolUtility
             case CSCMDID.CS_CMD_FAMILY_SHOP_DATA_REQ:
                 msg.stBody.stCSFamilyShopDataReq = new CSFamilyShopDataReq();
                 break;
+            case CSCMDID.CS_CMD_FAMILY_MANAGE_MEMBER_REQ:
+                msg.stBody.stCSFamilyManageMemberReq = new CSFamilyManageMemberReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SET_POSITION_REQ:
+                msg.stBody.stCSFamilySetPositionReq = new CSFamilySetPositionReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_BELONG_INFO_REQ:
+                msg.stBody.stCSFamilyBelongInfoReq = new CSFamilyBelongInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_CANCEL_CREATING_REQ:
+                msg.stBody.stCSFamilyCancelCreatingReq = new CSFamilyCancelCreatingReq();
+                break;
             case CSCMDID.CS_CMD_CS_MONTHCARD_DETAIL_REQ:
                 msg.stBody.stCSMonthCardDetailReq = new CSMonthCardDetailReq();
                 break;
@@ -187,6 +229,24 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CSCMD_ACTIVITY_FUND_CONF_REQ:
                 msg.stBody.stCSActivityFundConfReq = new CSActivityFundConfReq();
+                break;
+            case CSCMDID.CS_CMD_WINGS_BASE_INFO_REQ:
+                msg.stBody.stCSWingsBaseInfoReq = new CSWingsBaseInfoReq();
+                break;
+            case CSCMDID.CS_CMD_WINGS_INIT_REQ:
+                msg.stBody.stCSWingsInitReq = new CSWingsInitReq();
+                break;
+            case CSCMDID.CS_CMD_WINGS_UPGRADE_REQ:
+                msg.stBody.stCSUpgradeWingsReq = new CSUpgradeWingsReq();
+                break;
+            case CSCMDID.CS_CMD_WINGS_UPRANK_REQ:
+                msg.stBody.stCSUpRankWingsReq = new CSUpRankWingsReq();
+                break;
+            case CSCMDID.CS_CMD_WINGS_BUY_ITEM_REQ:
+                msg.stBody.stCSWingsBuyItemReq = new CSWingsBuyItemReq();
+                break;
+            case CSCMDID.CS_CMD_WINGS_DISP_REQ:
+                msg.stBody.stCSWingsDispReq = new CSWingsDispReq();
                 break;
         }
         return msg;

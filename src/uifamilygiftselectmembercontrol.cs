@@ -1,7 +1,5 @@
-using JetBrains.Annotations;
 using Assets.Scripts.Common;
 using PkgCS;
-using ProtoBuf;
 using UnityEngine;
 
 /// <summary>

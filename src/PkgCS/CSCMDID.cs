@@ -179,6 +179,16 @@ namespace PkgCS
         CS_CMD_FAMILY_COMPLAINT_LIST_RES = 9332,
         CS_CMD_FAMILY_COMPLAINT_DETAIL_REQ = 9333,
         CS_CMD_FAMILY_COMPLAINT_DETAIL_RES = 9334,
+        // Guild members: mute, hand over, remove, set rank (FamilyManager)
+        CS_CMD_FAMILY_MANAGE_MEMBER_REQ = 9335,
+        CS_CMD_FAMILY_MANAGE_MEMBER_RES = 9336,
+        CS_CMD_FAMILY_SET_POSITION_REQ = 9337,
+        CS_CMD_FAMILY_SET_POSITION_RES = 9338,
+        // The player's guild status, and cancelling a guild being founded (FamilyManager)
+        CS_CMD_FAMILY_BELONG_INFO_REQ = 9339,
+        CS_CMD_FAMILY_BELONG_INFO_RES = 9340,
+        CS_CMD_FAMILY_CANCEL_CREATING_REQ = 9341,
+        CS_CMD_FAMILY_CANCEL_CREATING_RES = 9342,
         // Awakening (no caller names these; numbered apart from the others)
         CSCMD_JUEXING_REQ = 9701,
         CSCMD_JUEXING_RES = 9702,
@@ -188,6 +198,16 @@ namespace PkgCS
         // Selling items to the shop (TradeShopManager.RequestSellBaseItem; no caller names these)
         CSCMD_SELL_ITEM_REQ = 9403,
         CSCMD_SELL_ITEM_RES = 9404,
+        // Pay shop state of the day (PayShopDataManager.RequsetPayInfo; no caller names these)
+        CSCMDID_SHOP_BUY_CD_TIME_REQ = 9411,
+        CSCMDID_SHOP_BUY_CD_TIME_RES = 9412,
+        // Trade shops: goods, buying, refreshing (TradeShopManager; no caller names these)
+        CSCMD_TRADE_SHOP_DATA_REQ = 9413,
+        CSCMD_TRADE_SHOP_DATA_RES = 9414,
+        CSCMD_TRADE_SHOP_BUY_REQ = 9415,
+        CSCMD_TRADE_SHOP_BUY_RES = 9416,
+        CSCMD_TRADE_SHOP_REFRESH_REQ = 9417,
+        CSCMD_TRADE_SHOP_REFRESH_RES = 9418,
         // Replies whose numbers the callers compare dwCmd with
         CSCMD_DECOMPOSE_EQIUP_RES = 660,
         CSCMD_COMPOSE_EQUIP_RES = 731,
@@ -229,6 +249,27 @@ namespace PkgCS
         CSCMD_ACTIVITY_FUND_RED_FLAG_RES = 9570,
         // Growth funds on offer (ActivityFundManager; no caller names these)
         CSCMD_ACTIVITY_FUND_CONF_REQ = 9571,
-        CSCMD_ACTIVITY_FUND_CONF_RES = 9572
+        CSCMD_ACTIVITY_FUND_CONF_RES = 9572,
+        // A sign-in calendar's state, and signing in (DailySignInMgr; no caller names these)
+        CSCMD_DAILY_SIGN_IN_INFO_REQ = 9573,
+        CSCMD_DAILY_SIGN_IN_INFO_RES = 9574,
+        CSCMD_DAILY_SIGN_IN_REQ = 9575,
+        CSCMD_DAILY_SIGN_IN_RES = 9576,
+        // The items the guild takes in for its tasks (FamilyManager.RequestTaskItemInfoList)
+        CS_CMD_FAMILY_TASK_ITEM_INFO_REQ = 9577,
+        CS_CMD_FAMILY_TASK_ITEM_INFO_RES = 9578,
+        // Guild wings (FamilyWingMgr, FamilyWingUpgradeMgr; no caller names these)
+        CS_CMD_WINGS_BASE_INFO_REQ = 9601,
+        CS_CMD_WINGS_BASE_INFO_RES = 9602,
+        CS_CMD_WINGS_INIT_REQ = 9603,
+        CS_CMD_WINGS_INIT_RES = 9604,
+        CS_CMD_WINGS_UPGRADE_REQ = 9605,
+        CS_CMD_WINGS_UPGRADE_RES = 9606,
+        CS_CMD_WINGS_UPRANK_REQ = 9607,
+        CS_CMD_WINGS_UPRANK_RES = 9608,
+        CS_CMD_WINGS_BUY_ITEM_REQ = 9609,
+        CS_CMD_WINGS_BUY_ITEM_RES = 9610,
+        CS_CMD_WINGS_DISP_REQ = 9611,
+        CS_CMD_WINGS_DISP_RES = 9612
     }
 }

@@ -8,6 +8,10 @@ namespace PkgCS
     {
         public CSPKGHead stHead = new CSPKGHead();
         public CSPKGBody stBody = new CSPKGBody();
+
+        /// <summary>Package layout versions a byte-read package may have (see FamilyMapManager.UnpackMoveNtf).</summary>
+        public const uint BASEVERSION = 1;
+        public const uint CURRVERSION = 1;
     }
 
     public class CSPKGHead
@@ -16,11 +20,34 @@ namespace PkgCS
         public uint dwCmd;
         /// <summary>The server's time when it sent the package (seconds since 1970, UTC); 0 if not given.</summary>
         public ulong ullServerTime;
+
+        /// <summary>
+        /// Reads the head from package bytes: the package length (4 bytes, checked by the caller),
+        /// dwCmd (4) and ullServerTime (8), in network byte order.
+        /// </summary>
+        public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBuf srcBuf, uint cutVer)
+        {
+            uint length = 0;
+            tsf4g_tdr_csharp.TdrError.ErrorType result = srcBuf.readUInt32(ref length);
+            if (result == tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR)
+            {
+                result = srcBuf.readUInt32(ref dwCmd);
+            }
+            if (result == tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR)
+            {
+                result = srcBuf.readUInt64(ref ullServerTime);
+            }
+            return result;
+        }
     }
 
     /// <summary>One member per request/response struct, named as the callers read them.</summary>
     public class CSPKGBody
     {
+        /// <summary>Body layout versions a byte-read package may have.</summary>
+        public const uint BASEVERSION = 1;
+        public const uint CURRVERSION = 1;
+
         // Guest account rename
         public CSChangeGuestNameReq stCSChangeGuestNameReq;
         public CSChangeGuestNameRes stCSChangeGuestNameRes;
@@ -47,6 +74,24 @@ namespace PkgCS
         public CSSellItemReq stCSSellItemReq;
         public CSSellItemRes stCSSellItemRes;
 
+        // Pay shop: state of the day, diamond packs, gold and stamina for diamonds, lottery draws
+        public CSShopBuyCDTimeReq stCSShopBuyCDTimeReq;
+        public CSShopBuyCDTimeRes stCSShopBuyCDTimeRes;
+        public CSBuyDiamondReq stCSBuyDiamondReq;
+        public CSBuyDiamondRes stCSBuyDiamondRes;
+        public CSBuyItemByDiamondReq stCSBuyItemByDiamondReq;
+        public CSBuyItemByDiamondRes stCSBuyItemByDiamondRes;
+        public CSBoxPurchaseReq stCSBoxPurchaseReq;
+        public CSBoxPurchaseRes stCSBoxPurchaseRes;
+
+        // Trade shops
+        public CSTradeShopDataReq stCSTradeShopDataReq;
+        public CSTradeShopDataRes stCSTradeShopDataRes;
+        public CSTradeShopBuyReq stCSTradeShopBuyReq;
+        public CSTradeShopBuyRes stCSTradeShopBuyRes;
+        public CSTradeShopRefreshReq stCSTradeShopRefreshReq;
+        public CSTradeShopRefreshRes stCSTradeShopRefreshRes;
+
         // Smithy and fusion
         public CSComposeEquipReq stCSComposeEquipReq;
         public CSComposeEquipRes stCSComposeEquipRes;
@@ -61,6 +106,12 @@ namespace PkgCS
         public CSTaskInfoRes stCSTaskInfoRes;
         public CSTaskOperateReq stCSTaskOperateReq;
         public CSTaskOperateRes stCSTaskOperateRes;
+        public CSDailySignInInfoReq stCSDailySignInInfoReq;
+        public CSDailySignInInfoRes stCSDailySignInInfoRes;
+        public CSDailySignInReq stCSDailySignInReq;
+        public CSDailySignInRes stCSDailySignInRes;
+        public CSFamilyTaskItemInfoReq stCSFamilyTaskItemInfoReq;
+        public CSFamilyTaskItemInfoRes stCSFamilyTaskItemInfoRes;
         public CSNewbieTaskProgressReq stCSNewbieTaskProgressReq;
         public CSNewbieTaskProgressRes stCSNewbieTaskProgressRes;
 
@@ -125,6 +176,14 @@ namespace PkgCS
         public CSFamilyComplaintListRes stCSFamilyComplaintListRes;
         public CSFamilyComplaintDetailReq stCSFamilyComplaintDetailReq;
         public CSFamilyComplaintDetailRes stCSFamilyComplaintDetailRes;
+        public CSFamilyManageMemberReq stCSFamilyManageMemberReq;
+        public CSFamilyManageMemberRes stCSFamilyManageMemberRes;
+        public CSFamilySetPositionReq stCSFamilySetPositionReq;
+        public CSFamilySetPositionRes stCSFamilySetPositionRes;
+        public CSFamilyBelongInfoReq stCSFamilyBelongInfoReq;
+        public CSFamilyBelongInfoRes stCSFamilyBelongInfoRes;
+        public CSFamilyCancelCreatingReq stCSFamilyCancelCreatingReq;
+        public CSFamilyCancelCreatingRes stCSFamilyCancelCreatingRes;
 
         // Month card
         public CSMonthCardDetailReq stCSMonthCardDetailReq;
@@ -164,5 +223,23 @@ namespace PkgCS
         public CSActivityFundRedFlagRes stCSActivityFundRedFlagRes;
         public CSActivityFundConfReq stCSActivityFundConfReq;
         public CSActivityFundConfRes stCSActivityFundConfRes;
+
+        // Guild wings (FamilyWingMgr, FamilyWingUpgradeMgr; no caller names these)
+        public CSWingsBaseInfoReq stCSWingsBaseInfoReq;
+        public CSWingsBaseInfoRsp stCSWingsBaseInfoRsp;
+        public CSWingsInitReq stCSWingsInitReq;
+        public CSWingsInitRsp stCSWingsInitRsp;
+        public CSUpgradeWingsReq stCSUpgradeWingsReq;
+        public CSUpgradeWingsRsp stCSUpgradeWingsRsp;
+        public CSUpRankWingsReq stCSUpRankWingsReq;
+        public CSUpRankWingsRsp stCSUpRankWingsRsp;
+        public CSWingsBuyItemReq stCSWingsBuyItemReq;
+        public CSWingsBuyItemRsp stCSWingsBuyItemRsp;
+        public CSWingsDispReq stCSWingsDispReq;
+        public CSWingsDispRsp stCSWingsDispRsp;
+
+        // Guild map positions and dance rewards (FamilyMapPos.cs)
+        public CSUpdatePosNtf stCSUpdatePosNtf;
+        public CSDanceRewardNtf stCSDanceRewardNtf;
     }
 }

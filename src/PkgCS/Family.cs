@@ -234,6 +234,86 @@ namespace PkgCS
         public byte bShutup;
         public byte bOnline;
         public uint dwLastLoginTime;
+        public byte[] szOpenID;
+        /// <summary>Ten times the fight point the member list shows.</summary>
+        public uint dwFightPoint;
+        public uint dwFaceFrameID;
+        public byte[] szIconUrl;
+        public int iProfession;
+        /// <summary>When the member joined (seconds since 1970).</summary>
+        public uint dwJoinTime;
+    }
+
+    /// <summary>What a manager does to a member (CS_CMD_FAMILY_MANAGE_MEMBER_REQ).</summary>
+    public enum MANAGE_FAMILY_MEMBER_OPER
+    {
+        MFM_SHUTUP = 1,
+        MFM_UNSHUTUP = 2,
+        MFM_BOSS_TRANSFORM = 3,
+        MFM_REMOVE = 4,
+    }
+
+    /// <summary>Why a member operation failed; 0 is success.</summary>
+    public enum MANAGE_FAMILY_MEMBER_ERRORCODE
+    {
+        MFM_SUCCESS = 0,
+        MFM_ERR_SELF = 1,
+        MFM_ERR_BOSS = 2,
+        MFM_ERR_BOSS_SAME = 3,
+        MFM_ERR_BOSS_LOWLEVEL = 4,
+    }
+
+    /// <summary>Why setting a member's rank failed; 0 is success.</summary>
+    public enum MANAGE_FAMILY_POSITION_ERRORCODE
+    {
+        MFP_SUCCESS = 0,
+        MFP_ERR_NOT_ENOUGH = 1,
+    }
+
+    /// <summary>Which check a guild operation failed at: the same person, no right, or oneself.</summary>
+    public enum FAMILY_ENTER_CODE
+    {
+        FAMILY_ENTER_OK = 0,
+        FAMILY_ENTER_SAME = 1,
+        FAMILY_ENTER_NOT_RIGHT = 2,
+        FAMILY_ENTER_MFM_ERR_SELF = 3,
+    }
+
+    /// <summary>CS_CMD_FAMILY_MANAGE_MEMBER_REQ: mute, unmute, hand over leadership to, or remove a member.</summary>
+    public class CSFamilyManageMemberReq
+    {
+        public byte bOper;
+        public ulong ullRoleID;
+        public ulong ullFamilyGUID;
+    }
+
+    /// <summary>
+    /// CS_CMD_FAMILY_MANAGE_MEMBER_RES: iResult 0 or an error code; when the guild refused the
+    /// operation, bEnterCode (a FAMILY_ENTER_CODE) and bErrorCode (a MANAGE_FAMILY_MEMBER_ERRORCODE) say why.
+    /// </summary>
+    public class CSFamilyManageMemberRes
+    {
+        public int iResult;
+        public byte bOper;
+        public ulong ullRoleID;
+        public byte bEnterCode;
+        public byte bErrorCode;
+    }
+
+    /// <summary>CS_CMD_FAMILY_SET_POSITION_REQ: gives a member a rank (a FAMILY_MEMBER_POSITION value).</summary>
+    public class CSFamilySetPositionReq
+    {
+        public ulong ullRoleID;
+        public byte bPosition;
+    }
+
+    /// <summary>CS_CMD_FAMILY_SET_POSITION_RES: iResult 0 or an error code; bErrorCode a MANAGE_FAMILY_POSITION_ERRORCODE.</summary>
+    public class CSFamilySetPositionRes
+    {
+        public int iResult;
+        public byte bErrorCode;
+        public ulong ullRoleID;
+        public byte bPosition;
     }
 }
 
@@ -266,5 +346,11 @@ namespace PkgCS
         public uint dwCost;
         public byte bItemType;
         public byte bIsSell;
+    }
+
+    /// <summary>How the guild shop is restocked: by spending contribution points.</summary>
+    public enum FAMILY_SHOP_REFRESH_TYPE_MACRO
+    {
+        FAMILY_SHOP_REFRESH_BY_ITEM = 1,
     }
 }

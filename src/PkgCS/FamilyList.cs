@@ -36,4 +36,42 @@ namespace PkgCS
         FAMILY_SIGN_WAY_FRIEND = 0,
         FAMILY_SIGN_WAY_NOAPPLY = 1,
     }
+
+    /// <summary>CS_CMD_FAMILY_BELONG_INFO_REQ: the player's guild status.</summary>
+    public class CSFamilyBelongInfoReq
+    {
+    }
+
+    /// <summary>
+    /// CS_CMD_FAMILY_BELONG_INFO_RES: iResult 0 or an error code; bStatus a FAMILY_STATUS_TYPE and the
+    /// guild it is about (the one the player belongs to, founds, or was invited to or applied to).
+    /// </summary>
+    public class CSFamilyBelongInfoRes
+    {
+        public int iResult;
+        public byte bStatus;
+        public ulong ullFamilyGUID;
+        public byte[] szFamilyName;
+        public ulong ullOwnerRoleID;
+        public byte[] szOwnerRoleName;
+        /// <summary>A family_member_state value.</summary>
+        public byte bMemberState;
+        /// <summary>When the founding runs out (seconds since 1970).</summary>
+        public ulong ullLimitTime;
+        public uint dwSignCount;
+        public uint dwNeedSignCount;
+    }
+
+    /// <summary>CS_CMD_FAMILY_CANCEL_CREATING_REQ: the founder gives up a guild being founded.</summary>
+    public class CSFamilyCancelCreatingReq
+    {
+        public ulong ullFamilyGUID;
+    }
+
+    /// <summary>CS_CMD_FAMILY_CANCEL_CREATING_RES: iResult 0 or an error code; bStatus the player's FAMILY_STATUS_TYPE after it.</summary>
+    public class CSFamilyCancelCreatingRes
+    {
+        public int iResult;
+        public byte bStatus;
+    }
 }

@@ -92,6 +92,12 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
+        /// <summary>The number of children (the old spelling of childCount).</summary>
+        public int GetChildCount()
+        {
+            return m_Children.Count;
+        }
+
         public Transform GetChild(int index)
         {
             return m_Children[index];

@@ -1,0 +1,38 @@
+using Assets.Scripts.Common;
+using PkgCS;
+
+/// <summary>
+/// The tips shown when a guild operation is refused, by the client's own checks or by the server.
+/// The text of a refusal comes from the Localization key named like its error code.
+/// </summary>
+public static class FamilyMessage
+{
+    /// <summary>
+    /// A member operation (mute, hand over, remove) was refused: enterCode (a FAMILY_ENTER_CODE)
+    /// is the check it failed at, errorCode (a MANAGE_FAMILY_MEMBER_ERRORCODE) the reason shown.
+    /// </summary>
+    public static void ShowMemberManageResult(byte enterCode, byte errorCode)
+    {
+        if (errorCode == (byte)MANAGE_FAMILY_MEMBER_ERRORCODE.MFM_SUCCESS)
+        {
+            return;
+        }
+        ssLogger.Log("FamilyMessage: member operation refused at " + (FAMILY_ENTER_CODE)enterCode + ": " + (MANAGE_FAMILY_MEMBER_ERRORCODE)errorCode);
+        ShowTip(((MANAGE_FAMILY_MEMBER_ERRORCODE)errorCode).ToString());
+    }
+
+    /// <summary>Setting a member's rank was refused; errorCode is a MANAGE_FAMILY_POSITION_ERRORCODE.</summary>
+    public static void ShowSetPositionResult(byte errorCode)
+    {
+        if (errorCode == (byte)MANAGE_FAMILY_POSITION_ERRORCODE.MFP_SUCCESS)
+        {
+            return;
+        }
+        ShowTip(((MANAGE_FAMILY_POSITION_ERRORCODE)errorCode).ToString());
+    }
+
+    private static void ShowTip(string key)
+    {
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get(key));
+    }
+}

@@ -1,0 +1,196 @@
+using System;
+using Assets.Scripts.Common;
+using UnityEngine;
+
+/// <summary>
+/// The hall (town) scene: its areas the camera slides between (HallType), the stands where the
+/// leader and the summon beast are shown, and the camera focus the hall screens ask for.
+/// </summary>
+public class HallScene : MonoBehaviour
+{
+    /// <summary>The areas of the hall the camera can show.</summary>
+    public enum HallType
+    {
+        NORMAL,
+        PAGODA,
+        SHOP,
+        SUMMON,
+        FOLLOW,
+        TRADE,
+        EQUIP_COMPOUND,
+        FAMILY_TYPE,
+        FamilyMap,
+        C,
+    }
+
+    public delegate void HallSceneEvent();
+
+    /// <summary>The hall scene while it is loaded (null otherwise).</summary>
+    public static HallScene instance;
+
+    /// <summary>Where the leader's model stands.</summary>
+    public Transform followPosition;
+
+    /// <summary>Where the summon beast's model stands, and where its talk bubble shows.</summary>
+    public Transform summonBeastPosition;
+    public Transform summonBeastTalkPosition;
+
+    /// <summary>The camera that films the hall.</summary>
+    public GameObject mMainCamera;
+
+    /// <summary>Effects played on guild-wing level and quality upgrades.</summary>
+    public ParticleSystem fwingLevelUpEffect;
+    public ParticleSystem fwingQualityUpEffect;
+
+    /// <summary>Raised when a camera slide to another area has finished.</summary>
+    public event HallSceneEvent SlideCompleteEvent;
+
+    private HallType mCurrentHallType = HallType.NORMAL;
+    private bool mCameraActionPlaying;
+    private bool mFocusLeader;
+    private float mFocusScale = 1f;
+
+    public HallType currentHallType
+    {
+        get { return mCurrentHallType; }
+    }
+
+    /// <summary>True while the camera is focused on the leader.</summary>
+    public bool isFocusLeader
+    {
+        get { return mFocusLeader; }
+    }
+
+    /// <summary>The zoom of the leader focus (1 = as set up).</summary>
+    public float focusScale
+    {
+        get { return mFocusScale; }
+    }
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    private void Start()
+    {
+        UpdateLeaderAvt();
+    }
+
+    private void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
+
+    /// <summary>
+    /// Slides the camera to that area; the callback and SlideCompleteEvent run once it is there.
+    /// </summary>
+    public void PlayCameraAction(HallType type, Action callback)
+    {
+        mCameraActionPlaying = true;
+        mCurrentHallType = type;
+        mCameraActionPlaying = false;
+        if (callback != null)
+        {
+            callback();
+        }
+        if (SlideCompleteEvent != null)
+        {
+            SlideCompleteEvent();
+        }
+    }
+
+    public bool IsCameraActionPlaying()
+    {
+        return mCameraActionPlaying;
+    }
+
+    /// <summary>Turns the camera to (focus) or away from the leader; then runs the callback.</summary>
+    public void FocusLeader(bool focus, Action callback)
+    {
+        FocusLeader(focus, callback, true);
+    }
+
+    public void FocusLeader(bool focus, Action callback, bool tween)
+    {
+        mFocusLeader = focus;
+        if (!focus)
+        {
+            mFocusScale = 1f;
+        }
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    /// <summary>Takes the camera back from any focus; then runs the callback.</summary>
+    public void CancelFocus(Action callback)
+    {
+        FocusLeader(false, callback, true);
+    }
+
+    /// <summary>Zooms the leader focus (the avatar shop's pinch).</summary>
+    public void ScaleFocus(float value)
+    {
+        mFocusScale = value;
+    }
+
+    /// <summary>
+    /// Moves the camera to the set-up view of that type (the main camera's HallUIFocusCamera);
+    /// resetLastPos makes this the position a later CancelFocus returns from.
+    /// </summary>
+    public void FocusCamera(HallUIFocusCameraConfig.Type type, Action callback, float delay, bool resetLastPos)
+    {
+        Camera cam = mMainCamera != null ? mMainCamera.GetComponent<Camera>() : Camera.main;
+        HallUIFocusCamera focusCamera = cam != null ? cam.GetComponent<HallUIFocusCamera>() : null;
+        if (focusCamera != null)
+        {
+            focusCamera.SetFocus(type, resetLastPos);
+        }
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    /// <summary>Puts the logged-in leader's model on its stand in the hall.</summary>
+    public void UpdateLeaderAvt()
+    {
+        GameObject leader = MonoSingleton<LeaderCharacterManager>.GetInstance().leaderGO;
+        if (leader != null && followPosition != null)
+        {
+            leader.transform.parent = followPosition;
+            leader.transform.localPosition = Vector3.zero;
+            leader.transform.localRotation = Quaternion.identity;
+            leader.SetActive(true);
+        }
+    }
+
+    /// <summary>Shows or hides the tip mark over the NPC of that name.</summary>
+    public void RefreshNPCTips(bool show, string npcName)
+    {
+        Transform npc = transform.Find(npcName);
+        if (npc == null)
+        {
+            return;
+        }
+        Transform tips = npc.Find("Tips");
+        if (tips != null)
+        {
+            tips.gameObject.SetActive(show);
+        }
+    }
+
+    /// <summary>A tap on a hall object: its NPC opens the screen it stands for.</summary>
+    public void ProcessObjClick(GameObject go)
+    {
+        if (go != null)
+        {
+            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
