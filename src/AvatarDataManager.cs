@@ -11,15 +11,23 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
 {
     private const string PartDefPath = "Config/AvatarPartDef";
     private const string ItemPath = "Config/AvatarItem";
+    private const string PropPath = "Config/AvatarPropConf";
 
     public ListView<AvatarPartDefData> partDefList = new ListView<AvatarPartDefData>();
 
     private ListView<AvatarItemData> mItemList = new ListView<AvatarItemData>();
 
+    private Dictionary<uint, AvatarPropConf> mPropConfs = new Dictionary<uint, AvatarPropConf>();
+
     public override void Init()
     {
         partDefList.AddRange(ConfTable.Load<AvatarPartDefData>(PartDefPath));
         mItemList.AddRange(ConfTable.Load<AvatarItemData>(ItemPath));
+        List<AvatarPropConf> props = ConfTable.Load<AvatarPropConf>(PropPath);
+        for (int i = 0; i < props.Count; i++)
+        {
+            mPropConfs[props[i].dwID] = props[i];
+        }
     }
 
     /// <summary>The definition of the slot, or null.</summary>
@@ -136,6 +144,37 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
             default:
                 return 0;
         }
+    }
+
+    /// <summary>The item of part partID in the slot as character wears it (see TransPartID2ID), or null.</summary>
+    public AvatarItemData GetAvatarItemData(AvatarPartType partType, long partID, Character character)
+    {
+        uint itemId = partID > 0 ? TransPartID2ID((uint)partID, partType, character) : 0;
+        for (int i = 0; itemId != 0 && i < mItemList.Count; i++)
+        {
+            if (mItemList[i].itemId == itemId)
+            {
+                return mItemList[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The item of part partID in the slot (the first the table lists), or null.</summary>
+    public AvatarItemData GetAvatarItemData(uint partID, AvatarPartType partType)
+    {
+        return FindItemByPart(partType, (int)partID);
+    }
+
+    /// <summary>The stat bonuses the item gives, or null when it gives none.</summary>
+    public AvatarPropConf GetPropConfByAvatarData(AvatarItemData data)
+    {
+        AvatarPropConf conf;
+        if (data == null || data.proID == 0 || !mPropConfs.TryGetValue(data.proID, out conf))
+        {
+            return null;
+        }
+        return conf;
     }
 
     /// <summary>Every item of the slot.</summary>

@@ -76,6 +76,8 @@ public class AvatarItemData
     public ulong expireTime;
     /// <summary>When a bought item runs out (0: never).</summary>
     public ulong avatarEndTime;
+    /// <summary>How long the player chose to buy it for in the shop cart.</summary>
+    public AVATARBUYTYPE buyType;
 
     /// <summary>For a suit: the partID of its hair, chest and cloak parts (0: the suit has none there).</summary>
     public int HairPartId;

@@ -1,16 +1,29 @@
 using Assets.Scripts.Common;
 using PkgData;
 
-/// <summary>The activity-points (liveness) chest table of the daily tasks (Resources/Config/LivenessAwardConf).</summary>
+/// <summary>
+/// The daily task table (Resources/Config/DailyTaskConf) and its activity-points (liveness) chest
+/// table (Resources/Config/LivenessAwardConf).
+/// </summary>
 public class DailyTaskDataManager : Singleton<DailyTaskDataManager>
 {
+    private const string TaskTablePath = "Config/DailyTaskConf";
     private const string AwardTablePath = "Config/LivenessAwardConf";
+
+    private ListView<DailyTaskConf> mTasks = new ListView<DailyTaskConf>();
 
     private ListView<LivenessAwardConf> mAwards = new ListView<LivenessAwardConf>();
 
     public override void Init()
     {
+        mTasks.AddRange(ConfTable.Load<DailyTaskConf>(TaskTablePath));
         mAwards.AddRange(ConfTable.Load<LivenessAwardConf>(AwardTablePath));
+    }
+
+    /// <summary>The daily tasks in table order.</summary>
+    public ListView<DailyTaskConf> GetTaskList()
+    {
+        return mTasks;
     }
 
     /// <summary>The chests in table order.</summary>

@@ -35,8 +35,8 @@ public class HallScene : MonoBehaviour
     public Transform summonBeastPosition;
     public Transform summonBeastTalkPosition;
 
-    /// <summary>The camera that films the hall.</summary>
-    public GameObject mMainCamera;
+    /// <summary>The camera that films the hall (its HallUIFocusCamera holds the set-up views).</summary>
+    public Camera mMainCamera;
 
     /// <summary>Effects played on guild-wing level and quality upgrades.</summary>
     public ParticleSystem fwingLevelUpEffect;
@@ -130,6 +130,12 @@ public class HallScene : MonoBehaviour
     /// <summary>Takes the camera back from any focus; then runs the callback.</summary>
     public void CancelFocus(Action callback)
     {
+        Camera cam = mMainCamera != null ? mMainCamera : Camera.main;
+        HallUIFocusCamera focusCamera = cam != null ? cam.GetComponent<HallUIFocusCamera>() : null;
+        if (focusCamera != null)
+        {
+            focusCamera.CancelFocus();
+        }
         FocusLeader(false, callback, true);
     }
 
@@ -145,7 +151,7 @@ public class HallScene : MonoBehaviour
     /// </summary>
     public void FocusCamera(HallUIFocusCameraConfig.Type type, Action callback, float delay, bool resetLastPos)
     {
-        Camera cam = mMainCamera != null ? mMainCamera.GetComponent<Camera>() : Camera.main;
+        Camera cam = mMainCamera != null ? mMainCamera : Camera.main;
         HallUIFocusCamera focusCamera = cam != null ? cam.GetComponent<HallUIFocusCamera>() : null;
         if (focusCamera != null)
         {
@@ -157,15 +163,17 @@ public class HallScene : MonoBehaviour
         }
     }
 
-    /// <summary>Puts the logged-in leader's model on its stand in the hall.</summary>
+    /// <summary>
+    /// Puts the logged-in leader's model on its stand in the hall (the model is kept across
+    /// scenes, so it is moved there, not made a child of the stand).
+    /// </summary>
     public void UpdateLeaderAvt()
     {
         GameObject leader = MonoSingleton<LeaderCharacterManager>.GetInstance().leaderGO;
         if (leader != null && followPosition != null)
         {
-            leader.transform.parent = followPosition;
-            leader.transform.localPosition = Vector3.zero;
-            leader.transform.localRotation = Quaternion.identity;
+            leader.transform.position = followPosition.position;
+            leader.transform.rotation = followPosition.rotation;
             leader.SetActive(true);
         }
     }

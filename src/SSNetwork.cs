@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.Encodings.Web;
@@ -43,6 +44,7 @@ public class SSNetwork : MonoSingleton<SSNetwork>
 
     private List<PendingRequest> mPendingRequests = new List<PendingRequest>();
     private List<ArrivedPackage> mArrivedPackages = new List<ArrivedPackage>();
+    private bool mDelivering;
     private Dictionary<uint, CSMsgDelegate> mNotifications = new Dictionary<uint, CSMsgDelegate>();
 
     private static JsonSerializerOptions s_JsonOptions = CreateJsonOptions();
@@ -120,7 +122,6 @@ public class SSNetwork : MonoSingleton<SSNetwork>
     private void Update()
     {
         TakeServerPackages();
-        DeliverArrivedPackages();
         CheckTimeouts();
     }
 
@@ -136,6 +137,23 @@ public class SSNetwork : MonoSingleton<SSNetwork>
             arrived.json = json;
             arrived.frame = Time.frameCount;
             mArrivedPackages.Add(arrived);
+        }
+        if (mArrivedPackages.Count > 0 && !mDelivering)
+        {
+            mDelivering = true;
+            StartCoroutine(DeliverOnNextFrame());
+        }
+    }
+
+    private IEnumerator DeliverOnNextFrame()
+    {
+        yield return null;
+        mDelivering = false;
+        DeliverArrivedPackages();
+        if (mArrivedPackages.Count > 0 && !mDelivering)
+        {
+            mDelivering = true;
+            StartCoroutine(DeliverOnNextFrame());
         }
     }
 

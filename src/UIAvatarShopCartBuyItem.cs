@@ -150,11 +150,11 @@ public class UIAvatarShopCartBuyItem : MonoBehaviour
         switch (index)
         {
             case 0:
-                return AVATARBUYTYPE.AVATAR_BUYTYPE_7DAYS;
+                return AVATARBUYTYPE.AVATARBUYTYPE_7DAY;
             case 1:
-                return AVATARBUYTYPE.AVATAR_BUYTYPE_1MONTH;
+                return AVATARBUYTYPE.AVATARBUYTYPE_30DAY;
             case 2:
-                return AVATARBUYTYPE.AVATAR_BUYTYPE_ALLTIME;
+                return AVATARBUYTYPE.AVATARBUYTYPE_FOREVER;
             default:
                 return default(AVATARBUYTYPE);
         }

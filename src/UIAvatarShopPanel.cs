@@ -195,14 +195,14 @@ public class UIAvatarShopPanel : UIBasePanel
 
                 // In the iOS check version, the chest tab and its cache entry are left out
                 // entirely.
-                if (TdirManager.IsIOSCheckVersion && partDefData.bPartType == (byte)AvatarPartType.CHEST_PART)
+                if (TdirManager.IsIOSCheckVersion && partDefData.bPartType == (byte)AvatarPartType.AVATARPARTTYPE_FASHION)
                 {
                     continue;
                 }
 
                 // Fashion hair and shoulder get no tab of their own. Fashion hair items are merged
                 // into the hair tab in RefreshData.
-                if (partDefData.bPartType != (byte)AvatarPartType.FASHION_HAIR_STYLE_ID && partDefData.bPartType != (byte)AvatarPartType.SHOULDER_PART)
+                if (partDefData.bPartType != (byte)AvatarPartType.AVATARPARTTYPE_BACKHAIR && partDefData.bPartType != (byte)AvatarPartType.AVATAR_PART_SHOULDER)
                 {
                     mDataList.Add(arr[i]);
                     // Each part type can appear only once. A repeated bPartType would make
@@ -309,7 +309,7 @@ public class UIAvatarShopPanel : UIBasePanel
             }
 
             // 初始装备服 炫装同初始装备
-            if (item.partType == AvatarPartType.CHEST_PART)
+            if (item.partType == AvatarPartType.AVATARPARTTYPE_FASHION)
             {
                 if (item.partID == mCharacter.originalAvtInfo.Config[7].partID )
                 {
@@ -322,7 +322,7 @@ public class UIAvatarShopPanel : UIBasePanel
                 }
             }
             // 套装中的服装同初始装备
-            if (item.partType == AvatarPartType.AVATAR_BODY_ID_MACRO)
+            if (item.partType == AvatarPartType.AVATAR_PART_SUIT)
             {
                 if (item.ChestPartId == mCharacter.originalAvtInfo.Config[7].partID)
                 {
@@ -420,10 +420,10 @@ public class UIAvatarShopPanel : UIBasePanel
              if (mCache.TryGetValue((AvatarPartType)data.bPartType, out cache))
             {
                 // The hair tab lists normal hair followed by fashion hair.
-                if (data.bPartType == (byte)AvatarPartType.HAIR_STYLE_ID)
+                if (data.bPartType == (byte)AvatarPartType.AVATARPARTTYPE_HAIR)
                 {
-                    Filter(cache, Singleton<AvatarDataManager>.GetInstance().GetAvatarItemDataList(AvatarPartType.HAIR_STYLE_ID), AvatarPartType.HAIR_STYLE_ID);
-                    Filter(cache, Singleton<AvatarDataManager>.GetInstance().GetAvatarItemDataList(AvatarPartType.FASHION_HAIR_STYLE_ID), AvatarPartType.FASHION_HAIR_STYLE_ID);
+                    Filter(cache, Singleton<AvatarDataManager>.GetInstance().GetAvatarItemDataList(AvatarPartType.AVATARPARTTYPE_HAIR), AvatarPartType.AVATARPARTTYPE_HAIR);
+                    Filter(cache, Singleton<AvatarDataManager>.GetInstance().GetAvatarItemDataList(AvatarPartType.AVATARPARTTYPE_BACKHAIR), AvatarPartType.AVATARPARTTYPE_BACKHAIR);
                 }
                 else
                 {
@@ -484,7 +484,7 @@ public class UIAvatarShopPanel : UIBasePanel
             return;
         }
 
-        if (partDefData.bPartType == (int)AvatarPartType.AVATAR_BODY_ID_MACRO)
+        if (partDefData.bPartType == (int)AvatarPartType.AVATAR_PART_SUIT)
         {
             //去除套装预览小红点
             Singleton<AvatarDataManager>.GetInstance().RefreshSuitData();
@@ -499,15 +499,15 @@ public class UIAvatarShopPanel : UIBasePanel
         // On the hair tab, the fashion hair slot is used once the avatar wears fashion hair,
         // meaning its partID is non-zero.
         AvatarPartType avatarPartType;
-        if (partDefData.bPartType == (byte)AvatarPartType.HAIR_STYLE_ID)
+        if (partDefData.bPartType == (byte)AvatarPartType.AVATARPARTTYPE_HAIR)
         {
-            if (mAvatar != null && mAvatar.GetConfig()[(int)AvatarPartType.FASHION_HAIR_STYLE_ID].partID == 0)
+            if (mAvatar != null && mAvatar.GetConfig()[(int)AvatarPartType.AVATARPARTTYPE_BACKHAIR].partID == 0)
             {
-                avatarPartType = AvatarPartType.HAIR_STYLE_ID;
+                avatarPartType = AvatarPartType.AVATARPARTTYPE_HAIR;
             }
             else
             {
-                avatarPartType = AvatarPartType.FASHION_HAIR_STYLE_ID;
+                avatarPartType = AvatarPartType.AVATARPARTTYPE_BACKHAIR;
             }
         }
         else
@@ -525,7 +525,7 @@ public class UIAvatarShopPanel : UIBasePanel
             colorContent.RefreshContent(mDataList[tabBar.currentIndex], avatarPartType, mAvatar.GetConfig()[(uint)avatarPartType].partID, mAvatar.GetConfig()[(int)partDefData.bPartType].colorIdx, mCharacter, itemList);
         }
 
-        if (avatarPartType == AvatarPartType.BACK_PART_CLOSE)
+        if (avatarPartType == AvatarPartType.AVATARPARTTYPE_FASHION)
         {
             if (FocusEvent != null)
             {
@@ -614,26 +614,26 @@ public class UIAvatarShopPanel : UIBasePanel
         ssLogger.Log("NormalListClickHandler" + itemData.partType + "," + itemData.itemId);
 
         // A suit tries on each of its hair, chest and cloak parts whose ID is non-zero.
-        if ( (int)partType == (int)AvatarPartType.AVATAR_BODY_ID_MACRO)
+        if ( (int)partType == (int)AvatarPartType.AVATAR_PART_SUIT)
         {
             if (itemData.HairPartId != 0)
             {
-                NormalListClickSuit(AvatarPartType.HAIR_STYLE_ID, (ushort)itemData.HairPartId);
+                NormalListClickSuit(AvatarPartType.AVATARPARTTYPE_HAIR, (ushort)itemData.HairPartId);
             }
 
             if (itemData.ChestPartId != 0)
             {
-                NormalListClickSuit(AvatarPartType.CHEST_PART, (ushort)itemData.ChestPartId);
+                NormalListClickSuit(AvatarPartType.AVATARPARTTYPE_FASHION, (ushort)itemData.ChestPartId);
             }
 
             if (itemData.CloakPartId != 0)
             {
-                NormalListClickSuit(AvatarPartType.FASHION_CLOAK_PART_CLOSE, (ushort)itemData.CloakPartId);
+                NormalListClickSuit(AvatarPartType.AVATARPARTTYPE_CLOAK, (ushort)itemData.CloakPartId);
             }
         }
-        else if ( (int)partType == (int)AvatarPartType.HAIR_STYLE_ID)
+        else if ( (int)partType == (int)AvatarPartType.AVATARPARTTYPE_HAIR)
         {
-            mAvatar.ChangePart(AvatarPartType.FASHION_HAIR_STYLE_ID, 0);
+            mAvatar.ChangePart(AvatarPartType.AVATARPARTTYPE_BACKHAIR, 0);
             mAvatar.ChangePart(partType, itemData.partID);
         }
         else
@@ -698,9 +698,9 @@ public class UIAvatarShopPanel : UIBasePanel
     /// <param name="partID"></param>
     private void NormalListClickSuit(AvatarPartType type, UInt16 partID)
     {
-        if (type == AvatarPartType.HAIR_STYLE_ID)
+        if (type == AvatarPartType.AVATARPARTTYPE_HAIR)
         {
-            mAvatar.ChangePart(AvatarPartType.FASHION_HAIR_STYLE_ID, 0);
+            mAvatar.ChangePart(AvatarPartType.AVATARPARTTYPE_BACKHAIR, 0);
             mAvatar.ChangePart(type, partID);
         }
         else
@@ -740,14 +740,14 @@ public class UIAvatarShopPanel : UIBasePanel
     private void SingleBuyClickHandler(GameObject go)
     {
         ClearShopList();
-        if (mSelectedItemData.partType == AvatarPartType.AVATAR_BODY_ID_MACRO)
+        if (mSelectedItemData.partType == AvatarPartType.AVATAR_PART_SUIT)
         {
             Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
             if (leader != null)
             {
                 if (mSelectedItemData.HairPartId != 0)
                 {
-                    AvatarItemData hairAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.HairPartId, AvatarPartType.HAIR_STYLE_ID);
+                    AvatarItemData hairAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.HairPartId, AvatarPartType.AVATARPARTTYPE_HAIR);
                     if (hairAvatarItemData != null && !hairAvatarItemData.own)
                     {
                         SingleBuyCostHandle(hairAvatarItemData);
@@ -756,7 +756,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
                 if (mSelectedItemData.ChestPartId != 0)
                 {
-                    AvatarItemData chestAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.ChestPartId, AvatarPartType.CHEST_PART);
+                    AvatarItemData chestAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.ChestPartId, AvatarPartType.AVATARPARTTYPE_FASHION);
                     if (chestAvatarItemData != null && !chestAvatarItemData.own)
                     {
                         SingleBuyCostHandle(chestAvatarItemData);
@@ -765,7 +765,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
                 if (mSelectedItemData.CloakPartId != 0)
                 {
-                    AvatarItemData cloakAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.CloakPartId, AvatarPartType.FASHION_CLOAK_PART_CLOSE);
+                    AvatarItemData cloakAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.CloakPartId, AvatarPartType.AVATARPARTTYPE_CLOAK);
                     if (cloakAvatarItemData != null && !cloakAvatarItemData.own)
                     {
                         SingleBuyCostHandle(cloakAvatarItemData);
@@ -829,14 +829,14 @@ public class UIAvatarShopPanel : UIBasePanel
         ClearShopList();
         mAutoBack = true;
         ListView<AvatarItemData> shoppingCartListView = new ListView<AvatarItemData>();
-        if (mSelectedItemData.partType == AvatarPartType.AVATAR_BODY_ID_MACRO)
+        if (mSelectedItemData.partType == AvatarPartType.AVATAR_PART_SUIT)
         {
             Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
             if (leader != null)
             {
                 if (mSelectedItemData.HairPartId != 0)
                 {
-                    AvatarItemData hairAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.HairPartId, AvatarPartType.HAIR_STYLE_ID);
+                    AvatarItemData hairAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.HairPartId, AvatarPartType.AVATARPARTTYPE_HAIR);
                     if (hairAvatarItemData != null && !hairAvatarItemData.own)
                     {
                         SingleBuyCostHandle(hairAvatarItemData);
@@ -845,7 +845,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
                 if (mSelectedItemData.ChestPartId != 0)
                 {
-                    AvatarItemData chestAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.ChestPartId, AvatarPartType.CHEST_PART);
+                    AvatarItemData chestAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.ChestPartId, AvatarPartType.AVATARPARTTYPE_FASHION);
                     if (chestAvatarItemData != null && !chestAvatarItemData.own)
                     {
                         SingleBuyCostHandle(chestAvatarItemData);
@@ -854,7 +854,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
                 if (mSelectedItemData.CloakPartId != 0)
                 {
-                    AvatarItemData cloakAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.CloakPartId, AvatarPartType.FASHION_CLOAK_PART_CLOSE);
+                    AvatarItemData cloakAvatarItemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((uint)mSelectedItemData.CloakPartId, AvatarPartType.AVATARPARTTYPE_CLOAK);
                     if (cloakAvatarItemData != null && !cloakAvatarItemData.own)
                     {
                         SingleBuyCostHandle(cloakAvatarItemData);
@@ -938,14 +938,14 @@ public class UIAvatarShopPanel : UIBasePanel
                 AvatarItemData itemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((AvatarPartType)i, arr[i].partID, mCharacter);
                 if (itemData != null && !itemData.own)
                 {
-                    if (i == (int)AvatarPartType.FASHION_CLOAK_PART_CLOSE && MonoSingleton<FamilyWingMgr>.GetInstance().GetDisplayMgr().IsWingId((uint)arr[i].partID))
+                    if (i == (int)AvatarPartType.AVATARPARTTYPE_CLOAK && MonoSingleton<FamilyWingMgr>.GetInstance().GetDisplayMgr().IsWingId((uint)arr[i].partID))
                     {
                         //不考虑玩家无法穿戴披风的情况
                         continue;
                     }
 
                     //炫装特殊处理
-                    if (i == (int)AvatarPartType.CHEST_PART && mCharacter != null && mCharacter.professionData != null && mCharacter.IsJuexingFinish() && arr[i].partID == mCharacter.professionData.stJuexing.wClothID)
+                    if (i == (int)AvatarPartType.AVATARPARTTYPE_FASHION && mCharacter != null && mCharacter.professionData != null && mCharacter.IsJuexingFinish() && arr[i].partID == mCharacter.professionData.stJuexing.wClothID)
                     {
                         continue;
                     }
@@ -1002,7 +1002,7 @@ public class UIAvatarShopPanel : UIBasePanel
                     AvatarItemData itemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData(avatarPartType, info.partID, mCharacter);
                     if (itemData != null && !itemData.own)
                     {
-                        if (i == (int)AvatarPartType.FASHION_CLOAK_PART_CLOSE && MonoSingleton<FamilyWingMgr>.GetInstance().GetDisplayMgr().IsWingId((uint)arr[i].partID))
+                        if (i == (int)AvatarPartType.AVATARPARTTYPE_CLOAK && MonoSingleton<FamilyWingMgr>.GetInstance().GetDisplayMgr().IsWingId((uint)arr[i].partID))
                         {
                             //不考虑玩家无法穿戴披风的情况
                             continue;
@@ -1160,9 +1160,9 @@ public class UIAvatarShopPanel : UIBasePanel
         req.ullRoleID = mCharacter.code;
         for (int i = shopCartList.Count, j = 0; j < i; j++)
         {
-            // Only limited, 7-day and 30-day buy types go into the request. Items with any other
+            // Only permanent, 7-day and 30-day buy types go into the request. Items with any other
             // buyType stay in mShopCartList but are not sent.
-            if (shopCartList[j].buyType == AVATARBUYTYPE.BUY_LIMITED || shopCartList[j].buyType == AVATARBUYTYPE.BUY_7DAY || shopCartList[j].buyType == AVATARBUYTYPE.BUY_30DAY)
+            if (shopCartList[j].buyType == AVATARBUYTYPE.AVATARBUYTYPE_FOREVER || shopCartList[j].buyType == AVATARBUYTYPE.AVATARBUYTYPE_7DAY || shopCartList[j].buyType == AVATARBUYTYPE.AVATARBUYTYPE_30DAY)
             {
                 AvatarItemData itemData = shopCartList[j];
                 AvatarBuyInfo info = new AvatarBuyInfo();
@@ -1280,7 +1280,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
                 // For the cloak slot, the chosen ID is kept in orgCloakPartId. A non-wing cloak
                 // triggers a wing display request.
-                if (j == (int)AvatarPartType.FASHION_CLOAK_PART_CLOSE)
+                if (j == (int)AvatarPartType.AVATARPARTTYPE_CLOAK)
                 {
                     FamilyWingDisplayMgr.orgCloakPartId = (ushort)bodyArr[j];
 

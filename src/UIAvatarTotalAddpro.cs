@@ -132,7 +132,7 @@ public class UIAvatarTotalAddpro : UIBaseControl
             case AvatarPartType.AVATAR_PART_HEAD:
                 ret = Localization.instance.Get("AVATAR_PART_Helmet");
                 break;
-            case AvatarPartType.AVATAR_PART_HAIR:
+            case AvatarPartType.AVATARPARTTYPE_HAIR:
                 ret = Localization.instance.Get("AVATAR_PART_Hair");
                 break;
             case AvatarPartType.AVATAR_PART_FACE_HEAD:
@@ -150,10 +150,10 @@ public class UIAvatarTotalAddpro : UIBaseControl
             case AvatarPartType.AVATAR_PART_FACEOBJ:
                 ret = Localization.instance.Get("AVATAR_PART_FaceFeature");
                 break;
-            case AvatarPartType.AVATAR_PART_CHEST:
+            case AvatarPartType.AVATARPARTTYPE_FASHION:
                 ret = Localization.instance.Get("AVATAR_PART_Chest");
                 break;
-            case AvatarPartType.AVATAR_PART_CLOAK:
+            case AvatarPartType.AVATARPARTTYPE_CLOAK:
                 ret = Localization.instance.Get("AVATAR_PART_Cloak");
                 break;
             default:

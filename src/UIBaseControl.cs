@@ -11,6 +11,7 @@ public class UIBaseControl : MonoBehaviour
     private bool mPreInitialized;
     private bool mInitialized;
     private bool mControlEnabled;
+    private bool mVisible = true;
     private UINotificationHandler mNotificationHandler = new UINotificationHandler();
 
     public bool controlEnabled
@@ -43,6 +44,23 @@ public class UIBaseControl : MonoBehaviour
                     OnControlDisable();
                 }
                 gameObject.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows or hides what the control draws (its children) while it stays enabled, e.g. while a
+    /// full-screen effect plays; controlEnabled and its hooks are left as they are.
+    /// </summary>
+    public bool visible
+    {
+        get { return mVisible; }
+        set
+        {
+            mVisible = value;
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                transform.GetChild(i).gameObject.SetActive(value);
             }
         }
     }

@@ -19,7 +19,7 @@ public class UICommAwardItem : MonoBehaviour
     public UITexture icon;
     public UILabel numLabel;
     public UILabel nameLabel;
-    public UIBaseGoodsBorder border;
+    public UIBaseGoodsBorder border = new UIBaseGoodsBorder();
     public UILabel titleLabel;
     public GameObject receivedFlag;
     public GameObject rewardFlag;

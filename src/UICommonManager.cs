@@ -18,6 +18,9 @@ public class UICommonManager : UIManager<UICommonManager>
     public UIBubbleTipsControl mBubbleTipsControl;
     public UIPressTipControl mPressTipControl;
     public UIItemTipsControl mItemTipsControl;
+    public UILevelUpControl mLevelUpControl;
+    public UIQuickenUpgradePanel mQuickenUpgradePanel;
+    public UIFamilyDetailComplaintControl mFamilyDetailComplaintControl;
 
     /// <summary>The angle (degrees, mod 360) the area map was last turned to; the guide sets it.</summary>
     public float lastAreaMapRotateAngle;
@@ -128,6 +131,48 @@ public class UICommonManager : UIManager<UICommonManager>
             }
             return mBubbleTipsControl;
         }
+    }
+
+    public UILevelUpControl levelUpControl
+    {
+        get
+        {
+            if (mLevelUpControl == null)
+            {
+                RegisterControl(ref mLevelUpControl, "UIPrefabs/Common/UILevelUpControl");
+            }
+            return mLevelUpControl;
+        }
+    }
+
+    public UIQuickenUpgradePanel quickenUpgradePanel
+    {
+        get
+        {
+            if (mQuickenUpgradePanel == null)
+            {
+                RegisterControl(ref mQuickenUpgradePanel, "UIPrefabs/Common/UIQuickenUpgradePanel");
+            }
+            return mQuickenUpgradePanel;
+        }
+    }
+
+    public UIFamilyDetailComplaintControl familyDetailComplaintControl
+    {
+        get
+        {
+            if (mFamilyDetailComplaintControl == null)
+            {
+                RegisterControl(ref mFamilyDetailComplaintControl, "UIPrefabs/Family/UIFamilyDetailComplaintControl");
+            }
+            return mFamilyDetailComplaintControl;
+        }
+    }
+
+    /// <summary>The level-up screen was loaded already (asking levelUpControl would load it).</summary>
+    public bool hasLevelUpControl
+    {
+        get { return mLevelUpControl != null; }
     }
 
     public UIPressTipControl pressTipControl

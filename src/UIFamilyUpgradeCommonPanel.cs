@@ -1,12 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.UI;
 using Assets.Scripts.Common;
-using Assets.Scripts.Sound;
-using ProtoTable;
-using Assets.Scripts.GameLogic;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.Common.DataStatistics;
-using Assets.Scripts.Utils;
 
 //家族建筑升级的公共控件
 public class UIFamilyUpgradeCommonPanel : MonoBehaviour

@@ -716,9 +716,9 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
             {
                 Avatar.AvatarPartInfo[] partInfoList = avatar.GetConfig();
                 // The BACK_CLOAK slot may be null; orgWingID then stays 0 (no cloak).
-                if (partInfoList[(int)AvatarPartType.BACK_CLOAK] != null)
+                if (partInfoList[(int)AvatarPartType.AVATARPARTTYPE_CLOAK] != null)
                 {
-                    orgWingID = partInfoList[(int)AvatarPartType.BACK_CLOAK].partID;
+                    orgWingID = partInfoList[(int)AvatarPartType.AVATARPARTTYPE_CLOAK].partID;
                 }
             }
         }
@@ -753,7 +753,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
             }
             if (null != avatar)
             {
-                avatar.ChangePart(AvatarPartType.BACK_CLOAK, wingId);
+                avatar.ChangePart(AvatarPartType.AVATARPARTTYPE_CLOAK, wingId);
             }
         }
     }
@@ -819,7 +819,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
                     MonoSingleton<FamilyWingMgr>.GetInstance().GetDisplayMgr().BackToOrgLeaderCloakInfo();
                 }
 
-                avatar.ChangePart(AvatarPartType.BACK_CLOAK, orgWingID);
+                avatar.ChangePart(AvatarPartType.AVATARPARTTYPE_CLOAK, orgWingID);
             }
         }
 
@@ -884,7 +884,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
             colors[i] = bodyInfo[i].colorIdx;
 
             //排除ID为0（不包括特例【披风】）的情况
-            if (bodyInfo[i].partID == 0 && i != (int)AvatarPartType.BACK_CLOAK)
+            if (bodyInfo[i].partID == 0 && i != (int)AvatarPartType.AVATARPARTTYPE_CLOAK)
             {
                 body[i] = 0;
             }
@@ -903,7 +903,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
                     avatarId = bodyInfo[i].partID;
                 }
 
-                if (i == (int)AvatarPartType.BACK_CLOAK)
+                if (i == (int)AvatarPartType.AVATARPARTTYPE_CLOAK)
                 {
                     if (useWing)
                     {

@@ -248,8 +248,9 @@ public class UIHallManager : UIManager<UIHallManager>
     /// <summary>The asset bundles loaded for the leader's wing preview.</summary>
     public List<string> WingBundleList = new List<string>();
     private UIHallMainControl mMainControl;
-    private UIBaseControl mTopControl;
+    private UIHallTopControl mTopControl;
     private UINpcTalkControl mNpcTalkControl;
+    private UITeammateEffectControl mTeammateEffectControl;
     private UIBaseControl mAwardShowControl;
     private UIBaseControl mAvtShopControl;
     private UIBaseControl mShoppingCartControl;
@@ -321,12 +322,16 @@ public class UIHallManager : UIManager<UIHallManager>
             if (mMainControl == null)
             {
                 RegisterControl(ref mMainControl, "UIPrefabs/Hall/UIHallMainControl");
+                if (mMainControl != null)
+                {
+                    mMainControl.onButtonClick = MainButtonClickHandler;
+                }
             }
             return mMainControl;
         }
     }
 
-    public UIBaseControl topControl
+    public UIHallTopControl topControl
     {
         get
         {
@@ -347,6 +352,18 @@ public class UIHallManager : UIManager<UIHallManager>
                 RegisterControl(ref mNpcTalkControl, "UIPrefabs/Hall/UINpcTalkControl");
             }
             return mNpcTalkControl;
+        }
+    }
+
+    public UITeammateEffectControl teammateEffectControl
+    {
+        get
+        {
+            if (mTeammateEffectControl == null)
+            {
+                RegisterControl(ref mTeammateEffectControl, "UIPrefabs/Hall/UITeammateEffectControl");
+            }
+            return mTeammateEffectControl;
         }
     }
 
@@ -916,6 +933,7 @@ public class UIHallManager : UIManager<UIHallManager>
 
     private void Start()
     {
+        SwitchControl(topControl, true);
         ChangeViewType(ViewType.Default);
     }
 
@@ -986,6 +1004,64 @@ public class UIHallManager : UIManager<UIHallManager>
             default:
                 // Default, Social, PayShop_FinishGet and BattleHall show the main view.
                 return null;
+        }
+    }
+
+    /// <summary>A main-menu button opens the screen it stands for.</summary>
+    private void MainButtonClickHandler(GameObject go)
+    {
+        UIHallMainControl main = mMainControl;
+        if (go == null || main == null)
+        {
+            return;
+        }
+        if (go == main.friendButton)
+        {
+            ChangeViewType(ViewType.Friend);
+        }
+        else if (go == main.deployButton)
+        {
+            ChangeViewType(ViewType.Deploy);
+        }
+        else if (go == main.dungeonButton)
+        {
+            ChangeViewType(ViewType.BattleHall);
+        }
+        else if (go == main.SociatyBtn)
+        {
+            ChangeViewType(ViewType.Family);
+        }
+        else if (go == main.TeamActivityBtn)
+        {
+            ChangeToTeamActivity();
+        }
+        else if (go == main.WingBtn)
+        {
+            familyWingUpgradeControl.controlEnabled = true;
+        }
+        else if (main.LotteryBtn != null && go == main.LotteryBtn.button)
+        {
+            ChangeViewType(ViewType.PayShop);
+        }
+        else if (go == main.taskButton)
+        {
+            ChangeViewType(ViewType.TaskInfo);
+        }
+        else if (go == main.backpackButton)
+        {
+            ChangeViewType(ViewType.item);
+        }
+        else if (go == main.mailButton)
+        {
+            ChangeViewType(ViewType.Mail);
+        }
+        else if (go == main.avatarShopButton)
+        {
+            ChangeViewType(ViewType.AvatarShop);
+        }
+        else if (go == main.tradeShopButton)
+        {
+            ChangeViewType(ViewType.TOP_TRADE_SHOP);
         }
     }
 

@@ -811,7 +811,7 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 			RequestHideAvt();
 		}
 
-		AvatarItemData avatarDataSrc = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData(PkgCS.AvatarPartType.AVATARPART_AFT,
+		AvatarItemData avatarDataSrc = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData(PkgCS.AvatarPartType.AVATARPARTTYPE_FASHION,
 			(uint)_character.professionData.stJuexing.wClothID, _character);
 
 		//时装处理

@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>
@@ -5,6 +6,39 @@ using UnityEngine;
 /// </summary>
 public class UITools
 {
+    /// <summary>Whether the leader has value gold; when short the player is told, and false comes back.</summary>
+    public static bool CheckMoney(int value)
+    {
+        if (MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney >= value)
+        {
+            return true;
+        }
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("MoneyShortage"));
+        return false;
+    }
+
+    /// <summary>
+    /// Whether the leader has value diamonds; when short the player is offered the diamond store
+    /// (or, with diamond top-up turned off, told), and false comes back.
+    /// </summary>
+    public static bool CheckDiamond(int value)
+    {
+        if (MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond >= value)
+        {
+            return true;
+        }
+        if (UIPayShopNotificationConst.isEnableChargeDiamond)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("DiamondShortageIsBuy"),
+                delegate (UIMessageBox mb) { Singleton<DiamondStoreMgr>.GetInstance().ShowDiamondStore(); });
+        }
+        else
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("DiamondShortage"));
+        }
+        return false;
+    }
+
     /// <summary>The colour of a price: white when the player can pay it, red when short.</summary>
     public static Color GetMoneyColor(bool enough)
     {

@@ -16,6 +16,9 @@ public static class ssProtocolUtility
             case CSCMDID.CSCMD_DAILY_SIGN_IN_INFO_REQ:
                 msg.stBody.stCSDailySignInInfoReq = new CSDailySignInInfoReq();
                 break;
+            case CSCMDID.CSCMD_DAILY_TASK_INFO_REQ:
+                msg.stBody.stCSDailyTaskInfoReq = new CSDailyTaskInfoReq();
+                break;
             case CSCMDID.CS_CMD_FAMILY_TASK_ITEM_INFO_REQ:
                 msg.stBody.stCSFamilyTaskItemInfoReq = new CSFamilyTaskItemInfoReq();
                 break;

@@ -14,8 +14,6 @@ public static class GameHost
 
     public static void Start(string tdirJson)
     {
-        Engine.Reset();
-        GameServer.Server.Reset();
         foreach (Type type in typeof(Boot).Assembly.GetTypes())
         {
             if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
@@ -23,6 +21,8 @@ public static class GameHost
                 type.BaseType.GetMethod("DestroyInstance").Invoke(null, null);
             }
         }
+        Engine.Reset();
+        GameServer.Server.Reset();
         Replies = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Replies);
         Application.persistentDataPath = Path.Combine(Replies, "persistent");

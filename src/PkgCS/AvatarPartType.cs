@@ -25,5 +25,12 @@ namespace PkgCS
         AVATAR_PART_EQUIPMENT = 14,
         /// <summary>A suit: a shop item that stands for a set of parts bought together.</summary>
         AVATAR_PART_SUIT = 15,
+        /// <summary>
+        /// Parts the shop screens name but the slot table has none of: the helmet, the head and the
+        /// shoulders (no item is of these slots).
+        /// </summary>
+        AVATAR_PART_HEAD = 16,
+        AVATAR_PART_FACE_HEAD = 17,
+        AVATAR_PART_SHOULDER = 18,
     }
 }

@@ -258,6 +258,9 @@ namespace PkgCS
         // The items the guild takes in for its tasks (FamilyManager.RequestTaskItemInfoList)
         CS_CMD_FAMILY_TASK_ITEM_INFO_REQ = 9577,
         CS_CMD_FAMILY_TASK_ITEM_INFO_RES = 9578,
+        // The role's daily tasks today, also pushed when progress changes (DailyTaskManager)
+        CSCMD_DAILY_TASK_INFO_REQ = 9579,
+        CSCMD_DAILY_TASK_INFO_RES = 9580,
         // Guild wings (FamilyWingMgr, FamilyWingUpgradeMgr; no caller names these)
         CS_CMD_WINGS_BASE_INFO_REQ = 9601,
         CS_CMD_WINGS_BASE_INFO_RES = 9602,

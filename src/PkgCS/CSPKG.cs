@@ -112,6 +112,8 @@ namespace PkgCS
         public CSDailySignInRes stCSDailySignInRes;
         public CSFamilyTaskItemInfoReq stCSFamilyTaskItemInfoReq;
         public CSFamilyTaskItemInfoRes stCSFamilyTaskItemInfoRes;
+        public CSDailyTaskInfoReq stCSDailyTaskInfoReq;
+        public CSDailyTaskInfoRes stCSDailyTaskInfoRes;
         public CSNewbieTaskProgressReq stCSNewbieTaskProgressReq;
         public CSNewbieTaskProgressRes stCSNewbieTaskProgressRes;
 

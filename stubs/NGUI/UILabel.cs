@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
+    [SerializeField]
     private string mText = string.Empty;
 
     public bool applyGradient;

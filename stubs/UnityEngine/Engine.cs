@@ -35,9 +35,10 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the clock, the preferences and the logs.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_All.ToArray())
+            // A script's OnDestroy may make new objects (a singleton asked for again); those go too.
+            for (int pass = 0; pass < 10 && s_All.Count > 0; pass++)
             {
-                if (go.transform.parent == null)
+                foreach (GameObject go in RootObjects())
                 {
                     Object.DestroyImmediate(go);
                 }
@@ -686,12 +687,13 @@ namespace UnityEngine
             while (Time.time < end - 0.0001f);
         }
 
-        /// <summary>True while a coroutine, a one-shot timer, a destroy or a scene load waits.</summary>
+        /// <summary>True while a coroutine, a one-shot timer, a destroy, a scene load or a script's
+        /// Start waits.</summary>
         public static bool Pending
         {
             get
             {
-                return s_Coroutines.Count > 0 || s_PendingDestroy.Count > 0 || s_PendingLoads.Count > 0 || s_Timers.Exists(t => t.repeat <= 0f);
+                return s_Coroutines.Count > 0 || s_PendingDestroy.Count > 0 || s_PendingLoads.Count > 0 || s_Timers.Exists(t => t.repeat <= 0f) || Running().Exists(mb => !mb.m_Started);
             }
         }
 

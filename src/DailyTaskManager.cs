@@ -1,0 +1,135 @@
+using Assets.Scripts.Common;
+using PkgCS;
+using PkgData;
+
+/// <summary>
+/// The role's daily tasks: one entry per row of the daily task table with today's progress, the
+/// activity points gathered today (awardValue), the chests claimed, and when the day's tasks
+/// start over. The server tells the state when the manager starts, when asked again after the day
+/// turned (InvalidateCache), and pushes it when progress changes.
+/// </summary>
+public class DailyTaskManager : BaseTaskManager<DailyTaskManager>
+{
+    /// <summary>The day's tasks came anew (at the start or after the day turned).</summary>
+    public event BaseTaskManagerDelegate SyncCompleteEvent;
+    /// <summary>Progress or activity points changed within the day.</summary>
+    public event BaseTaskManagerDelegate ValueChangeEvent;
+
+    private uint mAwardValue;
+    private ulong mNextFreshTime;
+    private ListView<ulong> mAwardedIDs = new ListView<ulong>();
+
+    /// <summary>Activity points gathered today.</summary>
+    public uint awardValue
+    {
+        get { return mAwardValue; }
+    }
+
+    /// <summary>When the day's tasks start over (server seconds since 1970).</summary>
+    public ulong nextFreshTime
+    {
+        get { return mNextFreshTime; }
+    }
+
+    protected override void Init()
+    {
+        base.Init();
+        MonoSingleton<SSNetwork>.GetInstance().RegisterServerNotification(CSCMDID.CSCMD_DAILY_TASK_INFO_RES, OnInfoRes);
+        RequestDailyTaskInfo();
+    }
+
+    /// <summary>Whether the chest of an id was claimed today.</summary>
+    public bool HasAward(ulong id)
+    {
+        return mAwardedIDs.Contains(id);
+    }
+
+    /// <summary>The chest of an id was claimed (the server granted it).</summary>
+    public void Reward(ulong id)
+    {
+        if (!mAwardedIDs.Contains(id))
+        {
+            mAwardedIDs.Add(id);
+        }
+        NotifyChange();
+    }
+
+    /// <summary>The chests reached and not claimed yet.</summary>
+    public override uint GetTipCount()
+    {
+        uint count = 0;
+        ListView<LivenessAwardConf> awards = Singleton<DailyTaskDataManager>.GetInstance().GetAwardList();
+        for (int i = 0; i < awards.Count; i++)
+        {
+            if (mAwardValue >= awards[i].dwLiveness && !HasAward(awards[i].wID))
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    /// <summary>The day turned: today's state is asked of the server again.</summary>
+    public void InvalidateCache()
+    {
+        RequestDailyTaskInfo();
+    }
+
+    private void RequestDailyTaskInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_DAILY_TASK_INFO_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnInfoRes);
+    }
+
+    /// <summary>The reply or a push: the entries are rebuilt from the table and the progress.</summary>
+    private void OnInfoRes(CSMsgResult result, CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || msg == null || msg.stBody.stCSDailyTaskInfoRes == null || msg.stBody.stCSDailyTaskInfoRes.iResult != 0)
+        {
+            ssLogger.LogError(string.Format("Daily task info failed: {0}", result));
+            return;
+        }
+        CSDailyTaskInfoRes res = msg.stBody.stCSDailyTaskInfoRes;
+        bool newDay = res.ullNextFreshTime != mNextFreshTime;
+        mAwardValue = res.dwLiveness;
+        mNextFreshTime = res.ullNextFreshTime;
+        mAwardedIDs.Clear();
+        for (int i = 0; res.awAwardID != null && i < res.awAwardID.Length; i++)
+        {
+            mAwardedIDs.Add(res.awAwardID[i]);
+        }
+        mTaskList.Clear();
+        ListView<DailyTaskConf> rows = Singleton<DailyTaskDataManager>.GetInstance().GetTaskList();
+        for (int i = 0; i < rows.Count; i++)
+        {
+            DailyTaskItem item = new DailyTaskItem();
+            item.data = rows[i];
+            item.id = rows[i].dwID;
+            item.title = StringHelper.BytesToString(rows[i].szTitle);
+            item.completeCondition = (TASK_CONDITION_MACRO)rows[i].dwCompleteCondition;
+            item.triggerCondition = (UNLOCK_TYPE_MACRO)rows[i].dwUnlockType;
+            item.totalValue = rows[i].dwTotal;
+            for (int j = 0; res.astTask != null && j < res.astTask.Length; j++)
+            {
+                if (res.astTask[j] != null && res.astTask[j].dwTaskID == rows[i].dwID)
+                {
+                    item.currentValue = res.astTask[j].dwProgress;
+                }
+            }
+            item.state = item.currentValue >= item.totalValue ? BaseTaskItem.State.Completed : BaseTaskItem.State.Incomplete;
+            mTaskList.Add(item);
+        }
+        if (newDay)
+        {
+            if (SyncCompleteEvent != null)
+            {
+                SyncCompleteEvent();
+            }
+        }
+        else if (ValueChangeEvent != null)
+        {
+            ValueChangeEvent();
+        }
+        NotifyChange();
+    }
+}
