@@ -56,7 +56,6 @@ public class ChooseRoleTests
         GameHost.Tap("/UIRoot/RoleCustomControl/confirmButton");
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.Contains("Bob", GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ")[0].Json);
-        System.IO.File.WriteAllText("/tmp/reqs.txt", string.Join("\n", System.Linq.Enumerable.Select(GameServer.Server.Requests, r => r.Command + " " + r.Json)) + "\n" + GameHost.Screen());
         Assert.Contains("\"ullHeroID\":43", GameServer.Server.RequestsOf("CMD_ROLE_LOGIN_REQ")[0].Json);
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
     }
