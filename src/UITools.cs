@@ -69,6 +69,22 @@ public class UITools
     }
 
     /// <summary>
+    /// A copy of the prefab at that Resources path under parent (null when there is none), its
+    /// local position, rotation and scale reset as asked.
+    /// </summary>
+    public static GameObject Instantiate(string prefabPath, Transform parent, bool resetPosition = true,
+                                         bool resetRotation = true, bool resetScale = true)
+    {
+        GameObject prefab = Resources.Load(prefabPath) as GameObject;
+        if (prefab == null)
+        {
+            ssLogger.LogError("UI prefab not found: " + prefabPath);
+            return null;
+        }
+        return Instantiate(prefab, parent, resetPosition, resetRotation, resetScale);
+    }
+
+    /// <summary>
     /// The grey a widget is tinted with when what it shows is not available.
     /// </summary>
     public static Color GetDisabledColor()

@@ -20,6 +20,7 @@ namespace PkgCS
         /// <summary>Unlocked by a dungeon.</summary>
         SHOP_TYPE_SECRET = 3,
     }
+
     /// <summary>How a manual refresh of a trade shop is paid: with the shop's refresh item or its currency.</summary>
     public enum SHOP_REFRESH_TYPE_MACRO
     {

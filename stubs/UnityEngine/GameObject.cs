@@ -509,9 +509,30 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A copy of a plain serializable object, its references mapped like a component's.</summary>
+        private static object CopyPlain(object src, Dictionary<object, object> map)
+        {
+            object dst = Activator.CreateInstance(src.GetType());
+            for (Type t = src.GetType(); t != null && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsInitOnly)
+                    {
+                        f.SetValue(dst, Mapped(f.GetValue(src), map));
+                    }
+                }
+            }
+            return dst;
+        }
+
         private static object Mapped(object v, Dictionary<object, object> map)
         {
             object mapped;
+            if (v != null && !(v is Object) && Resources.PlainSerializable(v.GetType()))
+            {
+                return CopyPlain(v, map);
+            }
             return v != null && map.TryGetValue(v, out mapped) ? mapped : v;
         }
 
