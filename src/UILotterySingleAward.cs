@@ -1,0 +1,29 @@
+using PkgCS;
+using UnityEngine;
+
+/// <summary>The result of a single lottery draw: what was drawn, and the button that closes it.</summary>
+public class UILotterySingleAward : MonoBehaviour
+{
+    public UILabel awardLabel;
+
+    public GameObject confirmButton;
+
+    /// <summary>Shows the awards of the draw.</summary>
+    public void Show(CommonRandomReward[] awards)
+    {
+        gameObject.SetActive(true);
+        if (awardLabel == null)
+        {
+            return;
+        }
+        string text = string.Empty;
+        for (int i = 0; i < awards.Length; i++)
+        {
+            if (awards[i] != null && awards[i].stGoodsInfo != null)
+            {
+                text += (text.Length > 0 ? "\n" : string.Empty) + awards[i].stGoodsInfo.dwId + " x" + awards[i].stGoodsInfo.dwNum;
+            }
+        }
+        awardLabel.text = text;
+    }
+}
