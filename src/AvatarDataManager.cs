@@ -160,6 +160,19 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
         return null;
     }
 
+    /// <summary>The item of that item ID, or null.</summary>
+    public AvatarItemData GetAvatarItemDataByID(uint itemId)
+    {
+        for (int i = 0; i < mItemList.Count; i++)
+        {
+            if (mItemList[i].itemId == itemId)
+            {
+                return mItemList[i];
+            }
+        }
+        return null;
+    }
+
     /// <summary>The item of part partID in the slot (the first the table lists), or null.</summary>
     public AvatarItemData GetAvatarItemData(uint partID, AvatarPartType partType)
     {

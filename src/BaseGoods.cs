@@ -24,7 +24,11 @@ public class BaseGoods
         /// <summary>Stamina (hearts).</summary>
         GOODS_HEART,
         /// <summary>Experience points.</summary>
-        GOODS_EXP
+        GOODS_EXP,
+        /// <summary>A hero (Character).</summary>
+        CHARACTER,
+        /// <summary>An avatar item (AvatarItem).</summary>
+        AVATAR
     }
 
     public GoodsType goodsType;

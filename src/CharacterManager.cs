@@ -2,6 +2,9 @@ using Assets.Scripts.Common;
 using MainRoleSerialize;
 using PkgCS;
 using PkgData;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Makes Character objects from the character table: leaders from the account's roles, and
@@ -9,6 +12,12 @@ using PkgData;
 /// </summary>
 public class CharacterManager : MonoSingleton<CharacterManager>
 {
+    /// <summary>Called with a model CreateCharacterMesh made (mesh and actor are its root), its bundles and quality.</summary>
+    public delegate void CreateCharMeshDelegate(Transform mesh, GameObject actor, List<string> bundleList, int charQuality);
+
+    /// <summary>How long the new-hero reveal shows the hero, in seconds.</summary>
+    private const float NewCharacterActionSeconds = 2f;
+
     /// <summary>The logged-in role's teammates.</summary>
     private ListView<Character> mCharacters = new ListView<Character>();
 
@@ -20,6 +29,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
                                      uint phase = 1, uint juexingLevel = 0)
     {
         Character character = new Character();
+        character.id = id;
         character.data = Singleton<CharacterDataManager>.GetInstance().GetCharacterData(id);
         if (character.data != null)
         {
@@ -34,6 +44,8 @@ public class CharacterManager : MonoSingleton<CharacterManager>
         character.JuexingLevel = juexingLevel;
         character.avtInfo = avtInfo;
         character.originalAvtInfo = avtInfo;
+        character.currentAvtInfo = avtInfo == null ? null : avtInfo.Clone();
+        character.totalFightValue = character.GetTotalFightValue(true);
         return character;
     }
 
@@ -41,6 +53,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     public Character CreateLeader(MainRole role)
     {
         Character leader = CreateCharacter(role.CharacterID, role.RoleLevel, 0, 1, role.avtInfo, 1, 0);
+        leader.roleType = Character.RoleType.AVATAR;
         leader.code = role.Code;
         leader.name = role.RoleName;
         return leader;
@@ -50,6 +63,219 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     public ListView<Character> GetAllCharacter()
     {
         return mCharacters;
+    }
+
+    /// <summary>
+    /// The teammate of that code or, unless teammatesOnly, the logged-in leader when it is his
+    /// role ID; null when neither (and for code 0).
+    /// </summary>
+    public Character GetCharacter(ulong code, bool teammatesOnly)
+    {
+        if (code == 0uL)
+        {
+            return null;
+        }
+        for (int i = 0; i < mCharacters.Count; i++)
+        {
+            if (mCharacters[i].code == code)
+            {
+                return mCharacters[i];
+            }
+        }
+        Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+        if (!teammatesOnly && leader != null && leader.code == code)
+        {
+            return leader;
+        }
+        return null;
+    }
+
+    /// <summary>The fight value of the logged-in leader and all teammates together (see Character.GetTotalFightValue).</summary>
+    public uint GetTotalFightVal(bool withBonus)
+    {
+        uint sum = 0u;
+        Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+        if (leader != null)
+        {
+            sum += leader.GetTotalFightValue(withBonus);
+        }
+        for (int i = 0; i < mCharacters.Count; i++)
+        {
+            if (mCharacters[i] != leader)
+            {
+                sum += mCharacters[i].GetTotalFightValue(withBonus);
+            }
+        }
+        return sum;
+    }
+
+    /// <summary>The teammate of character table row id, or null.</summary>
+    public Character GetCharacterByID(uint id)
+    {
+        for (int i = 0; i < mCharacters.Count; i++)
+        {
+            if (mCharacters[i].data != null && mCharacters[i].data.wID == id)
+            {
+                return mCharacters[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Gives the role the hero of character table row id (at that level, star and quality) as a
+    /// teammate and returns it; a hero it has already is not given twice (that one is returned).
+    /// With sort the teammates are ordered again, best quality first, then highest level.
+    /// </summary>
+    public Character AddCharacter(uint id, uint level = 1, uint star = 0, ushort quality = 1, bool sort = false)
+    {
+        Character character = GetCharacterByID(id);
+        if (character == null)
+        {
+            character = CreateCharacter(id, level, star, quality, null, 1, 0);
+            mCharacters.Add(character);
+        }
+        if (sort)
+        {
+            SortCharacters();
+        }
+        return character;
+    }
+
+    /// <summary>Gives the role the hero the server sent (see AddCharacter(uint, ...)).</summary>
+    public Character AddCharacter(CSPetData petData, bool sort = false)
+    {
+        if (petData == null)
+        {
+            return null;
+        }
+        return AddCharacter(petData.wResID, 1, 0, 1, sort);
+    }
+
+    private void SortCharacters()
+    {
+        mCharacters.Sort(delegate(Character a, Character b)
+        {
+            if (a.Quality != b.Quality)
+            {
+                return b.Quality.CompareTo(a.Quality);
+            }
+            return b.Level.CompareTo(a.Level);
+        });
+    }
+
+    /// <summary>
+    /// A hero the role already had was given again, and the server turned it into its fragments:
+    /// the player is told ([CharacterDecomposed] with the hero's name).
+    /// </summary>
+    public void DecomposeCharacter(ushort id)
+    {
+        CharacterData data = Singleton<CharacterDataManager>.GetInstance().GetCharacterData(id);
+        string name = data == null ? id.ToString() : StringHelper.BytesToString(data.szName);
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("CharacterDecomposed", name));
+    }
+
+    /// <summary>
+    /// The reveal of a hero just won: the hero of character table row id, with its name
+    /// ([NewCharacterGot]), shown under parent in a panel of that depth for a while; then it goes
+    /// and onEnd is called. onShown (may be null) is given the reveal's root when it appears.
+    /// </summary>
+    public void PlayNewCharacterAction(ushort id, Transform parent, int depth, System.Action onEnd, System.Action<GameObject> onShown = null)
+    {
+        Boot.StartGlobalCoroutine(NewCharacterAction(id, parent, depth, onEnd, onShown));
+    }
+
+    private IEnumerator NewCharacterAction(ushort id, Transform parent, int depth, System.Action onEnd, System.Action<GameObject> onShown)
+    {
+        Character character = CreateCharacter(id);
+        GameObject root = new GameObject("NewCharacterAction");
+        if (parent != null)
+        {
+            root.transform.parent = parent;
+            root.layer = parent.gameObject.layer;
+        }
+        root.transform.localPosition = Vector3.zero;
+        root.transform.localScale = Vector3.one;
+        UIPanel panel = root.AddComponent<UIPanel>();
+        panel.depth = depth;
+        GameObject label = new GameObject("Name");
+        label.transform.parent = root.transform;
+        label.AddComponent<UILabel>().text = Localization.instance.Get("NewCharacterGot", character.name);
+        if (character.data != null)
+        {
+            CreateCharacterMesh(character, root.transform, character.Quality, "Show", Vector3.zero, Vector3.zero, 1f, -1,
+                                true, false, true, null, true, true, null, false);
+        }
+        if (onShown != null)
+        {
+            onShown(root);
+        }
+        yield return new WaitForSeconds(NewCharacterActionSeconds);
+        Object.Destroy(root);
+        if (onEnd != null)
+        {
+            onEnd();
+        }
+    }
+
+    /// <summary>
+    /// Makes the model of character (Prefabs/Entity/&lt;PrefabName&gt;/Actor) under parent at that
+    /// local position, rotation (Euler angles) and scale, on layer (-1: the parent's), active or
+    /// not; with a collider for taps when addCollider; wearing its shown look (currentAvtInfo, else
+    /// avtInfo) when useCurrentAvt, else its plain look; playing animName when playAnimation;
+    /// without its particle systems unless keepParticles; its awakened variant when useJuexingAvt
+    /// and it is awakened. onCreated (may be null) is then given the model, bundleList and
+    /// charQuality. Returns the model.
+    /// </summary>
+    public GameObject CreateCharacterMesh(Character character, Transform parent, int charQuality, string animName,
+                                          Vector3 localPosition, Vector3 localEulerAngles, float scale, int layer,
+                                          bool active, bool addCollider, bool useCurrentAvt, CreateCharMeshDelegate onCreated,
+                                          bool playAnimation, bool keepParticles, List<string> bundleList, bool useJuexingAvt)
+    {
+        if (character == null || character.data == null)
+        {
+            return null;
+        }
+        AvatarInfo look = null;
+        if (useCurrentAvt)
+        {
+            look = character.currentAvtInfo != null ? character.currentAvtInfo : character.avtInfo;
+        }
+        if (layer < 0)
+        {
+            layer = parent != null ? parent.gameObject.layer : 0;
+        }
+        GameObject go = CharacterMeshTools.CreateLeaderGO((ushort)character.data.wID, look, character.PrefabPath, (uint)character.Phase, animName,
+                                                          layer, addCollider, useJuexingAvt && character.IsJuexingFinish());
+        if (!playAnimation)
+        {
+            Animation animation = go.GetComponentInChildren<Animation>();
+            if (animation != null)
+            {
+                animation.Stop();
+            }
+        }
+        if (!keepParticles)
+        {
+            ParticleSystem[] particles = go.GetComponentsInChildren<ParticleSystem>(true);
+            for (int i = 0; i < particles.Length; i++)
+            {
+                Object.Destroy(particles[i]);
+            }
+        }
+        if (parent != null)
+        {
+            go.transform.parent = parent;
+        }
+        go.transform.localPosition = localPosition;
+        go.transform.localEulerAngles = localEulerAngles;
+        go.transform.localScale = Vector3.one * scale;
+        go.SetActive(active);
+        if (onCreated != null)
+        {
+            onCreated(go.transform, go, bundleList, charQuality);
+        }
+        return go;
     }
 
     public void SetCharacterJuexingInfo(Character character, uint juexingLevel, uint blessValue)

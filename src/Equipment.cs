@@ -12,6 +12,14 @@ public class Equipment : BaseShopGoods
         EQUIP_POSITION_NACKLACE = 2
     }
 
+    /// <summary>A character's equipment slot, by its index in Character.EquipmentList.</summary>
+    public enum EquipPosition
+    {
+        EQUIP_POSITION_WEAPON = 0,
+        EQUIP_POSITION_ARMOR = 1,
+        EQUIP_POSITION_NACKLACE = 2
+    }
+
     /// <summary>Every slot, in tab order.</summary>
     public static readonly EquipmentType[] EquipmentTypeList = new EquipmentType[]
     {

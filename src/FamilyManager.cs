@@ -158,7 +158,7 @@ public class FamilyManager : Singleton<FamilyManager>
         info.familyMinPopularity = res.dwMinPopularity;
         info.familyPopularityNum = res.dwPopularity;
         info.familyContructPower = res.dwConstructPower;
-        info.isOpenBackPat = res.bIsOpenBackPat != 0;
+        info.isOpenBackPat = res.bIsOpenBackPat;
         if (res.astPositionNum != null)
         {
             info.positionNums = res.astPositionNum;
@@ -948,5 +948,168 @@ public class FamilyManager : Singleton<FamilyManager>
                 refreshTaskPutOn();
             }
         });
+    }
+
+    public static FamilyManager Instance
+    {
+        get { return GetInstance(); }
+    }
+
+    /// <summary>The item and count of the hand-in sent last (RequestTaskObjExchange); its reply takes them out of the bag.</summary>
+    public uint putOnItemID;
+    public uint putOnItemNum;
+
+    /// <summary>How many of each item the player has handed in today, as the hand-in replies gave it.</summary>
+    private System.Collections.Generic.Dictionary<uint, uint> mCurPutOn = new System.Collections.Generic.Dictionary<uint, uint>();
+
+    /// <summary>How many of the item the player has handed in today (0 before any hand-in reply).</summary>
+    public uint GetCurPutOnByID(uint itemId)
+    {
+        uint num;
+        return mCurPutOn.TryGetValue(itemId, out num) ? num : 0u;
+    }
+
+    /// <summary>
+    /// Whether handing in the item gives the guild money (true) rather than build power (false):
+    /// true when a row of the item in today's list gives guild money.
+    /// </summary>
+    public bool IsMoneyOrBuildPower(uint itemId)
+    {
+        for (int i = 0; i < mCurFamilyMaintenList.Count; i++)
+        {
+            if (mCurFamilyMaintenList[i].dwItemID == itemId && mCurFamilyMaintenList[i].dwFamilyMoney != 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>Contribution points handing in num more of the item gives (see ComputePutOnGet).</summary>
+    public uint ComputePutOnGetHelpGong(uint itemId, uint num)
+    {
+        return ComputePutOnGet(itemId, num, 0);
+    }
+
+    /// <summary>Guild money handing in num more of the item gives.</summary>
+    public uint ComputePutOnGetMaitainMoney(uint itemId, uint num)
+    {
+        return ComputePutOnGet(itemId, num, 1);
+    }
+
+    /// <summary>Build power handing in num more of the item gives.</summary>
+    public uint ComputePutOnGetBuildPower(uint itemId, uint num)
+    {
+        return ComputePutOnGet(itemId, num, 2);
+    }
+
+    /// <summary>
+    /// The rows of an item are tiers of the day's hand-in count (dwExchangLowLimit to
+    /// dwExchangUpLimit pieces, a lower limit of 0 counting as 1), each giving its rates per piece.
+    /// The pieces after today's count (GetCurPutOnByID + 1 to + num) are each paid at the rate of
+    /// their tier; e.g. tiers 1-10 at 5 and 11-1000000 at 2, with 8 handed in, 4 more give
+    /// 2*5 + 2*2 = 14. what: 0 points, 1 guild money, 2 build power.
+    /// </summary>
+    private uint ComputePutOnGet(uint itemId, uint num, int what)
+    {
+        if (num == 0)
+        {
+            return 0;
+        }
+        ulong first = (ulong)GetCurPutOnByID(itemId) + 1;
+        ulong last = first + num - 1;
+        ulong total = 0;
+        for (int i = 0; i < mCurFamilyMaintenList.Count; i++)
+        {
+            CSFamilyTaskItemInfo row = mCurFamilyMaintenList[i];
+            if (row.dwItemID != itemId)
+            {
+                continue;
+            }
+            ulong low = row.dwExchangLowLimit == 0 ? 1UL : row.dwExchangLowLimit;
+            ulong up = row.dwExchangUpLimit;
+            ulong from = first > low ? first : low;
+            ulong to = last < up ? last : up;
+            if (from > to)
+            {
+                continue;
+            }
+            uint rate = what == 0 ? row.dwHelpGong : (what == 1 ? row.dwFamilyMoney : row.dwBuildPower);
+            total += (to - from + 1) * rate;
+        }
+        return total > uint.MaxValue ? uint.MaxValue : (uint)total;
+    }
+
+    /// <summary>
+    /// Hands in num of the item for the guild's tasks (the caller sets putOnItemID/putOnItemNum
+    /// first); the reply takes the pieces out of the bag, sets the points and today's count, shows
+    /// what was gained, and asks for today's list again (refreshTaskPutOn).
+    /// </summary>
+    public void RequestTaskObjExchange(uint itemId, uint num)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_REQ);
+        CSFamilyTaskObjExchangeReq req = msg.stBody.stCSFamilyTaskObjExchangeReq;
+        req.dwItemID = itemId;
+        req.dwNum = num;
+        uint gainHelpGong = ComputePutOnGetHelpGong(itemId, num);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_RES) || res.stBody.stCSFamilyTaskObjExchangeRes == null)
+            {
+                return;
+            }
+            CSFamilyTaskObjExchangeRes body = res.stBody.stCSFamilyTaskObjExchangeRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            MonoSingleton<BackpackManager>.GetInstance().RemoveEquipment(putOnItemID, putOnItemNum);
+            mCurPutOn[putOnItemID] = body.dwPutOnNum;
+            Singleton<FamilyShopManager>.GetInstance().SetHelpGongNum(body.dwHelpGong);
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_PUT_ON_SUCCESS", gainHelpGong));
+            RequestTaskItemInfoList();
+        });
+    }
+
+    /// <summary>Whether the guild's popularity is below its minimum (then building and upgrades are refused).</summary>
+    public bool IsFamilyPopularityShortage()
+    {
+        return myfamilyBriefInfo != null && myfamilyBriefInfo.familyPopularityNum < myfamilyBriefInfo.familyMinPopularity;
+    }
+
+    /// <summary>Whether the guild has value guild money; tells the player when not.</summary>
+    public bool CheckFamilyMoney(uint value)
+    {
+        if (myfamilyBriefInfo == null)
+        {
+            return false;
+        }
+        if (myfamilyBriefInfo.familyMoney < value)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_UPGRADE_BE_SHORT_Of_FAMILY_MONEY"));
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>Whether the guild has value build power; tells the player when not.</summary>
+    public bool CheckConstructPower(uint value)
+    {
+        if (myfamilyBriefInfo == null)
+        {
+            return false;
+        }
+        if (myfamilyBriefInfo.familyContructPower < value)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("CSERR_FAMILY_POWER_NOT_ENOUGH"));
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>Whether the player has value diamonds (UITools.CheckDiamond: offers the diamond store when short).</summary>
+    public bool CheckDiamond(int value)
+    {
+        return UITools.CheckDiamond(value);
     }
 }

@@ -14,7 +14,7 @@ public class GankConfigDataManager : Singleton<GankConfigDataManager>
     }
 
     /// <summary>The gank of a leader of that quality, or null.</summary>
-    public GankConfigData GetGankConfigData(ushort quality)
+    public GankConfigData GetGankConfigData(uint quality)
     {
         for (int i = 0; i < mList.Count; i++)
         {

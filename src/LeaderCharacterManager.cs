@@ -57,6 +57,10 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
         set { mKungFuCoinValue = value; if (KungFuCoinChangeEvent != null) { KungFuCoinChangeEvent(); } }
     }
 
+    /// <summary>The leader's crystals (spent on summoning the beast) and gank factor (spent on ganks) in the battle.</summary>
+    public int Crystal;
+    public float GankFactor;
+
     /// <summary>The role's fusion points (gained by melting goods, spent on exchanges).</summary>
     public uint mFusionPoint;
 

@@ -16,7 +16,8 @@ public class MyFamilyBriefInfo
     public uint familyMinPopularity;
     public uint familyPopularityNum;
     public uint familyContructPower;
-    public bool isOpenBackPat;
+    /// <summary>Not 0 when the guild has its auction open.</summary>
+    public byte isOpenBackPat;
     /// <summary>Seats taken and available per rank.</summary>
     public OfficerPositionNum[] positionNums = new OfficerPositionNum[0];
     public ListView<FamilyNoticeInfo> noticeList = new ListView<FamilyNoticeInfo>();

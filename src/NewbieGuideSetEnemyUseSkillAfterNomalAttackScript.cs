@@ -12,7 +12,7 @@ public class NewbieGuideSetEnemyUseSkillAfterNomalAttackScript : NewbieGuideBase
 
 	protected override void Initialize()
 	{
-		Actor tmpActor = GetActor(Actor.EActorType.ENEMY , currentConf.Param[0]);
+		Actor tmpActor = GetActor(Actor.EActorType.MONSTER_ACTOR , currentConf.Param[0]);
 
 		if(null != tmpActor)
 		{
@@ -46,7 +46,7 @@ public class NewbieGuideSetEnemyUseSkillAfterNomalAttackScript : NewbieGuideBase
 	{
 		ListView<Actor> tmpActorList = null;
 
-		if(type == Actor.EActorType.HERO)
+		if(type == Actor.EActorType.HERO_ACTOR)
 		{
 			tmpActorList = MonoSingleton<BattleManager>.GetInstance().Players;
 		}

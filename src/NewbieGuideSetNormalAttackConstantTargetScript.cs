@@ -20,13 +20,13 @@ public class NewbieGuideSetNormalAttackConstantTargetScript : NewbieGuideBaseScr
 		{
             if (currentConf.Param[0] == 0)
             {
-                tmpAttacker = GetActor(Actor.EActorType.HERO, currentConf.Param[1]);
-                tmpConstantTarget = GetActor(Actor.EActorType.ENEMY, currentConf.Param[2]);
+                tmpAttacker = GetActor(Actor.EActorType.HERO_ACTOR, currentConf.Param[1]);
+                tmpConstantTarget = GetActor(Actor.EActorType.MONSTER_ACTOR, currentConf.Param[2]);
             }
             else
             {
-                tmpAttacker = GetActor(Actor.EActorType.ENEMY, currentConf.Param[1]);
-                tmpConstantTarget = GetActor(Actor.EActorType.HERO, currentConf.Param[2]);
+                tmpAttacker = GetActor(Actor.EActorType.MONSTER_ACTOR, currentConf.Param[1]);
+                tmpConstantTarget = GetActor(Actor.EActorType.HERO_ACTOR, currentConf.Param[2]);
             }
 		}
 		
@@ -47,7 +47,7 @@ public class NewbieGuideSetNormalAttackConstantTargetScript : NewbieGuideBaseScr
 	{
 		ListView<Actor> tmpActorList = null;
 		
-		if(type == Actor.EActorType.HERO)
+		if(type == Actor.EActorType.HERO_ACTOR)
 		{
 			tmpActorList = MonoSingleton<BattleManager>.GetInstance().Players;
 		}

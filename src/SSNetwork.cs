@@ -251,6 +251,17 @@ public class SSNetwork : MonoSingleton<SSNetwork>
                 }
                 root["stHead"]["dwCmd"] = (uint)id;
             }
+            // A package given as its bytes ("raw", a list of numbers) is read by the reader its
+            // command registered (ssProtocolUtility.RegisterCustomUnpackCB).
+            JsonNode raw = root == null ? null : root["raw"];
+            if (raw != null && cmd != null)
+            {
+                ssProtocolUtility.CustomUnpackCB unpack = ssProtocolUtility.GetCustomUnpackCB(root["stHead"]["dwCmd"].GetValue<uint>());
+                if (unpack != null)
+                {
+                    return ReadRawPackage(raw.Deserialize<byte[]>(s_JsonOptions), unpack);
+                }
+            }
             CSPKG msg = root == null ? null : root.Deserialize<CSPKG>(s_JsonOptions);
             if (msg == null || msg.stHead == null)
             {
@@ -264,6 +275,24 @@ public class SSNetwork : MonoSingleton<SSNetwork>
             ssLogger.LogError("SSNetwork: cannot read the server's package: " + e.Message);
             return null;
         }
+    }
+
+    // Reads a package's bytes with its command's reader; a read that fails drops the package.
+    private static CSPKG ReadRawPackage(byte[] bytes, ssProtocolUtility.CustomUnpackCB unpack)
+    {
+        if (bytes == null)
+        {
+            return null;
+        }
+        tsf4g_tdr_csharp.TdrReadBuf buf = new tsf4g_tdr_csharp.TdrReadBuf(bytes);
+        CSPKG msg;
+        tsf4g_tdr_csharp.TdrError.ErrorType result = unpack(ref buf, 0, out msg);
+        if (result != tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR || msg == null)
+        {
+            ssLogger.LogError("SSNetwork: cannot read the server's package bytes: " + result);
+            return null;
+        }
+        return msg;
     }
 
     private static JsonSerializerOptions CreateJsonOptions()

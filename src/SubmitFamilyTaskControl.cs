@@ -135,7 +135,7 @@ public class SubmitFamilyTaskControl : UIBaseControl
 					BaseShopGoods baseShopGoods = BaseGoodsUtil.CreateBaseItem(baseGoodsByType[i].id, baseGoodsByType[i].num);
 					if (baseShopGoods != null)
 					{
-						FamilyShopItem item = new FamilyShopItem(baseGoodsByType[i].mCode, baseShopGoods, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwHelpGong, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwFamilyMoney);
+						FamilyShopItem item = new FamilyShopItem(((Equipment)baseGoodsByType[i]).code, baseShopGoods, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwHelpGong, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwFamilyMoney);
 						this.showItem.Add(item);
 					}
 				}

@@ -6,6 +6,8 @@ public class UFEConfig
     {
         public uint gkNormalGankCost;
         public uint gkNewbieDungeonGankCost;
+        /// <summary>The cost in the fight being fought (BattleState sets it from one of the two above).</summary>
+        public uint gkGankCost;
         /// <summary>Seconds.</summary>
         public float gkDuration;
         public float crystalDropBonusPercent;
@@ -39,6 +41,8 @@ public class UFEConfig
     public BulletTimeOptions BulletTimeInfo = new BulletTimeOptions();
     public int normalSummonBeastCost;
     public int newbieDungeonSummonBeastCost;
+    /// <summary>The summon beast's crystal cost in the fight being fought (BattleState sets it from one of the two above).</summary>
+    public int QTESummonBeastCost;
     public bool DisplayFPS;
     public int ATBGaugueMax;
     public float FastFightSpeed = 1f;

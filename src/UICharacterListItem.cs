@@ -76,12 +76,12 @@ public class UICharacterListItem : MonoBehaviour
         }
         string text = string.Empty;
         List<BattleEnum.FightProType> list = new List<BattleEnum.FightProType>();
-        list.Add(BattleEnum.FightProType.ATK_PHY);
-        list.Add(BattleEnum.FightProType.ATK_SPL);
-        list.Add(BattleEnum.FightProType.CRIPOWER);
-        list.Add(BattleEnum.FightProType.DEF_PHY);
-        list.Add(BattleEnum.FightProType.FORCE);
-        list.Add(BattleEnum.FightProType.HLH);
+        list.Add(BattleEnum.FightProType.FP_ATTACK);
+        list.Add(BattleEnum.FightProType.FP_ELEATTACK);
+        list.Add(BattleEnum.FightProType.FP_CRIATTACK);
+        list.Add(BattleEnum.FightProType.FP_DEFENCE);
+        list.Add(BattleEnum.FightProType.FP_TOUGH);
+        list.Add(BattleEnum.FightProType.FP_MAXHP);
         for (int i = 0; i < list.Count; i++)
         {
             BattleEnum.FightProType fightProType = list[i];

@@ -9,6 +9,8 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
 {
     public delegate void EnableJoyStickDelegate(bool enable);
 
+    public delegate void UIFamilyManagerEvent();
+
     /// <summary>
     /// Raised by EnableJoyStick; the map's main screen shows or hides its joystick.
     /// </summary>
@@ -44,6 +46,21 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
     private UIBaseControl mTeammateItemDungeonControl;
     private UIBaseControl mFightValueIncreaseControl;
     private UIBaseControl mAwardShowControl;
+    private UICommonRuleControl mCommonRuleControl;
+    private UIHallMailTabControl mHallMailTabControl;
+    private UIHallRankFriendDetailPanel mHallRankFriendDetailPanel;
+    private UIBaseControl mFusionCollectionCommonControl;
+    private UIBaseControl mTeamInviteControl;
+    private UIBaseControl mTeamActivityControl;
+
+    /// <summary>The window of the view shown by ChangeViewType (null: only the main screen).</summary>
+    private UIBaseControl mCurrentViewControl;
+
+    /// <summary>
+    /// Run when the common fusion collection (opened over a guild window) closes; the windows
+    /// under it combine their refresh into it.
+    /// </summary>
+    public UIFamilyManagerEvent closeFusionCommonEvent;
 
     public UIBaseControl familyMapMainControl
     {
@@ -402,6 +419,183 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
                 RegisterControl(ref mAwardShowControl, "UIPrefabs/Hall/UIAwardShowControl");
             }
             return mAwardShowControl;
+        }
+    }
+
+    public UICommonRuleControl commonRuleControl
+    {
+        get
+        {
+            if (mCommonRuleControl == null)
+            {
+                RegisterControl(ref mCommonRuleControl, "UIPrefabs/Common/UICommonRuleControl");
+            }
+            return mCommonRuleControl;
+        }
+    }
+
+    public UIHallMailTabControl hallMailTabControl
+    {
+        get
+        {
+            if (mHallMailTabControl == null)
+            {
+                RegisterControl(ref mHallMailTabControl, "UIPrefabs/Hall/UIHallMailTabControl");
+            }
+            return mHallMailTabControl;
+        }
+    }
+
+    public UIHallRankFriendDetailPanel hallRankFriendDetailPanel
+    {
+        get
+        {
+            if (mHallRankFriendDetailPanel == null)
+            {
+                RegisterControl(ref mHallRankFriendDetailPanel, "UIPrefabs/Friend/UIHallRankFriendDetailPanel");
+            }
+            return mHallRankFriendDetailPanel;
+        }
+    }
+
+    public UIBaseControl fusionCollectionCommonControl
+    {
+        get
+        {
+            if (mFusionCollectionCommonControl == null)
+            {
+                RegisterControl(ref mFusionCollectionCommonControl, "UIPrefabs/Hall/UIFusionCollectionControl");
+            }
+            return mFusionCollectionCommonControl;
+        }
+    }
+
+    public UIBaseControl teamInviteControl
+    {
+        get
+        {
+            if (mTeamInviteControl == null)
+            {
+                RegisterControl(ref mTeamInviteControl, "UIPrefabs/Hall/UITeamInviteControl");
+            }
+            return mTeamInviteControl;
+        }
+    }
+
+    public UIBaseControl teamActivityControl
+    {
+        get
+        {
+            if (mTeamActivityControl == null)
+            {
+                RegisterControl(ref mTeamActivityControl, "UIPrefabs/Hall/UITeamActivityControl");
+            }
+            return mTeamActivityControl;
+        }
+    }
+
+    /// <summary>
+    /// Shows the window of a view over the map (hiding the window of the view shown before); the
+    /// map's main screen stays under it. NONE and views without a window of their own only close
+    /// the window shown before.
+    /// </summary>
+    public void ChangeViewType(UIFamilyManagerViewType viewType)
+    {
+        UIBaseControl control = GetViewControl(viewType);
+        if (mCurrentViewControl != null && mCurrentViewControl != control)
+        {
+            SwitchControl(mCurrentViewControl, false);
+        }
+        mCurrentViewControl = control;
+        if (control == null)
+        {
+            if (viewType != UIFamilyManagerViewType.NONE)
+            {
+                ssLogger.LogWarning(string.Format("UIFamilyManager: view {0} has no window on the guild map", viewType));
+            }
+            SwitchMainControlEnable(true);
+            return;
+        }
+        SwitchControl(control, true);
+    }
+
+    /// <summary>The window a view shows; null for the main screen and views without one.</summary>
+    private UIBaseControl GetViewControl(UIFamilyManagerViewType viewType)
+    {
+        switch (viewType)
+        {
+            case UIFamilyManagerViewType.MAIN_PANEL_TYPE:
+                return familyTaskNPCControl;
+            case UIFamilyManagerViewType.VT_MY_FAMILY:
+                return myFamilyTabControl;
+            case UIFamilyManagerViewType.FAMILY_AREA_CONTAINER:
+                return familyListTabControl;
+            case UIFamilyManagerViewType.Npc:
+                return interalNPCControl;
+            case UIFamilyManagerViewType.UIBuildingManageFrame:
+                return buildingManangeControl;
+            case UIFamilyManagerViewType.UIBuildingBgFrame:
+                return familyBuildingTopBarControl;
+            case UIFamilyManagerViewType.FAMILY_RESTROOM:
+                return familyRestRoomControl;
+            case UIFamilyManagerViewType.FAMILY_LIBRARY:
+                return familyLibraryControl;
+            case UIFamilyManagerViewType.BuildingProcessingFactory:
+                return familyProcessingFactoryControl;
+            case UIFamilyManagerViewType.FamilyWingItemFusionControl:
+                return familyWingItemFusionControl;
+            case UIFamilyManagerViewType.E_FAMILY_MANAGER_STORE:
+                return familyStoreControl;
+            case UIFamilyManagerViewType.FamilyShop:
+            case UIFamilyManagerViewType.CONTRIBUTION_SHOP:
+                return myFamilyShopControl;
+            case UIFamilyManagerViewType.UIFamilyTask:
+                return familyTaskControl;
+            case UIFamilyManagerViewType.SubmitTaskPanel:
+                return myFamilySubmitTaskControl;
+            case UIFamilyManagerViewType.Gift:
+                return familyGiftListTabControl;
+            case UIFamilyManagerViewType.GiftServerPackFrmPanel:
+                return familyGiftSelectMemberControl;
+            case UIFamilyManagerViewType.REWARD_GOODS_PANEL:
+                return familyDacneRewardGoodsPanel;
+            case UIFamilyManagerViewType.BACKPACK:
+                return backPackTabControl;
+            case UIFamilyManagerViewType.WING:
+                return familyWingUpgradeControl;
+            case UIFamilyManagerViewType.TeamInvite:
+                return teamInviteControl;
+            default:
+                // NONE, FAMILY_VIEW_LIVENESS and FamilyBossView have no window here.
+                return null;
+        }
+    }
+
+    /// <summary>Opens the backpack over the map; the joystick is off while it is up.</summary>
+    public void OpenBackPack()
+    {
+        ChangeViewType(UIFamilyManagerViewType.BACKPACK);
+        EnableJoyStick(false);
+    }
+
+    /// <summary>Opens the team activity screen over the map.</summary>
+    public void ChangeToTeamActivity()
+    {
+        if (mCurrentViewControl != null)
+        {
+            SwitchControl(mCurrentViewControl, false);
+        }
+        mCurrentViewControl = teamActivityControl;
+        SwitchControl(mCurrentViewControl, true);
+    }
+
+    /// <summary>Hides the common fusion collection and tells the windows under it.</summary>
+    public void CloseFusionCollectionCommon()
+    {
+        SwitchControl(mFusionCollectionCommonControl, false);
+        if (closeFusionCommonEvent != null)
+        {
+            closeFusionCommonEvent();
         }
     }
 

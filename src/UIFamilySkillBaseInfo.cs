@@ -225,7 +225,7 @@ public class UIFamilySkillBaseInfo : MonoBehaviour
         if (skill != null && skill.tStartUpgradeTime != 0)
         {
             var leftTime = GetLeftTime(skill.tStartUpgradeTime, skill.tSpeedTime);
-            upgradePanel.RefreshContent(1, skill.bSkillLevel, skill.bSkillLevel + 1, leftTime, _upNeedTime, _id);
+            upgradePanel.RefreshContent(1, skill.bSkillLevel, skill.bSkillLevel + 1u, leftTime, _upNeedTime, _id);
             gameObject.SetActive(true);
             upgradeBtn.gameObject.SetActive(false);
             upgradePanel.gameObject.SetActive(true);
@@ -312,7 +312,7 @@ public class UIFamilySkillBaseInfo : MonoBehaviour
 
         if (Singleton<FamilyManager>.GetInstance().CheckConstructPower(nextLevelData.dwUpNeedBP) && Singleton<FamilyManager>.GetInstance().CheckFamilyMoney(nextLevelData.dwUpNeedMoney))
         {
-            Singleton<FamilyLibraryManager>.GetInstance().RequestOperSkill(_id, FAMILY_BUILD_OP_TYPE.FAMILY_BUILD_OP_LVLUP, 1);
+            Singleton<FamilyLibraryManager>.GetInstance().RequestOperSkill(_id, FAMILY_BUILD_OP_TYPE.UPGRADE, 1);
         }
     }
 
@@ -341,7 +341,7 @@ public class UIFamilySkillBaseInfo : MonoBehaviour
         {
             MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("FAMILY_CANCEL_SKILL_UPGRADE"), mb =>
             {
-                Singleton<FamilyLibraryManager>.GetInstance().RequestOperSkill(id, FAMILY_BUILD_OP_TYPE.FAMILY_BUILD_OP_CANCEL_LVLUP, 1);
+                Singleton<FamilyLibraryManager>.GetInstance().RequestOperSkill(id, FAMILY_BUILD_OP_TYPE.CANCELUPGRADE, 1);
             }, mb => { });
         }
         else
@@ -389,7 +389,7 @@ public class UIFamilySkillBaseInfo : MonoBehaviour
         {
             if (Singleton<FamilyManager>.GetInstance().CheckDiamond(totalCost))
             {
-                Singleton<FamilyLibraryManager>.GetInstance().RequestOperSkill(id, FAMILY_BUILD_OP_TYPE.FAMILY_BUILD_OP_SPEED_UP, quickenTimes);
+                Singleton<FamilyLibraryManager>.GetInstance().RequestOperSkill(id, FAMILY_BUILD_OP_TYPE.SPEEDUP, quickenTimes);
             }
         };
         if (nextLevelData != null)

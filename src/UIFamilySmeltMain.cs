@@ -7,7 +7,8 @@ public enum FamilypanelType
 {
     FamilyshopPanel,
     PutOnTaskPanel,
-    ExchangeShopPanel,
+    /// <summary>The confirm panel's name for FamilyshopPanel (buying with contribution points).</summary>
+    ExchangeShopPanel = FamilyshopPanel,
 }
 
 public enum FamilyCreatePanelType

@@ -1421,27 +1421,27 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
             {
                 if (null != halfBtmProp[i])
                 {
-                    if (halfBtmProp[i].type == BattleEnum.FightProType.MAX_HP)
+                    if (halfBtmProp[i].type == BattleEnum.FightProType.FP_MAXHP)
                     {
                         tab2HPValLabel.text = "+" + halfBtmProp[i].value;
                     }
 
-                    if (halfBtmProp[i].type == BattleEnum.FightProType.PHY_ATK)
+                    if (halfBtmProp[i].type == BattleEnum.FightProType.FP_ATTACK)
                     {
                         tab2AttValLabel.text = "+" + halfBtmProp[i].value;
                     }
 
-                    if (halfBtmProp[i].type == BattleEnum.FightProType.MAGIC_ATK)
+                    if (halfBtmProp[i].type == BattleEnum.FightProType.FP_ELEATTACK)
                     {
                         tab2MagicAttValLabel.text = "+" + halfBtmProp[i].value;
                     }
 
-                    if (halfBtmProp[i].type == BattleEnum.FightProType.PHY_ARMOR)
+                    if (halfBtmProp[i].type == BattleEnum.FightProType.FP_DEFENCE)
                     {
                         tab2ArmorValLabel.text = "+" + halfBtmProp[i].value;
                     }
 
-                    if (halfBtmProp[i].type == BattleEnum.FightProType.MAGIC_ARMOR)
+                    if (halfBtmProp[i].type == BattleEnum.FightProType.FP_MAGDEFENCE)
                     {
                         tab2MagicResisValLabel.text = "+" + halfBtmProp[i].value;
                     }

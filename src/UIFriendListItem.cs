@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Assets.Scripts.Common;
-using ProtoTable;
 using PkgCS;
 
 /// <summary>

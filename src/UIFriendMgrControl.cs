@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Common;
 using PkgCS;
-using ProtoTable;
 
 /// <summary>
 /// Tab bar for the friend screens. Tab indices map straight onto ViewType, so both must keep the

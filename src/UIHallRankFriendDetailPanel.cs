@@ -15,7 +15,11 @@ public class UIHallRankFriendDetailPanel : UIBaseControl
     public UILabel fightPowerLbl;
     public UIEventListener closeBtn;
 
+    /// <summary>Told true when the panel opens from the guild map and false when it closes.</summary>
+    public delegate void DetailEnableDelegate(bool enable);
+
     private RankFriendDetail mDetail;
+    private DetailEnableDelegate mOnDetailEnable;
 
     protected override void OnInitialize()
     {
@@ -48,6 +52,34 @@ public class UIHallRankFriendDetailPanel : UIBaseControl
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_QUERY_ROLE_BRIEF_BY_ID_REQ);
         msg.stBody.stCSQueryRoleBriefByIDReq.ullRoleID = roleID;
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnRoleBriefRes);
+    }
+
+    /// <summary>
+    /// As RequestRankPlayerInfo, from the guild map: onDetailEnable is told true now and false
+    /// when the panel closes (the map disables its joystick meanwhile).
+    /// </summary>
+    public void RequestRankPlayerInfoFromFamilyMap(RankFriendDetail detail, DetailEnableDelegate onDetailEnable)
+    {
+        if (null == detail)
+        {
+            return;
+        }
+        mOnDetailEnable = onDetailEnable;
+        RequestRankPlayerInfo(detail);
+        if (null != mOnDetailEnable)
+        {
+            mOnDetailEnable(true);
+        }
+    }
+
+    protected override void OnControlDisable()
+    {
+        if (null != mOnDetailEnable)
+        {
+            DetailEnableDelegate onDetailEnable = mOnDetailEnable;
+            mOnDetailEnable = null;
+            onDetailEnable(false);
+        }
     }
 
     private void OnRoleBriefRes(CSMsgResult result, CSPKG msg)

@@ -19,6 +19,9 @@ public class UILotteryControl : UIBaseControl
     /// <summary>The entries, indexed by UILotteryData.DisplayType (null: that draw is not offered).</summary>
     public GameObject[] chouJiangItems = new GameObject[0];
 
+    /// <summary>The lottery box (ShopItem dwID) each entry draws, indexed like chouJiangItems.</summary>
+    public uint[] boxIDs = new uint[0];
+
     /// <summary>The selected entry's buy buttons (UILotteryBuyButton children; the first is the single draw).</summary>
     public UIGrid BuyButtonGrid;
 
@@ -95,10 +98,20 @@ public class UILotteryControl : UIBaseControl
         return chouJiangItems[index];
     }
 
+    /// <summary>Shows the buy buttons of the tapped entry, set to draw its box.</summary>
     private void ChouJiangClickHandler(GameObject go)
     {
-        if (BuyButtonGrid != null)
+        int index = System.Array.IndexOf(chouJiangItems, go);
+        if (BuyButtonGrid != null && index >= 0 && index < boxIDs.Length)
         {
+            for (int i = 0; i < BuyButtonGrid.transform.childCount; i++)
+            {
+                UILotteryBuyButton button = BuyButtonGrid.transform.GetChild(i).GetComponent<UILotteryBuyButton>();
+                if (button != null)
+                {
+                    button.boxPurchaseID = boxIDs[index];
+                }
+            }
             BuyButtonGrid.gameObject.SetActive(true);
             BuyButtonGrid.Reposition();
         }

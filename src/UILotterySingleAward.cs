@@ -19,10 +19,14 @@ public class UILotterySingleAward : MonoBehaviour
         string text = string.Empty;
         for (int i = 0; i < awards.Length; i++)
         {
-            if (awards[i] != null && awards[i].stGoodsInfo != null)
+            if (awards[i] == null || awards[i].stGoodsInfo == null)
             {
-                text += (text.Length > 0 ? "\n" : string.Empty) + awards[i].stGoodsInfo.dwId + " x" + awards[i].stGoodsInfo.dwNum;
+                continue;
             }
+            CSGoodsInfo goods = awards[i].stGoodsInfo;
+            Item item = goods.stItem != null ? goods.stItem : goods.stEquip;
+            string line = item != null ? item.dwId + " x" + item.dwNum : goods.dwMoney.ToString();
+            text += (text.Length > 0 ? "\n" : string.Empty) + line;
         }
         awardLabel.text = text;
     }

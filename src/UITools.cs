@@ -46,6 +46,43 @@ public class UITools
     }
 
     /// <summary>
+    /// Sets component to the T on the child of parent at childPath (null when there is no such
+    /// child or it has no T).
+    /// </summary>
+    public static void InitComponent<T>(ref T component, Transform parent, string childPath) where T : Component
+    {
+        component = null;
+        if (parent == null)
+        {
+            return;
+        }
+        Transform child = parent.Find(childPath);
+        if (child != null)
+        {
+            component = child.GetComponent<T>();
+        }
+    }
+
+    /// <summary>Puts child under parent, with its local position, rotation and scale reset.</summary>
+    public static void ResetParent(Transform child, Transform parent)
+    {
+        if (child == null)
+        {
+            return;
+        }
+        child.parent = parent;
+        child.localPosition = Vector3.zero;
+        child.localRotation = Quaternion.identity;
+        child.localScale = Vector3.one;
+    }
+
+    /// <summary>A cool-down left, in seconds, as hours:minutes:seconds (e.g. 3725 gives "01:02:05").</summary>
+    public static string TransformTimeText(uint seconds)
+    {
+        return StringHelper.GetLeftTimeString(seconds);
+    }
+
+    /// <summary>
     /// A copy of prefab under parent, its local position, rotation and scale reset as asked.
     /// </summary>
     public static GameObject Instantiate(GameObject prefab, Transform parent, bool resetPosition = true,
@@ -92,6 +129,18 @@ public class UITools
         return new Color(0.5f, 0.5f, 0.5f, 1f);
     }
 
+    /// <summary>The shader that draws a texture as a round icon (skill icons).</summary>
+    public static Shader GetNormalCircleShader()
+    {
+        return Shader.Find("UI/CircleTexture");
+    }
+
+    /// <summary>As GetNormalCircleShader, greyed for a locked icon.</summary>
+    public static Shader GetDisableCircleShader()
+    {
+        return Shader.Find("UI/CircleTextureGray");
+    }
+
     /// <summary>Now on the server, in seconds since 1970 (UTC), plus offsetSeconds.</summary>
     public static ulong Now(int offsetSeconds = 0)
     {
@@ -109,6 +158,59 @@ public class UITools
             return string.Empty;
         }
         return text.Replace("\\n", "\n");
+    }
+
+    /// <summary>Shows a player's social-account picture (downloaded from iconUrl) on head.</summary>
+    public static void FormartSocialHead(string iconUrl, UITexture head)
+    {
+        if (head != null && !string.IsNullOrEmpty(iconUrl))
+        {
+            Boot.StartGlobalCoroutine(Singleton<ImageUtil>.GetInstance().DownloadAvatar(head, iconUrl));
+        }
+    }
+
+    /// <summary>The border of goods by their quality ("GoodsBorder_&lt;quality&gt;").</summary>
+    public static void FormartGoodsBorder(UISprite border, uint quality)
+    {
+        if (border != null)
+        {
+            border.spriteName = "GoodsBorder_" + quality;
+        }
+    }
+
+    /// <summary>
+    /// The adornments of a hero's head border for its advance (awake) stage: the children of
+    /// adorn are the adornments of stages 1, 2 ... in order; the one of awakeLevel shows (the
+    /// last one for a higher stage), stage 0 shows none.
+    /// </summary>
+    public static void TransformBorderAdorn(Transform adorn, uint awakeLevel)
+    {
+        if (adorn == null)
+        {
+            return;
+        }
+        int shown = awakeLevel == 0 ? -1 : (int)System.Math.Min(awakeLevel, (uint)adorn.childCount) - 1;
+        for (int i = 0; i < adorn.childCount; i++)
+        {
+            adorn.GetChild(i).gameObject.SetActive(i == shown);
+        }
+    }
+
+    /// <summary>
+    /// The leader is short of gold: while gold can still be bought with diamonds today the player
+    /// is offered to buy it ([MoneyShortageIsBuy]), else told ([MoneyShortage]).
+    /// </summary>
+    public static void ShowMoneyBuyMsg()
+    {
+        if (Singleton<DiamondConsumeMgr>.GetInstance().CanBuyCoin)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("MoneyShortageIsBuy"), UIMessageBox.Type.OKCancel,
+                delegate (UIMessageBox mb) { Singleton<DiamondConsumeMgr>.GetInstance().Consume(PkgCS.DiamondConsumeType.DiamondConsumeType_BuyMoney, null, 0); });
+        }
+        else
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("MoneyShortage"));
+        }
     }
 
     /// <summary>The border of a sigil (rune) by its rank ("RuneBorder_&lt;rank&gt;").</summary>

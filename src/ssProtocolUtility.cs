@@ -1,8 +1,41 @@
+using System.Collections.Generic;
 using PkgCS;
+using tsf4g_tdr_csharp;
 
-/// <summary>Builds request packages.</summary>
+/// <summary>
+/// Builds request packages, and keeps the readers a command's incoming packages are read with
+/// from their bytes (RegisterCustomUnpackCB).
+/// </summary>
 public static class ssProtocolUtility
 {
+    /// <summary>Reads one package from buf (cutVer: the newest layout version to read).</summary>
+    public delegate TdrError.ErrorType CustomUnpackCB(ref TdrReadBuf buf, uint cutVer, out CSPKG msg);
+
+    private static Dictionary<ushort, CustomUnpackCB> s_CustomUnpackCBs = new Dictionary<ushort, CustomUnpackCB>();
+
+    /// <summary>Reads the packages of that command with cb from now on (replacing a reader set before).</summary>
+    public static void RegisterCustomUnpackCB(ushort cmd, CustomUnpackCB cb)
+    {
+        s_CustomUnpackCBs[cmd] = cb;
+    }
+
+    /// <summary>Drops the reader of that command.</summary>
+    public static void UnregisterCustomUnpackCB(ushort cmd)
+    {
+        s_CustomUnpackCBs.Remove(cmd);
+    }
+
+    /// <summary>The reader registered for that command, or null.</summary>
+    public static CustomUnpackCB GetCustomUnpackCB(uint cmd)
+    {
+        CustomUnpackCB cb;
+        if (cmd > ushort.MaxValue || !s_CustomUnpackCBs.TryGetValue((ushort)cmd, out cb))
+        {
+            return null;
+        }
+        return cb;
+    }
+
     /// <summary>
     /// A package for the command, with the command's request struct already in the body, so the
     /// caller only fills its fields.
@@ -13,6 +46,9 @@ public static class ssProtocolUtility
         msg.stHead.dwCmd = (uint)cmd;
         switch (cmd)
         {
+            case CSCMDID.CSCMD_ARENA_CHALLENGE_PLAYER_INFO_REQ:
+                msg.stBody.stCSArenaChallengePlayerInfoReq = new CSArenaChallengePlayerInfoReq();
+                break;
             case CSCMDID.CSCMD_DAILY_SIGN_IN_INFO_REQ:
                 msg.stBody.stCSDailySignInInfoReq = new CSDailySignInInfoReq();
                 break;
@@ -197,6 +233,33 @@ public static class ssProtocolUtility
             case CSCMDID.CS_CMD_FAMILY_SHOP_DATA_REQ:
                 msg.stBody.stCSFamilyShopDataReq = new CSFamilyShopDataReq();
                 break;
+            case CSCMDID.CS_CMD_FAMILY_SHOP_BUY_REQ:
+                msg.stBody.stCSFamilyShopBuyReq = new CSFamilyShopBuyReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SHOP_REFRESH_REQ:
+                msg.stBody.stCSFamilyShopRefreshReq = new CSFamilyShopRefreshReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_BACKPAT_DATA_REQ:
+                msg.stBody.stCSFamilyBackpatDataReq = new CSFamilyBackpatDataReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_BACKPAT_REQ:
+                msg.stBody.stCSFamilyBackpatReq = new CSFamilyBackpatReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_REQ:
+                msg.stBody.stCSFamilyTaskObjExchangeReq = new CSFamilyTaskObjExchangeReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_LIBRARY_INFO_REQ:
+                msg.stBody.stCSFamilyLibraryInfoReq = new CSFamilyLibraryInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_LIBRARY_SKILL_OPER_REQ:
+                msg.stBody.stCSFamilyLibrarySkillOperReq = new CSFamilyLibrarySkillOperReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_RED_PACKET_LIST_REQ:
+                msg.stBody.stCSFamilyRedPacketListReq = new CSFamilyRedPacketListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SEND_RED_PACKET_INFO_REQ:
+                msg.stBody.stCSFamilySendRedPacketInfoReq = new CSFamilySendRedPacketInfoReq();
+                break;
             case CSCMDID.CS_CMD_FAMILY_MANAGE_MEMBER_REQ:
                 msg.stBody.stCSFamilyManageMemberReq = new CSFamilyManageMemberReq();
                 break;
@@ -250,6 +313,27 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CS_CMD_WINGS_DISP_REQ:
                 msg.stBody.stCSWingsDispReq = new CSWingsDispReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_RECONNECT_REQ:
+                msg.stBody.stCSTeamPveReloginReq = new CSTeamPveReloginReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_SYN_SCEN_POSITION_REQ:
+                msg.stBody.stCSTeamPveSynScenePositionReq = new CSTeamPveSynScenePositionReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_WETHER_CAN_START_MATRIX_REQ:
+                msg.stBody.stCSTeamPveWetherCanStartMatrixReq = new CSTeamPveWetherCanStartMatrixReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_FIGHT_SMALL_MONSTER_REQ:
+                msg.stBody.stCSTeamPveFightSmallMonsterReq = new CSTeamPveFightSmallMonsterReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_START_OPEN_OBJ_REQ:
+                msg.stBody.stCSTeamPveStartOpenObjReq = new CSTeamPveStartOpenObjReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_OPEN_OBJ_REQ:
+                msg.stBody.stCSTeamPveOpenObjReq = new CSTeamPveOpenObjReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_PVE_EXIT_SMALL_DUNGEON_REQ:
+                msg.stBody.stCSTeamPveExitSmallDungeonReq = new CSTeamPveExitSmallDungeonReq();
                 break;
         }
         return msg;

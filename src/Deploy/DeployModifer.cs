@@ -88,6 +88,16 @@ namespace Deploy
             NotifyPosPropChange(pos);
         }
 
+        /// <summary>Takes a role off the current formation (see OnDelRole); a role not in it is left alone.</summary>
+        public void OnClickOffDeployRole(ulong roleID)
+        {
+            int pos = GetActorPosition(roleID);
+            if (pos >= 0)
+            {
+                OnDelRole((uint)pos);
+            }
+        }
+
         /// <summary>The upgrade that takes a position of the current formation to its next level, or null.</summary>
         public MatrixUpgrade GetUpgradeItem(uint pos)
         {

@@ -189,6 +189,22 @@ namespace PkgCS
         CS_CMD_FAMILY_BELONG_INFO_RES = 9340,
         CS_CMD_FAMILY_CANCEL_CREATING_REQ = 9341,
         CS_CMD_FAMILY_CANCEL_CREATING_RES = 9342,
+
+        // Guild shop: buy, restock; guild auction: lots, bid; hand-in for guild tasks; guild library
+        CS_CMD_FAMILY_SHOP_BUY_REQ = 9343,
+        CS_CMD_FAMILY_SHOP_BUY_RES = 9344,
+        CS_CMD_FAMILY_SHOP_REFRESH_REQ = 9345,
+        CS_CMD_FAMILY_SHOP_REFRESH_RES = 9346,
+        CS_CMD_FAMILY_BACKPAT_DATA_REQ = 9347,
+        CS_CMD_FAMILY_BACKPAT_DATA_RES = 9348,
+        CS_CMD_FAMILY_BACKPAT_REQ = 9349,
+        CS_CMD_FAMILY_BACKPAT_RES = 9350,
+        CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_REQ = 9351,
+        CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_RES = 9352,
+        CS_CMD_FAMILY_LIBRARY_INFO_REQ = 9353,
+        CS_CMD_FAMILY_LIBRARY_INFO_RES = 9354,
+        CS_CMD_FAMILY_LIBRARY_SKILL_OPER_REQ = 9355,
+        CS_CMD_FAMILY_LIBRARY_SKILL_OPER_RES = 9356,
         // Awakening (no caller names these; numbered apart from the others)
         CSCMD_JUEXING_REQ = 9701,
         CSCMD_JUEXING_RES = 9702,
@@ -273,6 +289,25 @@ namespace PkgCS
         CS_CMD_WINGS_BUY_ITEM_REQ = 9609,
         CS_CMD_WINGS_BUY_ITEM_RES = 9610,
         CS_CMD_WINGS_DISP_REQ = 9611,
-        CS_CMD_WINGS_DISP_RES = 9612
+        CS_CMD_WINGS_DISP_RES = 9612,
+        // The players the role may challenge in an arena (ArenaMgrBase.RequestChallengeArenaPlayerInfo)
+        CSCMD_ARENA_CHALLENGE_PLAYER_INFO_REQ = 9851,
+        CSCMD_ARENA_CHALLENGE_PLAYER_INFO_RES = 9852,
+        // Team map play (TeamPVEManager): fights with its small monsters, opening its crystals,
+        // coming back from a fight, and what the server tells the team about them.
+        CSCMD_TEAM_PVE_FIGHT_SMALL_MONSTER_REQ = 9950,
+        CSCMD_TEAM_PVE_FIGHT_SMALL_MONSTER_RES = 9951,
+        CSCMD_TEAM_PVE_START_OPEN_OBJ_REQ = 9952,
+        CSCMD_TEAM_PVE_START_OPEN_OBJ_RES = 9953,
+        CSCMD_TEAM_PVE_OPEN_OBJ_REQ = 9954,
+        CSCMD_TEAM_PVE_OPEN_OBJ_RES = 9955,
+        CSCMD_TEAM_PVE_EXIT_SMALL_DUNGEON_REQ = 9956,
+        CSCMD_TEAM_PVE_MONSTER_FIGHTING_NTF = 9957,
+        CSCMD_TEAM_PVE_MONSTER_RESULT_NTF = 9958,
+        CSCMD_TEAM_PVE_OBJ_GATHERING_NTF = 9959,
+        CSCMD_TEAM_PVE_OBJ_OPENED_NTF = 9960,
+        CSCMD_TEAM_PVE_PLAYER_POS_NTF = 9961,
+        CSCMD_TEAM_PVE_BOSS_PREPARE_NTF = 9962,
+        CSCMD_TEAM_PVE_END_NTF = 9963
     }
 }

@@ -166,6 +166,24 @@ namespace PkgCS
         public CSFamilyMemberListRes stCSFamilyMemberListRes;
         public CSFamilyShopDataReq stCSFamilyShopDataReq;
         public CSFamilyShopDataRes stCSFamilyShopDataRes;
+        public CSFamilyShopBuyReq stCSFamilyShopBuyReq;
+        public CSFamilyShopBuyRes stCSFamilyShopBuyRes;
+        public CSFamilyShopRefreshReq stCSFamilyShopRefreshReq;
+        public CSFamilyShopRefreshRes stCSFamilyShopRefreshRes;
+        public CSFamilyBackpatDataReq stCSFamilyBackpatDataReq;
+        public CSFamilyBackpatDataRes stCSFamilyBackpatDataRes;
+        public CSFamilyBackpatReq stCSFamilyBackpatReq;
+        public CSFamilyBackpatRes stCSFamilyBackpatRes;
+        public CSFamilyTaskObjExchangeReq stCSFamilyTaskObjExchangeReq;
+        public CSFamilyTaskObjExchangeRes stCSFamilyTaskObjExchangeRes;
+        public CSFamilyLibraryInfoReq stCSFamilyLibraryInfoReq;
+        public CSFamilyLibraryInfoRes stCSFamilyLibraryInfoRes;
+        public CSFamilyLibrarySkillOperReq stCSFamilyLibrarySkillOperReq;
+        public CSFamilyLibrarySkillOperRes stCSFamilyLibrarySkillOperRes;
+        public CSFamilyRedPacketListReq stCSFamilyRedPacketListReq;
+        public CSFamilyRedPacketListRes stCSFamilyRedPacketListRes;
+        public CSFamilySendRedPacketInfoReq stCSFamilySendRedPacketInfoReq;
+        public CSFamilySendRedPacketInfoRes stCSFamilySendRedPacketInfoRes;
         public CSFamilyJoinReq stCSFamilyJoinReq;
         public CSFamilyJoinRes stCSFamilyJoinRes;
         public CSFamilySignCreatingReq stCSFamilySignCreatingReq;
@@ -240,8 +258,39 @@ namespace PkgCS
         public CSWingsDispReq stCSWingsDispReq;
         public CSWingsDispRsp stCSWingsDispRsp;
 
+        // Arena: the players to challenge (Arena.cs)
+        public CSArenaChallengePlayerInfoReq stCSArenaChallengePlayerInfoReq;
+        public CSArenaChallengePlayerInfoRes stCSArenaChallengePlayerInfoRes;
+
         // Guild map positions and dance rewards (FamilyMapPos.cs)
         public CSUpdatePosNtf stCSUpdatePosNtf;
         public CSDanceRewardNtf stCSDanceRewardNtf;
+
+        // Team map (TeamPve.cs)
+        public CSApplyJoinMultiPveRes stCSApplyJoinMultiPveRes;
+        public CSTeamPveReloginReq stCSTeamPveReloginReq;
+        public CSTeamPveReloginRes stCSTeamPveReloginRes;
+        public CSTeamPveReloginNtf stCSTeamPveReloginNtf;
+        public CSTeamPveSynScenePositionReq stCSTeamPveSynScenePositionReq;
+        public CSTeamPveSynScenePositionNtf stCSTeamPveSynScenePositionNtf;
+        public CSTeamPveMyPlayerInfoToOtherNtf stCSTeamPveMyPlayerInfoToOtherNtf;
+        public CSTeamPveOtherPlayerInfoToMeNtf stCSTeamPveOtherPlayerInfoToMeNtf;
+        public CSTeamPveBattleErasePlayerNtf stCSTeamPveBattleErasePlayerNtf;
+        public CSTeamPveWetherCanStartMatrixReq stCSTeamPveWetherCanStartMatrixReq;
+        public CSTeamPveWetherCanStartMatrixRes stCSTeamPveWetherCanStartMatrixRes;
+        public CSTeamPveFightSmallMonsterReq stCSTeamPveFightSmallMonsterReq;
+        public CSTeamPveFightSmallMonsterRes stCSTeamPveFightSmallMonsterRes;
+        public CSTeamPveStartOpenObjReq stCSTeamPveStartOpenObjReq;
+        public CSTeamPveStartOpenObjRes stCSTeamPveStartOpenObjRes;
+        public CSTeamPveOpenObjReq stCSTeamPveOpenObjReq;
+        public CSTeamPveOpenObjRes stCSTeamPveOpenObjRes;
+        public CSTeamPveExitSmallDungeonReq stCSTeamPveExitSmallDungeonReq;
+        public CSTeamPveMonsterFightingNtf stCSTeamPveMonsterFightingNtf;
+        public CSTeamPveMonsterResultNtf stCSTeamPveMonsterResultNtf;
+        public CSTeamPveObjGatheringNtf stCSTeamPveObjGatheringNtf;
+        public CSTeamPveObjOpenedNtf stCSTeamPveObjOpenedNtf;
+        public CSTeamPvePlayerPosNtf stCSTeamPvePlayerPosNtf;
+        public CSTeamPveBossPrepareNtf stCSTeamPveBossPrepareNtf;
+        public CSTeamPveEndNtf stCSTeamPveEndNtf;
     }
 }

@@ -333,6 +333,10 @@ namespace PkgCS
         public int iResult;
         public uint dwHelpGong;
         public ulong ullAutoRefreshTime;
+        /// <summary>Refreshes by hand used today, allowed a day, and the points one costs.</summary>
+        public uint dwRefreshCount;
+        public uint dwMaxRefreshCount;
+        public uint dwRefreshNeedHelpGong;
         public CSFamilyShopItem[] astItem = new CSFamilyShopItem[0];
     }
 

@@ -12,6 +12,14 @@ namespace PkgCS
         TOTEM = 7,
     }
 
+    /// <summary>What a guild building or library skill request does: upgrade, cancel the upgrade, speed it up.</summary>
+    public enum FAMILY_BUILD_OP_TYPE
+    {
+        UPGRADE = 1,
+        CANCELUPGRADE = 2,
+        SPEEDUP = 3,
+    }
+
     /// <summary>The guild constants of the FamilyConst table.</summary>
     public enum FAMILY_CONST_TYPE
     {

@@ -61,5 +61,7 @@ namespace PkgCS
         public int iAwardNum;
         public int iFailAwardMoney;
         public CSRobSummonBeastChipInfoRes stRobSummonBeastChipInfo = new CSRobSummonBeastChipInfoRes();
+        /// <summary>The player raided.</summary>
+        public RoleInfo4SummonChipRob stOpponent = new RoleInfo4SummonChipRob();
     }
 }

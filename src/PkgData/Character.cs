@@ -22,6 +22,15 @@ namespace PkgData
         public string PrefabName;
         /// <summary>The asset bundle of the model, UTF-8.</summary>
         public byte[] szAssetBundle;
+        /// <summary>
+        /// Its own properties: the property (a BattleEnum.FightProType number), its value at level 1
+        /// and its gain each level, index for index.
+        /// </summary>
+        public uint[] PropType = new uint[0];
+        public uint[] PropBase = new uint[0];
+        public uint[] PropGrow = new uint[0];
+        /// <summary>The advance equipment row (AwakeEquipmentConfigData.dwID) of each advance stage, from stage 0.</summary>
+        public uint[] AwakeID = new uint[0];
     }
 
     /// <summary>One stage of a profession: the character it shows and its weapons and clothes.</summary>

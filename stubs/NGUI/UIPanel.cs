@@ -10,6 +10,9 @@ public class UIPanel : UIRect
     private Vector4 mBaseClipRegion = Vector4.zero;
     private bool mScrollStrategy;
 
+    /// <summary>The order panels are drawn in (higher on top). Nothing is drawn here; it is kept.</summary>
+    public int depth;
+
     public override float alpha
     {
         get { return mAlpha; }

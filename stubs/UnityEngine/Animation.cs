@@ -112,6 +112,16 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Stops every clip (and forgets the queued ones).</summary>
+        public void Stop()
+        {
+            foreach (AnimationState state in mStates.Values)
+            {
+                state.playing = false;
+            }
+            mQueued.Clear();
+        }
+
         /// <summary>No blending is shown, so a cross-fade is a switch.</summary>
         public void CrossFade(string name)
         {

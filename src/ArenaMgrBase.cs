@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using Assets.Scripts.Common;
+using PkgCS;
+
+/// <summary>
+/// One arena on the client: the players the role may challenge, as the server last gave them.
+/// </summary>
+public class ArenaMgrBase
+{
+    public delegate void ArenaDelegate();
+
+    /// <summary>Raised when a new list of players to challenge has arrived.</summary>
+    public event ArenaDelegate onChallengeArenaPlayerChanged;
+
+    /// <summary>The next refresh is skipped once, so the players shown now stay.</summary>
+    public bool isIgnoreNextRefresh;
+
+    /// <summary>The players to challenge are shown without their 3D models.</summary>
+    public bool hideArenaPlayerMesh;
+
+    private ArenaType mArenaType;
+    private List<CSArenaPlayerInfo> mChallengePlayers = new List<CSArenaPlayerInfo>();
+
+    public ArenaMgrBase(ArenaType type)
+    {
+        mArenaType = type;
+    }
+
+    public ArenaType arenaType
+    {
+        get { return mArenaType; }
+    }
+
+    /// <summary>The players to challenge, in the server's order.</summary>
+    public List<CSArenaPlayerInfo> challengePlayers
+    {
+        get { return mChallengePlayers; }
+    }
+
+    public bool IsHideArenaPlayerMesh()
+    {
+        return hideArenaPlayerMesh;
+    }
+
+    /// <summary>
+    /// Asks the server for the players to challenge; refresh asks for a new set instead of the
+    /// current one, and is skipped once while isIgnoreNextRefresh is set. lockScreen locks the
+    /// screen until the answer.
+    /// </summary>
+    public void RequestChallengeArenaPlayerInfo(bool refresh, bool lockScreen)
+    {
+        if (refresh && isIgnoreNextRefresh)
+        {
+            isIgnoreNextRefresh = false;
+            return;
+        }
+
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_ARENA_CHALLENGE_PLAYER_INFO_REQ);
+        msg.stBody.stCSArenaChallengePlayerInfoReq.bArenaType = (byte)mArenaType;
+        msg.stBody.stCSArenaChallengePlayerInfoReq.bRefresh = (byte)(refresh ? 1 : 0);
+        if (lockScreen)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK);
+            MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnChallengeArenaPlayerInfoResLocked);
+        }
+        else
+        {
+            MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnChallengeArenaPlayerInfoRes);
+        }
+    }
+
+    private void OnChallengeArenaPlayerInfoResLocked(CSMsgResult result, CSPKG msg)
+    {
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+        OnChallengeArenaPlayerInfoRes(result, msg);
+    }
+
+    private void OnChallengeArenaPlayerInfoRes(CSMsgResult result, CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || msg == null || msg.stBody.stCSArenaChallengePlayerInfoRes == null)
+        {
+            ssLogger.LogError(string.Format("Arena challenge players failed: {0}", result));
+            return;
+        }
+        CSArenaChallengePlayerInfoRes res = msg.stBody.stCSArenaChallengePlayerInfoRes;
+        if (res.iResult != 0)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("CommErrCode_" + res.iResult), null);
+            return;
+        }
+        mChallengePlayers.Clear();
+        if (res.astPlayer != null)
+        {
+            mChallengePlayers.AddRange(res.astPlayer);
+        }
+        if (onChallengeArenaPlayerChanged != null)
+        {
+            onChallengeArenaPlayerChanged();
+        }
+    }
+}

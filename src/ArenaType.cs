@@ -1,0 +1,5 @@
+/// <summary>The arenas the role can fight in; each has its own ArenaMgrBase.</summary>
+public enum ArenaType
+{
+    PvpNormal
+}

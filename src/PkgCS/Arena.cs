@@ -1,0 +1,27 @@
+namespace PkgCS
+{
+    /// <summary>CSCMD_ARENA_CHALLENGE_PLAYER_INFO_REQ: the players the role may challenge in one arena.</summary>
+    public class CSArenaChallengePlayerInfoReq
+    {
+        /// <summary>An ArenaType value.</summary>
+        public byte bArenaType;
+        /// <summary>1: a new set of players instead of the current one.</summary>
+        public byte bRefresh;
+    }
+
+    /// <summary>The players to challenge, or an error code.</summary>
+    public class CSArenaChallengePlayerInfoRes
+    {
+        public int iResult;
+        public byte bArenaType;
+        public CSArenaPlayerInfo[] astPlayer;
+    }
+
+    /// <summary>One player to challenge.</summary>
+    public class CSArenaPlayerInfo
+    {
+        public ulong ullRoleID;
+        public byte[] szName;
+        public uint dwRank;
+    }
+}
