@@ -18,6 +18,9 @@ public class ArenaMgrBase
     /// <summary>The players to challenge are shown without their 3D models.</summary>
     public bool hideArenaPlayerMesh;
 
+    /// <summary>The role's own standing in this arena.</summary>
+    public ArenaSelfPlayer selfArenaPlayer = new ArenaSelfPlayer();
+
     private ArenaType mArenaType;
     private List<CSArenaPlayerInfo> mChallengePlayers = new List<CSArenaPlayerInfo>();
 

@@ -26,4 +26,16 @@ public class ArenaMgrHolder : Singleton<ArenaMgrHolder>
     {
         return GetInst(curType);
     }
+
+    /// <summary>The normal arena's manager.</summary>
+    public ArenaMgrBase GetArenaMgr()
+    {
+        return GetInst(ArenaType.PvpNormal);
+    }
+
+    /// <summary>The wheel arena's manager.</summary>
+    public ArenaMgrBase GetWheelArenaMgr()
+    {
+        return GetInst(ArenaType.PvpWheel);
+    }
 }

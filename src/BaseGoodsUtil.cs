@@ -123,6 +123,29 @@ public class BaseGoodsUtil
     }
 
     /// <summary>
+    /// The goods server rewards show as (see TransformForEffect), in their order; rewards of no
+    /// known type are left out. Null for a null list.
+    /// </summary>
+    public static ListView<BaseGoods> Transform(CommonRandomReward[] awards)
+    {
+        if (awards == null)
+        {
+            return null;
+        }
+        ListView<BaseGoods> list = new ListView<BaseGoods>();
+        for (int i = 0; i < awards.Length; i++)
+        {
+            BaseGoods goods = null;
+            SpecialAwardDisplayType displayType = SpecialAwardDisplayType.Normal;
+            if (TransformForEffect(ref goods, ref displayType, awards[i]) && goods != null)
+            {
+                list.Add(goods);
+            }
+        }
+        return list;
+    }
+
+    /// <summary>
     /// The goods a list of awards shows as, one for each award that is a goods (param[0] the id,
     /// param[1] the count), in the list's order; with merge, awards of the same kind and id
     /// are shown as one goods of their added counts. Null for a null list.

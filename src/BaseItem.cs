@@ -65,8 +65,8 @@ public class BaseItem : BaseShopGoods
     }
 
     /// <summary>True when the item has no quality limit or the given quality reaches it.</summary>
-    public bool CheckQualityLimitEnable(System.Enum quality)
+    public bool CheckQualityLimitEnable(ushort quality)
     {
-        return this.data == null || System.Convert.ToInt32(quality) >= this.data.bUseQualityLimit;
+        return this.data == null || quality >= this.data.bUseQualityLimit;
     }
 }

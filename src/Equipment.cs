@@ -60,7 +60,7 @@ public class Equipment : BaseShopGoods
         {
             this.name = StringHelper.BytesToString(this.data.szName);
             this.icon = StringHelper.BytesToString(this.data.szIcon);
-            this.equipmentType = (EquipmentType)this.data.bType;
+            this.equipmentType = (EquipmentType)this.data.iPosition;
             this.quality = this.data.bQuality;
             this.maxStrengthenLv = this.data.wMaxStrengthenLv;
             this.limitLv = this.data.wLimitLv;

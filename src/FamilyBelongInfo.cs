@@ -13,4 +13,6 @@ public class FamilyBelongInfo
     public ulong limitTime;
     public uint signCount;
     public uint needSignCount;
+    /// <summary>The player's guild contribution points (what guild buildings' services cost).</summary>
+    public uint myContruibution;
 }

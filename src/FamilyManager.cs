@@ -860,6 +860,7 @@ public class FamilyManager : Singleton<FamilyManager>
             info.limitTime = body.ullLimitTime;
             info.signCount = body.dwSignCount;
             info.needSignCount = body.dwNeedSignCount;
+            info.myContruibution = body.dwContribution;
             belongInfo = info;
             status = (FAMILY_STATUS_TYPE)body.bStatus;
             if (FamilyBelongInfoResEvent != null)

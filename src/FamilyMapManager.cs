@@ -954,7 +954,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnEnterMapRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_ENTER_SCENE_RSP)
             {
@@ -995,7 +995,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     //移动通知
     public void OnUpdatePosNTF(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_UPDATEPOS_NTF)
             {
@@ -1020,7 +1020,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     //有新玩家进入视野通知
     public void OnEnterViewNTF(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_ENTERVIEW_NTF)
             {
@@ -1164,7 +1164,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     //玩家离开视野通知
     public void OnLeaveViewNTF(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_LEAVEVIEW_NTF)
             {
@@ -1188,7 +1188,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
 
     private void OnStartDanceNTF(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_DANCE_NTF)
             {
@@ -1204,7 +1204,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     }
     private void OnStopDanceNTF(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_STOP_DANCE_NTF)
             {
@@ -1229,7 +1229,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnDanceRewardNTF(CSMsgResult result, CSPKG msg)
     {
         bool flag = false;
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_DANCE_REWARD_NTF)
             {
@@ -1289,7 +1289,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
         // This unlock has no matching lock in the request method; it only releases a lock taken
         // elsewhere.
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_DANCE_RES)
             {
@@ -1312,7 +1312,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnHandlePlayerStopDance(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_STOP_DANCE_RES)
             {
@@ -1431,7 +1431,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnUpgradeBuildingRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_UPGRADE_FAMILY_BUILD_RES)
             {
@@ -1456,7 +1456,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
         // Notifications also release the screen lock, because one may arrive in place of a pending
         // response.
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_BUILD_BASE_NTF)
             {
@@ -1474,7 +1474,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     public void OnFamilyAttrNtf(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_ATTR_NTF)
             {
@@ -1532,7 +1532,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnFamilyBuildBaseInfoRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_GET_FAMILY_BUILD_BASE_INFO_RES)
             {
@@ -1657,7 +1657,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnGiftConfigDataRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_GIFT_DATA_RES)
             {
@@ -1685,7 +1685,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     //配置表的推送
     public void OnGiftConfigDataNtf(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_GIFT_DATA_NTF)
             {
@@ -1738,7 +1738,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnAlreadySendGiftRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_SEND_RED_PACKET_INFO_RES)
             {
@@ -1793,7 +1793,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnGiftListRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_RED_PACKET_LIST_RES)
             {
@@ -1913,7 +1913,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnSendGiftRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_SEND_RED_PACKET_RES)
             {
@@ -1943,7 +1943,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnGetGiftRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_GET_RED_PACKET_RES)
             {
@@ -2030,7 +2030,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
     private void OnGetGiftChangeNTF(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.kSuccess)
+        if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_FAMILY_RED_PACKET_CHANGE_NTF)
             {

@@ -7,10 +7,14 @@ public class FamilyWingDataLoader : Singleton<FamilyWingDataLoader>
     private const string MainDataPath = "Config/WingsMainData";
     private const string LevelDataPath = "Config/WingsLevelData";
     private const string SettingDataPath = "Config/WingsSettingData";
+    private const string HallDataPath = "Config/WingsHallData";
+    private const string FusionFormulaDataPath = "Config/WingsFusionFormulaData";
 
     private WingsMainData[] mMainData;
     private WingsLevelData[] mLevelData;
     private WingsSettingData mSetting;
+    private WingsHallData[] mItemFusionBase;
+    private WingsFusionFormulaData[] mItemFusionFormula;
 
     public override void Init()
     {
@@ -61,5 +65,29 @@ public class FamilyWingDataLoader : Singleton<FamilyWingDataLoader>
     public WingsSettingData GetSetting()
     {
         return mSetting;
+    }
+
+    /// <summary>Reads the wing hall's fusion table (one row a hall level).</summary>
+    public void LoadItemFusionBaseConfigs()
+    {
+        mItemFusionBase = ConfTable.Load<WingsHallData>(HallDataPath).ToArray();
+    }
+
+    /// <summary>The rows read by LoadItemFusionBaseConfigs, or null before it.</summary>
+    public WingsHallData[] GetItemFusionBaseConfigs()
+    {
+        return mItemFusionBase;
+    }
+
+    /// <summary>Reads the fusion formulas (the base one first, then the advanced one).</summary>
+    public void LoadItemFusionFormulaConfigs()
+    {
+        mItemFusionFormula = ConfTable.Load<WingsFusionFormulaData>(FusionFormulaDataPath).ToArray();
+    }
+
+    /// <summary>The rows read by LoadItemFusionFormulaConfigs, or null before it.</summary>
+    public WingsFusionFormulaData[] GetItemFusionFormulaConfigs()
+    {
+        return mItemFusionFormula;
     }
 }

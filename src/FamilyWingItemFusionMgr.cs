@@ -126,13 +126,13 @@ public class FamilyWingItemFusionMgr : MonoSingleton<FamilyWingItemFusionMgr>
 
     public uint GetCurrentBuildingLevel()
     {
-        FamilyMapBuildingInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
+        FamilyBuildBaseInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
         return info.level;
     }
 
     public uint GetCurrentBuildingTmpLevel()
     {
-        FamilyMapBuildingInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
+        FamilyBuildBaseInfo info = FamilyMapManager.GetInstance().GetBuildingInfo(FAMILY_BUILD_TYPE_INDEX.FAMILY_BUILD_INDEX_WINGS_HALL);
         return info.tmpLevel;
     }
 
@@ -164,7 +164,7 @@ public class FamilyWingItemFusionMgr : MonoSingleton<FamilyWingItemFusionMgr>
 
     public void ResponseInitInfo(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.Succeed && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CS_CMD_FAMILY_GET_WING_FUSION_INFO_RSP)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CS_CMD_FAMILY_GET_WING_FUSION_INFO_RSP)
         {
             CSFusionWingsInfoRsp rspInfo = msg.stBody.stCSFusionWingsInfoRsp;
             if (rspInfo.nRetCode == 0)
@@ -213,7 +213,7 @@ public class FamilyWingItemFusionMgr : MonoSingleton<FamilyWingItemFusionMgr>
 
     public void ResponseBaseFusion(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.Succeed && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CS_CMD_FAMILY_FUSION_ITEM_RSP)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CS_CMD_FAMILY_FUSION_ITEM_RSP)
         {
             CSFusionWingsItemRsp rspInfo = msg.stBody.stCSFusionWingsItemRsp;
             if (rspInfo.nRetCode == 0)
@@ -244,7 +244,7 @@ public class FamilyWingItemFusionMgr : MonoSingleton<FamilyWingItemFusionMgr>
                 // are not added to the backpack.
                 for (int i = 0; i < rspInfo.dwItemCount; ++i)
                 {
-                    if (rspInfo.astItemList[i] != null && rspInfo.astItemList[i].wType == (ushort)GOODS_TYPE.GOODS_TYPE_ITEM)
+                    if (rspInfo.astItemList[i] != null && rspInfo.astItemList[i].wType == (ushort)GoodsType.GOODS_TYPE_ITEM)
                     {
                         BaseItem item = BaseGoodsUtil.CreateBaseItem(rspInfo.astItemList[i].stGoodsInfo.stItem.dwId, rspInfo.astItemList[i].stGoodsInfo.stItem.dwNum);
                         backpacMgr.AddBaseItem(item);

@@ -9,6 +9,9 @@ public class ImageUtil : Singleton<ImageUtil>
 {
     public delegate void DownloadAvatarCallBack();
 
+    /// <summary>Pictures downloaded so far, by URL, so a picture shown again is not downloaded again.</summary>
+    private System.Collections.Generic.Dictionary<string, Texture> mLoaded = new System.Collections.Generic.Dictionary<string, Texture>();
+
     /// <summary>
     /// Coroutine: loads url and shows it on texture once it has arrived; a failed or empty URL
     /// leaves the texture as it was. onFinish runs after a successful load.
@@ -19,6 +22,19 @@ public class ImageUtil : Singleton<ImageUtil>
         {
             yield break;
         }
+        Texture loaded;
+        if (mLoaded.TryGetValue(url, out loaded))
+        {
+            if (texture != null)
+            {
+                texture.mainTexture = loaded;
+            }
+            if (onFinish != null)
+            {
+                onFinish();
+            }
+            yield break;
+        }
         WWW www = new WWW(url);
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
@@ -26,6 +42,7 @@ public class ImageUtil : Singleton<ImageUtil>
             ssLogger.LogWarning("ImageUtil.DownloadAvatar failed: " + url + " " + www.error);
             yield break;
         }
+        mLoaded[url] = www.texture;
         if (texture != null)
         {
             texture.mainTexture = www.texture;
@@ -34,5 +51,11 @@ public class ImageUtil : Singleton<ImageUtil>
         {
             onFinish();
         }
+    }
+
+    /// <summary>Lets go of the downloaded pictures (a screen that showed many portraits closed).</summary>
+    public void GC()
+    {
+        mLoaded.Clear();
     }
 }

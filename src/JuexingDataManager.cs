@@ -12,10 +12,12 @@ public class JuexingDataManager : Singleton<JuexingDataManager>
     private const string MainConfPath = "Config/JuexingMainConf";
     private const string LevelConfPath = "Config/JuexingLevelConf";
     private const string FusionItemsPath = "Config/JuexingFusionItems";
+    private const string FusionPath = "Config/JuexingFusion";
 
     private Dictionary<JUEXING_MAIN_CONTROL_DATA, uint> mMainConf = new Dictionary<JUEXING_MAIN_CONTROL_DATA, uint>();
     private Dictionary<uint, JuexingLevelConf> mLevelConf = new Dictionary<uint, JuexingLevelConf>();
-    private HashSet<uint> mFusionItems = new HashSet<uint>();
+    private JuexingFusionItems[] mFusionInputItems = new JuexingFusionItems[0];
+    private JuexingFusion[] mFusionData = new JuexingFusion[0];
 
     public override void Init()
     {
@@ -29,11 +31,8 @@ public class JuexingDataManager : Singleton<JuexingDataManager>
         {
             mLevelConf[levels[i].wLevel] = levels[i];
         }
-        List<JuexingFusionItems> items = ConfTable.Load<JuexingFusionItems>(FusionItemsPath);
-        for (int i = 0; i < items.Count; i++)
-        {
-            mFusionItems.Add(items[i].dwID);
-        }
+        mFusionInputItems = ConfTable.Load<JuexingFusionItems>(FusionItemsPath).ToArray();
+        mFusionData = ConfTable.Load<JuexingFusion>(FusionPath).ToArray();
     }
 
     /// <summary>The value of a main config key, or 0 when the table does not give it.</summary>
@@ -54,6 +53,31 @@ public class JuexingDataManager : Singleton<JuexingDataManager>
     /// <summary>Whether the guild factory's awakening fusion makes an item.</summary>
     public bool IsFusionItem(uint itemId)
     {
-        return mFusionItems.Contains(itemId);
+        return itemId != 0 && itemId == GetMainConfUintVal(JUEXING_MAIN_CONTROL_DATA.JUEXING_FUSION_OUTPUT_ITEM_ID);
+    }
+
+    /// <summary>The items one awakening fusion takes.</summary>
+    public JuexingFusionItems[] GetFusionInputItems()
+    {
+        return mFusionInputItems;
+    }
+
+    /// <summary>The fusion's limits and costs for each factory level, in table order.</summary>
+    public JuexingFusion[] GetFusionDataConfigs()
+    {
+        return mFusionData;
+    }
+
+    /// <summary>The fusion's limits and costs at a factory level, or null when the table has none.</summary>
+    public JuexingFusion GetFusionData(uint buildingLevel)
+    {
+        for (int i = 0; i < mFusionData.Length; i++)
+        {
+            if (mFusionData[i].dwFamilyBuildingLevel == buildingLevel)
+            {
+                return mFusionData[i];
+            }
+        }
+        return null;
     }
 }

@@ -13,6 +13,22 @@ public class JuexingManager : MonoSingleton<JuexingManager>
 
     public delegate void RspDelegate(CSJuexingRsp rsp);
 
+    public delegate void ExchangeInfoDelegate(CSExchangeInfoRsp rsp);
+
+    public delegate void ExchangeItemDelegate(CSExchangeItemRsp rsp);
+
+    /// <summary>The guild factory's fusions left today arrived.</summary>
+    public event JuexingManager.ExchangeInfoDelegate onFusionItemInfoSuccessEvent;
+
+    /// <summary>Asking for the fusions left failed; the argument is the server's result code, or -1 when no reply came.</summary>
+    public event JuexingManager.IntDelegate onFusionItemInfoErrorEvent;
+
+    /// <summary>A guild factory fusion was made (the bag, gold and contribution are already updated).</summary>
+    public event JuexingManager.ExchangeItemDelegate onFusionItemSuccessEvent;
+
+    /// <summary>A guild factory fusion was refused; the argument is the server's result code, or -1 when no reply came.</summary>
+    public event JuexingManager.IntDelegate onFusionItemErrorEvent;
+
     /// <summary>An upgrade attempt gained bless or a level (the character is already updated).</summary>
     public event JuexingManager.RspDelegate onUpgradeSuccessEvent;
 
@@ -243,5 +259,169 @@ public class JuexingManager : MonoSingleton<JuexingManager>
         {
             onUpgradeFailEvent(res);
         }
+    }
+
+    /// <summary>The items one guild factory fusion takes.</summary>
+    public JuexingFusionItems[] GetFusionInputItemConf()
+    {
+        return Singleton<JuexingDataManager>.GetInstance().GetFusionInputItems();
+    }
+
+    /// <summary>How many of an item one guild factory fusion takes (0 when it takes none).</summary>
+    public uint GetFusionInputItemNeedBase(uint itemId)
+    {
+        JuexingFusionItems[] items = GetFusionInputItemConf();
+        for (int i = 0; i < items.Length; i++)
+        {
+            if (items[i] != null && items[i].dwID == itemId)
+            {
+                return items[i].dwNum;
+            }
+        }
+        return 0u;
+    }
+
+    /// <summary>One of the item the guild factory fusion makes, or null when the config names none.</summary>
+    public BaseItem GetFusionOutputItem()
+    {
+        uint id = Singleton<JuexingDataManager>.GetInstance().GetMainConfUintVal(JUEXING_MAIN_CONTROL_DATA.JUEXING_FUSION_OUTPUT_ITEM_ID);
+        if (id == 0)
+        {
+            return null;
+        }
+        return BaseGoodsUtil.CreateBaseItem(id, 1);
+    }
+
+    /// <summary>The contribution num fusions cost at a factory level (0 when the level has no row).</summary>
+    public uint GetNeedContibution(uint buildingLevel, uint num)
+    {
+        JuexingFusion conf = Singleton<JuexingDataManager>.GetInstance().GetFusionData(buildingLevel);
+        return conf == null ? 0u : conf.dwContributionCost * num;
+    }
+
+    /// <summary>The gold num fusions cost at a factory level (0 when the level has no row).</summary>
+    public int GetNeedMoney(uint buildingLevel, uint num)
+    {
+        JuexingFusion conf = Singleton<JuexingDataManager>.GetInstance().GetFusionData(buildingLevel);
+        return conf == null ? 0 : (int)(conf.dwMoneyCost * num);
+    }
+
+    /// <summary>
+    /// Whether num guild factory fusions may be asked for: at least one, no more than leftCount, the
+    /// factory level has a row, and the items, contribution and gold are enough. Otherwise errorCode
+    /// and errorTips say why.
+    /// </summary>
+    public bool CanFusionItem(uint buildingLevel, uint num, uint leftCount, ref EJuexingErrorCodeDef errorCode, ref string errorTips)
+    {
+        if (num == 0 || num > leftCount || Singleton<JuexingDataManager>.GetInstance().GetFusionData(buildingLevel) == null)
+        {
+            errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NO_FUSION_COUNT;
+            errorTips = Localization.instance.Get("JuexingFusionNoCount");
+            return false;
+        }
+        JuexingFusionItems[] items = GetFusionInputItemConf();
+        for (int i = 0; i < items.Length; i++)
+        {
+            if (items[i] != null && MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(items[i].dwID) < items[i].dwNum * num)
+            {
+                errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NOT_ENOUGH_ITEM;
+                errorTips = Localization.instance.Get("JuexingFusionNotEnoughItem");
+                return false;
+            }
+        }
+        if (Singleton<FamilyManager>.GetInstance().belongInfo.myContruibution < GetNeedContibution(buildingLevel, num))
+        {
+            errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NOT_ENOUGH_CONTRIBUTION;
+            errorTips = Localization.instance.Get("FAMILY_HELP_GONG_NOT_ENOUGH");
+            return false;
+        }
+        if (MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney < GetNeedMoney(buildingLevel, num))
+        {
+            errorCode = EJuexingErrorCodeDef.ERR_JUEXING_NOT_ENOUGH_MONEY;
+            errorTips = Localization.instance.Get("JuexingFusionNotEnoughMoney");
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>Asks for the guild factory fusions left today.</summary>
+    public void RequestFusionItemInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_EXCHANGE_INFO_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate(CSMsgResult result, CSPKG res)
+        {
+            if (result != CSMsgResult.Success || null == res || null == res.stBody.stCSExchangeInfoRsp)
+            {
+                if (onFusionItemInfoErrorEvent != null)
+                {
+                    onFusionItemInfoErrorEvent(-1);
+                }
+                return;
+            }
+            CSExchangeInfoRsp rsp = res.stBody.stCSExchangeInfoRsp;
+            if (rsp.iResult != 0)
+            {
+                if (onFusionItemInfoErrorEvent != null)
+                {
+                    onFusionItemInfoErrorEvent(rsp.iResult);
+                }
+                return;
+            }
+            if (onFusionItemInfoSuccessEvent != null)
+            {
+                onFusionItemInfoSuccessEvent(rsp);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Asks the guild factory to fuse num times; on success the items the fusions made in the reply
+    /// took are removed, the made items added, and the contribution and gold set to what the reply
+    /// says is left.
+    /// </summary>
+    public void RequestFusionItem(uint num)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_EXCHANGE_ITEM_REQ);
+        msg.stBody.stCSExchangeItemReq.wNum = (ushort)num;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate(CSMsgResult result, CSPKG res)
+        {
+            if (result != CSMsgResult.Success || null == res || null == res.stBody.stCSExchangeItemRsp)
+            {
+                if (onFusionItemErrorEvent != null)
+                {
+                    onFusionItemErrorEvent(-1);
+                }
+                return;
+            }
+            CSExchangeItemRsp rsp = res.stBody.stCSExchangeItemRsp;
+            if (rsp.iResult != 0)
+            {
+                if (onFusionItemErrorEvent != null)
+                {
+                    onFusionItemErrorEvent(rsp.iResult);
+                }
+                return;
+            }
+            BackpackManager bag = MonoSingleton<BackpackManager>.GetInstance();
+            JuexingFusionItems[] items = GetFusionInputItemConf();
+            for (int i = 0; i < items.Length; i++)
+            {
+                if (items[i] != null)
+                {
+                    bag.RemoveBaseItem(items[i].dwID, items[i].dwNum * rsp.wNum);
+                }
+            }
+            BaseItem output = GetFusionOutputItem();
+            if (output != null && rsp.wNum > 0)
+            {
+                bag.AddBaseItem(BaseGoodsUtil.CreateBaseItem(output.id, rsp.wNum));
+            }
+            Singleton<FamilyManager>.GetInstance().belongInfo.myContruibution = rsp.dwContribution;
+            MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney = (int)rsp.dwMoney;
+            if (onFusionItemSuccessEvent != null)
+            {
+                onFusionItemSuccessEvent(rsp);
+            }
+        });
     }
 }

@@ -19,4 +19,10 @@ public static class NetworkMsgHandler
         MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("AccountBlocked"));
         return true;
     }
+
+    /// <summary>Tells the player a request failed, with the error code the reply carried.</summary>
+    public static void ShowErrorTip(CommErrCode code)
+    {
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("NetworkErrorCode", (int)code));
+    }
 }

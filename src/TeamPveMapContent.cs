@@ -1,9 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.UI;
 using Assets.Scripts.Common;
-using UserData;
-using DataCenter;
-using ProtoTable;
 
 public class TeamPveMapContent : MonoBehaviour
 {

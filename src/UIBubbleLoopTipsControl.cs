@@ -52,6 +52,23 @@ public class UIBubbleLoopTipsControl : UIBaseControl
         ShowTips(text, parent, duration);
     }
 
+    /// <summary>
+    /// A tip shown at position: a world position, or an offset from parent when one is given;
+    /// clearWaiting drops the tips still waiting, so this one comes next.
+    /// </summary>
+    public void ShowTips(string text, Vector3 position, GameObject parent = null, bool clearWaiting = false)
+    {
+        tipsLabel.transform.position = parent == null ? position : parent.transform.position + position;
+        ShowTips(text, null, DefaultDuration, clearWaiting);
+    }
+
+    /// <summary>Drops the tips still waiting; the one shown stays for its time.</summary>
+    public void ClearWaitList()
+    {
+        mWaitList.Clear();
+        mDurationList.Clear();
+    }
+
     private void ShowNext()
     {
         tipsLabel.text = mWaitList.Dequeue();

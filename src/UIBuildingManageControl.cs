@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Scripts.Common;
-using ProtoTable;
-using Assets.Scripts.GameLogic;
 
 /// <summary>
 /// 家族建筑管理界面

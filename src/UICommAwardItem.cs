@@ -72,6 +72,57 @@ public class UICommAwardItem : MonoBehaviour
         RefreshContentByBaseGood(goods);
     }
 
+    /// <summary>
+    /// The award a draw's reward stands for: gold as DA_MONEY of its amount, an item or an
+    /// equipment as DA_ITEM / DA_EQUIP of its id and count, a hero as one DA_HERO of its id; null
+    /// for a null reward or one of no known type.
+    /// </summary>
+    public static CommAwardInfo RandomAward2CommAwardInfo(PkgCS.CommonRandomReward award)
+    {
+        if (award == null || award.stGoodsInfo == null)
+        {
+            return null;
+        }
+        PkgCS.CSGoodsInfo goods = award.stGoodsInfo;
+        CommAwardInfo info = new CommAwardInfo();
+        switch ((PkgCS.RandomRewardType)award.wType)
+        {
+            case PkgCS.RandomRewardType.RANDOM_REWARD_TYPE_MONEY:
+                info.dwType = (uint)PkgData.DungeonAwardType.DA_MONEY;
+                info.dwNum = goods.dwMoney;
+                return info;
+            case PkgCS.RandomRewardType.RANDOM_REWARD_TYPE_ITEM:
+                if (goods.stItem == null)
+                {
+                    return null;
+                }
+                info.dwType = (uint)PkgData.DungeonAwardType.DA_ITEM;
+                info.dwID = goods.stItem.dwId;
+                info.dwNum = goods.stItem.dwNum;
+                return info;
+            case PkgCS.RandomRewardType.RANDOM_REWARD_TYPE_EQUIP:
+                if (goods.stEquip == null)
+                {
+                    return null;
+                }
+                info.dwType = (uint)PkgData.DungeonAwardType.DA_EQUIP;
+                info.dwID = goods.stEquip.dwId;
+                info.dwNum = goods.stEquip.dwNum;
+                return info;
+            case PkgCS.RandomRewardType.RANDOM_REWARD_TYPE_PET:
+                if (goods.stPetData == null)
+                {
+                    return null;
+                }
+                info.dwType = (uint)PkgData.DungeonAwardType.DA_HERO;
+                info.dwID = goods.stPetData.wResID;
+                info.dwNum = 1;
+                return info;
+            default:
+                return null;
+        }
+    }
+
     /// <summary>The title over the box.</summary>
     public void SetTitleTxt(string text)
     {

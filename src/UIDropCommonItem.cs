@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>
@@ -8,12 +9,14 @@ public class UIDropCommonItem : MonoBehaviour
 {
     public UITexture icon;
     public UILabel nameLabel;
-    public UILabel numLabel;
+    public UILabel labelNum;
     public UIBaseGoodsBorder baseGoodsBorder;
     public GameObject vipFlag;
 
     /// <summary>The goods the cell shows.</summary>
     public BaseGoods baseGoods;
+
+    private bool mTipsEnabled;
 
     protected virtual void Awake()
     {
@@ -39,14 +42,37 @@ public class UIDropCommonItem : MonoBehaviour
         {
             nameLabel.text = award == null ? string.Empty : award.name;
         }
-        if (numLabel != null)
+        if (labelNum != null)
         {
-            numLabel.text = award == null ? string.Empty : award.num.ToString();
+            labelNum.text = award == null ? string.Empty : award.num.ToString();
         }
         if (baseGoodsBorder != null && award != null)
         {
             BaseItem item = award as BaseItem;
             baseGoodsBorder.Formart(item != null && item.isPieced, award.GetQuality());
+        }
+    }
+
+    /// <summary>
+    /// Whether pressing the cell shows the goods' tip (name, count, description) above it until the
+    /// press ends; while disabled a press shows nothing.
+    /// </summary>
+    public void EnableTips(bool enable)
+    {
+        mTipsEnabled = enable;
+        UIEventListener.Get(gameObject).onPress = OnPressTips;
+    }
+
+    private void OnPressTips(GameObject go, bool isPressed)
+    {
+        UIItemTipsControl tips = MonoSingleton<UICommonManager>.GetInstance().itemTipsControl;
+        if (isPressed && mTipsEnabled && baseGoods != null)
+        {
+            tips.RefreshItemForFamilyStoreItem(baseGoods, transform, new Vector3(0, 110, 0), baseGoods.num);
+        }
+        else if (tips.controlEnabled)
+        {
+            tips.controlEnabled = false;
         }
     }
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Apollo.Scripts.Common.BaseScript;
+using PkgData;
 using Assets.Scripts.Common;
 using PkgCS;
 

@@ -97,7 +97,7 @@ public class UIFamilyMapTopBar:MonoBehaviour
     /// </summary>
     private void ResponseGetDiamond(CSMsgResult result, PkgCS.CSPKG msg)
     {
-        if (result == CSMsgResult.Succ && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.CMD_GET_DIAMOND_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.CMD_GET_DIAMOND_RES)
         {
             var res = msg.stBody.stCSGetDiamondRes;
             if (res != null)

@@ -1,5 +1,3 @@
-using ApolloTairclasses;
-using Apollo.Scripts.Common.BaseScript;
 using Assets.Scripts.Common;
 using PkgCS;
 using PkgData;

@@ -1,10 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.UI;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.App;
-using ResData;
-using ProtoTable;
 using PkgCS;
 
 public class UIFamilyWingItemFusionBaseInfo : UIFamilyBuildingBaseInfo

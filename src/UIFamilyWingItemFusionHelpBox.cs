@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.App;
-using Assets.Scripts.GameSystem;
-using ResData;
-using ProtoTable;
 using PkgCS;
 using PkgData;
 

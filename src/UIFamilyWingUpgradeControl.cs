@@ -942,7 +942,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
     /// </summary>
     private void ResponseTakeAvatar(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.kSuccess && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CMD_CS_RESPONSE_CHARACTER_TAKEONAVATAR)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CMD_CS_RESPONSE_CHARACTER_TAKEONAVATAR)
         {
             CSRoleTakeOnAvatarRes data = msg.stBody.stCSRoleTakeOnAvatarRes;
             ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, data.iResult));

@@ -298,6 +298,7 @@ public class UIHallManager : UIManager<UIHallManager>
     private UIBaseControl mJuexingUpgradeControl;
     private UIBaseControl mTeamInviteControl;
     private UIBaseControl mTeamActivityControl;
+    private UIDiamondConsumeBuyGrabPanel mDiamondConsumeBuyGrabPanel;
 
     private ViewType mCurrentViewType = ViewType.Default;
     private ViewType mLastViewType = ViewType.Default;
@@ -931,6 +932,19 @@ public class UIHallManager : UIManager<UIHallManager>
         }
     }
 
+    /// <summary>The offer of more summon beast fragment raids for diamonds.</summary>
+    public UIDiamondConsumeBuyGrabPanel diamondConsumeBuyGrabPanel
+    {
+        get
+        {
+            if (mDiamondConsumeBuyGrabPanel == null)
+            {
+                RegisterControl(ref mDiamondConsumeBuyGrabPanel, "UIPrefabs/Hall/UIDiamondConsumeBuyGrabPanel");
+            }
+            return mDiamondConsumeBuyGrabPanel;
+        }
+    }
+
     private void Start()
     {
         SwitchControl(topControl, true);
@@ -1063,6 +1077,16 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             ChangeViewType(ViewType.TOP_TRADE_SHOP);
         }
+    }
+
+    /// <summary>
+    /// Without a connection to the game server a heart cannot be sent to a friend (isFriendRank:
+    /// one from the friend ranking, else a game friend): the player is told so by a message box.
+    /// </summary>
+    public void ShowSendHeartPanel(string openID, bool isFriendRank)
+    {
+        string key = isFriendRank ? "FriendRankSendHeartOffline" : "FriendSendHeartOffline";
+        MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get(key, openID));
     }
 
     /// <summary>Goes back to the view shown before the current one.</summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Common;
-using Assets.Scripts.GameLogic;
-using Assets.Scripts.Framework;
 using Deploy;
 using AGE;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common;
-using Assets.Scripts.Framework;
-using Assets.Scripts.GameLogic;
 using PkgCS;
 using PkgData;
 

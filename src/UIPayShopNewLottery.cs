@@ -4,6 +4,13 @@ using UnityEngine;
 
 public class UIPayShopNewLottery : MonoBehaviour
 {
+    /// <summary>Which box a tutorial step points at, by the box's award type (gold: diamonds, bronze: coins).</summary>
+    public enum PayShopNewLotteryType
+    {
+        PayShopGold = (int)PkgData.DungeonAwardType.DAT_GOLD_ART_BOX,
+        PayShopBronze = (int)PkgData.DungeonAwardType.DAT_SILVERY_ART_BOX
+    }
+
     public delegate void PayShopNewLotteryDelegate();
 
     public event PayShopNewLotteryDelegate CloseCompleteEvent;

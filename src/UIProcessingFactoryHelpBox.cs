@@ -1,6 +1,5 @@
 using PkgData;
 using UnityEngine;
-using Apollo.Scripts.Common.BaseScript;
 using Assets.Scripts.Common;
 
 /// <summary>

@@ -245,7 +245,7 @@ public class UISmithyCollectionControl : UIBaseCollection
 
     protected override UIBaseCollectionBag.DisplayType GetDisplayOwnType()
     {
-        return DisplayType.NoDisplay;
+        return UIBaseCollectionBag.DisplayType.NoDisplay;
     }
 
     /// <summary>

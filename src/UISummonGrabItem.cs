@@ -155,7 +155,7 @@ public class UISummonGrabItem : MonoBehaviour
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
         MonoSingleton<Scheduler>.GetInstance().RemoveTimer(HandleRobNoResponse);
 
-        if (result == CSMsgResult.Succeed && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.kCSDoRobSummonBeastChipRes)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.kCSDoRobSummonBeastChipRes)
         {
             CSDoRobSummonBeastChipRes res = msg.stBody.stCSDoRobSummonBeastChipRes;
             if (res == null)

@@ -55,6 +55,27 @@ public static class ssProtocolUtility
             case CSCMDID.CSCMD_DAILY_TASK_INFO_REQ:
                 msg.stBody.stCSDailyTaskInfoReq = new CSDailyTaskInfoReq();
                 break;
+            case CSCMDID.CSCMD_GET_LIVENESS_AWARD_REQ:
+                msg.stBody.stCSGetLivenessAwardReq = new CSGetLivenessAwardReq();
+                break;
+            case CSCMDID.CSCMD_ACHIEVEMENT_INFO_REQ:
+                msg.stBody.stCSAchievementInfoReq = new CSAchievementInfoReq();
+                break;
+            case CSCMDID.CMD_CS_GET_ACHIEVEMENT_AWARD_REQ:
+                msg.stBody.stCSGetAchievementAwardReq = new CSGetAchievementAwardReq();
+                break;
+            case CSCMDID.CSCMD_FRIEND_REMOVE_REQ:
+                msg.stBody.stCSFriendRemoveReq = new CSFriendRemoveReq();
+                break;
+            case CSCMDID.CSCMD_FRIEND_SETISREFUSE_REQ:
+                msg.stBody.stCSSetIsRefuseReq = new CSSetIsRefuseReq();
+                break;
+            case CSCMDID.CSCMD_SEND_HEART_REQ:
+                msg.stBody.stCSSendHeartReq = new CSSendHeartReq();
+                break;
+            case CSCMDID.CSCMD_BATCH_SEND_HEART_REQ:
+                msg.stBody.stCSBatchSendHeartReq = new CSBatchSendHeartReq();
+                break;
             case CSCMDID.CS_CMD_FAMILY_TASK_ITEM_INFO_REQ:
                 msg.stBody.stCSFamilyTaskItemInfoReq = new CSFamilyTaskItemInfoReq();
                 break;
@@ -314,6 +335,18 @@ public static class ssProtocolUtility
             case CSCMDID.CS_CMD_WINGS_DISP_REQ:
                 msg.stBody.stCSWingsDispReq = new CSWingsDispReq();
                 break;
+            case CSCMDID.CS_CMD_FAMILY_EXCHANGE_INFO_REQ:
+                msg.stBody.stCSExchangeInfoReq = new CSExchangeInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_EXCHANGE_ITEM_REQ:
+                msg.stBody.stCSExchangeItemReq = new CSExchangeItemReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_GET_WING_FUSION_INFO:
+                msg.stBody.stCSFusionWingsInfoReq = new CSFusionWingsInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_FUSION_ITEM:
+                msg.stBody.stCSFusionWingsItemReq = new CSFusionWingsItemReq();
+                break;
             case CSCMDID.CSCMD_TEAM_PVE_RECONNECT_REQ:
                 msg.stBody.stCSTeamPveReloginReq = new CSTeamPveReloginReq();
                 break;
@@ -334,6 +367,15 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CSCMD_TEAM_PVE_EXIT_SMALL_DUNGEON_REQ:
                 msg.stBody.stCSTeamPveExitSmallDungeonReq = new CSTeamPveExitSmallDungeonReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_ENTER_SCENE_REQ:
+                msg.stBody.stCsFamilyEnterSceneReq = new CsFamilyEnterSceneReq();
+                break;
+            case CSCMDID.CS_CMD_UPDATEPOS_REQ:
+                msg.stBody.stCSUpdatePosReq = new CSUpdatePosReq();
+                break;
+            case CSCMDID.CSCMD_TEAM_ACTIVITY_LIST_REQ:
+                msg.stBody.stCSTeamActivityListReq = new CSTeamActivityListReq();
                 break;
         }
         return msg;

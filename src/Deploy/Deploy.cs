@@ -66,5 +66,72 @@ namespace Deploy
         {
             return Assets.Scripts.Common.MonoSingleton<DeployStateManager>.GetInstance().GetMaxUpgradeLevel();
         }
+    
+        /// <summary>The threat shown for a position without a row: the usual threat, shown white.</summary>
+        public const uint DefaultHatred = 2500u;
+
+        /// <summary>The role standing at a position (the leader too), or null.</summary>
+        public Character GetPosCharacter(uint pos)
+        {
+            ulong roleID;
+            if (!GetRoleID(pos, out roleID))
+            {
+                return null;
+            }
+            return Assets.Scripts.Common.MonoSingleton<CharacterManager>.GetInstance().GetCharacter(roleID, false);
+        }
+
+        /// <summary>What the position gives at its level in this formation type, or null.</summary>
+        private PkgData.MatrixPosProp GetPosProp(uint pos)
+        {
+            return Assets.Scripts.Common.MonoSingleton<DeployStateManager>.GetInstance().GetMatrixPosProp(mDeployType, pos, GetPosLevel(pos));
+        }
+
+        /// <summary>
+        /// The position's property bonus as "name" + sep + "value" (e.g. "Attack: 5%"), or null when
+        /// it gives none.
+        /// </summary>
+        public string GetPosAddtionDescription(uint pos, string sep)
+        {
+            PkgData.MatrixPosProp prop = GetPosProp(pos);
+            if (prop == null || prop.bPropType == 0)
+            {
+                return null;
+            }
+            BattleEnum.FightProType type = (BattleEnum.FightProType)prop.bPropType;
+            string value;
+            if (Character.IsPrecentage(type))
+            {
+                value = System.Math.Round(prop.iPropVal * 0.01f, 2) + "%";
+            }
+            else
+            {
+                value = prop.iPropVal.ToString();
+            }
+            return Equipment.GetFightProTypeString(type) + sep + value;
+        }
+
+        /// <summary>The position's money award bonus in percent; false when it gives none.</summary>
+        public bool GetMoney(uint pos, out float money)
+        {
+            PkgData.MatrixPosProp prop = GetPosProp(pos);
+            money = prop == null ? 0f : prop.iMoneyRate / 100f;
+            return prop != null && prop.iMoneyRate != 0;
+        }
+
+        /// <summary>The kind of award the position's money bonus is paid in; false when it gives none.</summary>
+        public bool GetMoneyType(uint pos, out PkgData.DungeonAwardType type)
+        {
+            PkgData.MatrixPosProp prop = GetPosProp(pos);
+            type = prop == null ? PkgData.DungeonAwardType.TYPE_INVALID : (PkgData.DungeonAwardType)prop.bMoneyType;
+            return type != PkgData.DungeonAwardType.TYPE_INVALID;
+        }
+
+        /// <summary>The threat of the role at the position, in hundredths (2500 reads 25).</summary>
+        public uint GetDisplayHatred(uint pos)
+        {
+            PkgData.MatrixPosProp prop = GetPosProp(pos);
+            return prop == null ? DefaultHatred : prop.dwHatred;
+        }
     }
 }

@@ -11,6 +11,8 @@ namespace Deploy
     {
         private const string MatrixTypePath = "Config/MatrixType";
         private const string MatrixUpgradePath = "Config/MatrixUpgrade";
+        private const string MatrixPosPath = "Config/MatrixPos";
+        private const string MatrixPosPropPath = "Config/MatrixPosProp";
 
         private DictionaryView<uint, MatrixType> mMatrixTypes = new DictionaryView<uint, MatrixType>();
         private MatrixType[] mMatrixTypeArr = new MatrixType[0];
@@ -18,6 +20,8 @@ namespace Deploy
         private List<uint> mDeployCostItems = new List<uint>();
         private DictionaryView<uint, MatrixUpgrade> mMatrixUpgrades = new DictionaryView<uint, MatrixUpgrade>();
         private uint mMaxUpgradeLevel;
+        private DictionaryView<uint, MatrixPos> mMatrixPos = new DictionaryView<uint, MatrixPos>();
+        private List<MatrixPosProp> mMatrixPosProps = new List<MatrixPosProp>();
 
         /// <summary>
         /// Reads the formation type table (see ConfTable). Every type gets a state, unlocked when it
@@ -38,6 +42,12 @@ namespace Deploy
             }
             mMatrixTypeArr = rows.ToArray();
             LoadDeployCostItems();
+            List<MatrixPos> posRows = ConfTable.Load<MatrixPos>(MatrixPosPath);
+            for (int i = 0; i < posRows.Count; i++)
+            {
+                mMatrixPos[posRows[i].bPos] = posRows[i];
+            }
+            mMatrixPosProps = ConfTable.Load<MatrixPosProp>(MatrixPosPropPath);
         }
 
         /// <summary>
@@ -144,6 +154,51 @@ namespace Deploy
                 return string.Empty;
             }
             return StringHelper.BytesToString(type.szName);
+        }
+    
+        /// <summary>
+        /// Whether a role may stand at a position: the leader has reached the position's unlock
+        /// level (a position without a row is open). When it is locked and showTips, the player is
+        /// told the level: [DeployPosUnlockLevel].
+        /// </summary>
+        public bool CheckPositionUnlock(int pos, bool showTips)
+        {
+            MatrixPos row;
+            if (pos < 0 || !mMatrixPos.TryGetValue((uint)pos, out row) || row.dwUnlockLevel == 0)
+            {
+                return pos >= 0;
+            }
+            Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+            bool unlock = leader != null && leader.Level >= row.dwUnlockLevel;
+            if (!unlock && showTips)
+            {
+                MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("DeployPosUnlockLevel", row.dwUnlockLevel));
+            }
+            return unlock;
+        }
+
+        /// <summary>
+        /// Whether the server has a position's upgrades (and its threat) open: the formation upgrade
+        /// is open on the server and the position is unlocked.
+        /// </summary>
+        public bool CheckPositionSrvUnlock(int pos)
+        {
+            return MonoSingleton<Boot>.GetInstance().IsServerUnlock(PkgCS.ActivityBattleID.BAT_DUNGEON_TEAM_UPGRADE, false)
+                && CheckPositionUnlock(pos, false);
+        }
+
+        /// <summary>What a position of a formation type gives at an upgrade level, or null.</summary>
+        public MatrixPosProp GetMatrixPosProp(uint matrixType, uint pos, uint level)
+        {
+            for (int i = 0; i < mMatrixPosProps.Count; i++)
+            {
+                MatrixPosProp row = mMatrixPosProps[i];
+                if (row.dwMatrixType == matrixType && row.bPos == pos && row.dwLevel == level)
+                {
+                    return row;
+                }
+            }
+            return null;
         }
     }
 }

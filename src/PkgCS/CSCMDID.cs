@@ -5,7 +5,7 @@ namespace PkgCS
     /// names (CSCMDC104 to CSCMDC109); the others are numbered from 1001. Callers compare dwCmd with
     /// (ushort) casts, so every value stays below 65536, and none meets the bare numbers that
     /// callers compare dwCmd with (603, 660, 731, 742, 757, 792, 905, 943, 981, 2339), except the
-    /// replies given those numbers on purpose (660, 731, 757, 943).
+    /// replies given those numbers on purpose (660, 731, 757, 943, 981).
     /// </summary>
     public enum CSCMDID
     {
@@ -126,6 +126,11 @@ namespace PkgCS
         kCSDoRobSummonBeastChipRes = 1111,
         showAvatarReq = 1112,
         showAvatarRes = 1113,
+        // The guild factory's awakening fusion (JuexingManager.RequestFusionItemInfo / RequestFusionItem)
+        CS_CMD_FAMILY_EXCHANGE_INFO_REQ = 1114,
+        CS_CMD_FAMILY_EXCHANGE_INFO_RES = 1115,
+        CS_CMD_FAMILY_EXCHANGE_ITEM_REQ = 1116,
+        CS_CMD_FAMILY_EXCHANGE_ITEM_RES = 1117,
         // Block list (no caller names these; numbered apart from the others)
         CSCMD_BLOCK_LIST_REQ = 9101,
         CSCMD_BLOCK_LIST_RES = 9102,
@@ -144,6 +149,13 @@ namespace PkgCS
         CSCMD_FRIEND_RECOMMEND_RES = 9118,
         CSCMD_GAME_FRIEND_RANK_REQ = 9121,
         CSCMD_GAME_FRIEND_RANK_RES = 9122,
+        // Ending a friendship (FriendManager), hearts to friends (RankMgr)
+        CSCMD_FRIEND_REMOVE_REQ = 9123,
+        CSCMD_FRIEND_REMOVE_RES = 9124,
+        CSCMD_SEND_HEART_REQ = 9125,
+        CSCMD_SEND_HEART_RES = 9126,
+        CSCMD_BATCH_SEND_HEART_REQ = 9127,
+        CSCMD_BATCH_SEND_HEART_RES = 9128,
         // Guild (family) from the hall
         CS_CMD_FAMILY_BRIEF_INFO_REQ = 9301,
         CS_CMD_FAMILY_BRIEF_INFO_RES = 9302,
@@ -229,6 +241,7 @@ namespace PkgCS
         CSCMD_COMPOSE_EQUIP_RES = 731,
         CSCMD_UPGRADE_EQUIP_RES = 757,
         CSCMD_SUMMON_BEAST_EQUIP_RES = 943,
+        CMD_CS_GET_ACHIEVEMENT_AWARD_RES = 981,
         // Tasks (NewTaskManager; no caller names these)
         CSCMD_TASK_INFO_REQ = 9801,
         CSCMD_TASK_INFO_RES = 9802,
@@ -277,6 +290,9 @@ namespace PkgCS
         // The role's daily tasks today, also pushed when progress changes (DailyTaskManager)
         CSCMD_DAILY_TASK_INFO_REQ = 9579,
         CSCMD_DAILY_TASK_INFO_RES = 9580,
+        // The role's achievements, also pushed when one changes (AchievementManager)
+        CSCMD_ACHIEVEMENT_INFO_REQ = 9581,
+        CSCMD_ACHIEVEMENT_INFO_RES = 9582,
         // Guild wings (FamilyWingMgr, FamilyWingUpgradeMgr; no caller names these)
         CS_CMD_WINGS_BASE_INFO_REQ = 9601,
         CS_CMD_WINGS_BASE_INFO_RES = 9602,
@@ -308,6 +324,10 @@ namespace PkgCS
         CSCMD_TEAM_PVE_OBJ_OPENED_NTF = 9960,
         CSCMD_TEAM_PVE_PLAYER_POS_NTF = 9961,
         CSCMD_TEAM_PVE_BOSS_PREPARE_NTF = 9962,
-        CSCMD_TEAM_PVE_END_NTF = 9963
+        CSCMD_TEAM_PVE_END_NTF = 9963,
+        // Team activities (TeamActivityMgr): the activities' times, and invitations into a team.
+        CSCMD_TEAM_ACTIVITY_LIST_REQ = 9964,
+        CSCMD_TEAM_ACTIVITY_LIST_RES = 9965,
+        CSCMD_TEAM_INVITE_NTF = 9966
     }
 }

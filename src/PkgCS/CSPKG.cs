@@ -114,6 +114,12 @@ namespace PkgCS
         public CSFamilyTaskItemInfoRes stCSFamilyTaskItemInfoRes;
         public CSDailyTaskInfoReq stCSDailyTaskInfoReq;
         public CSDailyTaskInfoRes stCSDailyTaskInfoRes;
+        public CSGetLivenessAwardReq stCSGetLivenessAwardReq;
+        public CSGetLivenessAwardRes stCSGetLivenessAwardRes;
+        public CSAchievementInfoReq stCSAchievementInfoReq;
+        public CSAchievementInfoRes stCSAchievementInfoRes;
+        public CSGetAchievementAwardReq stCSGetAchievementAwardReq;
+        public CSGetAchievementAwardRes stCSGetAchievementAwardRes;
         public CSNewbieTaskProgressReq stCSNewbieTaskProgressReq;
         public CSNewbieTaskProgressRes stCSNewbieTaskProgressRes;
 
@@ -138,6 +144,14 @@ namespace PkgCS
         public CSFriendRecommendRes stCSFriendRecommendRes;
         public CSGameFriendRankReq stCSGameFriendRankReq;
         public CSGameFriendRankRes stCSGameFriendRankRes;
+        public CSFriendRemoveReq stCSFriendRemoveReq;
+        public CSFriendRemoveRes stCSFriendRemoveRes;
+        public CSSetIsRefuseReq stCSSetIsRefuseReq;
+        public CSSetIsRefuseRes stCSSetIsRefuseRes;
+        public CSSendHeartReq stCSSendHeartReq;
+        public CSSendHeartRes stCSSendHeartRes;
+        public CSBatchSendHeartReq stCSBatchSendHeartReq;
+        public CSBatchSendHeartRes stCSBatchSendHeartRes;
 
         // Awakening
         public CSJuexingReq stCSJuexingReq;
@@ -257,6 +271,14 @@ namespace PkgCS
         public CSWingsBuyItemRsp stCSWingsBuyItemRsp;
         public CSWingsDispReq stCSWingsDispReq;
         public CSWingsDispRsp stCSWingsDispRsp;
+        public CSExchangeInfoReq stCSExchangeInfoReq;
+        public CSExchangeInfoRsp stCSExchangeInfoRsp;
+        public CSExchangeItemReq stCSExchangeItemReq;
+        public CSExchangeItemRsp stCSExchangeItemRsp;
+        public CSFusionWingsInfoReq stCSFusionWingsInfoReq;
+        public CSFusionWingsInfoRsp stCSFusionWingsInfoRsp;
+        public CSFusionWingsItemReq stCSFusionWingsItemReq;
+        public CSFusionWingsItemRsp stCSFusionWingsItemRsp;
 
         // Arena: the players to challenge (Arena.cs)
         public CSArenaChallengePlayerInfoReq stCSArenaChallengePlayerInfoReq;
@@ -265,6 +287,15 @@ namespace PkgCS
         // Guild map positions and dance rewards (FamilyMapPos.cs)
         public CSUpdatePosNtf stCSUpdatePosNtf;
         public CSDanceRewardNtf stCSDanceRewardNtf;
+
+        // Guild map: entering, positions, who is in view, dancing (FamilyScene.cs)
+        public CsFamilyEnterSceneReq stCsFamilyEnterSceneReq;
+        public CsFamilyEnterSceneRsp stCsFamilyEnterSceneRsp;
+        public CSUpdatePosReq stCSUpdatePosReq;
+        public CSEnterviewNtf stCSEnterviewNtf;
+        public CSLeaveviewNtf stCSLeaveviewNtf;
+        public CSStartDanceNtf stCSStartDanceNtf;
+        public CSStopDanceNtf stCSStopDanceNtf;
 
         // Team map (TeamPve.cs)
         public CSApplyJoinMultiPveRes stCSApplyJoinMultiPveRes;
@@ -292,5 +323,10 @@ namespace PkgCS
         public CSTeamPvePlayerPosNtf stCSTeamPvePlayerPosNtf;
         public CSTeamPveBossPrepareNtf stCSTeamPveBossPrepareNtf;
         public CSTeamPveEndNtf stCSTeamPveEndNtf;
+
+        // Team activities (TeamActivity.cs)
+        public CSTeamActivityListReq stCSTeamActivityListReq;
+        public CSTeamActivityListRes stCSTeamActivityListRes;
+        public CSTeamInviteNtf stCSTeamInviteNtf;
     }
 }

@@ -25,4 +25,18 @@ namespace PkgCS
         public CSDailyTaskProgress[] astTask = new CSDailyTaskProgress[0];
         public ushort[] awAwardID = new ushort[0];
     }
+
+    /// <summary>CSCMD_GET_LIVENESS_AWARD_REQ: claim the activity-points chest of an id.</summary>
+    public class CSGetLivenessAwardReq
+    {
+        public ushort wLivenessAwardID;
+    }
+
+    /// <summary>CSCMD_GET_LIVENESS_AWARD_RES: 0, the chest and the goods the server made (pets, equipment), or an error code.</summary>
+    public class CSGetLivenessAwardRes
+    {
+        public int iResult;
+        public ushort wLivenessAwardID;
+        public TaskReward[] astReward = new TaskReward[0];
+    }
 }

@@ -10,7 +10,9 @@ namespace PkgCS
         /// <summary>A summon beast level bought in place of missing fragments.</summary>
         DCT_SUMMONBEAST = 3,
         /// <summary>Gold for awakening bought with diamonds.</summary>
-        DIAMONDCONSUME_JUEXING = 4
+        DIAMONDCONSUME_JUEXING = 4,
+        /// <summary>More summon beast fragment raids for today.</summary>
+        DCT_BUY_ROB_TIMES = 5
     }
 
     /// <summary>The tries left at a hard dungeon: today's tries and those bought (today, and left in total).</summary>

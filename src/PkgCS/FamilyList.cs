@@ -60,6 +60,8 @@ namespace PkgCS
         public ulong ullLimitTime;
         public uint dwSignCount;
         public uint dwNeedSignCount;
+        /// <summary>The player's guild contribution points.</summary>
+        public uint dwContribution;
     }
 
     /// <summary>CS_CMD_FAMILY_CANCEL_CREATING_REQ: the founder gives up a guild being founded.</summary>

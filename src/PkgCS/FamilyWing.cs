@@ -131,4 +131,52 @@ namespace PkgCS
         public int nRetCode;
         public byte bDisp;
     }
+
+    /// <summary>The two item fusions of the wing hall (FamilyWingItemFusionMgr).</summary>
+    public enum FWING_ITEM_FUSION_TYPE
+    {
+        FWING_FUSION_BASE = 1,
+        FWING_FUSION_ADVANCED = 2,
+    }
+
+    // CS_CMD_FAMILY_GET_WING_FUSION_INFO / _RSP: the fusions left today
+    public class CSFusionWingsInfoReq
+    {
+    }
+
+    public class CSFusionWingsInfoRsp
+    {
+        public int nRetCode;
+        /// <summary>Base fusions left today.</summary>
+        public ushort wALeftTimes;
+        /// <summary>Advanced fusions left today.</summary>
+        public ushort wBLeftTimes;
+    }
+
+    // CS_CMD_FAMILY_FUSION_ITEM / _RSP: fuse bFusionTimes times with one formula
+    public class CSFusionWingsItemReq
+    {
+        /// <summary>A FWING_ITEM_FUSION_TYPE.</summary>
+        public byte bFusionType;
+        public byte bFusionTimes;
+    }
+
+    /// <summary>One thing a fusion gave: its GoodsType and the goods.</summary>
+    public class CSFusionWingsGoods
+    {
+        public ushort wType;
+        public CSGoodsInfo stGoodsInfo = new CSGoodsInfo();
+    }
+
+    public class CSFusionWingsItemRsp
+    {
+        public int nRetCode;
+        public byte bFusionType;
+        public byte bFusionTimes;
+        /// <summary>Fusions of this type left today.</summary>
+        public ushort wLeftTimes;
+        public uint dwItemCount;
+        public CSFusionWingsGoods[] astItemList = new CSFusionWingsGoods[0];
+    }
 }
+

@@ -105,4 +105,64 @@ namespace PkgCS
         public uint dwTotalNum;
         public CSRankFriendInfo[] astFriend;
     }
+
+    /// <summary>CSCMD_FRIEND_REMOVE_REQ: end the friendship with the player.</summary>
+    public class CSFriendRemoveReq
+    {
+        public byte[] szOpenID;
+        public ulong ullRoleID;
+    }
+
+    /// <summary>CSCMD_FRIEND_REMOVE_RES: 0 and the player no longer a friend, or an error code.</summary>
+    public class CSFriendRemoveRes
+    {
+        public int iResult;
+        public ulong ullRoleID;
+    }
+
+    /// <summary>CSCMD_FRIEND_SETISREFUSE_REQ: refuse (1) or accept (0) friend requests from now on.</summary>
+    public class CSSetIsRefuseReq
+    {
+        public byte bIsRefuse;
+    }
+
+    /// <summary>CSCMD_FRIEND_SETISREFUSE_RES: 0 (CommErrCode.COMM_SUCC) or an error code.</summary>
+    public class CSSetIsRefuseRes
+    {
+        public int iResult;
+    }
+
+    /// <summary>CSCMD_SEND_HEART_REQ: send a heart to one friend.</summary>
+    public class CSSendHeartReq
+    {
+        public byte[] szOpenID;
+        public ulong ullRoleID;
+    }
+
+    /// <summary>A friend a heart went to and the seconds until the next one can go.</summary>
+    public class CSSendHeartResult
+    {
+        public ulong ullRoleID;
+        public uint dwSendTicketCDTime;
+    }
+
+    /// <summary>CSCMD_SEND_HEART_RES: 0 and the friend's new wait, or an error code.</summary>
+    public class CSSendHeartRes
+    {
+        public int iResult;
+        public CSSendHeartResult stResult = new CSSendHeartResult();
+    }
+
+    /// <summary>CSCMD_BATCH_SEND_HEART_REQ: send a heart to each of these friends.</summary>
+    public class CSBatchSendHeartReq
+    {
+        public CSSendHeartReq[] astFriend = new CSSendHeartReq[0];
+    }
+
+    /// <summary>CSCMD_BATCH_SEND_HEART_RES: 0 and each friend's new wait, or an error code.</summary>
+    public class CSBatchSendHeartRes
+    {
+        public int iResult;
+        public CSSendHeartResult[] astResult = new CSSendHeartResult[0];
+    }
 }

@@ -59,6 +59,8 @@ namespace PkgCS
         public int iRobResult;
         public uint dwSummonChipItemID;
         public int iAwardNum;
+        /// <summary>The reward boxes: the first is the prize won, the others what the boxes not picked held.</summary>
+        public CommonRandomReward[] astAwardList = new CommonRandomReward[0];
         public int iFailAwardMoney;
         public CSRobSummonBeastChipInfoRes stRobSummonBeastChipInfo = new CSRobSummonBeastChipInfoRes();
         /// <summary>The player raided.</summary>

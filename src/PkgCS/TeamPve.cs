@@ -107,9 +107,11 @@ namespace PkgCS
         public TeamPveShuijingInfo[] astPveShuijingList = new TeamPveShuijingInfo[0];
     }
 
-    /// <summary>A team: the activity it was formed for.</summary>
+    /// <summary>A team: its id, its leader, and the activity it was formed for.</summary>
     public class CSTeamInfo
     {
+        public ulong ullTeamID;
+        public ulong ullLeaderRoleID;
         public uint dwActivityID;
     }
 

@@ -18,6 +18,8 @@ namespace PkgData
         public byte[] szName;
         /// <summary>A CharacterProfessionType.</summary>
         public byte bProfession;
+        /// <summary>The quality a hero of this row has when it is won (1: the lowest).</summary>
+        public byte bQuality;
         /// <summary>The model folder under Prefabs/Entity; its first letter names the role icons.</summary>
         public string PrefabName;
         /// <summary>The asset bundle of the model, UTF-8.</summary>

@@ -71,7 +71,7 @@ namespace PkgData
         public byte[] szIcon;
         public byte bQuality;
         /// <summary>Slot of the equipment (Equipment.EquipmentType, as a number).</summary>
-        public byte bType;
+        public int iPosition;
         /// <summary>Leader level needed to wear it.</summary>
         public ushort wLimitLv;
         public ushort wMaxStrengthenLv;

@@ -30,9 +30,22 @@ namespace PkgData
         public uint dwNum;
     }
 
-    /// <summary>An item the guild factory's awakening fusion makes (Resources/Config/JuexingFusionItems).</summary>
+    /// <summary>An item the guild factory's awakening fusion takes (Resources/Config/JuexingFusionItems), and how many one fusion takes.</summary>
     public class JuexingFusionItems
     {
         public uint dwID;
+        public uint dwNum;
+    }
+
+    /// <summary>
+    /// What the guild factory's awakening fusion allows at one factory level
+    /// (Resources/Config/JuexingFusion): fusions a day, and the contribution and gold one fusion costs.
+    /// </summary>
+    public class JuexingFusion
+    {
+        public uint dwFamilyBuildingLevel;
+        public uint dwBaseTimesPerDay;
+        public uint dwContributionCost;
+        public uint dwMoneyCost;
     }
 }
