@@ -15,6 +15,13 @@ public class Avatar : MonoBehaviour
 
     private AvatarPartInfo[] mConfig = GenerateInitConfig();
 
+    /// <summary>The Resources path of the model this look is on (AvatarMgr keeps its assets by it).</summary>
+    public string assetPath;
+
+    /// <summary>The profession phase and the awakened state the model is shown in (see UpdateAvt).</summary>
+    public uint phase;
+    public bool juexing;
+
     /// <summary>A config with every slot empty and in its first colour.</summary>
     public static AvatarPartInfo[] GenerateInitConfig()
     {
@@ -44,6 +51,17 @@ public class Avatar : MonoBehaviour
                 mConfig[i].colorIdx = config[i].colorIdx;
             }
         }
+    }
+
+    /// <summary>
+    /// Shows the look config (as SetConfig) in the profession phase, awakened or not; loadAsync
+    /// asks for the part assets over several frames (the shipped assets load at once either way).
+    /// </summary>
+    public void UpdateAvt(AvatarPartInfo[] config, uint phase, bool loadAsync, bool juexing)
+    {
+        SetConfig(config);
+        this.phase = phase;
+        this.juexing = juexing;
     }
 
     /// <summary>Puts part partID into the slot, keeping its colour.</summary>

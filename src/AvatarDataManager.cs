@@ -19,6 +19,9 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
 
     private Dictionary<uint, AvatarPropConf> mPropConfs = new Dictionary<uint, AvatarPropConf>();
 
+    /// <summary>The slots (AvatarPartType values) whose tab shows a new-items tip not yet seen.</summary>
+    public List<sbyte> avatarTips = new List<sbyte>();
+
     public override void Init()
     {
         partDefList.AddRange(ConfTable.Load<AvatarPartDefData>(PartDefPath));
@@ -236,6 +239,68 @@ public class AvatarDataManager : Singleton<AvatarDataManager>
             }
         }
         return null;
+    }
+
+    /// <summary>Whether any slot has a new-items tip not yet seen.</summary>
+    public bool CheckNewAvaTips()
+    {
+        return avatarTips.Count > 0;
+    }
+
+    /// <summary>
+    /// Marks a bought item owned for good; a suit also makes each of its parts owned.
+    /// </summary>
+    public void RefreshAvatarData(AvatarItemData itemData)
+    {
+        if (itemData == null)
+        {
+            return;
+        }
+        itemData.own = true;
+        itemData.temporyOwn = false;
+        if (itemData.partType == AvatarPartType.AVATAR_PART_SUIT)
+        {
+            ListView<AvatarItemData> parts = GetSuitAvatarContainsList(itemData);
+            for (int i = 0; i < parts.Count; i++)
+            {
+                if (parts[i] != null)
+                {
+                    parts[i].own = true;
+                    parts[i].temporyOwn = false;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A suit that names parts is owned once every part it stands for is owned (a part the table
+    /// lacks counts as not owned).
+    /// </summary>
+    public void RefreshSuitData()
+    {
+        for (int i = 0; i < mItemList.Count; i++)
+        {
+            AvatarItemData suit = mItemList[i];
+            if (suit.partType != AvatarPartType.AVATAR_PART_SUIT)
+            {
+                continue;
+            }
+            ListView<AvatarItemData> parts = GetSuitAvatarContainsList(suit);
+            if (parts.Count == 0)
+            {
+                continue;
+            }
+            bool own = true;
+            for (int j = 0; j < parts.Count; j++)
+            {
+                if (parts[j] == null || !parts[j].own)
+                {
+                    own = false;
+                    break;
+                }
+            }
+            suit.own = own;
+        }
     }
 
     /// <summary>Asks which avatar items are on sale now; the answer updates showInShop.</summary>

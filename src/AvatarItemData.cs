@@ -69,7 +69,7 @@ public class AvatarItemData
     /// <summary>Only limitNum can be sold; sellCnt have been.</summary>
     public bool sellLimit;
     public int limitNum;
-    public int sellCnt;
+    public uint sellCnt;
 
     /// <summary>Owned only for a while (a trial); expireTime says until when.</summary>
     public bool temporyOwn;
@@ -78,6 +78,17 @@ public class AvatarItemData
     public ulong avatarEndTime;
     /// <summary>How long the player chose to buy it for in the shop cart.</summary>
     public AVATARBUYTYPE buyType;
+
+    /// <summary>The price of the duration picked in the shop cart.</summary>
+    public uint costMoney;
+    /// <summary>avatarEndTime as it was before the cart changed it, put back when the cart closes.</summary>
+    public ulong mCacheEndTime;
+    /// <summary>The table version of the item, sent with a purchase so the server can refuse an out-of-date price.</summary>
+    public int version;
+    /// <summary>Where the shop lists the item: higher first.</summary>
+    public int displayLayer;
+    /// <summary>The leader level needed to buy the item.</summary>
+    public uint m_buyLimitLevel;
 
     /// <summary>For a suit: the partID of its hair, chest and cloak parts (0: the suit has none there).</summary>
     public int HairPartId;

@@ -16,6 +16,8 @@ public class Character : BaseGoods
         get { return code; }
     }
     public uint Level;
+    /// <summary>The experience gathered toward the next level (CharacterManager.AddExp).</summary>
+    public uint Exp;
     public uint Star;
     public ushort Quality = 1;
     /// <summary>The awakening level.</summary>
@@ -76,10 +78,38 @@ public class Character : BaseGoods
     /// <summary>The part tried on in each avatar slot (by PkgCS.AvatarPartType; 0: none, the worn part counts).</summary>
     public int[] tryOnPartID = new int[(int)CharAvatarPos.ECOUNT];
 
+    /// <summary>The avatar items tried on (tryOnPartID), one for each slot that has one the table knows.</summary>
+    public ListView<AvatarItemData> tryOnAvatarInfo
+    {
+        get
+        {
+            ListView<AvatarItemData> list = new ListView<AvatarItemData>();
+            for (int i = 0; i < tryOnPartID.Length; i++)
+            {
+                if (tryOnPartID[i] == 0)
+                {
+                    continue;
+                }
+                AvatarItemData item = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((PkgCS.AvatarPartType)i, tryOnPartID[i], this);
+                if (item != null)
+                {
+                    list.Add(item);
+                }
+            }
+            return list;
+        }
+    }
+
     /// <summary>What its equipment adds to each property (see ResetEquipmentValue).</summary>
     private Dictionary<BattleEnum.FightProType, float> mEquipmentValues = new Dictionary<BattleEnum.FightProType, float>();
 
     /// <summary>A blank character; its creator fills the fields.</summary>
+    /// <summary>The table ID the character was made with (its form before awakening; awakening keeps it).</summary>
+    public uint originalID
+    {
+        get { return id; }
+    }
+
     public Character()
     {
         goodsType = GoodsType.CHARACTER;

@@ -56,7 +56,86 @@ public class CharacterManager : MonoSingleton<CharacterManager>
         leader.roleType = Character.RoleType.AVATAR;
         leader.code = role.Code;
         leader.name = role.RoleName;
+        leader.Exp = role.RoleExp;
         return leader;
+    }
+
+    /// <summary>
+    /// Another player's leader, from the first of the num filled entries of its attribute pile
+    /// (the leader's: its character table ID and level), with its role ID and name; null when the
+    /// pile has no entry.
+    /// </summary>
+    public Character CreateLeaderCharacter(ulong code, string roleName, uint num, ref RoleAttrInfo[] infos)
+    {
+        if (infos == null || num == 0 || infos.Length == 0 || infos[0] == null)
+        {
+            return null;
+        }
+        RoleAttrInfo info = infos[0];
+        Character leader = CreateCharacter(info.dwResID, info.dwLevel == 0 ? 1u : info.dwLevel, 0, 1, null, 1, 0);
+        leader.roleType = Character.RoleType.AVATAR;
+        leader.code = code;
+        leader.name = roleName;
+        return leader;
+    }
+
+    /// <summary>
+    /// Adds experience to a character, raising its level while the experience reaches the leader
+    /// level table's need (the last level keeps what it gathers). showLevelUp opens the level-up
+    /// screen when the level went up; callers that show it themselves pass false.
+    /// </summary>
+    public void AddExp(Character character, uint exp, bool showLevelUp = true)
+    {
+        if (character == null)
+        {
+            return;
+        }
+        UILevelUpControl levelUpControl = showLevelUp ? MonoSingleton<UICommonManager>.GetInstance().levelUpControl : null;
+        UILevelUpControl.PropertyData fromData = null;
+        if (levelUpControl != null)
+        {
+            levelUpControl.SyncUnlock();
+            fromData = levelUpControl.CreatePropertyData();
+        }
+        uint oldLevel = character.Level;
+        character.Exp += exp;
+        uint need = Singleton<CharacterDataManager>.GetInstance().GetLevelUpExp(character.Level);
+        while (need > 0u && character.Exp >= need)
+        {
+            character.Exp -= need;
+            character.Level++;
+            need = Singleton<CharacterDataManager>.GetInstance().GetLevelUpExp(character.Level);
+        }
+        if (levelUpControl != null && fromData != null && character.Level > oldLevel)
+        {
+            levelUpControl.SyncUnlock();
+            UILevelUpControl.PropertyData toData = levelUpControl.CreatePropertyData();
+            if (toData != null)
+            {
+                levelUpControl.Refresh(fromData, toData);
+                levelUpControl.Show(null);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The characters of the current formation, one per position (null where a position is empty);
+    /// null when there is no formation.
+    /// </summary>
+    public ListView<Character> GetBattleList()
+    {
+        global::Deploy.Deploy deploy = MonoSingleton<global::Deploy.DeployManager>.GetInstance().GetCurrentDeploy(true);
+        if (deploy == null)
+        {
+            return null;
+        }
+        ListView<Character> battleList = new ListView<Character>(global::Deploy.DeployModifer.PosCount);
+        for (uint pos = 0; pos < global::Deploy.DeployModifer.PosCount; pos++)
+        {
+            ulong roleID;
+            battleList.Add(deploy.GetRoleID(pos, out roleID) ? GetCharacter(roleID, false) : null);
+        }
+        return battleList;
     }
 
     /// <summary>The logged-in role's teammates (the list itself).</summary>
@@ -215,6 +294,41 @@ public class CharacterManager : MonoSingleton<CharacterManager>
         if (onEnd != null)
         {
             onEnd();
+        }
+    }
+
+    /// <summary>
+    /// Loads the bundles of character's model and animations (named by its table row's
+    /// szAssetBundle, character.data) that are not loaded yet, adding the path of each one it loads to bundleList
+    /// so the caller can unload them (BundleMgr.UnloadBundleList).
+    /// </summary>
+    public IEnumerator LoadCharacterBundle(Character character, List<string> bundleList)
+    {
+        if (character == null)
+        {
+            yield break;
+        }
+        CharacterData charData = character.data;
+        if (charData == null)
+        {
+            yield break;
+        }
+        string bundleName = StringHelper.BytesToString(charData.szAssetBundle);
+        BundleMgr bundleMgr = MonoSingleton<BundleMgr>.GetInstance();
+        BundleMgr.LoadBundleDelegate onLoaded = delegate(string path)
+        {
+            if (bundleList != null)
+            {
+                bundleList.Add(path);
+            }
+        };
+        if (!bundleMgr.IsBundleLoaded(EBundleType.EBundlePlayer, bundleName, true))
+        {
+            yield return bundleMgr.LoadBundleCoroutine(EBundleType.EBundlePlayer, bundleName, ELoadBundleType.Resource, onLoaded, null);
+        }
+        if (!bundleMgr.IsBundleLoaded(EBundleType.EBundlePlayerAnim, bundleName + "_anim", true))
+        {
+            yield return bundleMgr.LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, bundleName + "_anim", ELoadBundleType.Resource, onLoaded, null);
         }
     }
 

@@ -30,6 +30,7 @@ public static class CharacterMeshTools
         {
             avatar = go.AddComponent<Avatar>();
         }
+        avatar.assetPath = prefabPath;
         if (avtInfo != null)
         {
             avatar.SetConfig(avtInfo.Config);
@@ -46,5 +47,29 @@ public static class CharacterMeshTools
         }
         NGUITools.SetLayer(go, layer);
         return go;
+    }
+
+    /// <summary>
+    /// A character's model built for a show under parent (CharacterManager.CreateCharacterMesh,
+    /// idle, at the parent's origin, on layer), active or not, with a collider for taps when
+    /// addCollider, in its awakened look when useJuexingAvt; it carries an ActorResRef telling
+    /// where its actions are. Null for a character without table data.
+    /// </summary>
+    public static Transform formartMesh(Character character, int charQuality, Transform parent, int layer, bool active,
+                                        bool addCollider, bool useJuexingAvt)
+    {
+        GameObject go = Assets.Scripts.Common.MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(character, parent, charQuality, "Idle",
+            Vector3.zero, Vector3.zero, 1f, layer, active, addCollider, true, null, true, true, null, useJuexingAvt);
+        if (go == null)
+        {
+            return null;
+        }
+        ActorResRef resRef = go.GetComponent<ActorResRef>();
+        if (resRef == null)
+        {
+            resRef = go.AddComponent<ActorResRef>();
+        }
+        resRef.actionFolder = ActorResRef.GetActionFolder(character.data);
+        return go.transform;
     }
 }

@@ -28,6 +28,28 @@ public class DiamondStoreMgr : Singleton<DiamondStoreMgr>
         }
     }
 
+    /// <summary>Told whether the diamond store is showing (false: it did not open).</summary>
+    public delegate void SrcUIDelegate(bool show);
+
+    /// <summary>
+    /// As ShowDiamondStore(srcUI): with hideSrcUI a screen given as srcUI is hidden while the store
+    /// shows; onSrcUI is told whether the store opened.
+    /// </summary>
+    public void ShowDiamondStore(object srcUI, bool hideSrcUI, SrcUIDelegate onSrcUI)
+    {
+        bool open = UIPayShopNotificationConst.isEnableChargeDiamond;
+        ShowDiamondStore(srcUI);
+        UIBaseControl control = srcUI as UIBaseControl;
+        if (open && hideSrcUI && control != null)
+        {
+            control.controlEnabled = false;
+        }
+        if (onSrcUI != null)
+        {
+            onSrcUI(open);
+        }
+    }
+
     /// <summary>Called by MarketPayManager when a purchase has been paid.</summary>
     public void OnDiamondBought()
     {

@@ -21,6 +21,12 @@ public class DungeonSerialize
         return mDungeonStars.TryGetValue(dungeonID, out star) ? star : (byte)0;
     }
 
+    /// <summary>Whether the dungeon was cleared (won with at least one star).</summary>
+    public bool IsDungeonPassed(ushort dungeonID)
+    {
+        return GetDungeonStar(dungeonID) > 0;
+    }
+
     /// <summary>The stars won in the dungeon at that place (area, group, place in group, difficulty).</summary>
     public byte GetDungeonStar(ushort area, byte group, byte groupIndex, byte difficulty)
     {

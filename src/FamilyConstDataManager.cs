@@ -15,6 +15,7 @@ public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
     private const string FamilyConstPath = "Config/FamilyConst";
     private const string BuildUpgradePath = "Config/FamilyBuildUpgrade";
     private const string HouseUpgradePath = "Config/FamilyHouseUpgrade";
+    private const string LevelPath = "Config/FamilyLevel";
 
     public FamilyCreateData createData;
 
@@ -23,6 +24,7 @@ public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
 
     private Dictionary<PkgCS.FAMILY_CONST_TYPE, uint> mConstValues = new Dictionary<PkgCS.FAMILY_CONST_TYPE, uint>();
     private List<FamilyBuildUpgradeData> mBuildUpgradeDatas = new List<FamilyBuildUpgradeData>();
+    private List<FamilyLevelData> mLevelDatas = new List<FamilyLevelData>();
 
     /// <summary>
     /// Reads the founding table: one "name<TAB>value" a line (lines starting with # are comments);
@@ -91,6 +93,7 @@ public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
         }
         mBuildUpgradeDatas = ConfTable.Load<FamilyBuildUpgradeData>(BuildUpgradePath);
         houseUpgradeDatas = ConfTable.Load<FamilyHouseUpgradeData>(HouseUpgradePath).ToArray();
+        mLevelDatas = ConfTable.Load<FamilyLevelData>(LevelPath);
     }
 
     /// <summary>A guild constant, or 0 when the table does not give it.</summary>
@@ -100,8 +103,8 @@ public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
         return mConstValues.TryGetValue(type, out val) ? val : 0u;
     }
 
-    /// <summary>The row of a building (a FAMILY_BUILD_TYPE_INDEX value) at a level, or null.</summary>
-    public FamilyBuildUpgradeData GetBuildUpgradeData(uint buildType, uint level)
+    /// <summary>The row of a building (a FAMILY_BUILD_TYPE_INDEX value) at a level, or null (callers pass a building's level + 1 as an int).</summary>
+    public FamilyBuildUpgradeData GetBuildUpgradeData(uint buildType, long level)
     {
         for (int i = 0; i < mBuildUpgradeDatas.Count; i++)
         {
@@ -161,4 +164,24 @@ public class FamilyConstDataManager : Singleton<FamilyConstDataManager>
         }
         return null;
     }
+
+    /// <summary>What reaching a guild level costs, or null when the table has no such level.</summary>
+    public FamilyLevelData GetLevelData(long level)
+    {
+        for (int i = 0; i < mLevelDatas.Count; i++)
+        {
+            if (mLevelDatas[i].dwLevel == level)
+            {
+                return mLevelDatas[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>Whether a guild level is the table's top one (no next level to upgrade to).</summary>
+    public bool IsTopLevel(uint level)
+    {
+        return GetLevelData(level + 1) == null;
+    }
 }
+

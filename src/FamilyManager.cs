@@ -1113,4 +1113,346 @@ public class FamilyManager : Singleton<FamilyManager>
     {
         return UITools.CheckDiamond(value);
     }
+
+    /// <summary>Whether the player is a full member of a guild.</summary>
+    public bool HasFamily()
+    {
+        return status == FAMILY_STATUS_TYPE.FAMILY_STATUS_FULFILLED && belongInfo.familyId != 0;
+    }
+
+    /// <summary>Whether the player owns the guild they belong to.</summary>
+    public bool IsFamilyOwner()
+    {
+        Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+        return HasFamily() && leader != null && belongInfo.ownerRoleID == leader.code;
+    }
+
+    /// <summary>Whether the player's role has reached level; shows tip when not.</summary>
+    public bool CheckLeaderLevel(uint level, string tip)
+    {
+        Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+        if (leader != null && leader.Level >= level)
+        {
+            return true;
+        }
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tip);
+        return false;
+    }
+
+    /// <summary>A guild list tab's data came (its FamilyListType as an int).</summary>
+    public event FamilyManagerDataEvent<int> FamilyListChangeEvent;
+
+    private ListView<CreatingFamilyInfo> mCreatingList = new ListView<CreatingFamilyInfo>();
+
+    /// <summary>The guilds being founded, as the guild list shows them.</summary>
+    public ListView<CreatingFamilyInfo> GetFamilyCreatingList()
+    {
+        return mCreatingList;
+    }
+
+    /// <summary>Asks for the founded guilds; the reply replaces GetFamilyCreatedList and raises FamilyListChangeEvent.</summary>
+    public void RequestCreatedFamilyList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_CREATED_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_CREATED_LIST_RES) || res.stBody.stCSFamilyCreatedListRes == null)
+            {
+                return;
+            }
+            CSFamilyCreatedListRes body = res.stBody.stCSFamilyCreatedListRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mCreatedList.Clear();
+            for (int i = 0; i < body.astFamilyList.Length; i++)
+            {
+                CSCreatedFamilyInfo row = body.astFamilyList[i];
+                if (row == null)
+                {
+                    continue;
+                }
+                CreatedFamilyInfo info = new CreatedFamilyInfo();
+                info.familyId = row.ullFamilyGUID;
+                info.familyName = StringHelper.BytesToString(row.szFamilyName);
+                info.familyLevel = row.dwLevel;
+                info.fightPoint = row.dwFightPoint;
+                info.ownerRoleName = StringHelper.BytesToString(row.szOwnerRoleName);
+                info.familyCurMemberNum = row.dwCurMemberNum;
+                info.familyMaxMemberNum = row.dwMaxMemberNum;
+                info.applyState = row.bApplyState;
+                info.outTimeSec = row.ullOutTimeSec;
+                mCreatedList.Add(info);
+            }
+            if (FamilyListChangeEvent != null)
+            {
+                FamilyListChangeEvent((int)FamilyListType.LIST_TYPE_CREATED);
+            }
+        });
+    }
+
+    /// <summary>Asks for the guilds being founded; the reply replaces GetFamilyCreatingList and raises FamilyListChangeEvent.</summary>
+    public void RequestCreatingFamilyList()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_CREATING_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_CREATING_LIST_RES) || res.stBody.stCSFamilyCreatingListRes == null)
+            {
+                return;
+            }
+            CSFamilyCreatingListRes body = res.stBody.stCSFamilyCreatingListRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            mCreatingList.Clear();
+            for (int i = 0; i < body.astFamilyList.Length; i++)
+            {
+                CSCreatingFamilyInfo row = body.astFamilyList[i];
+                if (row == null)
+                {
+                    continue;
+                }
+                CreatingFamilyInfo info = new CreatingFamilyInfo();
+                info.familyId = row.ullFamilyGUID;
+                info.familyName = StringHelper.BytesToString(row.szFamilyName);
+                info.ownerRoleID = row.ullOwnerRoleID;
+                info.ownerRoleName = StringHelper.BytesToString(row.szOwnerRoleName);
+                info.limitTime = row.ullLimitTime;
+                info.signCount = row.dwSignCount;
+                info.needSignCount = row.dwNeedSignCount;
+                info.aplyStatus = row.bApplyStatus;
+                mCreatingList.Add(info);
+            }
+            if (FamilyListChangeEvent != null)
+            {
+                FamilyListChangeEvent((int)FamilyListType.LIST_TYPE_CREATING);
+            }
+        });
+    }
+
+    /// <summary>Where loading the friends to invite when founding a guild stands.</summary>
+    public enum FamilyLoadFriendStatus
+    {
+        /// <summary>Not asked for on this visit of the founding screens.</summary>
+        NoClick,
+        /// <summary>Asked for, no answer yet.</summary>
+        FamilyLoad_Loading,
+        /// <summary>The friends without a guild are here (game and social friends).</summary>
+        FamilyLoad_NoFriend_Other,
+    }
+
+    /// <summary>The most friends that may be invited to sign a new guild.</summary>
+    public const int MAX_FAMILY_INVITE_NUM = 30;
+
+    public FamilyLoadFriendStatus loadFriendState = FamilyLoadFriendStatus.NoClick;
+
+    /// <summary>The friends ticked to be invited to sign the guild being founded.</summary>
+    public ListView<FamilyFriendInfo> mSelectFamilyFriendList = new ListView<FamilyFriendInfo>();
+
+    /// <summary>The count of invited friends changed.</summary>
+    public event FamilyManagerDataEvent<int> InviteNumChange;
+    /// <summary>The friends to invite came.</summary>
+    public event FamilyManagerVoidEvent RefreshFriendPanel;
+    /// <summary>The friends to invite came (the sign-way step counts them).</summary>
+    public event FamilyManagerVoidEvent familyRefreshSignPanelEvent;
+
+    private ListView<FamilyFriendInfo> mRoleFriendList = new ListView<FamilyFriendInfo>();
+    private ListView<FamilyFriendInfo> mSocialFriendList = new ListView<FamilyFriendInfo>();
+
+    /// <summary>The friends without a guild of a kind.</summary>
+    public ListView<FamilyFriendInfo> GetFriendList(FamilyFriendType type)
+    {
+        return type == FamilyFriendType.FamilyInvitedType_SocialFriend ? mSocialFriendList : mRoleFriendList;
+    }
+
+    /// <summary>How many friends (game and social) have no guild.</summary>
+    public int GetNoFamilyFriendNum()
+    {
+        return mRoleFriendList.Count + mSocialFriendList.Count;
+    }
+
+    /// <summary>Forgets the friends and the invitations of the founding screens.</summary>
+    public void ClearFriendList()
+    {
+        mRoleFriendList.Clear();
+        mSocialFriendList.Clear();
+        mSelectFamilyFriendList.Clear();
+        loadFriendState = FamilyLoadFriendStatus.NoClick;
+        if (InviteNumChange != null)
+        {
+            InviteNumChange(0);
+        }
+    }
+
+    /// <summary>Whether the friend is ticked to be invited.</summary>
+    public bool IsFriendInvited(FamilyFriendInfo friend)
+    {
+        return friend != null && FindInvited(friend.roleId) >= 0;
+    }
+
+    /// <summary>Whether another friend may still be invited.</summary>
+    public bool IsInvitable()
+    {
+        return mSelectFamilyFriendList.Count < MAX_FAMILY_INVITE_NUM;
+    }
+
+    /// <summary>Ticks or unticks a friend to invite, and tells InviteNumChange.</summary>
+    public void SetFreindInviteToggle(FamilyFriendInfo friend, bool invite)
+    {
+        if (friend == null)
+        {
+            return;
+        }
+        int at = FindInvited(friend.roleId);
+        if (invite && at < 0)
+        {
+            mSelectFamilyFriendList.Add(friend);
+        }
+        else if (!invite && at >= 0)
+        {
+            mSelectFamilyFriendList.RemoveAt(at);
+        }
+        if (InviteNumChange != null)
+        {
+            InviteNumChange(mSelectFamilyFriendList.Count);
+        }
+    }
+
+    private int FindInvited(ulong roleId)
+    {
+        for (int i = 0; i < mSelectFamilyFriendList.Count; i++)
+        {
+            if (mSelectFamilyFriendList[i].roleId == roleId)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>Asks for the friends without a guild; the answer fills GetFriendList and tells the founding screens.</summary>
+    public void RequestAllFriendList()
+    {
+        loadFriendState = FamilyLoadFriendStatus.FamilyLoad_Loading;
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_FRIEND_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_FRIEND_LIST_RES) || res.stBody.stCSFamilyFriendListRes == null)
+            {
+                loadFriendState = FamilyLoadFriendStatus.NoClick;
+                return;
+            }
+            CSFamilyFriendListRes body = res.stBody.stCSFamilyFriendListRes;
+            if (!CheckResult(body.iResult))
+            {
+                loadFriendState = FamilyLoadFriendStatus.NoClick;
+                return;
+            }
+            mRoleFriendList.Clear();
+            mSocialFriendList.Clear();
+            for (int i = 0; i < body.astFriendList.Length; i++)
+            {
+                CSFamilyFriendInfo row = body.astFriendList[i];
+                if (row == null)
+                {
+                    continue;
+                }
+                FamilyFriendInfo info = new FamilyFriendInfo();
+                info.roleId = row.ullRoleID;
+                info.roleName = StringHelper.BytesToString(row.szRoleName);
+                info.socialName = StringHelper.BytesToString(row.szSocialName);
+                info.iconUrl = StringHelper.BytesToString(row.szIconUrl);
+                info.faceFrameId = row.dwFaceFrameID;
+                info.level = row.dwLevel;
+                info.fightPoint = row.dwFightPoint;
+                info.profession = row.dwProfession;
+                GetFriendList((FamilyFriendType)row.bFriendType).Add(info);
+            }
+            loadFriendState = FamilyLoadFriendStatus.FamilyLoad_NoFriend_Other;
+            if (RefreshFriendPanel != null)
+            {
+                RefreshFriendPanel();
+            }
+            if (familyRefreshSignPanelEvent != null)
+            {
+                familyRefreshSignPanelEvent();
+            }
+        });
+    }
+
+    /// <summary>
+    /// Founds a guild of that name, signed the given way, inviting the friends given; on success
+    /// the player's guild status is asked for again (the new guild collects signatures).
+    /// </summary>
+    public void CreateFamily(string name, FAMILY_SIGN_WAY signWay, ListView<FamilyFriendInfo> invited)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_CREATE_REQ);
+        msg.stBody.stCSFamilyCreateReq.szFamilyName = StringHelper.StringToUTF8Bytes(name);
+        msg.stBody.stCSFamilyCreateReq.bSignWay = (byte)signWay;
+        int count = invited == null ? 0 : invited.Count;
+        ulong[] roleIds = new ulong[count];
+        for (int i = 0; i < count; i++)
+        {
+            roleIds[i] = invited[i].roleId;
+        }
+        msg.stBody.stCSFamilyCreateReq.aullInviteRoleID = roleIds;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_CREATE_RES) || res.stBody.stCSFamilyCreateRes == null)
+            {
+                return;
+            }
+            if (!CheckResult(res.stBody.stCSFamilyCreateRes.iResult))
+            {
+                return;
+            }
+            ClearFriendList();
+            RequestBelongInfo();
+        });
+    }
+
+    /// <summary>The guild window to open once the guild map is entered (NONE: only the map).</summary>
+    public UIFamilyManagerViewType enterType = UIFamilyManagerViewType.NONE;
+
+    /// <summary>The guild map is being left: its manager takes the map down.</summary>
+    public event FamilyManagerVoidEvent ExitFamilyMapDestroyEvent;
+
+    /// <summary>Tells ExitFamilyMapDestroyEvent's listeners that the guild map is left.</summary>
+    public void NotifyExitFamilyMapDestroy()
+    {
+        if (ExitFamilyMapDestroyEvent != null)
+        {
+            ExitFamilyMapDestroyEvent();
+        }
+    }
+
+    /// <summary>Takes a changed attribute of my guild into its overview and tells the screens.</summary>
+    public void UpdateFamilyBriefInfo(FAMILY_ATTRIBUTE_TYPE type, ulong value)
+    {
+        if (myfamilyBriefInfo == null)
+        {
+            return;
+        }
+        switch (type)
+        {
+            case FAMILY_ATTRIBUTE_TYPE.FAMILY_ATTR_LEVEL:
+                myfamilyBriefInfo.familyLevel = (uint)value;
+                break;
+            case FAMILY_ATTRIBUTE_TYPE.FAMILY_ATTR_MONEY:
+                myfamilyBriefInfo.familyMoney = (int)value;
+                break;
+            case FAMILY_ATTRIBUTE_TYPE.FAMILY_ATTR_CONSTRUCT_POWER:
+                myfamilyBriefInfo.familyContructPower = (uint)value;
+                break;
+            case FAMILY_ATTRIBUTE_TYPE.FAMILY_ATTR_POPULARITY:
+                myfamilyBriefInfo.familyPopularityNum = (uint)value;
+                break;
+            default:
+                return;
+        }
+        RaiseBriefInfoChanged();
+    }
 }

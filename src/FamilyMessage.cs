@@ -31,6 +31,20 @@ public static class FamilyMessage
         ShowTip(((MANAGE_FAMILY_POSITION_ERRORCODE)errorCode).ToString());
     }
 
+    /// <summary>
+    /// A building operation (opType a FAMILY_BUILD_OP_TYPE) was answered: a refusal shows the tip
+    /// of its code (Localization key FAMILY_BUILD_RESULT_&lt;code&gt;).
+    /// </summary>
+    public static void ShowUpgradeBuildingResult(int result, byte opType)
+    {
+        if (result == 0)
+        {
+            return;
+        }
+        ssLogger.Log("FamilyMessage: building " + (FAMILY_BUILD_OP_TYPE)opType + " refused: " + result);
+        ShowTip("FAMILY_BUILD_RESULT_" + result);
+    }
+
     private static void ShowTip(string key)
     {
         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get(key));

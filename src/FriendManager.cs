@@ -12,7 +12,7 @@ public class FriendManager : Singleton<FriendManager>
     /// <summary>The list of waiting friend requests changed.</summary>
     public event FriendChanged onFriendInviteChanged;
 
-    /// <summary>A friend was added (a request accepted), so the friend list is out of date.</summary>
+    /// <summary>A friend was added or removed (a request accepted, a friendship ended, a block), so the friend list is out of date.</summary>
     public event FriendChanged onFriendListChanged;
 
     /// <summary>The shown recommendations changed (a new pick, or the search result).</summary>
@@ -23,6 +23,15 @@ public class FriendManager : Singleton<FriendManager>
 
     /// <summary>The search result changed.</summary>
     public event FriendChanged onSearchedFriendChanged;
+
+    /// <summary>The unread counts (new friends, new friend requests) changed.</summary>
+    public event FriendChanged onFriendMsgChanged;
+
+    /// <summary>How many friends the role may remove in one day (the server keeps the count).</summary>
+    public const int MAX_REMOVE_NUM_PER_DAY = 10;
+
+    /// <summary>Whether the role refuses friend requests (set on the friends screen and sent to the server).</summary>
+    public bool seclectInvite;
 
     /// <summary>How many recommended players one pick shows at most.</summary>
     private const int RECOMMEND_NUM_FOR_INVITE = 10;
@@ -36,6 +45,108 @@ public class FriendManager : Singleton<FriendManager>
     private RecommendFriend mCurSearchFriend;
     private bool mRecommendRequesting;
     private System.Random mRandom = new System.Random();
+    private uint mNewFriendMsgCnt;
+    /// <summary>The role ids of the requests the player has seen (the request tab was opened).</summary>
+    private ListView<ulong> mReadInviteIDs = new ListView<ulong>();
+
+    public override void Init()
+    {
+        // Blocking a friend ends the friendship, so a change of the block list makes the friend
+        // list out of date.
+        Singleton<BlockManager>.GetInstance().onBlockdChanged += NotifyFriendListChanged;
+    }
+
+    /// <summary>Friends made since the friend list was last opened.</summary>
+    public uint newFriendMsgCnt
+    {
+        get { return mNewFriendMsgCnt; }
+    }
+
+    /// <summary>Waiting friend requests the player has not seen yet.</summary>
+    public uint friendInviteMsgCnt
+    {
+        get
+        {
+            uint count = 0;
+            for (int i = 0; i < mFriendInvites.Count; i++)
+            {
+                if (null != mFriendInvites[i] && !mReadInviteIDs.Contains(mFriendInvites[i].code))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+    }
+
+    /// <summary>The friend list was opened: the new friends are seen.</summary>
+    public void ReadNewFriendMsg()
+    {
+        mNewFriendMsgCnt = 0;
+        NotifyFriendMsgChanged();
+    }
+
+    /// <summary>The request tab was opened: the waiting requests are seen.</summary>
+    public void ReadFriendInviteMsg()
+    {
+        mReadInviteIDs.Clear();
+        for (int i = 0; i < mFriendInvites.Count; i++)
+        {
+            if (null != mFriendInvites[i])
+            {
+                mReadInviteIDs.Add(mFriendInvites[i].code);
+            }
+        }
+        NotifyFriendMsgChanged();
+    }
+
+    /// <summary>Ends the friendship with the player.</summary>
+    public void RequestRemoveFriend(byte[] openID, ulong roleID)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_FRIEND_REMOVE_REQ);
+        CSFriendRemoveReq req = msg.stBody.stCSFriendRemoveReq;
+        StringHelper.strcpy(ref req.szOpenID, ref openID);
+        req.ullRoleID = roleID;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnRemoveFriendRes);
+    }
+
+    /// <summary>Blocks the friend (through the block list).</summary>
+    public void RequestBlockFriend(byte[] openID, ulong roleID)
+    {
+        Singleton<BlockManager>.GetInstance().RequestAddBlock(StringHelper.BytesToString(openID), roleID);
+    }
+
+    private void OnRemoveFriendRes(CSMsgResult result, CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || null == msg || null == msg.stBody.stCSFriendRemoveRes)
+        {
+            ssLogger.LogError(string.Format("Friend removal failed: {0}", result));
+            return;
+        }
+        if (msg.stBody.stCSFriendRemoveRes.iResult != 0)
+        {
+            ssLogger.LogError(string.Format("Friend removal failed, code:{0}", msg.stBody.stCSFriendRemoveRes.iResult));
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("RemoveFriendFail"));
+            return;
+        }
+        NotifyFriendListChanged();
+    }
+
+    private void NotifyFriendListChanged()
+    {
+        if (null != onFriendListChanged)
+        {
+            onFriendListChanged();
+        }
+    }
+
+    private void NotifyFriendMsgChanged()
+    {
+        if (null != onFriendMsgChanged)
+        {
+            onFriendMsgChanged();
+        }
+    }
 
     /// <summary>The recommended players picked to be shown now.</summary>
     public ListView<Friend> RecommendFriendListForInvite
@@ -235,6 +346,7 @@ public class FriendManager : Singleton<FriendManager>
             }
         }
         NotifyInviteChanged();
+        NotifyFriendMsgChanged();
     }
 
     private void OnReplyFriendInviteRes(CSMsgResult result, CSPKG msg)
@@ -252,10 +364,12 @@ public class FriendManager : Singleton<FriendManager>
         }
         FriendInviteDictRemove(res.ullRoleID);
         NotifyInviteChanged();
-        if (res.bAgree != 0 && null != onFriendListChanged)
+        if (res.bAgree != 0)
         {
-            onFriendListChanged();
+            mNewFriendMsgCnt++;
+            NotifyFriendListChanged();
         }
+        NotifyFriendMsgChanged();
     }
 
     private void OnAddFriendRes(CSMsgResult result, CSPKG msg)
@@ -305,5 +419,15 @@ public class FriendManager : Singleton<FriendManager>
         friend.faceFrameID = info.dwFaceFrameID;
         friend.profession = (PkgData.CharacterProfessionType)info.dwProfession;
         friend.level = info.dwLevel;
+    }
+
+    /// <summary>
+    /// Invites the player's platform friends to the game with desc as the message (a share to a
+    /// friend; nothing is sent for an account that cannot share).
+    /// </summary>
+    public bool InviteSocialFriend(string desc)
+    {
+        return Singleton<ShareMgr>.GetInstance().DoShare(ShareLogicType.SHARE_LOGIC_INVITE_FRIEND, null, desc, WgShareMgr.ShareScene.Friend,
+            ShareTag.Invite, ShareAct.Invite, ShareExt.None, null);
     }
 }

@@ -13,11 +13,13 @@ public class JuexingDataManager : Singleton<JuexingDataManager>
     private const string LevelConfPath = "Config/JuexingLevelConf";
     private const string FusionItemsPath = "Config/JuexingFusionItems";
     private const string FusionPath = "Config/JuexingFusion";
+    private const string BuffPath = "Config/JuexingBuff";
 
     private Dictionary<JUEXING_MAIN_CONTROL_DATA, uint> mMainConf = new Dictionary<JUEXING_MAIN_CONTROL_DATA, uint>();
     private Dictionary<uint, JuexingLevelConf> mLevelConf = new Dictionary<uint, JuexingLevelConf>();
     private JuexingFusionItems[] mFusionInputItems = new JuexingFusionItems[0];
     private JuexingFusion[] mFusionData = new JuexingFusion[0];
+    private List<JuexingBuff> mBuffs = new List<JuexingBuff>();
 
     public override void Init()
     {
@@ -33,6 +35,7 @@ public class JuexingDataManager : Singleton<JuexingDataManager>
         }
         mFusionInputItems = ConfTable.Load<JuexingFusionItems>(FusionItemsPath).ToArray();
         mFusionData = ConfTable.Load<JuexingFusion>(FusionPath).ToArray();
+        mBuffs = ConfTable.Load<JuexingBuff>(BuffPath);
     }
 
     /// <summary>The value of a main config key, or 0 when the table does not give it.</summary>
@@ -76,6 +79,20 @@ public class JuexingDataManager : Singleton<JuexingDataManager>
             if (mFusionData[i].dwFamilyBuildingLevel == buildingLevel)
             {
                 return mFusionData[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The bonuses of a character (its table ID and role type) at an awakening level, or null.</summary>
+    public JuexingBuff GetOneBuffConf(uint characterID, uint juexingLevel, Character.RoleType roleType)
+    {
+        for (int i = 0; i < mBuffs.Count; i++)
+        {
+            JuexingBuff row = mBuffs[i];
+            if (row.dwCharacterID == characterID && row.dwLevel == juexingLevel && row.bRoleType == (byte)roleType)
+            {
+                return row;
             }
         }
         return null;

@@ -1,9 +1,5 @@
 using Assets.Scripts.Common;
-using LCCommon.Updator;
-using MSDK;
-using PD.SDK;
 using PkgCS;
-using Pvp;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -221,6 +221,46 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
         }
     }
 
+    /// <summary>
+    /// Takes another player's leader level from its (first) attribute entry into character; with
+    /// isSelf the player's own leader is refreshed as well.
+    /// </summary>
+    public void RefreshLeaderInfo(Character character, RoleAttrPile pile, bool isSelf)
+    {
+        if (pile == null)
+        {
+            return;
+        }
+        RefreshLeaderLevel(character, pile.astInfo);
+        if (isSelf)
+        {
+            RefreshLeaderInfo(pile);
+        }
+    }
+
+    /// <summary>As RefreshLeaderInfo(Character, RoleAttrPile, bool), from a shared map's brief pile.</summary>
+    public void RefreshLeaderInfo(Character character, RoleBriefPile pile, bool isSelf)
+    {
+        if (pile == null)
+        {
+            return;
+        }
+        RefreshLeaderLevel(character, pile.astInfo);
+        if (isSelf && LeaderCharacter != null && pile.astInfo.Length > 0 && pile.astInfo[0] != null && pile.astInfo[0].dwLevel != 0)
+        {
+            LeaderCharacter.Level = pile.astInfo[0].dwLevel;
+        }
+    }
+
+    private static void RefreshLeaderLevel(Character character, RoleAttrInfo[] infos)
+    {
+        if (character == null || infos == null || infos.Length == 0 || infos[0] == null || infos[0].dwLevel == 0)
+        {
+            return;
+        }
+        character.Level = infos[0].dwLevel;
+    }
+
     /// <summary>The exchanges used of the recipe of a quality; false when none is stored (count is left as it was).</summary>
     public bool GetRecipeExchangeTime(uint quality, ref uint count)
     {

@@ -60,6 +60,17 @@ public class SummonBeast : BaseGoods
                 }
                 SkillList.Add(skill);
             }
+            RefreshSkillGroups();
+        }
+    }
+
+    /// <summary>Gives each skill its row for the beast's level.</summary>
+    private void RefreshSkillGroups()
+    {
+        for (int i = 0; i < SkillList.Count; i++)
+        {
+            SkillGroupConf conf = Singleton<SummonBeastDataManager>.GetInstance().GetSkillGroupConf(SkillList[i].id, Level);
+            SkillList[i].SkillGroup = conf == null ? null : new SkillGroup(conf);
         }
     }
 
@@ -77,6 +88,7 @@ public class SummonBeast : BaseGoods
     public void LevelUp()
     {
         Level++;
+        RefreshSkillGroups();
     }
 
     /// <summary>How many times its active skill has been used today.</summary>

@@ -13,6 +13,7 @@ public class SummonBeastDataManager : Singleton<SummonBeastDataManager>
     private const string SkillPath = "Config/SummonBeastSkill";
     private const string UpgradePath = "Config/SummonBeastUpgrade";
     private const string RobChancePurchasePath = "Config/RobChancePurchase";
+    private const string SkillGroupPath = "Config/SummonBeastSkillGroup";
 
     private List<uint> mTypeList = new List<uint>();
     private Dictionary<uint, SummonBeastData> mDatas = new Dictionary<uint, SummonBeastData>();
@@ -21,6 +22,7 @@ public class SummonBeastDataManager : Singleton<SummonBeastDataManager>
     private Dictionary<uint, Dictionary<uint, SummonBeastUpgrade>> mUpgrades = new Dictionary<uint, Dictionary<uint, SummonBeastUpgrade>>();
     private Dictionary<uint, uint> mMaxLevels = new Dictionary<uint, uint>();
     private Dictionary<uint, RobChancePurchase> mRobChancePurchases = new Dictionary<uint, RobChancePurchase>();
+    private List<SkillGroupConf> mSkillGroups = new List<SkillGroupConf>();
 
     public override void Init()
     {
@@ -65,6 +67,7 @@ public class SummonBeastDataManager : Singleton<SummonBeastDataManager>
         {
             mRobChancePurchases[purchases[i].dwTimes] = purchases[i];
         }
+        mSkillGroups = ConfTable.Load<SkillGroupConf>(SkillGroupPath);
     }
 
     /// <summary>The ids of every summon beast, in table order.</summary>
@@ -192,5 +195,18 @@ public class SummonBeastDataManager : Singleton<SummonBeastDataManager>
     private uint GetFragmentNum(uint itemId)
     {
         return MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(itemId, BaseGoods.GoodsType.kSummonChip);
+    }
+
+    /// <summary>What a summon beast skill does at a beast level, or null.</summary>
+    public SkillGroupConf GetSkillGroupConf(uint skillID, uint level)
+    {
+        for (int i = 0; i < mSkillGroups.Count; i++)
+        {
+            if (mSkillGroups[i].dwSkillID == skillID && mSkillGroups[i].dwLevel == level)
+            {
+                return mSkillGroups[i];
+            }
+        }
+        return null;
     }
 }

@@ -1193,7 +1193,7 @@ public class UIAvatarShopPanel : UIBasePanel
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen(false);
 
-        if (result == CSMsgResult.IssuedSuccessfully && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_ROLE_PUR_AVAT_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_ROLE_PUR_AVAT_RES)
         {
             CSRolePurchaseAvatarRes res = msg.stBody.stCSRolePurchaseAvatarRes;
             ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, res.iResult));
@@ -1271,11 +1271,11 @@ public class UIAvatarShopPanel : UIBasePanel
                 AvatarItemData itemData = Singleton<AvatarDataManager>.GetInstance().GetAvatarItemData((AvatarPartType)j, arr[j].partID, mCharacter);
                 if (itemData != null && itemData.own)
                 {
-                    bodyArr[j] = Singleton<AvatarDataManager>.GetInstance().TransPartID2ID(arr[j].partID, (AvatarPartType)j, mCharacter);
+                    bodyArr[j] = Singleton<AvatarDataManager>.GetInstance().TransPartID2ID((uint)arr[j].partID, (AvatarPartType)j, mCharacter);
                 }
                 else
                 {
-                    bodyArr[j] = mCharacter.currentAvtInfo.Config[j].partID;
+                    bodyArr[j] = (uint)mCharacter.currentAvtInfo.Config[j].partID;
                 }
 
                 // For the cloak slot, the chosen ID is kept in orgCloakPartId. A non-wing cloak
@@ -1316,7 +1316,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
     private void ResponseTakeAvatar(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.IssuedSuccessfully && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_ROLE_MODIFY_AVAT_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_ROLE_MODIFY_AVAT_RES)
         {
             CSRoleTakeOnAvatarRes res = msg.stBody.stCSRoleTakeOnAvatarRes;
             ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, res.iResult));
@@ -1393,7 +1393,7 @@ public class UIAvatarShopPanel : UIBasePanel
 
     private void ResponseRefreshAvatarCellCnt(CSMsgResult result, CSPKG msg)
     {
-        if (result == CSMsgResult.IssuedSuccessfully && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_ROLE_REFRESH_AVATAR_CELL_CNT_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMDID_ROLE_REFRESH_AVATAR_CELL_CNT_RES)
         {
             CSRoleRefreshAvatarCellCntRes res = msg.stBody.stCSRoleRefreshAvatarCellCntRes;
             ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, res.iResult));

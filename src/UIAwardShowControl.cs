@@ -8,6 +8,12 @@ using Assets.Scripts.Common;
 
 public class UIAwardShowControl : UIBaseControl
 {
+    /// <summary>How CustomMethod is called (its args[0]): SHOW_GOODS passes two BaseGoods lists, the goods and the pets.</summary>
+    public enum Method
+    {
+        SHOW_GOODS = 1
+    }
+
     /// <summary>
     /// Rewards are dealt out in pages of this size; each click on the model frees the current page
     /// and shows the next one.

@@ -35,7 +35,7 @@ public class UIFWingItemFusionControl : UIBaseControl
     /// finds no expired upgrade.
     /// </summary>
     private bool isRetry = false;
-    private FamilyBuildBaseInfo _buildingBaseInfo = null;
+    private FamilyBuildBaseInfo _buildingBaseInfo;
 
     public UITabBar tabBar;
 

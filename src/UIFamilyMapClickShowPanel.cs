@@ -128,9 +128,9 @@ public class UIFamilyMapClickShowPanel : MonoBehaviour
         rankInfo.roleAtttrPile = CommonAttributePile.Transform(rolePile);
         if (rankInfo.roleAtttrPile != null)
         {
-            rankInfo.roleAtttrPile.AddAttr64((byte)HERO_ATTR.HERO_ATTR_ROLEID, _info.roleId);
-            rankInfo.roleAtttrPile.AddAttr((byte)HERO_ATTR.HERO_ATTR_RESID, _info.resId);
-            rankInfo.roleAtttrPile.AddAttr((byte)HERO_ATTR.HERO_ATTR_LEVEL, _info.level);
+            rankInfo.roleAtttrPile.AddAttr64((byte)RoleAttr.RA_MEMBERID, _info.roleId);
+            rankInfo.roleAtttrPile.AddAttr((byte)RoleAttr.RA_PROFESSION, (uint)_info.profession);
+            rankInfo.roleAtttrPile.AddAttr((byte)RoleAttr.RA_LEVEL, _info.level);
         }
         MonoSingleton<UIFamilyManager>.GetInstance().hallRankFriendDetailPanel.RequestRankPlayerInfoFromFamilyMap(rankInfo, onDetailEnable);
     }

@@ -177,6 +177,11 @@ public class UIHallManagerRegister: Singleton<UIHallManagerRegister>
         get { return MonoSingleton<UIHallManager>.GetInstance().monthSignInControl as UIMonthSignInControl; }
     }
 
+    public UIHallArenaControl hallArenaControl
+    {
+        get { return MonoSingleton<UIHallManager>.GetInstance().hallArenaControl; }
+    }
+
     public UIFightValueGrowControl fightValueIncreaseControl
     {
         get { return MonoSingleton<UIHallManager>.GetInstance().fightValueIncreaseControl as UIFightValueGrowControl; }
@@ -299,6 +304,34 @@ public class UIHallManager : UIManager<UIHallManager>
     private UIBaseControl mTeamInviteControl;
     private UIBaseControl mTeamActivityControl;
     private UIDiamondConsumeBuyGrabPanel mDiamondConsumeBuyGrabPanel;
+    private UILotteryControl mLotteryControl;
+    private UISoulLinkControl mSoulLinkControl;
+    private UIActorSkillNewControl mLeaderSkillControl;
+    private UILeaderInfoTabControl mLeaderInfoTabControl;
+    private UILeaderInfoCommonControl mLeaderInfoCommonControl;
+    private UILeaderEquipmentControl mLeaderEquipmentControl;
+    private UILeaderDetailControl mLeaderDetailControl;
+    private UIActorAwakeControl mActorAwakeControl;
+    private UILeaderUpgradeSuccessControl mLeaderUpgradeSuccessControl;
+    private UIActorAwakeSuccessControl mActorAwakeSuccessControl;
+    private UITeammateCollectionControl mTeammateCollectionControl;
+    private UITeammateCombineControl mTeammateCombineControl;
+    private UITeammateNewStrengthenControl mTeammateNewStrengthenControl;
+    private UITeammateNewUpgradeControl mTeammateNewUpgradeControl;
+    private UIDungeonControl mDungeonControl;
+    private UIDungeonAreaControl mDungeonAreaControl;
+    private UIDungeonAreaWelcomeControl mDungeonAreaWelcomeControl;
+    private UIDungeonMapBackControl mDungeonMapBackControl;
+    private UIHallCommonControl mHallCommonControl;
+    private UIActivityControl mActivityControl;
+    private UIWorldBossDetailControl mWorldBossDetailControl;
+    private UIArenaControl mArenaControl;
+    private UIArenaPlayerInfoControl mArenaPlayerInfoControl;
+    private UIHallArenaControl mHallArenaControl;
+    private UIBaseReplaceActorMediator mHallDeployMediator;
+    private UIBaseReplaceActorMediator mArenaDeployMediator;
+    private UIBaseReplaceActorMediator mWorldBossDeployMediator;
+    private UITrunkTaskControl mTrunkTaskControl;
 
     private ViewType mCurrentViewType = ViewType.Default;
     private ViewType mLastViewType = ViewType.Default;
@@ -929,6 +962,370 @@ public class UIHallManager : UIManager<UIHallManager>
                 RegisterControl(ref mTeamActivityControl, "UIPrefabs/Hall/UITeamActivityControl");
             }
             return mTeamActivityControl;
+        }
+    }
+
+    public UILotteryControl lotteryControl
+    {
+        get
+        {
+            if (mLotteryControl == null)
+            {
+                RegisterControl(ref mLotteryControl, "UIPrefabs/Hall/UILotteryControl");
+            }
+            return mLotteryControl;
+        }
+    }
+
+    public UISoulLinkControl SoulLinkControl
+    {
+        get
+        {
+            if (mSoulLinkControl == null)
+            {
+                RegisterControl(ref mSoulLinkControl, "UIPrefabs/Hall/UISoulLinkControl");
+            }
+            return mSoulLinkControl;
+        }
+    }
+
+    public UIActorSkillNewControl leaderSkillControl
+    {
+        get
+        {
+            if (mLeaderSkillControl == null)
+            {
+                RegisterControl(ref mLeaderSkillControl, "UIPrefabs/Hall/UIActorSkillNewControl");
+            }
+            return mLeaderSkillControl;
+        }
+    }
+
+    public UILeaderInfoTabControl leaderInfoTabControl
+    {
+        get
+        {
+            if (mLeaderInfoTabControl == null)
+            {
+                RegisterControl(ref mLeaderInfoTabControl, "UIPrefabs/Hall/UILeaderInfoTabControl");
+            }
+            return mLeaderInfoTabControl;
+        }
+    }
+
+    public UILeaderInfoCommonControl leaderInfoCommonControl
+    {
+        get
+        {
+            if (mLeaderInfoCommonControl == null)
+            {
+                RegisterControl(ref mLeaderInfoCommonControl, "UIPrefabs/Hall/UILeaderInfoCommonControl");
+            }
+            return mLeaderInfoCommonControl;
+        }
+    }
+
+    public UILeaderEquipmentControl leaderEquipmentControl
+    {
+        get
+        {
+            if (mLeaderEquipmentControl == null)
+            {
+                RegisterControl(ref mLeaderEquipmentControl, "UIPrefabs/Hall/UILeaderEquipmentControl");
+            }
+            return mLeaderEquipmentControl;
+        }
+    }
+
+    public UILeaderDetailControl leaderDetailControl
+    {
+        get
+        {
+            if (mLeaderDetailControl == null)
+            {
+                RegisterControl(ref mLeaderDetailControl, "UIPrefabs/Hall/UILeaderDetailControl");
+            }
+            return mLeaderDetailControl;
+        }
+    }
+
+    public UIActorAwakeControl actorAwakeControl
+    {
+        get
+        {
+            if (mActorAwakeControl == null)
+            {
+                RegisterControl(ref mActorAwakeControl, "UIPrefabs/Hall/UIActorAwakeControl");
+            }
+            return mActorAwakeControl;
+        }
+    }
+
+    public UILeaderUpgradeSuccessControl LeaderUpgradeSuccessControl
+    {
+        get
+        {
+            if (mLeaderUpgradeSuccessControl == null)
+            {
+                RegisterControl(ref mLeaderUpgradeSuccessControl, "UIPrefabs/Hall/UILeaderUpgradeSuccessControl");
+            }
+            return mLeaderUpgradeSuccessControl;
+        }
+    }
+
+    public UIActorAwakeSuccessControl ActorAwakeSuccessControl
+    {
+        get
+        {
+            if (mActorAwakeSuccessControl == null)
+            {
+                RegisterControl(ref mActorAwakeSuccessControl, "UIPrefabs/Hall/UIActorAwakeSuccessControl");
+            }
+            return mActorAwakeSuccessControl;
+        }
+    }
+
+    public UITeammateCollectionControl teammateCollectionControl
+    {
+        get
+        {
+            if (mTeammateCollectionControl == null)
+            {
+                RegisterControl(ref mTeammateCollectionControl, "UIPrefabs/Hall/UITeammateCollectionControl");
+            }
+            return mTeammateCollectionControl;
+        }
+    }
+
+    public UITeammateCombineControl teammateCombineControl
+    {
+        get
+        {
+            if (mTeammateCombineControl == null)
+            {
+                RegisterControl(ref mTeammateCombineControl, "UIPrefabs/Hall/UITeammateCombineControl");
+            }
+            return mTeammateCombineControl;
+        }
+    }
+
+    public UITeammateNewStrengthenControl teammateNewStrengthenControl
+    {
+        get
+        {
+            if (mTeammateNewStrengthenControl == null)
+            {
+                RegisterControl(ref mTeammateNewStrengthenControl, "UIPrefabs/Hall/UITeammateNewStrengthenControl");
+            }
+            return mTeammateNewStrengthenControl;
+        }
+    }
+
+    public UITeammateNewUpgradeControl teammateNewUpgradeControl
+    {
+        get
+        {
+            if (mTeammateNewUpgradeControl == null)
+            {
+                RegisterControl(ref mTeammateNewUpgradeControl, "UIPrefabs/Hall/UITeammateNewUpgradeControl");
+            }
+            return mTeammateNewUpgradeControl;
+        }
+    }
+
+    public UIDungeonControl dungeonControl
+    {
+        get
+        {
+            if (mDungeonControl == null)
+            {
+                RegisterControl(ref mDungeonControl, "UIPrefabs/Hall/UIDungeonControl");
+            }
+            return mDungeonControl;
+        }
+    }
+
+    public UIDungeonAreaControl dungeonAreaControl
+    {
+        get
+        {
+            if (mDungeonAreaControl == null)
+            {
+                RegisterControl(ref mDungeonAreaControl, "UIPrefabs/Hall/UIDungeonAreaControl");
+            }
+            return mDungeonAreaControl;
+        }
+    }
+
+    public UIDungeonAreaWelcomeControl dungeonAreaWelcomeControl
+    {
+        get
+        {
+            if (mDungeonAreaWelcomeControl == null)
+            {
+                RegisterControl(ref mDungeonAreaWelcomeControl, "UIPrefabs/Hall/UIDungeonAreaWelcomeControl");
+            }
+            return mDungeonAreaWelcomeControl;
+        }
+    }
+
+    public UIDungeonMapBackControl dungeonMapBackControl
+    {
+        get
+        {
+            if (mDungeonMapBackControl == null)
+            {
+                RegisterControl(ref mDungeonMapBackControl, "UIPrefabs/Hall/UIDungeonMapBackControl");
+            }
+            return mDungeonMapBackControl;
+        }
+    }
+
+    public UIHallCommonControl hallCommonControl
+    {
+        get
+        {
+            if (mHallCommonControl == null)
+            {
+                RegisterControl(ref mHallCommonControl, "UIPrefabs/Hall/UIHallCommonControl");
+            }
+            return mHallCommonControl;
+        }
+    }
+
+    public UIActivityControl activityControl
+    {
+        get
+        {
+            if (mActivityControl == null)
+            {
+                RegisterControl(ref mActivityControl, "UIPrefabs/Hall/UIActivityControl");
+            }
+            return mActivityControl;
+        }
+    }
+
+    public UIWorldBossDetailControl worldBossDetailControl
+    {
+        get
+        {
+            if (mWorldBossDetailControl == null)
+            {
+                RegisterControl(ref mWorldBossDetailControl, "UIPrefabs/Hall/UIWorldBossDetailControl");
+            }
+            return mWorldBossDetailControl;
+        }
+    }
+
+    public UIArenaControl arenaControl
+    {
+        get
+        {
+            if (mArenaControl == null)
+            {
+                RegisterControl(ref mArenaControl, "UIPrefabs/Hall/UIArenaControl");
+            }
+            return mArenaControl;
+        }
+    }
+
+    public UIArenaPlayerInfoControl arenaPlayerInfoControl
+    {
+        get
+        {
+            if (mArenaPlayerInfoControl == null)
+            {
+                RegisterControl(ref mArenaPlayerInfoControl, "UIPrefabs/Hall/UIArenaPlayerInfoControl");
+            }
+            return mArenaPlayerInfoControl;
+        }
+    }
+
+    public UIHallArenaControl hallArenaControl
+    {
+        get
+        {
+            if (mHallArenaControl == null)
+            {
+                RegisterControl(ref mHallArenaControl, "UIPrefabs/Hall/UIHallArenaControl");
+            }
+            return mHallArenaControl;
+        }
+    }
+
+    /// <summary>One of the three deploy screens (each its own copy of UIBaseReplaceActorMediator).</summary>
+    public UIBaseReplaceActorMediator hallDeployMediator
+    {
+        get
+        {
+            if (mHallDeployMediator == null)
+            {
+                RegisterControl(ref mHallDeployMediator, "UIPrefabs/Hall/UIBaseReplaceActorMediator");
+            }
+            return mHallDeployMediator;
+        }
+    }
+
+    /// <summary>One of the three deploy screens (each its own copy of UIBaseReplaceActorMediator).</summary>
+    public UIBaseReplaceActorMediator arenaDeployMediator
+    {
+        get
+        {
+            if (mArenaDeployMediator == null)
+            {
+                RegisterControl(ref mArenaDeployMediator, "UIPrefabs/Hall/UIBaseReplaceActorMediator");
+            }
+            return mArenaDeployMediator;
+        }
+    }
+
+    /// <summary>One of the three deploy screens (each its own copy of UIBaseReplaceActorMediator).</summary>
+    public UIBaseReplaceActorMediator worldBossDeployMediator
+    {
+        get
+        {
+            if (mWorldBossDeployMediator == null)
+            {
+                RegisterControl(ref mWorldBossDeployMediator, "UIPrefabs/Hall/UIBaseReplaceActorMediator");
+            }
+            return mWorldBossDeployMediator;
+        }
+    }
+
+    /// <summary>The daily sign-in panel, part of the activity screen.</summary>
+    public UIActivitySignInPanel activitySignInPanel
+    {
+        get { return activityControl != null ? activityControl.signInPanel : null; }
+    }
+
+    /// <summary>The trunk task tracker; null until RegisterTrunkTaskControl has loaded it.</summary>
+    public UITrunkTaskControl trunkTaskControl
+    {
+        get { return mTrunkTaskControl; }
+    }
+
+    /// <summary>Loads the trunk task tracker (once) and shows it.</summary>
+    public void RegisterTrunkTaskControl()
+    {
+        if (mTrunkTaskControl == null)
+        {
+            RegisterControl(ref mTrunkTaskControl, "UIPrefabs/Hall/UITrunkTaskControl");
+        }
+        SwitchControl(mTrunkTaskControl, true);
+    }
+
+    /// <summary>Hides the trunk task tracker; with destroy it is also dropped (loaded again next time).</summary>
+    public void UnRegisterTrunkTaskControl(bool destroy)
+    {
+        if (mTrunkTaskControl == null)
+        {
+            return;
+        }
+        SwitchControl(mTrunkTaskControl, false);
+        if (destroy)
+        {
+            UnRegisterControl(mTrunkTaskControl);
+            mTrunkTaskControl = null;
         }
     }
 

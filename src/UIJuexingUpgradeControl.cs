@@ -772,7 +772,7 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 
 	private void ResponseHideAvt(CSMsgResult result, PkgCS.CSPKG msg)
 	{
-		if (result == CSMsgResult.SUCCEED && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.showAvatarRes)
+		if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)PkgCS.CSCMDID.showAvatarRes)
 		{
 			PkgCS.CSRoleShowAvatarRes res = msg.stBody.stCSRoleShowAvatarRes;
 			ssLogger.Log(string.Format("cmd is {0}, result is {1}" , msg.stHead.dwCmd , res.iResult));

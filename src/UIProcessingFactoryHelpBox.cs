@@ -1,4 +1,5 @@
 using PkgData;
+using PkgCS;
 using UnityEngine;
 using Assets.Scripts.Common;
 

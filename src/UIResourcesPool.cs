@@ -154,6 +154,12 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
         return LoadIcon(mItemTextures, "UITexture/Item/", iconName);
     }
 
+    /// <summary>The icon of an item by its numeric icon id (the name is the number).</summary>
+    public Texture GetItemTexture(uint iconID)
+    {
+        return GetItemTexture(iconID.ToString());
+    }
+
     /// <summary>A shared picture of the screens (e.g. a reward box) by name: Resources/UITexture/Common/&lt;name&gt;.</summary>
     public Texture GetCommonTexture(string textureName)
     {
@@ -164,6 +170,12 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
     public Texture GetCutSceneHeadTexture(uint iconID)
     {
         return Resources.Load("UITexture/CutSceneHead/" + iconID) as Texture;
+    }
+
+    /// <summary>A character's dialogue head by its icon name (Character.icon): Resources/UITexture/CutSceneHead/&lt;name&gt;.</summary>
+    public Texture GetCutSceneHeadTexture(string iconName)
+    {
+        return Resources.Load("UITexture/CutSceneHead/" + iconName) as Texture;
     }
 
     private const string AvatorIconPath = "Icon/Avatar/";

@@ -109,7 +109,7 @@ public class UISummonBeastGrabStart : UIBaseControl
             if (null != leaderCharacter)
             {
                 string characterName = leaderCharacter.name;
-                leftIconTween.GetComponent<UITexture>().mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture((uint)leaderCharacter.icon);
+                leftIconTween.GetComponent<UITexture>().mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture(leaderCharacter.icon);
                 leftNameLabel.text = characterName;
             }
 
@@ -118,7 +118,7 @@ public class UISummonBeastGrabStart : UIBaseControl
                 Character character = MonoSingleton<CharacterManager>.GetInstance().CreateCharacter(characterResId, 1, 0, 1, null,1,0);
                 if (null != character)
                 {
-                    rightIconTween.GetComponent<UITexture>().mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture((uint)character.icon);
+                    rightIconTween.GetComponent<UITexture>().mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture(character.icon);
                 }
             }
             else
@@ -126,7 +126,7 @@ public class UISummonBeastGrabStart : UIBaseControl
                 Character character = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
                 if (null != character)
                 {
-                    rightIconTween.GetComponent<UITexture>().mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture((uint)character.icon);
+                    rightIconTween.GetComponent<UITexture>().mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture(character.icon);
                 }
             }
             if (MonoSingleton<SummonBeastManager>.GetInstance().grabRoleName != null)

@@ -113,7 +113,7 @@ public class UISummonBeastStrengthenInfo : UISummonBeastBaseInfo
     private void ResponseSummonBeastFollow(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-        if (result == CSMsgResult.CSNET_ERROR_SUCCESS && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMD_SUMMON_BEAST_EQUIP_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMD_SUMMON_BEAST_EQUIP_RES)
         {
             CSSummonBeastEquipRes tmp = msg.stBody.stCSSummonBeastEquipRes;
             if(tmp != null && tmp.iResult == (int)ErrorCode.ERR_SUCCESS)
@@ -421,7 +421,7 @@ public class UISummonBeastStrengthenInfo : UISummonBeastBaseInfo
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
 
-        if (result == CSMsgResult.CSNET_ERROR_SUCCESS && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMD_SUMMON_BEAST_MIX_RES)
+        if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CSCMD_SUMMON_BEAST_MIX_RES)
         {
             CSSummonBeastMixRes tmp = msg.stBody.stCSSummonBeastMixRes;
             if (tmp == null)

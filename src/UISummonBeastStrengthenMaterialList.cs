@@ -1,4 +1,5 @@
 using Assets.Scripts.Common;
+using PkgData;
 using UnityEngine;
 /// <summary>
 /// Fills the upgrade material slots with the fragments needed for the beast's next level, or for

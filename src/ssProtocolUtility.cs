@@ -127,6 +127,12 @@ public static class ssProtocolUtility
             case CSCMDID.CSID_MATRIX_UPGRADE_POS_REQ:
                 msg.stBody.stCSMatrixUpgradePosReq = new CSMatrixUpgradePosReq();
                 break;
+            case CSCMDID.CSID_MATRIX_SWITCH_TYPE_REQ:
+                msg.stBody.stCSMatrixSwitchTypeReq = new CSMatrixSwitchTypeReq();
+                break;
+            case CSCMDID.CSID_MATRIX_UNLOCK_REQ:
+                msg.stBody.stCSMatrixUnlockReq = new CSMatrixUnlockReq();
+                break;
             case CSCMDID.CSCMD_JUEXING_REQ:
                 msg.stBody.stCSJuexingReq = new CSJuexingReq();
                 break;
@@ -299,6 +305,22 @@ public static class ssProtocolUtility
             case CSCMDID.CS_CMD_CS_MONTHCARD_GETPRESENT_REQ:
                 msg.stBody.stCSMonthCardGetPresentReq = new CSMonthCardGetPresentReq();
                 break;
+            case CSCMDID.CSCMDID_ROLE_PUR_AVAT_REQ:
+                msg.stBody.stCSRolePurchaseAvatarReq = new CSRolePurchaseAvatarReq();
+                break;
+            case CSCMDID.CSCMDID_ROLE_MODIFY_AVAT_REQ:
+            case CSCMDID.CMD_CS_REQUEST_CHARACTER_TAKEONAVATAR:
+                msg.stBody.stCSRoleTakeOnAvatarReq = new CSRoleTakeOnAvatarReq();
+                break;
+            case CSCMDID.CSCMDID_ROLE_REFRESH_AVATAR_CELL_CNT_REQ:
+                msg.stBody.stCSRoleRefreshAvatarCellCntReq = new CSRoleRefreshAvatarCellCntReq();
+                break;
+            case CSCMDID.CSCMDID_INFORM_GET_INFORMED_REQ:
+                msg.stBody.stCSReportGetInformedReq = new CSReportGetInformedReq();
+                break;
+            case CSCMDID.CMD_ROLE_SHOWAVATAR:
+                msg.stBody.stCSRoleShowAvatarReq = new CSRoleShowAvatarReq();
+                break;
             case CSCMDID.CS_ITEM_CFG_REQ:
                 msg.stBody.stCSItemCfgReq = new CSItemCfgReq();
                 break;
@@ -334,6 +356,18 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CS_CMD_WINGS_DISP_REQ:
                 msg.stBody.stCSWingsDispReq = new CSWingsDispReq();
+                break;
+            case CSCMDID.STOREINFOREQ:
+                msg.stBody.stCSFamilyStoreInfoReq = new CSFamilyStoreInfoReq();
+                break;
+            case CSCMDID.LISTSTOREITEMREQ:
+                msg.stBody.stCSFamilyStoreListReq = new CSFamilyStoreListReq();
+                break;
+            case CSCMDID.DISTRIBUTESTORERECORDREQ:
+                msg.stBody.stCSDistributeStoreItemRecordReq = new CSDistributeStoreItemRecordReq();
+                break;
+            case CSCMDID.DISTRIBUTESTOREITEMREQ:
+                msg.stBody.stCSDistributeStoreItemReq = new CSDistributeStoreItemReq();
                 break;
             case CSCMDID.CS_CMD_FAMILY_EXCHANGE_INFO_REQ:
                 msg.stBody.stCSExchangeInfoReq = new CSExchangeInfoReq();
@@ -373,6 +407,27 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CS_CMD_UPDATEPOS_REQ:
                 msg.stBody.stCSUpdatePosReq = new CSUpdatePosReq();
+                break;
+            case CSCMDID.kCSGetRobSummonBeastChipPlayerListReq:
+                msg.stBody.stCSGetRobSummonBeastChipPlayerListReq = new CSGetRobSummonBeastChipPlayerListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_CREATED_LIST_REQ:
+                msg.stBody.stCSFamilyCreatedListReq = new CSFamilyCreatedListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_CREATING_LIST_REQ:
+                msg.stBody.stCSFamilyCreatingListReq = new CSFamilyCreatingListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_FRIEND_LIST_REQ:
+                msg.stBody.stCSFamilyFriendListReq = new CSFamilyFriendListReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_CREATE_REQ:
+                msg.stBody.stCSFamilyCreateReq = new CSFamilyCreateReq();
+                break;
+            case CSCMDID.CS_CMD_UPGRADE_FAMILY_BUILD_REQ:
+                msg.stBody.stCSUpgradeFamilyBuildReq = new CSUpgradeFamilyBuildReq();
+                break;
+            case CSCMDID.CS_CMD_GET_FAMILY_BUILD_BASE_INFO_REQ:
+                msg.stBody.stCSGetFamilyBuildBaseInfoReq = new CSGetFamilyBuildBaseInfoReq();
                 break;
             case CSCMDID.CSCMD_TEAM_ACTIVITY_LIST_REQ:
                 msg.stBody.stCSTeamActivityListReq = new CSTeamActivityListReq();

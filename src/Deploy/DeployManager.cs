@@ -74,6 +74,17 @@ namespace Deploy
             return -1;
         }
 
+        /// <summary>Makes the formation at index the current one; false (and no change) when there is none there.</summary>
+        public bool SetCurrentMatrixIndex(int index)
+        {
+            if (index < 0 || index >= mDeploys.Count || mDeploys[index] == null)
+            {
+                return false;
+            }
+            mCurrentIndex = index;
+            return true;
+        }
+
         /// <summary>
         /// Readies the logged-in role's formations (a first, default one when it has none yet) and
         /// goes into the hall.

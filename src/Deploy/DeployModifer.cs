@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using Assets.Scripts.Common;
 using PkgCS;
 using PkgData;
@@ -46,6 +48,16 @@ namespace Deploy
         /// <summary>The places of the formation's positions in the scene; a position's model is its first child.</summary>
         public Transform[] mPosTran = new Transform[0];
 
+        /// <summary>The number of positions of a formation.</summary>
+        public const int PosCount = 5;
+
+        /// <summary>Told when a position is picked for change (show false) or shown plainly again (show true).</summary>
+        public OnShowPosPosFunc mOnShowPosFunc;
+
+        /// <summary>The picked position (-1: none) and the picked role from outside the formation (0: none).</summary>
+        private int mCurSelPos = -1;
+        private ulong mSelOffRoleID;
+
         /// <summary>The position of a role in the current formation, or -1.</summary>
         public int GetActorPosition(ulong code)
         {
@@ -72,6 +84,13 @@ namespace Deploy
             return mPosTran[pos].GetChild(0).gameObject;
         }
 
+        /// <summary>The look of the leader's model in the formation scene, or null when it is not shown.</summary>
+        public Avatar GetLeaderAvatar()
+        {
+            GameObject leader = GetLeader();
+            return leader == null ? null : leader.GetComponentInChildren<Avatar>();
+        }
+
         /// <summary>
         /// Takes the role off a position of the current formation and tells the views; the leader
         /// stays.
@@ -86,16 +105,147 @@ namespace Deploy
             }
             deploy.SetRoleID(pos, 0uL);
             NotifyPosPropChange(pos);
+            NotifyOffDeployRoleChange();
         }
 
-        /// <summary>Takes a role off the current formation (see OnDelRole); a role not in it is left alone.</summary>
+        /// <summary>
+        /// Takes a role of the current formation off it (see OnDelRole); a role outside it becomes
+        /// the picked role (tapping it again unpicks it), and the views are told.
+        /// </summary>
         public void OnClickOffDeployRole(ulong roleID)
         {
             int pos = GetActorPosition(roleID);
             if (pos >= 0)
             {
                 OnDelRole((uint)pos);
+                return;
             }
+            mSelOffRoleID = (mSelOffRoleID == roleID) ? 0uL : roleID;
+            NotifyDeploySelChange(mCurSelPos, -1, mSelOffRoleID);
+        }
+
+        /// <summary>Takes the role at the picked position off the formation (see OnDelRole) and clears the pick.</summary>
+        public void OnDelSelectRole()
+        {
+            if (mCurSelPos < 0)
+            {
+                return;
+            }
+            uint pos = (uint)mCurSelPos;
+            ClearSelection();
+            OnDelRole(pos);
+        }
+
+        /// <summary>Clears the picks, shows every position plainly and tells the views.</summary>
+        private void ClearSelection()
+        {
+            if (mCurSelPos >= 0 && mOnShowPosFunc != null)
+            {
+                mOnShowPosFunc((uint)mCurSelPos, true);
+            }
+            mCurSelPos = -1;
+            mSelOffRoleID = 0uL;
+            NotifyDeploySelChange(-1, -1, 0uL);
+        }
+
+        /// <summary>Clears the picks and shows every position's model at its own size again.</summary>
+        public void ResetScale()
+        {
+            ClearSelection();
+            for (int i = 0; i < mPosTran.Length; i++)
+            {
+                if (mPosTran[i] != null && mPosTran[i].childCount > 0)
+                {
+                    mPosTran[i].GetChild(0).localScale = Vector3.one;
+                }
+            }
+        }
+
+        /// <summary>The teammates standing at no position of the current formation, in the character list's order.</summary>
+        public List<ulong> GetOffDeployRoleIDList()
+        {
+            List<ulong> list = new List<ulong>();
+            ListView<Character> all = MonoSingleton<CharacterManager>.GetInstance().GetAllCharacter();
+            for (int i = 0; i < all.Count; i++)
+            {
+                if (all[i] != null && GetActorPosition(all[i].code) < 0)
+                {
+                    list.Add(all[i].code);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>Makes the formation at index the current one (see DeployManager) and tells the views.</summary>
+        public void ChangeCurrentDeploy(int index)
+        {
+            if (!MonoSingleton<DeployManager>.GetInstance().SetCurrentMatrixIndex(index))
+            {
+                return;
+            }
+            ClearSelection();
+            ChangeDeployType();
+            RefreshPosProperty();
+            NotifyOffDeployRoleChange();
+        }
+
+        /// <summary>Tells the views that the current formation's type (already set) has changed.</summary>
+        public void ChangeDeployType()
+        {
+            Deploy deploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
+            if (deploy == null)
+            {
+                return;
+            }
+            if (OnCurDeployTypeChagne != null)
+            {
+                OnCurDeployTypeChagne(deploy.mDeployType);
+            }
+            NotifyChangeComplete();
+        }
+
+        /// <summary>Tells the views to redraw every position's properties.</summary>
+        public void RefreshPosProperty()
+        {
+            for (uint pos = 0; pos < PosCount; pos++)
+            {
+                NotifyPosPropChange(pos);
+            }
+        }
+
+        /// <summary>
+        /// Builds the model of a role of the current formation again at its position (after its
+        /// look changed), replacing the old one, and tells the views.
+        /// </summary>
+        public IEnumerator RefreshModalCoroutine(ulong code)
+        {
+            int pos = GetActorPosition(code);
+            Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(code, false);
+            if (pos < 0 || pos >= mPosTran.Length || mPosTran[pos] == null || character == null)
+            {
+                yield break;
+            }
+            while (mPosTran[pos].childCount > 0)
+            {
+                Transform old = mPosTran[pos].GetChild(0);
+                old.parent = null;
+                Object.Destroy(old.gameObject);
+            }
+            yield return null;
+            MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(character, mPosTran[pos], character.Quality, "Idle",
+                Vector3.zero, Vector3.zero, 1f, -1, true, true, true, null, true, true, null, true);
+            NotifyPosPropChange((uint)pos);
+        }
+
+        /// <summary>The win action of the model of a character table row (see ActorResRef), or empty for an unknown row.</summary>
+        public string GetWinAnimationPath(uint characterID)
+        {
+            CharacterData data = Singleton<CharacterDataManager>.GetInstance().GetCharacterData(characterID);
+            if (data == null)
+            {
+                return string.Empty;
+            }
+            return ActorResRef.GetActionFolder(data) + "/Win";
         }
 
         /// <summary>The upgrade that takes a position of the current formation to its next level, or null.</summary>

@@ -62,6 +62,8 @@ namespace PkgCS
         CSCMD_USE_ADDTIMES_ITEM_REQ = 1046,
         CSID_MATRIX_SWITCH_TYPE_REQ = 1047,
         CSID_MATRIX_UNLOCK_REQ = 1048,
+        CSID_MATRIX_SWITCH_TYPE_RES = 905,
+        CSID_MATRIX_UNLOCK_RES = 792,
         CS_CMD_BUY_DIAMOND_REQ = 1049,
         CS_CMD_BUY_DIAMOND_RES = 1050,
         CS_CMD_BUY_ITEM_BY_DIAMOND_REQ = 1051,
@@ -328,6 +330,19 @@ namespace PkgCS
         // Team activities (TeamActivityMgr): the activities' times, and invitations into a team.
         CSCMD_TEAM_ACTIVITY_LIST_REQ = 9964,
         CSCMD_TEAM_ACTIVITY_LIST_RES = 9965,
-        CSCMD_TEAM_INVITE_NTF = 9966
+        CSCMD_TEAM_INVITE_NTF = 9966,
+        // The players a summon beast fragment may be raided from (SummonBeastManager.GetGrabPalyerList)
+        kCSGetRobSummonBeastChipPlayerListReq = 9967,
+        kCSGetRobSummonBeastChipPlayerListRes = 9968,
+        // The guild list's tabs (FamilyManager.RequestCreatedFamilyList / RequestCreatingFamilyList)
+        CS_CMD_FAMILY_CREATED_LIST_REQ = 9969,
+        CS_CMD_FAMILY_CREATED_LIST_RES = 9970,
+        CS_CMD_FAMILY_CREATING_LIST_REQ = 9971,
+        CS_CMD_FAMILY_CREATING_LIST_RES = 9972,
+        // Founding a guild (FamilyManager.RequestAllFriendList / CreateFamily)
+        CS_CMD_FAMILY_FRIEND_LIST_REQ = 9973,
+        CS_CMD_FAMILY_FRIEND_LIST_RES = 9974,
+        CS_CMD_FAMILY_CREATE_REQ = 9975,
+        CS_CMD_FAMILY_CREATE_RES = 9976
     }
 }

@@ -243,6 +243,10 @@ namespace PkgCS
         // Formation position upgrade
         public CSMatrixUpgradePosReq stCSMatrixUpgradePosReq;
         public CSMatrixUpgradePosRes stCSMatrixUpgradePosRes;
+        public CSMatrixSwitchTypeReq stCSMatrixSwitchTypeReq;
+        public CSMatrixSwitchTypeRes stCSMatrixSwitchTypeRes;
+        public CSMatrixUnlockReq stCSMatrixUnlockReq;
+        public CSMatrixUnlockRes stCSMatrixUnlockRes;
 
         // Login-time state (LoginInit.cs)
         public CSItemCfgReq stCSItemCfgReq;
@@ -271,6 +275,14 @@ namespace PkgCS
         public CSWingsBuyItemRsp stCSWingsBuyItemRsp;
         public CSWingsDispReq stCSWingsDispReq;
         public CSWingsDispRsp stCSWingsDispRsp;
+        public CSFamilyStoreInfoReq stCSFamilyStoreInfoReq;
+        public CSFamilyStoreInfoRes stCSFamilyStoreInfoRes;
+        public CSFamilyStoreListReq stCSFamilyStoreListReq;
+        public CSFamilyStoreListRes stCSFamilyStoreListRes;
+        public CSDistributeStoreItemRecordReq stCSDistributeStoreItemRecordReq;
+        public CSDistributeStoreItemRecordRes stCSDistributeStoreItemRecordRes;
+        public CSDistributeStoreItemReq stCSDistributeStoreItemReq;
+        public CSDistributeStoreItemRes stCSDistributeStoreItemRes;
         public CSExchangeInfoReq stCSExchangeInfoReq;
         public CSExchangeInfoRsp stCSExchangeInfoRsp;
         public CSExchangeItemReq stCSExchangeItemReq;
@@ -328,5 +340,37 @@ namespace PkgCS
         public CSTeamActivityListReq stCSTeamActivityListReq;
         public CSTeamActivityListRes stCSTeamActivityListRes;
         public CSTeamInviteNtf stCSTeamInviteNtf;
+        public CSGetRobSummonBeastChipPlayerListReq stCSGetRobSummonBeastChipPlayerListReq;
+        public CSGetRobSummonBeastChipPlayerListRes stCSGetRobSummonBeastChipPlayerListRes;
+
+        // The guild list's tabs (FamilyListQuery.cs)
+        public CSFamilyCreatedListReq stCSFamilyCreatedListReq;
+        public CSFamilyCreatedListRes stCSFamilyCreatedListRes;
+        public CSFamilyCreatingListReq stCSFamilyCreatingListReq;
+        public CSFamilyCreatingListRes stCSFamilyCreatingListRes;
+        public CSFamilyFriendListReq stCSFamilyFriendListReq;
+        public CSFamilyFriendListRes stCSFamilyFriendListRes;
+        public CSFamilyCreateReq stCSFamilyCreateReq;
+        public CSFamilyCreateRes stCSFamilyCreateRes;
+        public CSGetDiamondRes stCSGetDiamondRes;
+
+        // Guild buildings and attributes (FamilyBuildQuery.cs)
+        public CSUpgradeFamilyBuildReq stCSUpgradeFamilyBuildReq;
+        public CSUpgradeFamilyBuildRes stCSUpgradeFamilyBuildRes;
+        public CSFamilyBuildBaseNtf stCSFamilyBuildBaseNtf;
+        public CSGetFamilyBuildBaseInfoReq stCSGetFamilyBuildBaseInfoReq;
+        public CSGetFamilyBuildBaseInfoRes stCSGetFamilyBuildBaseInfoRes;
+        public CSFamilyAttrNtf stCSFamilyAttrNtf;
+
+        // Avatar shop (AvatarShop.cs)
+        public CSRolePurchaseAvatarReq stCSRolePurchaseAvatarReq;
+        public CSRolePurchaseAvatarRes stCSRolePurchaseAvatarRes;
+        public CSRoleTakeOnAvatarReq stCSRoleTakeOnAvatarReq;
+        public CSRoleTakeOnAvatarRes stCSRoleTakeOnAvatarRes;
+        public CSRoleRefreshAvatarCellCntReq stCSRoleRefreshAvatarCellCntReq;
+        public CSRoleRefreshAvatarCellCntRes stCSRoleRefreshAvatarCellCntRes;
+        public CSReportGetInformedReq stCSReportGetInformedReq;
+        public CSRoleShowAvatarReq stCSRoleShowAvatarReq;
+        public CSRoleShowAvatarRes stCSRoleShowAvatarRes;
     }
 }

@@ -14,6 +14,8 @@ namespace PkgCS
         public uint dwMinTargetCount;
         public uint dwSenderMinLevel;
         public uint dwSenderMinJoinSec;
+        /// <summary>Contribution the sender gains for each packet sent.</summary>
+        public uint dwAddContribution;
     }
 
     /// <summary>One kind of goods in a red packet.</summary>

@@ -74,4 +74,17 @@ namespace PkgCS
         public int iExtraParam1;
         public DistributeStoreItemRecord stDistributeStoreItemRecord;
     }
+
+    /// <summary>Why the guild store refused to give an item out (a DISTRIBUTESTORERES iResult).</summary>
+    public enum emALLIANCE_CODE
+    {
+        /// <summary>The member joined the guild too recently.</summary>
+        emALLIANCE_CODE_JOIN_TIME_SHORT = 1,
+        /// <summary>The member's contribution is below what receiving needs.</summary>
+        emALLIANCE_CODE_CONTRIBUTION_PERSON_NOT_ENOUGH = 2,
+        /// <summary>Today's limit is reached (iExtraParam1: the limit).</summary>
+        emALLIANCE_CODE_DAILY_LIMIT = 3,
+        /// <summary>The store is under maintenance (being upgraded).</summary>
+        emALLIANCE_CODE_MAINTAIN = 4,
+    }
 }

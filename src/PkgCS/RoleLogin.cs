@@ -58,6 +58,8 @@ namespace PkgCS
     /// <summary>The role's attributes, one entry a character (the leader and its teammates).</summary>
     public class RoleAttrPile
     {
+        /// <summary>How many entries of astInfo are filled.</summary>
+        public uint dwNum;
         public RoleAttrInfo[] astInfo = new RoleAttrInfo[0];
     }
 

@@ -38,4 +38,19 @@ namespace PkgCS
         public uint dwStar;
         public uint dwAwakeLv;
     }
+
+    /// <summary>Asks for the players that may be raided for a fragment (chNewBieFlag 1: the tutorial's).</summary>
+    public class CSGetRobSummonBeastChipPlayerListReq
+    {
+        public uint dwSummonChipItemID;
+        public sbyte chNewBieFlag;
+    }
+
+    /// <summary>The reply to CSGetRobSummonBeastChipPlayerListReq (0 is success).</summary>
+    public class CSGetRobSummonBeastChipPlayerListRes
+    {
+        public int iResult;
+        public sbyte chNewBieFlag;
+        public RobSummonBeastChipPlayerList stPlayerList = new RobSummonBeastChipPlayerList();
+    }
 }

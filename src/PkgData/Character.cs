@@ -59,6 +59,8 @@ namespace PkgData
         /// <summary>UTF-8.</summary>
         public byte[] szCreateModelName;
         public RoleProfessionPhase[] astPhases = new RoleProfessionPhase[0];
+        /// <summary>The look of the profession once awakened (its clothes: wClothID).</summary>
+        public RoleProfessionPhase stJuexing = new RoleProfessionPhase();
         /// <summary>The ratings shown on the create screen, 0-100.</summary>
         public byte bAttack;
         public byte bMagic;

@@ -48,4 +48,27 @@ namespace PkgData
         public uint dwContributionCost;
         public uint dwMoneyCost;
     }
+
+    /// <summary>
+    /// The bonuses a character has at an awakening level (Resources/Config/JuexingBuff): by its
+    /// character table ID (the form it was made with) and bRoleType (a Character.RoleType: 0 a
+    /// teammate, 1 the leader).
+    /// </summary>
+    public class JuexingBuff
+    {
+        public uint dwCharacterID;
+        public uint dwLevel;
+        public byte bRoleType;
+        public JuexingEffect[] astJuexingBuffList = new JuexingEffect[0];
+    }
+
+    /// <summary>
+    /// One awakening bonus: a fight property (dwType, a BattleEnum.FightProType) raised by iVal
+    /// (ten-thousandths for percentage properties).
+    /// </summary>
+    public class JuexingEffect
+    {
+        public uint dwType;
+        public int iVal;
+    }
 }

@@ -3,8 +3,26 @@
 using System;
 using UnityEngine;
 
-public static class WgPlatform
+public class WgPlatform
 {
+    /// <summary>The platform as an object, for the callers that reach it through Instance.</summary>
+    public static readonly WgPlatform Instance = new WgPlatform();
+
+    /// <summary>The result of the last sign-in (its open id), or null when no account is signed in.</summary>
+    public WgAuthRet AuthRet
+    {
+        get
+        {
+            if (OpenId == null)
+            {
+                return null;
+            }
+            WgAuthRet ret = new WgAuthRet();
+            ret.OpenID = OpenId;
+            return ret;
+        }
+    }
+
     private const string GuestKey = "MSDK_GUEST_OPENID";
 
     public static bool isReadyLogin;
@@ -33,4 +51,10 @@ public static class WgPlatform
     {
         OpenId = null;
     }
+}
+
+/// <summary>What a sign-in gives back: the open id of the account.</summary>
+public class WgAuthRet
+{
+    public string OpenID;
 }

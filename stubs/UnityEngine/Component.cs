@@ -53,6 +53,12 @@ namespace UnityEngine
             get { return GetComponent<Camera>(); }
         }
 
+        /// <summary>The Animation on the same object, or null.</summary>
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
         internal object MemberwiseCloneInternal()
         {
             return MemberwiseClone();

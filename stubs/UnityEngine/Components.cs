@@ -24,6 +24,12 @@ namespace UnityEngine
         /// <summary>The part of the screen, in pixels, this camera draws to.</summary>
         public Rect pixelRect = new Rect(0f, 0f, 1280f, 720f);
 
+        /// <summary>The width in pixels of the part of the screen it draws to.</summary>
+        public int pixelWidth
+        {
+            get { return (int)pixelRect.width; }
+        }
+
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
@@ -90,5 +96,7 @@ namespace UnityEngine
         public Material sharedMaterial;
         public Material[] materials = new Material[0];
         public Material[] sharedMaterials = new Material[0];
+        /// <summary>The order it is drawn in among renderers of its layer (higher: later, on top).</summary>
+        public int sortingOrder;
     }
 }
