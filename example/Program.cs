@@ -19,6 +19,7 @@ public static class Program
         string replies = args.Length > 0 ? Path.GetFullPath(args[0]) : Path.Combine(AppContext.BaseDirectory, "replies");
         GameServer.Server.RepliesFolder = replies;
         TDir.TdirService.folder = replies;
+        Apollo.ApolloUpdate.folder = replies;
         WWW.webRoot = Path.Combine(replies, "web");
 
         Engine.LoadScene("Boot", false);

@@ -50,6 +50,45 @@ public class ArenaMgrBase
     /// current one, and is skipped once while isIgnoreNextRefresh is set. lockScreen locks the
     /// screen until the answer.
     /// </summary>
+    /// <summary>The role a friendly duel is asked for, as the duel shows it.</summary>
+    public SocialPlayerInfo qieCuoTarget;
+
+    /// <summary>
+    /// Asks the server for a friendly duel with another role; when it agrees, the duel is fought in
+    /// the dungeon it names.
+    /// </summary>
+    public void StartQieCuo(string openID, ulong roleID, string name, ushort resID, string iconUrl, uint faceFrameID, uint level)
+    {
+        qieCuoTarget = new SocialPlayerInfo();
+        qieCuoTarget.gameName = name;
+        qieCuoTarget.portrait = iconUrl;
+        qieCuoTarget.frameIconID = faceFrameID;
+        qieCuoTarget.resId = resID;
+        qieCuoTarget.roleLevel = level;
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_ARENA_QIECUO_REQ);
+        msg.stBody.stCSArenaQieCuoReq.szOpenID = StringHelper.StringToUTF8Bytes(openID);
+        msg.stBody.stCSArenaQieCuoReq.ullRoleID = roleID;
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnQieCuoRes);
+    }
+
+    private void OnQieCuoRes(CSMsgResult result, CSPKG msg)
+    {
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+        if (result != CSMsgResult.Success || msg == null || msg.stBody.stCSArenaQieCuoRes == null)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("DungeonDeny"), null);
+            return;
+        }
+        CSArenaQieCuoRes res = msg.stBody.stCSArenaQieCuoRes;
+        if (res.iResult != 0)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("CommErrCode_" + res.iResult), null);
+            return;
+        }
+        MonoSingleton<DungeonMgr>.GetInstance().EnterDungeon(res.wDungeonID, DungeonEnterType.NORMAL);
+    }
+
     public void RequestChallengeArenaPlayerInfo(bool refresh, bool lockScreen)
     {
         if (refresh && isIgnoreNextRefresh)

@@ -16,6 +16,10 @@ public class Avatar : MonoBehaviour
     private AvatarPartInfo[] mConfig = GenerateInitConfig();
 
     /// <summary>The Resources path of the model this look is on (AvatarMgr keeps its assets by it).</summary>
+    /// <summary>The model's weapons, hidden while it dances.</summary>
+    public GameObject leftWeapon;
+    public GameObject rightWeapon;
+
     public string assetPath;
 
     /// <summary>The profession phase and the awakened state the model is shown in (see UpdateAvt).</summary>

@@ -191,7 +191,7 @@ public class BaseDance : MonoBehaviour
         {
             SetDancing(false);
         }
-        else if (danceFlag == EDanceFlag.begin)
+        else if (danceFlag == EDanceFlag.start)
         {
             SetDancing(true);
         }

@@ -49,6 +49,54 @@ public class BundleMgr : MonoSingleton<BundleMgr>
     }
 
     /// <summary>
+    /// Loads the bundle at once (the shipped assets need no waiting, whatever loadType asks) and
+    /// calls onLoaded with its path.
+    /// </summary>
+    public void LoadBundle(EBundleType type, string bundleName, ELoadBundleType loadType, LoadBundleDelegate onLoaded, LoadBundleDelegate onFailed)
+    {
+        string path = GenerateBundleFullPath(type, bundleName);
+        mLoadingBundles.Remove(path);
+        mLoadedBundles.Add(path);
+        if (onLoaded != null)
+        {
+            onLoaded(path);
+        }
+    }
+
+    /// <summary>The kinds whose one bundle is shared by the whole game and kept from launch on.</summary>
+    private static readonly EBundleType[] SharedBundleTypes = new EBundleType[]
+    {
+        EBundleType.EBT_COMMON_DYNAMIC,
+        EBundleType.EBT_VIEW_SKILL_CIRCLE,
+        EBundleType.EBT_VIEW_SKILL_ARROWS,
+    };
+
+    /// <summary>The shared bundles by path, as InitBundleMap lists them.</summary>
+    private Dictionary<string, EBundleType> mBundleMap = new Dictionary<string, EBundleType>();
+
+    /// <summary>Lists the shared bundles (see SharedBundleTypes) for PreLoadBundles.</summary>
+    public void InitBundleMap()
+    {
+        mBundleMap.Clear();
+        for (int i = 0; i < SharedBundleTypes.Length; i++)
+        {
+            mBundleMap[GenerateBundleFullPath(SharedBundleTypes[i])] = SharedBundleTypes[i];
+        }
+    }
+
+    /// <summary>Loads the shared bundles listed by InitBundleMap that are not loaded yet.</summary>
+    public void PreLoadBundles()
+    {
+        foreach (KeyValuePair<string, EBundleType> entry in mBundleMap)
+        {
+            if (!mLoadedBundles.Contains(entry.Key))
+            {
+                LoadBundle(entry.Value, null, ELoadBundleType.SYNC_UNTIL_LOADED, null, null);
+            }
+        }
+    }
+
+    /// <summary>
     /// Unloads the bundles of the list (full paths, as LoadBundleCoroutine gives them), so they
     /// count as not loaded; unloadAllLoadedObjects also drops what was made from them (nothing is
     /// kept apart in this build); clearList then empties the list. A null list does nothing.

@@ -8,7 +8,7 @@ using PkgData;
 /// start over. The server tells the state when the manager starts, when asked again after the day
 /// turned (InvalidateCache), and pushes it when progress changes.
 /// </summary>
-public class DailyTaskManager : BaseTaskManager<DailyTaskManager>
+public partial class DailyTaskManager : BaseTaskManager<DailyTaskManager>
 {
     /// <summary>The day's tasks came anew (at the start or after the day turned).</summary>
     public event BaseTaskManagerDelegate SyncCompleteEvent;

@@ -8,7 +8,7 @@ using UnityEngine;
 /// player's rights in it, and the rules for accepting applicants; sends the guild requests and
 /// raises an event when a reply changes the data.
 /// </summary>
-public class FamilyManager : Singleton<FamilyManager>
+public partial class FamilyManager : Singleton<FamilyManager>
 {
     /// <summary>One value per Enum_AutoJoin_Condition; 0 means the condition is off.</summary>
     public uint[] autoJoinCondition = new uint[4];
@@ -435,6 +435,10 @@ public class FamilyManager : Singleton<FamilyManager>
                     belongInfo.ownerRoleID = roleId;
                     RequestMyFamilyBriefInfo();
                     RequestMemberList();
+                    if (ChangeFamilyOwnerSuccess != null)
+                    {
+                        ChangeFamilyOwnerSuccess();
+                    }
                     return;
             }
             if (FamilyMemberListChangeEvent != null)
@@ -839,6 +843,12 @@ public class FamilyManager : Singleton<FamilyManager>
     /// <summary>Asks for the player's guild status; the reply fills belongInfo and status and raises FamilyBelongInfoResEvent.</summary>
     public void RequestBelongInfo()
     {
+        RequestBelongInfo(null);
+    }
+
+    // As RequestBelongInfo; onDone runs after FamilyBelongInfoResEvent when the reply came.
+    private void RequestBelongInfo(System.Action onDone)
+    {
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_BELONG_INFO_REQ);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
         {
@@ -866,6 +876,10 @@ public class FamilyManager : Singleton<FamilyManager>
             if (FamilyBelongInfoResEvent != null)
             {
                 FamilyBelongInfoResEvent();
+            }
+            if (onDone != null)
+            {
+                onDone();
             }
         });
     }
@@ -1413,6 +1427,102 @@ public class FamilyManager : Singleton<FamilyManager>
             RequestBelongInfo();
         });
     }
+
+    /// <summary>
+    /// Whether the player's role may found a guild: it needs the level the founding table asks of
+    /// the players who sign (createData.wSignMemberLevel); shows the tip when not.
+    /// </summary>
+    public bool CheckCreateFamilyNeedLeaderLevel()
+    {
+        FamilyCreateData data = Singleton<FamilyConstDataManager>.GetInstance().createData;
+        uint level = data == null ? 0u : data.wSignMemberLevel;
+        return CheckLeaderLevel(level, Localization.instance.Get("CREATE_FAMILY_NEED_LEVEL", level));
+    }
+
+    /// <summary>The guild map's follow panel is to be shown again.</summary>
+    public event FamilyManagerVoidEvent familyShowFollowPanelEvent;
+    /// <summary>The guild map's task panel is to be shown (true) or hidden (false).</summary>
+    public event FamilyManagerDataEvent<bool> familyTaskPanelEvent;
+
+    /// <summary>Shows or hides the guild map's task panel (familyTaskPanelEvent).</summary>
+    public void ShowTaskPanel(bool show)
+    {
+        if (familyTaskPanelEvent != null)
+        {
+            familyTaskPanelEvent(show);
+        }
+    }
+
+    /// <summary>The volunteer leader's info came (RequestZijianInfo).</summary>
+    public event FamilyManagerDataEvent<FamilyZijianInfo> GetZijianInfoEvent;
+
+    /// <summary>Asks who volunteers to lead the guild; the reply raises GetZijianInfoEvent.</summary>
+    public void RequestZijianInfo()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_ZIJIAN_INFO_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_ZIJIAN_INFO_RES) || res.stBody.stCSFamilyZijianInfoRes == null)
+            {
+                return;
+            }
+            CSFamilyZijianInfoRes body = res.stBody.stCSFamilyZijianInfoRes;
+            if (!CheckResult(body.iResult))
+            {
+                return;
+            }
+            FamilyZijianInfo info = new FamilyZijianInfo();
+            info.zijianName = StringHelper.BytesToString(body.szZijianName);
+            info.ownerName = StringHelper.BytesToString(body.szOwnerName);
+            info.time = body.ullTime;
+            if (GetZijianInfoEvent != null)
+            {
+                GetZijianInfoEvent(info);
+            }
+        });
+    }
+
+    /// <summary>The leader turns the volunteer down; success shows its tip, a failure its error.</summary>
+    public void RequestRejectZijian()
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_REJECT_ZIJIAN_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_REJECT_ZIJIAN_RES) || res.stBody.stCSFamilyRejectZijianRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilyRejectZijianRes.iResult))
+            {
+                MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_REJECT_ZIJIAN_SUCCESS"));
+            }
+        });
+    }
+
+    /// <summary>
+    /// Raises my guild to level; on success the tip shows and the overview is asked for again
+    /// (level, guild money and construction power changed).
+    /// </summary>
+    public void RequestUpgradeFamily(uint level)
+    {
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_UPGRADE_REQ);
+        msg.stBody.stCSFamilyUpgradeReq.dwLevel = level;
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_UPGRADE_RES) || res.stBody.stCSFamilyUpgradeRes == null)
+            {
+                return;
+            }
+            if (CheckResult(res.stBody.stCSFamilyUpgradeRes.iResult))
+            {
+                MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_UPGRADE_SUCCESS", level));
+                RequestMyFamilyBriefInfo();
+            }
+        });
+    }
+
+    /// <summary>The guild leadership was handed over by the player (RequestManageMemeber).</summary>
+    public event FamilyManagerVoidEvent ChangeFamilyOwnerSuccess;
 
     /// <summary>The guild window to open once the guild map is entered (NONE: only the map).</summary>
     public UIFamilyManagerViewType enterType = UIFamilyManagerViewType.NONE;

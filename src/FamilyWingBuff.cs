@@ -11,6 +11,12 @@ public class FamilyWingBuff
         this.value = value;
     }
 
+    /// <summary>The display name of the property.</summary>
+    public string name
+    {
+        get { return Equipment.GetFightProTypeString(type); }
+    }
+
     /// <summary>Whether the value is a rate (shown as a percentage).</summary>
     public bool IsRateType()
     {

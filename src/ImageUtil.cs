@@ -3,7 +3,8 @@ using UnityEngine;
 using Assets.Scripts.Common;
 
 /// <summary>
-/// Downloads pictures (portraits, activity icons) by URL and puts them on a texture widget.
+/// Downloads pictures (portraits, activity icons) by URL and puts them on a texture widget, and
+/// texts (the launch screen's terms and announcement).
 /// </summary>
 public class ImageUtil : Singleton<ImageUtil>
 {
@@ -51,6 +52,23 @@ public class ImageUtil : Singleton<ImageUtil>
         {
             onFinish();
         }
+    }
+
+    /// <summary>Gets a downloaded text: the text and true, or null and false when the download failed.</summary>
+    public delegate void DownLoadCallBack(string text, bool ok);
+
+    /// <summary>Coroutine: downloads the text file at url and hands it to call.</summary>
+    public IEnumerator DownloadTxtFile(string url, DownLoadCallBack call)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            ssLogger.LogWarning("ImageUtil.DownloadTxtFile failed: " + url + " " + www.error);
+            call(null, false);
+            yield break;
+        }
+        call(www.text, true);
     }
 
     /// <summary>Lets go of the downloaded pictures (a screen that showed many portraits closed).</summary>

@@ -74,6 +74,26 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
     /// <summary>The model of the logged-in leader, kept across scenes.</summary>
     public GameObject leaderGO;
 
+    /// <summary>The leader's model that stands in the maps (the guild map, the team map): leaderGO.</summary>
+    public GameObject GetLeaderActorGO()
+    {
+        return leaderGO;
+    }
+
+    /// <summary>The part of leaderGO that carries the leader's Avatar (leaderGO itself when none does); null without a model.</summary>
+    public Transform leaderMesh
+    {
+        get
+        {
+            if (leaderGO == null)
+            {
+                return null;
+            }
+            Avatar avatar = leaderGO.GetComponentInChildren<Avatar>();
+            return avatar != null ? avatar.transform : leaderGO.transform;
+        }
+    }
+
     private ListView<MainRole> mRoles = new ListView<MainRole>();
     private ListView<Character> mLeaders = new ListView<Character>();
     private CSRoleBrief[] mRoleSource = new CSRoleBrief[0];

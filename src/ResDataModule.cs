@@ -11,6 +11,12 @@ using Assets.Scripts.Common;
 /// </summary>
 public class ResDataModule : Singleton<ResDataModule>
 {
+    /// <summary>
+    /// Whether the launch screen has the resource package checked for damage before login (see
+    /// IFSRecoverManager.CheckIFS; it does work only when the package was marked broken).
+    /// </summary>
+    public static bool checkIFSError = true;
+
     private Dictionary<string, Array> mTables = new Dictionary<string, Array>();
 
     /// <summary>The rows of the table as an array of rowType (e.g. FamilyStoreBaseData[]); empty when the table is missing.</summary>

@@ -21,6 +21,7 @@ public class UICommonManager : UIManager<UICommonManager>
     public UILevelUpControl mLevelUpControl;
     public UIQuickenUpgradePanel mQuickenUpgradePanel;
     public UIFamilyDetailComplaintControl mFamilyDetailComplaintControl;
+    public UIChatRoomControl mChatRoomControl;
 
     /// <summary>The angle (degrees, mod 360) the area map was last turned to; the guide sets it.</summary>
     public float lastAreaMapRotateAngle;
@@ -106,6 +107,19 @@ public class UICommonManager : UIManager<UICommonManager>
                 RegisterControl(ref mGameUpdateControl, "UIPrefabs/Common/UIGameUpdateControl");
             }
             return mGameUpdateControl;
+        }
+    }
+
+    /// <summary>The chat window (private chats and the guild chat).</summary>
+    public UIChatRoomControl chatRoomControl
+    {
+        get
+        {
+            if (mChatRoomControl == null)
+            {
+                RegisterControl(ref mChatRoomControl, "UIPrefabs/Common/UIChatRoomControl");
+            }
+            return mChatRoomControl;
         }
     }
 

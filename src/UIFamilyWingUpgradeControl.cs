@@ -718,7 +718,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
                 // The BACK_CLOAK slot may be null; orgWingID then stays 0 (no cloak).
                 if (partInfoList[(int)AvatarPartType.AVATARPARTTYPE_CLOAK] != null)
                 {
-                    orgWingID = partInfoList[(int)AvatarPartType.AVATARPARTTYPE_CLOAK].partID;
+                    orgWingID = (ushort)partInfoList[(int)AvatarPartType.AVATARPARTTYPE_CLOAK].partID;
                 }
             }
         }
@@ -815,7 +815,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
                 }
                 else
                 {
-                    orgWingID = FamilyWingDisplayMgr.orgCloakPartId;
+                    orgWingID = (ushort)FamilyWingDisplayMgr.orgCloakPartId;
                     MonoSingleton<FamilyWingMgr>.GetInstance().GetDisplayMgr().BackToOrgLeaderCloakInfo();
                 }
 
@@ -896,11 +896,11 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
                 // 0, is sent as the raw part id.
                 if (null != itemData && itemData.own && bodyInfo[i].partID != 0)
                 {
-                    avatarId = Singleton<AvatarDataManager>.GetInstance().TransPartID2ID(bodyInfo[i].partID, (AvatarPartType)i, character);                    
+                    avatarId = Singleton<AvatarDataManager>.GetInstance().TransPartID2ID((uint)bodyInfo[i].partID, (AvatarPartType)i, character);                    
                 }
                 else
                 {
-                    avatarId = bodyInfo[i].partID;
+                    avatarId = (uint)bodyInfo[i].partID;
                 }
 
                 if (i == (int)AvatarPartType.AVATARPARTTYPE_CLOAK)

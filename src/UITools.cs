@@ -27,6 +27,16 @@ public class UITools
         {
             return true;
         }
+        ShowDiamondBuyMsg();
+        return false;
+    }
+
+    /// <summary>
+    /// Tells the player the diamonds are short: offers the diamond store, or, with diamond top-up
+    /// turned off, only says so.
+    /// </summary>
+    public static void ShowDiamondBuyMsg()
+    {
         if (UIPayShopNotificationConst.isEnableChargeDiamond)
         {
             MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("DiamondShortageIsBuy"),
@@ -36,7 +46,6 @@ public class UITools
         {
             MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("DiamondShortage"));
         }
-        return false;
     }
 
     /// <summary>The colour of a price: white when the player can pay it, red when short.</summary>

@@ -49,6 +49,9 @@ public static class ssProtocolUtility
             case CSCMDID.CSCMD_ARENA_CHALLENGE_PLAYER_INFO_REQ:
                 msg.stBody.stCSArenaChallengePlayerInfoReq = new CSArenaChallengePlayerInfoReq();
                 break;
+            case CSCMDID.CSCMD_ARENA_QIECUO_REQ:
+                msg.stBody.stCSArenaQieCuoReq = new CSArenaQieCuoReq();
+                break;
             case CSCMDID.CSCMD_DAILY_SIGN_IN_INFO_REQ:
                 msg.stBody.stCSDailySignInInfoReq = new CSDailySignInInfoReq();
                 break;
@@ -422,6 +425,24 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CS_CMD_FAMILY_CREATE_REQ:
                 msg.stBody.stCSFamilyCreateReq = new CSFamilyCreateReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_ZIJIAN_INFO_REQ:
+                msg.stBody.stCSFamilyZijianInfoReq = new CSFamilyZijianInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_REJECT_ZIJIAN_REQ:
+                msg.stBody.stCSFamilyRejectZijianReq = new CSFamilyRejectZijianReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_UPGRADE_REQ:
+                msg.stBody.stCSFamilyUpgradeReq = new CSFamilyUpgradeReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_LEAVE_REQ:
+                msg.stBody.stCSFamilyLeaveReq = new CSFamilyLeaveReq();
+                break;
+            case CSCMDID.CS_CMD_MAIL_LIST_REQ:
+                msg.stBody.stCSMailListReq = new CSMailListReq();
+                break;
+            case CSCMDID.CS_CMD_CHAT_LETTER_MSG_REQ:
+                msg.stBody.stCSChatLetterMsgSendReq = new CSChatLetterMsgSendReq();
                 break;
             case CSCMDID.CS_CMD_UPGRADE_FAMILY_BUILD_REQ:
                 msg.stBody.stCSUpgradeFamilyBuildReq = new CSUpgradeFamilyBuildReq();

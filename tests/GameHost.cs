@@ -28,6 +28,7 @@ public static class GameHost
         Application.persistentDataPath = Path.Combine(Replies, "persistent");
         GameServer.Server.RepliesFolder = Replies;
         TDir.TdirService.folder = Replies;
+        Apollo.ApolloUpdate.folder = Replies;
         WWW.webRoot = Path.Combine(Replies, "web");
         if (tdirJson != null)
         {

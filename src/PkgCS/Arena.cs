@@ -24,4 +24,18 @@ namespace PkgCS
         public byte[] szName;
         public uint dwRank;
     }
+
+    /// <summary>CSCMD_ARENA_QIECUO_REQ: a friendly duel with another role.</summary>
+    public class CSArenaQieCuoReq
+    {
+        public byte[] szOpenID;
+        public ulong ullRoleID;
+    }
+
+    /// <summary>CSCMD_ARENA_QIECUO_RES: 0 and the dungeon the duel is fought in, or an error code.</summary>
+    public class CSArenaQieCuoRes
+    {
+        public int iResult;
+        public ushort wDungeonID;
+    }
 }

@@ -311,6 +311,8 @@ namespace PkgCS
         // The players the role may challenge in an arena (ArenaMgrBase.RequestChallengeArenaPlayerInfo)
         CSCMD_ARENA_CHALLENGE_PLAYER_INFO_REQ = 9851,
         CSCMD_ARENA_CHALLENGE_PLAYER_INFO_RES = 9852,
+        CSCMD_ARENA_QIECUO_REQ = 9853,
+        CSCMD_ARENA_QIECUO_RES = 9854,
         // Team map play (TeamPVEManager): fights with its small monsters, opening its crystals,
         // coming back from a fight, and what the server tells the team about them.
         CSCMD_TEAM_PVE_FIGHT_SMALL_MONSTER_REQ = 9950,
@@ -343,6 +345,18 @@ namespace PkgCS
         CS_CMD_FAMILY_FRIEND_LIST_REQ = 9973,
         CS_CMD_FAMILY_FRIEND_LIST_RES = 9974,
         CS_CMD_FAMILY_CREATE_REQ = 9975,
-        CS_CMD_FAMILY_CREATE_RES = 9976
+        CS_CMD_FAMILY_CREATE_RES = 9976,
+        // Volunteer leader, guild upgrade, leaving the guild (FamilyManager)
+        CS_CMD_FAMILY_ZIJIAN_INFO_REQ = 9977,
+        CS_CMD_FAMILY_ZIJIAN_INFO_RES = 9978,
+        CS_CMD_FAMILY_REJECT_ZIJIAN_REQ = 9979,
+        CS_CMD_FAMILY_REJECT_ZIJIAN_RES = 9980,
+        CS_CMD_FAMILY_UPGRADE_REQ = 9981,
+        CS_CMD_FAMILY_UPGRADE_RES = 9982,
+        CS_CMD_FAMILY_LEAVE_REQ = 9983,
+        CS_CMD_FAMILY_LEAVE_RES = 9984,
+        // The player's mail (MailManager)
+        CS_CMD_MAIL_LIST_REQ = 9985,
+        CS_CMD_MAIL_LIST_RES = 9986
     }
 }

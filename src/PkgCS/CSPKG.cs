@@ -295,6 +295,8 @@ namespace PkgCS
         // Arena: the players to challenge (Arena.cs)
         public CSArenaChallengePlayerInfoReq stCSArenaChallengePlayerInfoReq;
         public CSArenaChallengePlayerInfoRes stCSArenaChallengePlayerInfoRes;
+        public CSArenaQieCuoReq stCSArenaQieCuoReq;
+        public CSArenaQieCuoRes stCSArenaQieCuoRes;
 
         // Guild map positions and dance rewards (FamilyMapPos.cs)
         public CSUpdatePosNtf stCSUpdatePosNtf;
@@ -352,6 +354,21 @@ namespace PkgCS
         public CSFamilyFriendListRes stCSFamilyFriendListRes;
         public CSFamilyCreateReq stCSFamilyCreateReq;
         public CSFamilyCreateRes stCSFamilyCreateRes;
+        // Volunteer leader, guild upgrade, leaving the guild (FamilyManage.cs)
+        public CSFamilyZijianInfoReq stCSFamilyZijianInfoReq;
+        public CSFamilyZijianInfoRes stCSFamilyZijianInfoRes;
+        public CSFamilyRejectZijianReq stCSFamilyRejectZijianReq;
+        public CSFamilyRejectZijianRes stCSFamilyRejectZijianRes;
+        public CSFamilyUpgradeReq stCSFamilyUpgradeReq;
+        public CSFamilyUpgradeRes stCSFamilyUpgradeRes;
+        public CSFamilyLeaveReq stCSFamilyLeaveReq;
+        public CSFamilyLeaveRes stCSFamilyLeaveRes;
+        // The player's mail (Mail.cs)
+        public CSMailListReq stCSMailListReq;
+        public CSMailListRes stCSMailListRes;
+        // Chat letters (ChatLetter.cs)
+        public CSChatLetterMsgSendReq stCSChatLetterMsgSendReq;
+        public CSChatMsgSendRes stCSChatMsgSendRes;
         public CSGetDiamondRes stCSGetDiamondRes;
 
         // Guild buildings and attributes (FamilyBuildQuery.cs)

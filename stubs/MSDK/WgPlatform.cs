@@ -1,5 +1,7 @@
 // Stand-in for the MSDK sign-in platform (WGPlatform). It signs in whatever account it is given;
-// with no account it signs in the device's guest account, made once per install.
+// with no account it signs in the device's guest account, made once per install. Binding and
+// restoring through an SNS or a mail use the accounts the host or a test sets (SnsAccount,
+// MailAccount); a restored account becomes the device's account.
 using System;
 using UnityEngine;
 
@@ -50,6 +52,70 @@ public class WgPlatform
     public static void WGLogout()
     {
         OpenId = null;
+    }
+
+    /// <summary>The SDK was started (WGInit).</summary>
+    public static bool IsInitialized { get; private set; }
+
+    /// <summary>Starts the SDK; the game calls it once when the launch screen opens.</summary>
+    public static void WGInit()
+    {
+        IsInitialized = true;
+    }
+
+    /// <summary>
+    /// The account the player signs in with on the SNS's own page (set by the host or a test);
+    /// null: the player closes the page.
+    /// </summary>
+    public static string SnsAccount;
+
+    /// <summary>
+    /// The game account (open id) the player's restore mail names (set by the host or a test);
+    /// null: no mail is used.
+    /// </summary>
+    public static string MailAccount;
+
+    private const string SnsKeyPrefix = "MSDK_SNS_";
+
+    /// <summary>Binds the signed-in account to SnsAccount, so it can be restored from it later.</summary>
+    public static bool WGBindSNS()
+    {
+        if (OpenId == null || string.IsNullOrEmpty(SnsAccount))
+        {
+            return false;
+        }
+        PlayerPrefs.SetString(SnsKeyPrefix + SnsAccount, OpenId);
+        return true;
+    }
+
+    /// <summary>
+    /// Makes the account bound to SnsAccount this device's account and signs it in; false when
+    /// SnsAccount is bound to none.
+    /// </summary>
+    public static bool WGRestoreFromSNS()
+    {
+        if (string.IsNullOrEmpty(SnsAccount))
+        {
+            return false;
+        }
+        return Restore(PlayerPrefs.GetString(SnsKeyPrefix + SnsAccount));
+    }
+
+    /// <summary>Makes the account MailAccount names this device's account and signs it in.</summary>
+    public static bool WGRestoreFromMail()
+    {
+        return Restore(MailAccount);
+    }
+
+    private static bool Restore(string openId)
+    {
+        if (string.IsNullOrEmpty(openId))
+        {
+            return false;
+        }
+        PlayerPrefs.SetString(GuestKey, openId);
+        OpenId = openId;
+        return true;
     }
 }
 
