@@ -45,6 +45,66 @@ public class ArenaMgrBase
         return hideArenaPlayerMesh;
     }
 
+    /// <summary>The player to challenge chosen last (its info is shown), or null.</summary>
+    public CSArenaPlayerInfo challengeTarget;
+
+    /// <summary>
+    /// Asks the server to challenge the chosen player; when it agrees, the challenge is fought in
+    /// the dungeon it names and one challenge is used. lockScreen locks the screen until the answer;
+    /// checkRemainCount refuses ([ArenaNoChallengeCount]) when no challenge is left.
+    /// </summary>
+    public void RequsetEnterArenaBattle(bool lockScreen, bool checkRemainCount)
+    {
+        if (challengeTarget == null)
+        {
+            return;
+        }
+        if (checkRemainCount && selfArenaPlayer.remainChallengeCnt == 0)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("ArenaNoChallengeCount"), null);
+            return;
+        }
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_ARENA_START_CHALLENGE_REQ);
+        msg.stBody.stCSArenaStartChallengeReq.bArenaType = (byte)mArenaType;
+        msg.stBody.stCSArenaStartChallengeReq.ullRoleID = challengeTarget.ullRoleID;
+        msg.stBody.stCSArenaStartChallengeReq.dwRank = challengeTarget.dwRank;
+        if (lockScreen)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK);
+            MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnEnterArenaBattleResLocked);
+        }
+        else
+        {
+            MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnEnterArenaBattleRes);
+        }
+    }
+
+    private void OnEnterArenaBattleResLocked(CSMsgResult result, CSPKG msg)
+    {
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+        OnEnterArenaBattleRes(result, msg);
+    }
+
+    private void OnEnterArenaBattleRes(CSMsgResult result, CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || msg == null || msg.stBody.stCSArenaStartChallengeRes == null)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("DungeonDeny"), null);
+            return;
+        }
+        CSArenaStartChallengeRes res = msg.stBody.stCSArenaStartChallengeRes;
+        if (res.iResult != 0)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("CommErrCode_" + res.iResult), null);
+            return;
+        }
+        if (selfArenaPlayer.remainChallengeCnt > 0)
+        {
+            selfArenaPlayer.remainChallengeCnt--;
+        }
+        MonoSingleton<DungeonMgr>.GetInstance().EnterDungeon(res.wDungeonID, DungeonEnterType.NORMAL);
+    }
+
     /// <summary>
     /// Asks the server for the players to challenge; refresh asks for a new set instead of the
     /// current one, and is skipped once while isIgnoreNextRefresh is set. lockScreen locks the

@@ -26,6 +26,12 @@ public class Avatar : MonoBehaviour
     public uint phase;
     public bool juexing;
 
+    /// <summary>Whether the eyes blink now and then; crowded maps turn it off to save cost.</summary>
+    public bool BlinkEyes = true;
+
+    /// <summary>The state (passiveState) a map shows the model in; 0 until a map sets one.</summary>
+    public int passive;
+
     /// <summary>A config with every slot empty and in its first colour.</summary>
     public static AvatarPartInfo[] GenerateInitConfig()
     {

@@ -63,6 +63,21 @@ public class BundleMgr : MonoSingleton<BundleMgr>
         }
     }
 
+    /// <summary>
+    /// The asset of that name in the bundle, or null while the bundle is not loaded or has no such
+    /// asset. The shipped assets sit in Resources: a model (Prefab) at
+    /// Prefabs/Entity/&lt;asset name&gt;/Actor, any other asset under its bundle's path.
+    /// </summary>
+    public UnityEngine.Object LoadObject(string assetName, EBundleType type, string bundleName)
+    {
+        if (!IsBundleLoaded(type, bundleName, false))
+        {
+            return null;
+        }
+        string path = type == EBundleType.Prefab ? "Prefabs/Entity/" + assetName + "/Actor" : GenerateBundleFullPath(type, bundleName) + "/" + assetName;
+        return ResourceLoader.Load(path);
+    }
+
     /// <summary>The kinds whose one bundle is shared by the whole game and kept from launch on.</summary>
     private static readonly EBundleType[] SharedBundleTypes = new EBundleType[]
     {

@@ -80,6 +80,134 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     }
 
     /// <summary>
+    /// As CreateLeaderCharacter(code, roleName, num, infos); withAvatar gives the leader a look
+    /// (every slot empty: the pile carries none) for the maps to show and dress, e.g. in wings.
+    /// </summary>
+    public Character CreateLeaderCharacter(ulong code, string roleName, uint num, ref RoleAttrInfo[] infos, bool withAvatar)
+    {
+        Character leader = CreateLeaderCharacter(code, roleName, num, ref infos);
+        if (leader != null && withAvatar)
+        {
+            AvatarInfo look = new AvatarInfo();
+            look.Config = Avatar.GenerateInitConfig();
+            leader.avtInfo = look;
+            leader.originalAvtInfo = look;
+            leader.currentAvtInfo = look.Clone();
+        }
+        return leader;
+    }
+
+    /// <summary>
+    /// Stands an existing actor model (the leader's) on a map point: under parent at its origin,
+    /// unturned, at scale 1, active, playing animName, shown in the passive state (passiveState);
+    /// with useParentLayer it moves to the parent's layer so the map's camera shows it.
+    /// </summary>
+    public static void FormartActorGO(GameObject actorGO, Transform parent, string animName, int passive, bool useParentLayer = false)
+    {
+        actorGO.transform.parent = parent;
+        actorGO.transform.localPosition = Vector3.zero;
+        actorGO.transform.localRotation = Quaternion.identity;
+        actorGO.transform.localScale = Vector3.one;
+        if (useParentLayer && parent != null)
+        {
+            NGUITools.SetLayer(actorGO, parent.gameObject.layer);
+        }
+        actorGO.SetActive(true);
+        Avatar avatar = actorGO.GetComponentInChildren<Avatar>();
+        if (avatar != null)
+        {
+            avatar.passive = passive;
+        }
+        Animation animation = actorGO.GetComponentInChildren<Animation>();
+        if (animation != null)
+        {
+            animation.Play(animName);
+        }
+    }
+
+    /// <summary>The colour a stone (grayed) model is tinted.</summary>
+    private static readonly Color StoneColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+
+    /// <summary>The stone textures loaded for grayed models, by path, until UnloadStoneTexture.</summary>
+    private Dictionary<string, Texture> mStoneTextures = new Dictionary<string, Texture>();
+
+    /// <summary>Turns the model under mesh to stone (its weapons aside): the stone texture at grayTexturePath, tinted grey.</summary>
+    public void GrayMesh(Transform mesh, string grayTexturePath)
+    {
+        Renderer[] renderers = mesh.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0; i < renderers.Length; i++)
+        {
+            if (!IsWeaponPart(mesh, renderers[i].transform))
+            {
+                GrayRenderer(renderers[i], grayTexturePath);
+            }
+        }
+    }
+
+    /// <summary>Turns the weapons of the model under mesh (its Avatar's) to stone, as GrayMesh.</summary>
+    public void GrayWeaponMesh(Transform mesh, string grayTexturePath)
+    {
+        Renderer[] renderers = mesh.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0; i < renderers.Length; i++)
+        {
+            if (IsWeaponPart(mesh, renderers[i].transform))
+            {
+                GrayRenderer(renderers[i], grayTexturePath);
+            }
+        }
+    }
+
+    /// <summary>Lets go of the stone textures GrayMesh and GrayWeaponMesh loaded.</summary>
+    public void UnloadStoneTexture()
+    {
+        foreach (Texture texture in mStoneTextures.Values)
+        {
+            Resources.UnloadAsset(texture);
+        }
+        mStoneTextures.Clear();
+    }
+
+    /// <summary>Whether part is (under) one of the weapons of the Avatar under mesh.</summary>
+    private static bool IsWeaponPart(Transform mesh, Transform part)
+    {
+        Avatar avatar = mesh.GetComponentInChildren<Avatar>();
+        if (avatar == null)
+        {
+            return false;
+        }
+        for (Transform t = part; t != null; t = t.parent)
+        {
+            if ((avatar.leftWeapon != null && t == avatar.leftWeapon.transform) || (avatar.rightWeapon != null && t == avatar.rightWeapon.transform))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>Gives the renderer stone copies of its materials: the stone texture, tinted grey.</summary>
+    private void GrayRenderer(Renderer renderer, string grayTexturePath)
+    {
+        Texture stone;
+        if (!mStoneTextures.TryGetValue(grayTexturePath, out stone))
+        {
+            stone = Resources.Load<Texture>(grayTexturePath);
+            mStoneTextures[grayTexturePath] = stone;
+        }
+        Material source = renderer.material != null ? renderer.material : renderer.sharedMaterial;
+        renderer.material = source != null ? new Material(source) : new Material((Shader)null);
+        renderer.material.mainTexture = stone;
+        renderer.material.color = StoneColor;
+        for (int i = 0; i < renderer.materials.Length; i++)
+        {
+            Material part = renderer.materials[i] != null ? new Material(renderer.materials[i]) : new Material((Shader)null);
+            part.mainTexture = stone;
+            part.color = StoneColor;
+            renderer.materials[i] = part;
+        }
+    }
+
+    /// <summary>
     /// Adds experience to a character, raising its level while the experience reaches the leader
     /// level table's need (the last level keeps what it gathers). showLevelUp opens the level-up
     /// screen when the level went up; callers that show it themselves pass false.

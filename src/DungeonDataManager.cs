@@ -8,6 +8,7 @@ public class DungeonDataManager : Singleton<DungeonDataManager>
     private const string ConfPath = "Config/DungeonInfo";
 
     private Dictionary<ushort, DungeonInfo> mInfos = new Dictionary<ushort, DungeonInfo>();
+    private ListView<DungeonInfo> mList = new ListView<DungeonInfo>();
 
     public override void Init()
     {
@@ -15,7 +16,14 @@ public class DungeonDataManager : Singleton<DungeonDataManager>
         for (int i = 0; i < rows.Count; i++)
         {
             mInfos[rows[i].wID] = rows[i];
+            mList.Add(rows[i]);
         }
+    }
+
+    /// <summary>Every row, in the table's order.</summary>
+    public ListView<DungeonInfo> GetList()
+    {
+        return mList;
     }
 
     /// <summary>The row of a dungeon, or null.</summary>

@@ -45,6 +45,22 @@ public static class FamilyMessage
         ShowTip("FAMILY_BUILD_RESULT_" + result);
     }
 
+    /// <summary>
+    /// A red packet send was answered: success names the kind sent (FAMILY_GIFT_SEND_SUCCESS), a
+    /// refusal shows its code (FAMILY_GIFT_SEND_FAIL). data is the kind, or null if it is unknown.
+    /// </summary>
+    public static void ShowGiftSentResult(int result, CSFamilyRedPacketData data)
+    {
+        if (result == 0)
+        {
+            string name = data != null ? StringHelper.BytesToString(data.szName) : string.Empty;
+            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_GIFT_SEND_SUCCESS", name));
+            return;
+        }
+        ssLogger.Log("FamilyMessage: red packet " + (data != null ? data.dwID.ToString() : "?") + " not sent: " + result);
+        MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FAMILY_GIFT_SEND_FAIL", result));
+    }
+
     private static void ShowTip(string key)
     {
         MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get(key));

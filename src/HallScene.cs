@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The hall (town) scene: its areas the camera slides between (HallType), the stands where the
-/// leader and the summon beast are shown, and the camera focus the hall screens ask for.
+/// leader and the summon beast are shown, the NPCs, lottery boxes and arena stands the guide points
+/// at, and the camera focus the hall screens ask for.
 /// </summary>
 public class HallScene : MonoBehaviour
 {
@@ -38,12 +39,27 @@ public class HallScene : MonoBehaviour
     /// <summary>The camera that films the hall (its HallUIFocusCamera holds the set-up views).</summary>
     public Camera mMainCamera;
 
+    /// <summary>The hall's NPCs and lottery boxes, in the order the guide numbers them.</summary>
+    public GameObject[] npcs = new GameObject[0];
+    public GameObject[] lotteryBoxes = new GameObject[0];
+
+    /// <summary>The stands of the arena's players to challenge, by their place in the challenge list.</summary>
+    public GameObject[] arenaNpcs = new GameObject[0];
+
     /// <summary>Effects played on guild-wing level and quality upgrades.</summary>
     public ParticleSystem fwingLevelUpEffect;
     public ParticleSystem fwingQualityUpEffect;
 
     /// <summary>Raised when a camera slide to another area has finished.</summary>
     public event HallSceneEvent SlideCompleteEvent;
+
+    /// <summary>Raised when a player to challenge has been chosen in the arena (ShowChallengeTargetInfo).</summary>
+    public event HallSceneEvent ChallengeTargetInfoEvent;
+
+    public delegate void ActorClickDelegate(Character character, UILeaderInfoTabControl.ViewType viewType);
+
+    /// <summary>Raised with the character whose model was tapped and the info view asked for (CheckActorClick).</summary>
+    public event ActorClickDelegate ActorClickEvent;
 
     private HallType mCurrentHallType = HallType.NORMAL;
     private bool mCameraActionPlaying;
@@ -190,6 +206,85 @@ public class HallScene : MonoBehaviour
         if (tips != null)
         {
             tips.gameObject.SetActive(show);
+        }
+    }
+
+    private static GameObject GetAt(GameObject[] items, int index)
+    {
+        return index >= 0 && index < items.Length ? items[index] : null;
+    }
+
+    /// <summary>The hall NPC of that number, for the guide (null for none).</summary>
+    public GameObject GetNewbieGuideNpcGameObject(int index)
+    {
+        return GetAt(npcs, index);
+    }
+
+    /// <summary>The lottery box of that number, for the guide (null for none).</summary>
+    public GameObject GetNewbieGuideLotteryBoxObject(int index)
+    {
+        return GetAt(lotteryBoxes, index);
+    }
+
+    /// <summary>
+    /// The stand of the player to challenge at that place of the arena of that type (an ArenaType
+    /// value), for the guide; null while that arena's list has no player there.
+    /// </summary>
+    public GameObject GetNewbieGuideArenaNpcGameObject(uint arenaType, uint index)
+    {
+        ArenaMgrBase arena = Singleton<ArenaMgrHolder>.GetInstance().GetInst((ArenaType)arenaType);
+        if (index >= arena.challengePlayers.Count)
+        {
+            return null;
+        }
+        return GetAt(arenaNpcs, (int)index);
+    }
+
+    /// <summary>
+    /// Makes the player at that place of the open arena's challenge list the chosen challenge
+    /// target and raises ChallengeTargetInfoEvent (the hall manager opens the target's info, whose
+    /// start button challenges it).
+    /// </summary>
+    public void ShowChallengeTargetInfo(int index)
+    {
+        ArenaMgrBase arena = Singleton<ArenaMgrHolder>.GetInstance().GetCurInst();
+        if (index < 0 || index >= arena.challengePlayers.Count)
+        {
+            return;
+        }
+        arena.challengeTarget = arena.challengePlayers[index];
+        if (ChallengeTargetInfoEvent != null)
+        {
+            ChallengeTargetInfoEvent();
+        }
+    }
+
+    /// <summary>
+    /// A tap on a character's model in the formation: raises ActorClickEvent with that character
+    /// and the view asked for (the hall manager opens the character's info window on it). A tap on
+    /// anything else does nothing.
+    /// </summary>
+    public void CheckActorClick(GameObject go, UILeaderInfoTabControl.ViewType viewType)
+    {
+        if (go == null)
+        {
+            return;
+        }
+        Deploy.DeployModifer modifer = Deploy.DeployModifer.Instance;
+        for (int pos = 0; pos < modifer.mPosTran.Length; pos++)
+        {
+            Transform place = modifer.mPosTran[pos];
+            if (place == null || (go.transform != place && !go.transform.IsChildOf(place)))
+            {
+                continue;
+            }
+            Deploy.Deploy deploy = MonoSingleton<Deploy.DeployManager>.GetInstance().GetCurrentDeploy(true);
+            Character character = deploy == null ? null : deploy.GetPosCharacter((uint)pos);
+            if (character != null && ActorClickEvent != null)
+            {
+                ActorClickEvent(character, viewType);
+            }
+            return;
         }
     }
 

@@ -4,7 +4,7 @@ using PkgData;
 
 /// <summary>
 /// The checks the tutorial steps make on the role's data to pick what they point at: the
-/// character's equipment and advance slots, and the summon beasts.
+/// character's skills, equipment and advance slots, and the summon beasts.
 /// </summary>
 public static class NewbieGuideCheckTriggerConditionUtil
 {
@@ -70,6 +70,130 @@ public static class NewbieGuideCheckTriggerConditionUtil
                 {
                     return true;
                 }
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The skill points the role has not spent. The login reply gives them on the leader, and they
+    /// serve every character's skills.
+    /// </summary>
+    private static uint GetFreeSkillPoints()
+    {
+        Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+        if (null == leader || leader.SkillCost <= leader.UseSkillCost)
+        {
+            return 0u;
+        }
+        return leader.SkillCost - leader.UseSkillCost;
+    }
+
+    /// <summary>Whether the character has a learnt skill (level above 0) and a skill point to raise it.</summary>
+    public static bool CanUpgradeSkill(Character character)
+    {
+        if (null == character || null == character.SkillList || 0 == GetFreeSkillPoints())
+        {
+            return false;
+        }
+        for (int i = 0; i < character.SkillList.Count; i++)
+        {
+            if (null != character.SkillList[i] && character.SkillList[i].Level > 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>Whether the character has a skill not learnt yet (level 0) and a skill point to learn it.</summary>
+    public static bool CanStudySkill(Character character)
+    {
+        if (null == character || null == character.SkillList || 0 == GetFreeSkillPoints())
+        {
+            return false;
+        }
+        for (int i = 0; i < character.SkillList.Count; i++)
+        {
+            if (null != character.SkillList[i] && 0 == character.SkillList[i].Level)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The equipment for an empty slot of the character's advance stage that the character's level
+    /// allows, that the backpack does not hold, and whose fragments the backpack holds fewer of than
+    /// it takes (0: none). dungeonID is the dungeon the guide sends the player to for them (0: none
+    /// named); the dungeon table names no drops, so it is only required to be a dungeon of the table.
+    /// </summary>
+    public static uint GetLackEquipmentFragmentID(Character character, int pos, uint dungeonID)
+    {
+        if (null == character || null == character.data || null == character.EquipmentList
+            || character.awakeLevel >= character.data.AwakeID.Length
+            || (0 != dungeonID && null == Singleton<DungeonDataManager>.GetInstance().GetDungeonInfo((ushort)dungeonID)))
+        {
+            return 0u;
+        }
+        AwakeEquipmentConfigData awakeConfData = Singleton<AwakeDataManager>.GetInstance().GetAwakeEquipmentConfig(character.data.AwakeID[character.awakeLevel]);
+        if (null == awakeConfData || pos < 0 || pos >= awakeConfData.astSlotData.Length
+            || (pos < character.EquipmentList.Count && null != character.EquipmentList[pos]))
+        {
+            return 0u;
+        }
+        uint[] ids = awakeConfData.astSlotData[pos].ID;
+        for (int i = 0; i < ids.Length; i++)
+        {
+            if (0 == ids[i])
+            {
+                continue;
+            }
+            Equipment equipment = BaseGoodsUtil.CreateEquipment(ids[i]);
+            if (null != equipment && character.Level >= equipment.limitLv && equipment.pieceId > 0
+                && 0 == MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(ids[i], BaseGoods.GoodsType.EQUIPMENT)
+                && MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum((uint)equipment.pieceId) < equipment.pieceNum)
+            {
+                return ids[i];
+            }
+        }
+        return 0u;
+    }
+
+    /// <summary>
+    /// GetLackEquipmentFragmentID, when the dungeon named can be gone to: the role has cleared it
+    /// (the dungeons a "where to get it" window lists). With no dungeon named (0) it is the same.
+    /// </summary>
+    public static uint GetLackEquipmentFragmentIDCheckDungeonEnable(Character character, int pos, uint dungeonID)
+    {
+        if (0 != dungeonID && !DungeonSerialize.GetSerialize().IsDungeonPassed((ushort)dungeonID))
+        {
+            return 0u;
+        }
+        return GetLackEquipmentFragmentID(character, pos, dungeonID);
+    }
+
+    /// <summary>
+    /// Whether a slot of the character's advance stage lacks the fragments of its equipment, with
+    /// the dungeon named for them open (see GetLackEquipmentFragmentIDCheckDungeonEnable).
+    /// </summary>
+    public static bool CheckLackEquipmentFragmentCondition(Character character, uint dungeonID)
+    {
+        if (null == character || null == character.data || character.awakeLevel >= character.data.AwakeID.Length)
+        {
+            return false;
+        }
+        AwakeEquipmentConfigData awakeConfData = Singleton<AwakeDataManager>.GetInstance().GetAwakeEquipmentConfig(character.data.AwakeID[character.awakeLevel]);
+        if (null == awakeConfData)
+        {
+            return false;
+        }
+        for (int i = 0; i < awakeConfData.astSlotData.Length; i++)
+        {
+            if (0 != GetLackEquipmentFragmentIDCheckDungeonEnable(character, i, dungeonID))
+            {
+                return true;
             }
         }
         return false;

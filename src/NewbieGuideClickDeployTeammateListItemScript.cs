@@ -20,7 +20,7 @@ public class NewbieGuideClickDeployTeammateListItemScript : NewbieGuideBaseScrip
     {
         if (!isInitialize)
         {
-            go = Singleton<UIHallManagerRegister>.GetInstance().characterListControl.GetNewbieGuideTeammateListItem((int)currentConf.Param[0]);
+            go = Singleton<UIHallManagerRegister>.GetInstance().characterListControl.GetNewbieGuideTeammateListItem((uint)currentConf.Param[0]);
             if (null != go)
             {
                 SetClickRegion(go);

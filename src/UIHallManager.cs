@@ -744,6 +744,10 @@ public class UIHallManager : UIManager<UIHallManager>
             if (mTeammateItemDungeonControl == null)
             {
                 RegisterControl(ref mTeammateItemDungeonControl, "UIPrefabs/Hall/UITeammateItemDungeonControl");
+                if (mTeammateItemDungeonControl != null)
+                {
+                    mTeammateItemDungeonControl.onFusionClick = TeammateItemDungeonFusionClickHandler;
+                }
             }
             return mTeammateItemDungeonControl;
         }
@@ -1236,6 +1240,10 @@ public class UIHallManager : UIManager<UIHallManager>
             if (mArenaPlayerInfoControl == null)
             {
                 RegisterControl(ref mArenaPlayerInfoControl, "UIPrefabs/Hall/UIArenaPlayerInfoControl");
+                if (mArenaPlayerInfoControl != null)
+                {
+                    mArenaPlayerInfoControl.onStartClick = ArenaStartClickHandler;
+                }
             }
             return mArenaPlayerInfoControl;
         }
@@ -1346,6 +1354,37 @@ public class UIHallManager : UIManager<UIHallManager>
     {
         SwitchControl(topControl, true);
         ChangeViewType(ViewType.Default);
+        if (hallScene != null)
+        {
+            hallScene.ChallengeTargetInfoEvent += ChallengeTargetInfoHandler;
+            hallScene.ActorClickEvent += ActorClickHandler;
+        }
+    }
+
+    /// <summary>The fusion button of the "where to get it" window opens the fusion collection over it.</summary>
+    private void TeammateItemDungeonFusionClickHandler(GameObject go)
+    {
+        fusionCollectionCommonControl.controlEnabled = true;
+    }
+
+    /// <summary>A chosen arena player's info is shown; its start button challenges that player.</summary>
+    private void ChallengeTargetInfoHandler()
+    {
+        arenaPlayerInfoControl.controlEnabled = true;
+    }
+
+    private void ArenaStartClickHandler(GameObject go)
+    {
+        arenaPlayerInfoControl.controlEnabled = false;
+        Singleton<ArenaMgrHolder>.GetInstance().GetCurInst().RequsetEnterArenaBattle(true, true);
+    }
+
+    /// <summary>A tapped character's info window opens on the view asked for.</summary>
+    private void ActorClickHandler(Character character, UILeaderInfoTabControl.ViewType viewType)
+    {
+        leaderInfoTabControl.character = character;
+        leaderInfoTabControl.controlEnabled = true;
+        leaderInfoTabControl.ChangeViewType(viewType);
     }
 
     /// <summary>

@@ -68,6 +68,17 @@ public class UISummonBeastInfoCommonControl : UIBaseInfoCommonControl
 		}
 	}
 
+	/// <summary>The tab at that index, for the guide (null when there is none).</summary>
+	public GameObject GetNewbieGuideTabbarGameObject(uint index)
+	{
+		if (this.mUICommonTabBar == null || this.mUICommonTabBar.tabBar == null || this.mUICommonTabBar.tabBar.list == null
+			|| index >= this.mUICommonTabBar.tabBar.list.Count || this.mUICommonTabBar.tabBar.list[(int)index] == null)
+		{
+			return null;
+		}
+		return this.mUICommonTabBar.tabBar.list[(int)index].gameObject;
+	}
+
 	protected override void OnPreInitialize()
 	{
 		base.RegisterNotification("infoCommonControlClearModal", new UINotificationHandler.NotificationDelgate(this.ClearModel));

@@ -1,9 +1,11 @@
 using Assets.Scripts.Common;
+using PkgData;
 using UnityEngine;
 
 /// <summary>
 /// The "where to get it" window of an item (equipment, material, book): the item, how many are
-/// owned (or the count the opener gives) and its description; closing raises onCloseEvent.
+/// owned (or the count the opener gives) and its description, the dungeons to go to for it and the
+/// button that opens the fusion (making items) over it; closing raises onCloseEvent.
 /// </summary>
 public class UITeammateItemDungeonControl : UIBaseControl
 {
@@ -14,6 +16,13 @@ public class UITeammateItemDungeonControl : UIBaseControl
     public UILabel itemCount;
     public UILabel itemDesc;
     public GameObject closeButton;
+    public GameObject fusionButton;
+
+    /// <summary>Run with the tapped fusion button, for the hall manager (it opens the fusion collection).</summary>
+    public UIEventListener.VoidDelegate onFusionClick;
+
+    /// <summary>The dungeons to go to for the item.</summary>
+    public UITeammateItemDungeonInfo ItemDungeonInfo;
 
     /// <summary>Raised when the window is closed.</summary>
     public event CloseEvent onCloseEvent;
@@ -32,6 +41,15 @@ public class UITeammateItemDungeonControl : UIBaseControl
         {
             UIEventListener.Get(closeButton).onClick = CloseClickHandler;
         }
+        if (fusionButton != null)
+        {
+            UIEventListener.Get(fusionButton).onClick = FusionClickHandler;
+        }
+    }
+
+    public GameObject GetNewbieGuideFusionButton()
+    {
+        return fusionButton;
     }
 
     /// <summary>Shows the item with the number owned.</summary>
@@ -64,6 +82,36 @@ public class UITeammateItemDungeonControl : UIBaseControl
         if (itemDesc != null)
         {
             itemDesc.text = goods.GetDesc();
+        }
+        if (ItemDungeonInfo != null && ItemDungeonInfo.normalList != null)
+        {
+            ItemDungeonInfo.normalList.RefreshContent(GetPassedDungeons());
+        }
+    }
+
+    /// <summary>
+    /// The dungeons listed: those the role has cleared, in the table's order (the dungeon table
+    /// names no drops, so the list is not narrowed to the item).
+    /// </summary>
+    private static ListView<DungeonInfo> GetPassedDungeons()
+    {
+        ListView<DungeonInfo> all = Singleton<DungeonDataManager>.GetInstance().GetList();
+        ListView<DungeonInfo> passed = new ListView<DungeonInfo>();
+        for (int i = 0; i < all.Count; i++)
+        {
+            if (DungeonSerialize.GetSerialize().IsDungeonPassed(all[i].wID))
+            {
+                passed.Add(all[i]);
+            }
+        }
+        return passed;
+    }
+
+    private void FusionClickHandler(GameObject go)
+    {
+        if (onFusionClick != null)
+        {
+            onFusionClick(go);
         }
     }
 

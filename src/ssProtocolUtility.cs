@@ -52,6 +52,9 @@ public static class ssProtocolUtility
             case CSCMDID.CSCMD_ARENA_QIECUO_REQ:
                 msg.stBody.stCSArenaQieCuoReq = new CSArenaQieCuoReq();
                 break;
+            case CSCMDID.CSCMD_ARENA_START_CHALLENGE_REQ:
+                msg.stBody.stCSArenaStartChallengeReq = new CSArenaStartChallengeReq();
+                break;
             case CSCMDID.CSCMD_DAILY_SIGN_IN_INFO_REQ:
                 msg.stBody.stCSDailySignInInfoReq = new CSDailySignInInfoReq();
                 break;
@@ -289,6 +292,15 @@ public static class ssProtocolUtility
                 break;
             case CSCMDID.CS_CMD_FAMILY_SEND_RED_PACKET_INFO_REQ:
                 msg.stBody.stCSFamilySendRedPacketInfoReq = new CSFamilySendRedPacketInfoReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_GIFT_DATA_REQ:
+                msg.stBody.stCSFamilyRedPacketDataReq = new CSFamilyRedPacketDataReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_SEND_RED_PACKET_REQ:
+                msg.stBody.stCSFamilySendRedPacketReq = new CSFamilySendRedPacketReq();
+                break;
+            case CSCMDID.CS_CMD_FAMILY_GET_RED_PACKET_REQ:
+                msg.stBody.stCSFamilyGetRedPacketReq = new CSFamilyGetRedPacketReq();
                 break;
             case CSCMDID.CS_CMD_FAMILY_MANAGE_MEMBER_REQ:
                 msg.stBody.stCSFamilyManageMemberReq = new CSFamilyManageMemberReq();

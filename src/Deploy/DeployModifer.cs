@@ -124,6 +124,84 @@ namespace Deploy
             NotifyDeploySelChange(mCurSelPos, -1, mSelOffRoleID);
         }
 
+        /// <summary>The model standing at a position, for the guide (null when the position shows none).</summary>
+        public GameObject GetNewbieGuideRolePosition(int pos)
+        {
+            GameObject place = GetNewbieGuideClickPosition(pos);
+            if (place == null || place.transform.childCount == 0)
+            {
+                return null;
+            }
+            return place.transform.GetChild(0).gameObject;
+        }
+
+        /// <summary>The place of a position in the scene, whose collider takes the taps (null for no such position).</summary>
+        public GameObject GetNewbieGuideClickPosition(int pos)
+        {
+            if (pos < 0 || pos >= mPosTran.Length || mPosTran[pos] == null)
+            {
+                return null;
+            }
+            return mPosTran[pos].gameObject;
+        }
+
+        /// <summary>
+        /// A tap on a position. With a role from outside the formation picked, the role goes there
+        /// (in place of the one there, unless that is the leader); with a position picked, the two
+        /// positions swap their roles (the picked one tapped again unpicks it); else a position
+        /// holding a role becomes the picked one. A locked position takes no role (showTips tells the
+        /// player its unlock level). A change tells the views and raises ChangeCompleteEvent.
+        /// </summary>
+        public void OnClickPos(uint pos, bool showTips)
+        {
+            Deploy deploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
+            if (deploy == null || !MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock((int)pos, showTips))
+            {
+                return;
+            }
+            ulong roleID;
+            bool occupied = deploy.GetRoleID(pos, out roleID);
+            if (mSelOffRoleID != 0uL)
+            {
+                if (occupied && IsLeaderCharacterAtPos(pos))
+                {
+                    return;
+                }
+                deploy.SetRoleID(pos, mSelOffRoleID);
+                ClearSelection();
+                NotifyPosPropChange(pos);
+                NotifyOffDeployRoleChange();
+                NotifyChangeComplete();
+                return;
+            }
+            if (mCurSelPos >= 0)
+            {
+                uint selPos = (uint)mCurSelPos;
+                ClearSelection();
+                if (selPos == pos)
+                {
+                    return;
+                }
+                ulong selRoleID;
+                deploy.GetRoleID(selPos, out selRoleID);
+                deploy.SetRoleID(pos, selRoleID);
+                deploy.SetRoleID(selPos, roleID);
+                NotifyPosPropChange(selPos);
+                NotifyPosPropChange(pos);
+                NotifyChangeComplete();
+                return;
+            }
+            if (occupied)
+            {
+                mCurSelPos = (int)pos;
+                if (mOnShowPosFunc != null)
+                {
+                    mOnShowPosFunc(pos, false);
+                }
+                NotifyDeploySelChange(mCurSelPos, -1, 0uL);
+            }
+        }
+
         /// <summary>Takes the role at the picked position off the formation (see OnDelRole) and clears the pick.</summary>
         public void OnDelSelectRole()
         {

@@ -38,4 +38,20 @@ namespace PkgCS
         public int iResult;
         public ushort wDungeonID;
     }
+
+    /// <summary>CSCMD_ARENA_START_CHALLENGE_REQ: a challenge of one of the players to challenge.</summary>
+    public class CSArenaStartChallengeReq
+    {
+        /// <summary>An ArenaType value.</summary>
+        public byte bArenaType;
+        public ulong ullRoleID;
+        public uint dwRank;
+    }
+
+    /// <summary>CSCMD_ARENA_START_CHALLENGE_RES: 0 and the dungeon the challenge is fought in, or an error code.</summary>
+    public class CSArenaStartChallengeRes
+    {
+        public int iResult;
+        public ushort wDungeonID;
+    }
 }

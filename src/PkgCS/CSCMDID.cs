@@ -313,6 +313,9 @@ namespace PkgCS
         CSCMD_ARENA_CHALLENGE_PLAYER_INFO_RES = 9852,
         CSCMD_ARENA_QIECUO_REQ = 9853,
         CSCMD_ARENA_QIECUO_RES = 9854,
+        // An arena challenge of the chosen player (ArenaMgrBase.RequsetEnterArenaBattle)
+        CSCMD_ARENA_START_CHALLENGE_REQ = 9855,
+        CSCMD_ARENA_START_CHALLENGE_RES = 9856,
         // Team map play (TeamPVEManager): fights with its small monsters, opening its crystals,
         // coming back from a fight, and what the server tells the team about them.
         CSCMD_TEAM_PVE_FIGHT_SMALL_MONSTER_REQ = 9950,

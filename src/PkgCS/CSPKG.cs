@@ -198,6 +198,14 @@ namespace PkgCS
         public CSFamilyRedPacketListRes stCSFamilyRedPacketListRes;
         public CSFamilySendRedPacketInfoReq stCSFamilySendRedPacketInfoReq;
         public CSFamilySendRedPacketInfoRes stCSFamilySendRedPacketInfoRes;
+        public CSFamilyRedPacketDataReq stCSFamilyRedPacketDataReq;
+        public CSFamilyRedPacketDataRes stCSFamilyRedPacketDataRes;
+        public CSFamilyRedPacketDataNtf stCSFamilyRedPacketDataNtf;
+        public CSFamilySendRedPacketReq stCSFamilySendRedPacketReq;
+        public CSFamilySendRedPacketRes stCSFamilySendRedPacketRes;
+        public CSFamilyGetRedPacketReq stCSFamilyGetRedPacketReq;
+        public CSFamilyGetRedPacketRes stCSFamilyGetRedPacketRes;
+        public CSFamilyRedPacketChangeNtf stCSFamilyRedPacketChangeNtf;
         public CSFamilyJoinReq stCSFamilyJoinReq;
         public CSFamilyJoinRes stCSFamilyJoinRes;
         public CSFamilySignCreatingReq stCSFamilySignCreatingReq;
@@ -297,6 +305,8 @@ namespace PkgCS
         public CSArenaChallengePlayerInfoRes stCSArenaChallengePlayerInfoRes;
         public CSArenaQieCuoReq stCSArenaQieCuoReq;
         public CSArenaQieCuoRes stCSArenaQieCuoRes;
+        public CSArenaStartChallengeReq stCSArenaStartChallengeReq;
+        public CSArenaStartChallengeRes stCSArenaStartChallengeRes;
 
         // Guild map positions and dance rewards (FamilyMapPos.cs)
         public CSUpdatePosNtf stCSUpdatePosNtf;

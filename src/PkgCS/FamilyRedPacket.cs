@@ -55,4 +55,67 @@ namespace PkgCS
         public ushort wRedPacketID;
         public byte bSendTimes;
     }
+
+    /// <summary>The guild's red packet kinds (gift config): the first wCount of astInfo are used.</summary>
+    public class CSFamilyRedPacketDataList
+    {
+        public ushort wCount;
+        public CSFamilyRedPacketData[] astInfo = new CSFamilyRedPacketData[0];
+    }
+
+    /// <summary>CS_CMD_FAMILY_GIFT_DATA_REQ: the red packet kinds a member may send.</summary>
+    public class CSFamilyRedPacketDataReq
+    {
+    }
+
+    /// <summary>CS_CMD_FAMILY_GIFT_DATA_RES: the red packet kinds.</summary>
+    public class CSFamilyRedPacketDataRes
+    {
+        public CSFamilyRedPacketDataList stInfo = new CSFamilyRedPacketDataList();
+    }
+
+    /// <summary>CS_CMD_FAMILY_GIFT_DATA_NTF: the red packet kinds changed; stInfo replaces them all.</summary>
+    public class CSFamilyRedPacketDataNtf
+    {
+        public CSFamilyRedPacketDataList stInfo = new CSFamilyRedPacketDataList();
+    }
+
+    /// <summary>
+    /// CS_CMD_FAMILY_SEND_RED_PACKET_REQ: send wTargetCount packets of a kind for dwDiamondCost
+    /// diamonds, to every member (bIsAllTarget 1) or to the role ids in Target (at most 90).
+    /// </summary>
+    public class CSFamilySendRedPacketReq
+    {
+        public ushort wRedPacketID;
+        public uint dwDiamondCost;
+        public byte bIsAllTarget;
+        public ushort wTargetCount;
+        public ulong[] Target = new ulong[90];
+    }
+
+    /// <summary>CS_CMD_FAMILY_SEND_RED_PACKET_RES: 0 or an error code, and the kind sent.</summary>
+    public class CSFamilySendRedPacketRes
+    {
+        public int iResult;
+        public ushort wRedPacketID;
+    }
+
+    /// <summary>CS_CMD_FAMILY_GET_RED_PACKET_REQ: open the red packet with this code.</summary>
+    public class CSFamilyGetRedPacketReq
+    {
+        public ulong ullRedPacketCode;
+    }
+
+    /// <summary>CS_CMD_FAMILY_GET_RED_PACKET_RES: 0 or an error code, the packet opened and its kind.</summary>
+    public class CSFamilyGetRedPacketRes
+    {
+        public int iResult;
+        public ulong ullRedPacketCode;
+        public uint dwRedPacketID;
+    }
+
+    /// <summary>CS_CMD_FAMILY_RED_PACKET_CHANGE_NTF: the guild's red packets changed; the list is asked for again.</summary>
+    public class CSFamilyRedPacketChangeNtf
+    {
+    }
 }

@@ -10,5 +10,16 @@ namespace WorldBoss
     {
         /// <summary>The other players in the world boss hall are shown.</summary>
         public bool showOthersFlag = true;
+
+        /// <summary>
+        /// Starts the player's first (guided) world boss fight: the world boss dungeon the role is
+        /// in is fought as the newbie fight (the newbie costs apply, see BattleState). No table names
+        /// a dungeon of its own for it.
+        /// </summary>
+        public void StartNewbieDungeon()
+        {
+            DungeonMgr dungeonMgr = MonoSingleton<DungeonMgr>.GetInstance();
+            dungeonMgr.EnterDungeon(dungeonMgr.enterDungeonID, DungeonEnterType.NewbieFighting);
+        }
     }
 }

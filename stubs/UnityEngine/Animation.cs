@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Animation component (legacy clips): it keeps named clips and
 // which one plays since when; a clip that plays once stops after its length in game time. Nothing
 // is posed or drawn.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,6 +34,8 @@ namespace UnityEngine
         internal bool playing;
         internal Animation owner;
         private float mTime;
+        /// <summary>The name the clip was added under.</summary>
+        public string name;
         public float speed = 1f;
 
         /// <summary>Seconds into the clip (game time since Play, times speed).</summary>
@@ -61,7 +64,8 @@ namespace UnityEngine
         }
     }
 
-    public class Animation : Behaviour
+    /// <summary>Enumerates its clips' states (foreach AnimationState state in animation).</summary>
+    public class Animation : Behaviour, IEnumerable
     {
         private Dictionary<string, AnimationState> mStates = new Dictionary<string, AnimationState>();
         private Queue<string> mQueued = new Queue<string>();
@@ -75,7 +79,19 @@ namespace UnityEngine
             AnimationState state = new AnimationState();
             state.clip = clip;
             state.owner = this;
+            state.name = newName;
             mStates[newName] = state;
+        }
+
+        /// <summary>Takes the clip of that name off.</summary>
+        public void RemoveClip(string clipName)
+        {
+            mStates.Remove(clipName);
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<AnimationState>(mStates.Values).GetEnumerator();
         }
 
         public AnimationClip GetClip(string name)
