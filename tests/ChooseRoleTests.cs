@@ -4,34 +4,24 @@ using Xunit;
 
 public class ChooseRoleTests
 {
-    private const string OneServer = "{ \"groups\": [ { \"name\": \"Group 1\", \"servers\": [" +
-        " { \"id\": 1, \"name\": \"Server 1\", \"ip\": \"127.0.0.1\", \"port\": \"8001\", \"status\": 3, \"recommended\": true } ] } ] }";
-
-    private const string OneRole = "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"astRoleList\":[" +
-        "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"wLevel\":12,\"dwResJobID\":1}]}}}";
-
     private static void EnterServer(string roleList)
     {
-        GameHost.Start(OneServer);
-        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
-        Singleton<OnlineModule>.GetInstance().Login(null, null);
-        GameHost.Settle();
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", roleList);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
     }
 
-    private const string LoginReply = "{\"stHead\":{\"dwCmd\":\"CSCMDC107\"},\"stBody\":{\"stCSPlayerRoleLoginRes\":{\"bHasPassNewBieDongeoun\":1}}}";
-
     [Fact]
     public void TheChosenRoleLogsInAndReachesTheHall()
     {
-        EnterServer(OneRole);
+        EnterServer(GameHost.OneRole);
         Assert.Equal("ChooseRoleState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
         string screen = GameHost.Screen();
         Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/nameLabel \"Alice\"", screen);
         Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/lvLabel \"12\"", screen);
 
-        GameServer.Server.SetReply("CSCMDC106", LoginReply);
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
         Assert.Contains("\"ullHeroID\":42", GameServer.Server.RequestsOf("CSCMDC106")[0].Json);
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
@@ -40,7 +30,7 @@ public class ChooseRoleTests
     [Fact]
     public void ANewRoleIsPickedNamedCreatedAndLoggedIn()
     {
-        EnterServer(OneRole);
+        EnterServer(GameHost.OneRole);
         GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2");
         GameHost.Tap("/UIRoot/CreateRoleControl/m_CreateRolePanel/mRoleBtnList[1]");
         GameHost.Tap("/UIRoot/CreateRoleControl/nextStepButton");
@@ -51,7 +41,7 @@ public class ChooseRoleTests
         Assert.Empty(GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ"));
 
         GameServer.Server.SetReply("CMD_CREATETROLE_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CREATETROLE_RES\"},\"stBody\":{\"stCSCreatetRoleRes\":{\"iResult\":0,\"ullRoleID\":43,\"wLevel\":1,\"dwResJobID\":2}}}");
-        GameServer.Server.SetReply("CMD_ROLE_LOGIN_REQ", LoginReply);
+        GameServer.Server.SetReply("CMD_ROLE_LOGIN_REQ", GameHost.LoginReply);
         Assert.True(UIScreenReader.Type("/UIRoot/RoleCustomControl/nameInput", "Bob"));
         GameHost.Tap("/UIRoot/RoleCustomControl/confirmButton");
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");

@@ -10,6 +10,16 @@ using UnityEngine;
 /// </summary>
 public static class GameHost
 {
+    public const string Terms = "Terms of Service: play fairly.";
+
+    public const string OneServer = "{ \"groups\": [ { \"name\": \"Group 1\", \"servers\": [" +
+        " { \"id\": 1, \"name\": \"Server 1\", \"ip\": \"127.0.0.1\", \"port\": \"8001\", \"status\": 3, \"recommended\": true } ] } ] }";
+
+    public const string OneRole = "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"astRoleList\":[" +
+        "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"wLevel\":12,\"dwResJobID\":1}]}}}";
+
+    public const string LoginReply = "{\"stHead\":{\"dwCmd\":\"CSCMDC107\"},\"stBody\":{\"stCSPlayerRoleLoginRes\":{\"bHasPassNewBieDongeoun\":1}}}";
+
     public static string Replies;
 
     public static void Start(string tdirJson)
@@ -34,8 +44,30 @@ public static class GameHost
         {
             File.WriteAllText(Path.Combine(Replies, TDir.TdirService.FileName), tdirJson);
         }
+        string terms = Path.Combine(WWW.webRoot, "cdn.game.example", "images");
+        Directory.CreateDirectory(terms);
+        File.WriteAllText(Path.Combine(terms, "Provision.txt"), Terms);
         Engine.LoadScene("Boot", false);
         Settle();
+    }
+
+    /// <summary>Taps to start and accepts the terms, as a player does the first time.</summary>
+    public static void SignIn()
+    {
+        Tap("/LaunchScene/TabToStartPanel/startEvent");
+        Tap("/LaunchScene/noticePanel/agreeNotice");
+    }
+
+    /// <summary>From the start to the hall with the role Alice on Server 1.</summary>
+    public static void EnterHall()
+    {
+        Start(OneServer);
+        SignIn();
+        GameServer.Server.SetReply("CSCMDC104", OneRole);
+        Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDC106", LoginReply);
+        Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        Assert.Equal("HallState", Assets.Scripts.Common.MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
     }
 
     public static void Settle()

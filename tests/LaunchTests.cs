@@ -9,20 +9,21 @@ public class LaunchTests
         " { \"id\": 2, \"name\": \"Server 2\", \"ip\": \"127.0.0.1\", \"port\": \"8002\", \"status\": 1, \"flag\": 1, \"roleCount\": 2 } ] } ] }";
 
     [Fact]
-    public void BootStartsInTheLaunchState()
+    public void AcceptingTheTermsRecordsThemAndSignsIn()
     {
         GameHost.Start(TwoServers);
         Assert.Equal("LaunchState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
-        Assert.True(MonoSingleton<UILaunchManager>.HasInstance());
-    }
+        string screen = GameHost.Screen();
+        Assert.Contains("/LaunchScene/gridExtend/appVersion \"1.0.0\"", screen);
+        Assert.Contains("/LaunchScene/TabToStartPanel/startEvent [tap]", screen);
 
-    [Fact]
-    public void SignInShowsTheDefaultServerAndEnteringAsksForTheRoles()
-    {
-        GameHost.Start(TwoServers);
-        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
-        Singleton<OnlineModule>.GetInstance().Login(null, null);
-        GameHost.Settle();
+        GameHost.Tap("/LaunchScene/TabToStartPanel/startEvent");
+        Assert.Contains("/LaunchScene/noticePanel/noticeContent \"" + GameHost.Terms + "\"", GameHost.Screen());
+        Assert.False(System.IO.File.Exists(Application.persistentDataPath + "/NoticeMD5.txt"));
+
+        GameHost.Tap("/LaunchScene/noticePanel/agreeNotice");
+        Assert.Single(System.IO.File.ReadAllLines(Application.persistentDataPath + "/NoticeMD5.txt"));
+        Assert.DoesNotContain("noticePanel", GameHost.Screen());
         Assert.Contains("/UIRoot/UILoginSvrControl/defaultSvrItem/label \"Server 1\"", GameHost.Screen());
 
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
@@ -31,12 +32,23 @@ public class LaunchTests
     }
 
     [Fact]
+    public void RefusingTheTermsGoesBackToTapToStart()
+    {
+        GameHost.Start(TwoServers);
+        GameHost.Tap("/LaunchScene/TabToStartPanel/startEvent");
+        GameHost.Tap("/LaunchScene/noticePanel/refuseNotice");
+        string screen = GameHost.Screen();
+        Assert.DoesNotContain("noticePanel", screen);
+        Assert.Contains("/LaunchScene/TabToStartPanel/startEvent [tap]", screen);
+        Assert.False(System.IO.File.Exists(Application.persistentDataPath + "/NoticeMD5.txt"));
+        Assert.Null(MonoSingleton<UILaunchManager>.GetInstance().GetComponentInChildren<UILoginSvrControl>(true));
+    }
+
+    [Fact]
     public void TheServerListShowsTheRecommendedAndOwnedServersAndEntersTheChosenOne()
     {
         GameHost.Start(TwoServers);
-        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
-        Singleton<OnlineModule>.GetInstance().Login(null, null);
-        GameHost.Settle();
+        GameHost.SignIn();
 
         GameHost.Tap("/UIRoot/UILoginSvrControl/defaultSvrItem");
         string screen = GameHost.Screen();
@@ -75,9 +87,7 @@ public class LaunchTests
     public void AGuestNamesTheAccountBeforeTheRolesAreListedAgain()
     {
         GameHost.Start(TwoServers);
-        MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
-        Singleton<OnlineModule>.GetInstance().Login(null, null);
-        GameHost.Settle();
+        GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"bGuestNeedRename\":1}}}");
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         Assert.Contains("/UIRoot/UIGuestRenameControl/nameInput [input] \"\"", GameHost.Screen());
