@@ -103,4 +103,61 @@ public class LaunchTests
         Assert.Contains("\"szRoleName\":\"Aki\"", GameServer.Server.RequestsOf("CSCMDID_CHANGE_GUEST_NAME_REQ")[0].Json);
         Assert.Equal(2, GameServer.Server.RequestsOf("CSCMDC104").Count);
     }
+
+    [Fact]
+    public void WithoutNetworkTheLaunchScreenAsksAgainOrQuits()
+    {
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            GameHost.Start(TwoServers);
+            Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"The network is not available. Try again?\"", GameHost.Screen());
+            GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+            Assert.Contains("The network is not available.", GameHost.Screen());
+            GameHost.Tap("/UICommonManager/UIMessageBoxControl/cancelButton");
+            Assert.True(Application.quitRequested);
+
+            GameHost.Start(TwoServers);
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+            Assert.DoesNotContain("UIMessageBoxControl", GameHost.Screen());
+            Assert.False(Application.quitRequested);
+        }
+        finally
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        }
+    }
+
+    [Fact]
+    public void TheSnsAndMailButtonsBindAndRestoreTheAccountAndRestForFiveSeconds()
+    {
+        GameHost.Start(TwoServers);
+        GameHost.SignIn();
+        string guest = WgPlatform.OpenId;
+        WgPlatform.SnsAccount = "sns-1";
+        WgPlatform.MailAccount = "mail-7";
+
+        GameHost.Tap("/LaunchScene/btns/WeixinLogin");
+        Assert.DoesNotContain("/LaunchScene/btns/WeixinLogin [tap]", GameHost.Screen());
+        Engine.Run(5.1f);
+        Assert.Contains("/LaunchScene/btns/WeixinLogin [tap]", GameHost.Screen());
+
+        GameHost.Tap("/LaunchScene/btns/RestoreFromMailBtn");
+        Assert.Equal("mail-7", WgPlatform.OpenId);
+        GameHost.Tap("/LaunchScene/btns/QQLogin");
+        Assert.Equal(guest, WgPlatform.OpenId);
+        WgPlatform.SnsAccount = null;
+        WgPlatform.MailAccount = null;
+    }
+
+    [Fact]
+    public void TheRefundAndNewsButtonsOpenTheirPages()
+    {
+        GameHost.Start(TwoServers);
+        GameHost.Tap("/LaunchScene/RefundBtn");
+        GameHost.Tap("/LaunchScene/GuestLogin");
+        Assert.Equal("https://game.example/refund-form/?user_id=" + Singleton<AuthManager>.GetInstance().OpenID, Application.openedURLs[0]);
+        Assert.Equal("https://game.example/news/?from=ingame", Application.openedURLs[1]);
+    }
 }

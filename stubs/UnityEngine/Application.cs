@@ -83,7 +83,7 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; }
 
         /// <summary>Set once the game asks to quit; the host ends the run.</summary>
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
 
         /// <summary>The URLs the game asked the device to open, in order.</summary>
         public static readonly List<string> openedURLs = new List<string>();

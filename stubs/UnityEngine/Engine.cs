@@ -32,7 +32,7 @@ namespace UnityEngine
             public float repeat;
         }
 
-        /// <summary>Destroys every object and clears the clock, the preferences and the logs.</summary>
+        /// <summary>Destroys every object and clears the clock, the preferences, the device state and the logs.</summary>
         public static void Reset()
         {
             // A script's OnDestroy may make new objects (a singleton asked for again); those go too.
@@ -52,6 +52,8 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.DeleteAll();
             Application.loadedLevelName = null;
+            Application.quitRequested = false;
+            Application.openedURLs.Clear();
         }
 
         internal static void Register(GameObject go)
