@@ -1,3 +1,4 @@
+using System.Collections;
 using Assets.Scripts.Common;
 using PkgCS;
 using UnityEngine;
@@ -102,7 +103,20 @@ public class OnlineModule : Singleton<OnlineModule>
     public void CancelLogin(bool showSvrList)
     {
         CancelLogin();
-        if (showSvrList && TdirReSyncEvent != null)
+        if (showSvrList)
+        {
+            Boot.StartGlobalCoroutine(ShowSvrListOnLaunch());
+        }
+    }
+
+    // The launch scene loads at the end of the frame; its UI hears the event once it is up.
+    private IEnumerator ShowSvrListOnLaunch()
+    {
+        while (!MonoSingleton<UILaunchManager>.HasInstance())
+        {
+            yield return null;
+        }
+        if (TdirReSyncEvent != null)
         {
             TdirReSyncEvent(true);
         }

@@ -49,4 +49,25 @@ public class ChooseRoleTests
         Assert.Contains("\"ullHeroID\":43", GameServer.Server.RequestsOf("CMD_ROLE_LOGIN_REQ")[0].Json);
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
     }
+
+    [Fact]
+    public void TheMageOpensOnlyOnceARoleReachesLevelTen()
+    {
+        EnterServer(GameHost.OneRole.Replace("\"wLevel\":12", "\"wLevel\":5"));
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2");
+        GameHost.Tap("/UIRoot/CreateRoleControl/m_CreateRolePanel/mRoleBtnList[3]");
+        GameHost.Tap("/UIRoot/CreateRoleControl/nextStepButton");
+        string screen = GameHost.Screen();
+        Assert.Contains("\"This class opens once one of your roles reaches level 10.\"", screen);
+        Assert.DoesNotContain("/UIRoot/RoleCustomControl/", screen);
+    }
+
+    [Fact]
+    public void BackFromTheRoleListGoesToTheServerList()
+    {
+        EnterServer(GameHost.OneRole);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/SelectSvrBtn");
+        Assert.Equal("LaunchState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+        Assert.Contains("/UIRoot/UISvrListControl/MyOwnSvrList/LastLoginItem/label \"Server 1\"", GameHost.Screen());
+    }
 }
