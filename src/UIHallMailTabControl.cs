@@ -58,8 +58,13 @@ public class UIHallMailTabControl : UIBaseControl
         MonoSingleton<Boot>.GetInstance().CloseWindowFlag++;
     }
 
+    /// <summary>Hides the mail; as the hall's mail view, the view before it shows again.</summary>
     private void CloseClickHandler(GameObject go)
     {
         controlEnabled = false;
+        if (MonoSingleton<UIHallManager>.HasInstance() && MonoSingleton<UIHallManager>.GetInstance().currentViewType == UIHallManager.ViewType.Mail)
+        {
+            MonoSingleton<UIHallManager>.GetInstance().BackToLastViewType();
+        }
     }
 }

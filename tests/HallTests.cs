@@ -3,6 +3,11 @@ using Xunit;
 
 public class HallTests
 {
+    private static UIHallManager Hall
+    {
+        get { return MonoSingleton<UIHallManager>.GetInstance(); }
+    }
+
     [Fact]
     public void TheHallOpensOnItsMainViewAfterTheRoleLogsIn()
     {
@@ -10,6 +15,40 @@ public class HallTests
         string screen = GameHost.Screen();
         Assert.Contains("/UIRoot/UIHallMainControl/backpackButton [tap]", screen);
         Assert.Contains("/UIRoot/UIHallMainControl/friendButton [tap]", screen);
-        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Equal(UIHallManager.ViewType.Default, Hall.currentViewType);
+    }
+
+    [Fact]
+    public void AMenuButtonOpensItsScreenInPlaceOfTheMainViewAndBackComesBack()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/friendButton");
+        Assert.Equal(UIHallManager.ViewType.Friend, Hall.currentViewType);
+        Assert.True(Hall.friendMgrControl.controlEnabled);
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIFriendMgrControl/backButton \"Back\" [tap]", screen);
+        Assert.DoesNotContain("UIHallMainControl", screen);
+
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/backButton");
+        Assert.False(Hall.friendMgrControl.controlEnabled);
+        screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIHallMainControl/friendButton [tap]", screen);
+        Assert.DoesNotContain("UIFriendMgrControl", screen);
+    }
+
+    [Fact]
+    public void ClosingTheMailShowsTheMainViewAndTheLastViewIsTheMail()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/mailButton");
+        GameHost.Tap("/UIRoot/UIHallMailTabControl/closeButton");
+        Assert.True(Hall.mainControl.controlEnabled);
+        Assert.False(Hall.hallMailTabControl.controlEnabled);
+
+        Hall.BackToLastViewType();
+        GameHost.Settle();
+        Assert.Equal(UIHallManager.ViewType.Mail, Hall.currentViewType);
+        Assert.True(Hall.hallMailTabControl.controlEnabled);
+        Assert.False(Hall.mainControl.controlEnabled);
     }
 }

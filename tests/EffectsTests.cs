@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class EffectsTests
+{
+    private static void Frames(int count, float dt)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Engine.Step(dt);
+        }
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void TheBlurFadesInOverItsBlendTimeEachTimeItIsEnabled()
+    {
+        GameHost.EnterHall();
+        GameObject go = new GameObject("BlurCamera");
+        go.AddComponent<Camera>();
+        Blur2 blur = go.AddComponent<Blur2>();
+        blur.BlendTime = 2f;
+        Assert.Equal(0f, blur.blendPerc);
+
+        Frames(4, 0.25f);
+        Assert.Equal(0.5f, blur.blendPerc, 2);
+        Frames(8, 0.25f);
+        Assert.Equal(1f, blur.blendPerc);
+
+        blur.enabled = false;
+        blur.enabled = true;
+        Assert.Equal(0f, blur.blendPerc);
+    }
+
+    [Fact]
+    public void AutoPlaySoundPlaysItsClipsOneAfterAnotherThenStops()
+    {
+        GameHost.EnterHall();
+        GameObject go = new GameObject("Sounds");
+        AutoPlaySound player = go.AddComponent<AutoPlaySound>();
+        player.AudioClips = new Sound[] { NewSound(SoundEnum.GENERAL_GAMESTART, 1f), NewSound(SoundEnum.UI_VICTORY, 1f) };
+        List<string> calls = FMOD.SoundSystem.Calls;
+        int start = calls.Count;
+
+        Frames(1, 0.1f);
+        Assert.Equal(new[] { "PlayOneShot event:/SFX/GENERAL_GAMESTART" }, calls.GetRange(start, calls.Count - start));
+        Frames(5, 0.1f);
+        Assert.Equal(1, calls.Count - start);
+        Frames(8, 0.1f);
+        Assert.Equal("PlayOneShot event:/SFX/UI_VICTORY", calls[calls.Count - 1]);
+        Frames(30, 0.1f);
+        Assert.Equal(2, calls.Count - start);
+    }
+
+    private static Sound NewSound(SoundEnum id, float length)
+    {
+        Sound sound = new Sound();
+        sound.m_uniqueID = id;
+        sound.m_clip = new AudioClip();
+        sound.m_clip.length = length;
+        return sound;
+    }
+
+    [Fact]
+    public void TheParticleLoadsOnlyBelowItsLodFilter()
+    {
+        GameHost.EnterHall();
+        int lod = QualityMgr.SceneLOD;
+        try
+        {
+            QualityMgr.SceneLOD = 2;
+            Assert.Equal(0, LoadParticle(2).transform.childCount);
+            QualityMgr.SceneLOD = 1;
+            GameObject loaded = LoadParticle(2);
+            Assert.Equal(1, loaded.transform.childCount);
+        }
+        finally
+        {
+            QualityMgr.SceneLOD = lod;
+        }
+    }
+
+    /// <summary>An object carrying the particle as a prefab would: fields set before it wakes.</summary>
+    private static GameObject LoadParticle(int lodFilter)
+    {
+        GameObject go = new GameObject("Particle");
+        go.SetActive(false);
+        LODParticle particle = go.AddComponent<LODParticle>();
+        particle.path = "UIPrefabs/Hall/DeployUpgradeTip";
+        particle.lodFilter = lodFilter;
+        go.SetActive(true);
+        Frames(1, 0.1f);
+        return go;
+    }
+
+    [Fact]
+    public void TheCameraSliderButtonsMoveTheCameraBetweenItsTwoPoses()
+    {
+        GameHost.EnterHall();
+        Camera camera = Camera.main;
+        Assert.NotNull(camera);
+        GameObject go = new GameObject("CameraSlider");
+        new GameObject("Add").transform.parent = go.transform;
+        new GameObject("Sub").transform.parent = go.transform;
+        UICameraSlider slider = go.AddComponent<UICameraSlider>();
+        slider.slider = new GameObject("slider").AddComponent<UISlider>();
+        slider.slider.value = 0f;
+        slider.avtStartPosition = new Vector3(0f, 0f, 0f);
+        slider.avtEndPosition = new Vector3(0f, 0f, 10f);
+        slider.Initialize();
+        Assert.Equal(0f, camera.transform.position.z, 3);
+
+        UIEventListener.Get(go.transform.FindChild("Add").gameObject).onClick(null);
+        UIEventListener.Get(go.transform.FindChild("Add").gameObject).onClick(null);
+        Assert.Equal(2f, camera.transform.position.z, 3);
+        UIEventListener.Get(go.transform.FindChild("Sub").gameObject).onClick(null);
+        Assert.Equal(1f, camera.transform.position.z, 3);
+    }
+}
