@@ -1,0 +1,114 @@
+using Assets.Scripts.Common;
+using Xunit;
+
+public class ShopTests
+{
+    private const string TradeShop = "/UIRoot/UITradeShopControl/";
+    private const string Box = "/UICommonManager/UIMessageBoxControl/";
+    private const string Tip = "/UICommonManager/UIBubbleLoopTipsControl/tipsLabel ";
+
+    private const string TradeData = "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_DATA_RES\"},\"stBody\":{\"stCSTradeShopDataRes\":{\"iResult\":0,\"astShop\":[" +
+        "{\"bShopType\":1,\"ullDisappearTime\":99999999999,\"astGoods\":[" +
+        "{\"ullCode\":11,\"bGoodsType\":0,\"dwGoodsID\":1001,\"dwNum\":2,\"dwCost\":30,\"bCurrencyType\":2}," +
+        "{\"ullCode\":12,\"bGoodsType\":0,\"dwGoodsID\":1002,\"dwNum\":1,\"dwCost\":500,\"bCurrencyType\":1}]}]}}}";
+
+    private const string TradeBought = "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_BUY_RES\"},\"stBody\":{\"stCSTradeShopBuyRes\":" +
+        "{\"iResult\":0,\"ullCode\":11,\"dwCurrencyLeft\":70,\"stItem\":{\"dwId\":1001,\"dwNum\":2}}}}";
+
+    /// <summary>From the hall into the trade shop, whose regular shop sells two goods (30 diamonds, 500 gold).</summary>
+    private static void OpenTradeShop(int diamonds, int money)
+    {
+        GameHost.EnterHall();
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond = diamonds;
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney = money;
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_DATA_REQ", TradeData);
+        GameHost.Tap("/UIRoot/UIHallMainControl/tradeShopButton");
+    }
+
+    [Fact]
+    public void TheTradeShopListsItsGoodsAndBuysOneForDiamondsAfterTheConfirmBox()
+    {
+        OpenTradeShop(100, 0);
+        string screen = GameHost.Screen();
+        Assert.Contains(TradeShop + "tabbar/TradeShopTabbarItem/label \"Shop\"", screen);
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"30\"", screen);
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem#2/priceLabel \"500\"", screen);
+
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        Assert.Contains(TradeShop + "confirmPanel/costLabel \"30\"", GameHost.Screen());
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        Assert.Contains(Box + "content \"Spend 30 diamonds?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_BUY_REQ", TradeBought);
+        GameHost.Tap(Box + "confirmButton");
+
+        Assert.Contains("\"bShopType\":1,\"ullCode\":11,\"bCurrencyType\":2,\"dwCost\":30", GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ")[0].Json);
+        screen = GameHost.Screen();
+        Assert.Contains(Tip + "\"Purchase successful.\"", screen);
+        Assert.Contains(TradeShop + "diamondLabel \"70\"", screen);
+        Assert.Equal(70, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+    }
+
+    [Fact]
+    public void ASecondTapOnTheChosenItemDeselectsItAndHidesTheConfirmPanel()
+    {
+        OpenTradeShop(100, 0);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        Assert.DoesNotContain(TradeShop + "confirmPanel/confirmButton", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ConfirmingWhenTheChoiceWasDroppedUnderTheBoxShowsBuyItemErrorAndSendsNothing()
+    {
+        OpenTradeShop(100, 0);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("BuyItemError") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ"));
+    }
+
+    [Fact]
+    public void TooFewDiamondsOffersTheDiamondStoreAndTooLittleGoldSaysSoWithoutBuying()
+    {
+        OpenTradeShop(10, 100);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("NoDiamondAndBuy") + "\"", GameHost.Screen());
+        GameHost.Tap(Box + "cancelButton");
+
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem#2");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("MoneyNotEnough") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ"));
+    }
+
+    [Fact]
+    public void TheRefreshButtonAsksInTheShopsCurrencyAndRenewsTheGoods()
+    {
+        OpenTradeShop(100, 0);
+        GameHost.Tap(TradeShop + "refreshButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("TradeShopRefresh", 20, BaseShopGoods.GetCurrencyString(PkgCS.MONEY_TYPE_MACRO.MONEY_TYPE_DIAMOND)) + "\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_REFRESH_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_REFRESH_RES\"},\"stBody\":{\"stCSTradeShopRefreshRes\":" +
+            "{\"iResult\":0,\"dwCurrencyLeft\":80,\"stShop\":{\"bShopType\":1,\"ullDisappearTime\":99999999999,\"dwManualRefreshCount\":1,\"astGoods\":[" +
+            "{\"ullCode\":21,\"bGoodsType\":0,\"dwGoodsID\":1001,\"dwNum\":5,\"dwCost\":45,\"bCurrencyType\":2}]}}}}");
+        GameHost.Tap(Box + "confirmButton");
+
+        Assert.Contains("\"bShopType\":1,\"bRefreshType\":2", GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_REFRESH_REQ")[0].Json);
+        string screen = GameHost.Screen();
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"45\"", screen);
+        Assert.DoesNotContain(TradeShop + "listTransform/TradeShopListItem#2", screen);
+        Assert.Contains(TradeShop + "diamondLabel \"80\"", screen);
+    }
+
+    [Fact]
+    public void TheCloseButtonGoesBackToTheHall()
+    {
+        OpenTradeShop(0, 0);
+        GameHost.Tap(TradeShop + "closeButton");
+        Assert.DoesNotContain(TradeShop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/tradeShopButton [tap]", GameHost.Screen());
+    }
+}
