@@ -1,0 +1,108 @@
+using Assets.Scripts.Common;
+using UnityEngine;
+using Xunit;
+
+public class MapTests
+{
+    private const string Main = "/UIRoot/UIFamilyMapMainControl/";
+
+    private const string BelongReply = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_BELONG_INFO_RES\"},\"stBody\":{\"stCSFamilyBelongInfoRes\":" +
+        "{\"iResult\":0,\"bStatus\":2,\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"ullOwnerRoleID\":42,\"szOwnerRoleName\":\"Alice\"}}}";
+
+    private const string EnterReply = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_ENTER_SCENE_RSP\"},\"stBody\":{\"stCsFamilyEnterSceneRsp\":" +
+        "{\"bSuccess\":0,\"stPos\":{\"x\":1000,\"z\":2000},\"iEulerAngles\":90000}}}";
+
+    /// <summary>
+    /// Alice (a warrior, character 1001) of the guild Oaks logs in and enters the guild map. The guild
+    /// hub's "My guild → Enter map" button (UIMyFamilyTabControl) calls the map manager the same way.
+    /// </summary>
+    private static void EnterMap()
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole.Replace("\"dwResJobID\":1", "\"dwResJobID\":1001"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", BelongReply);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_ENTER_SCENE_REQ", EnterReply);
+        MonoSingleton<FamilyMapManager>.GetInstance().CheckMemberInfoBeforeEnterMap();
+        GameHost.Settle();
+    }
+
+    private static Transform Leader()
+    {
+        return LeaderCharacterManager.GetInstance().GetLeaderActorGO().transform;
+    }
+
+    [Fact]
+    public void EnteringTheGuildMapShowsItsScreenAndStandsThePlayerWhereTheServerSays()
+    {
+        EnterMap();
+        Assert.Contains("\"ullRoleID\":42,\"ullFamilyID\":7", GameServer.Server.RequestsOf("CS_CMD_FAMILY_ENTER_SCENE_REQ")[0].Json);
+        Assert.Equal("FamilyMapState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+        string screen = GameHost.Screen();
+        Assert.Contains(Main + "danceBtn [tap]", screen);
+        Assert.Contains(Main + "backButton [tap]", screen);
+        Assert.Equal(new Vector3(1f, 0f, 2f), Leader().position);
+        Assert.Null(GameObject.Find("UILoadingRoot"));
+    }
+
+    [Fact]
+    public void TheJoystickWalksThePlayerAndReportsItsPosition()
+    {
+        EnterMap();
+        Vector3 start = Leader().position;
+        EasyJoystick stick = Engine.FindByPath(Main + "joyStick").GetComponent<EasyJoystick>();
+        stick.Move(new Vector2(0f, 1f));
+        int before = GameServer.Server.RequestsOf("CS_CMD_UPDATEPOS_REQ").Count;
+        Engine.Run(1.5f);
+        Assert.True(GameServer.Server.RequestsOf("CS_CMD_UPDATEPOS_REQ").Count > before, "no report while walking");
+        int walking = GameServer.Server.RequestsOf("CS_CMD_UPDATEPOS_REQ").Count;
+        stick.Release();
+        GameHost.Settle();
+        Vector3 end = Leader().position;
+        Assert.True(Vector3.Distance(start, end) > 1f, "the player did not walk: " + end);
+        Assert.Equal(walking + 1, GameServer.Server.RequestsOf("CS_CMD_UPDATEPOS_REQ").Count);
+        string report = GameServer.Server.RequestsOf("CS_CMD_UPDATEPOS_REQ")[walking].Json;
+        Assert.Contains("\"x\":" + Mathf.RoundToInt(end.x * 1000) + ",\"z\":" + Mathf.RoundToInt(end.z * 1000), report);
+    }
+
+    [Fact]
+    public void DancingOutsideTheEventWarnsThenDancesAfterTheCountdownAndStops()
+    {
+        EnterMap();
+        GameServer.Server.SetReply("CS_CMD_DANCE_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_DANCE_RES\"},\"stBody\":{}}");
+        Assert.True(UIScreenReader.Tap(Main + "danceBtn"));
+        Engine.Run(1f);
+        Assert.Contains(Main + "danceTipsLabel \"The dance event is not on now; you can still dance.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_DANCE_REQ"));
+        Engine.Run(2.5f);
+        GameHost.Settle();
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_DANCE_REQ"));
+        Assert.Contains(Main + "danceLabel \"Stop dancing\"", GameHost.Screen());
+        Assert.DoesNotContain(Main + "backButton", GameHost.Screen());
+
+        GameHost.Tap(Main + "danceBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_STOP_DANCE_REQ"));
+        Assert.Contains(Main + "backButton [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void AnotherPlayerPushedByTheServerAppearsAndWalksToThePushedPosition()
+    {
+        EnterMap();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_ENTERVIEW_NTF\"},\"stBody\":{\"stCSEnterviewNtf\":{\"bPlayer_arrlen\":1,\"astPlayerList\":[" +
+            "{\"stBaseRoleInfo\":{\"ullCurRoleID\":77,\"szRoleName\":\"Bob\",\"stBriefAttrInfo\":{\"astInfo\":[{\"ullPileID\":1,\"dwNum\":1,\"astInfo\":[{\"dwResID\":1001,\"dwLevel\":5}]}]}}," +
+            "\"stExtAttrInfo\":{\"stExtData\":{\"stFamily\":{\"ullFamilyID\":7}}},\"stPos\":{\"x\":3000,\"z\":4000}}]}}}");
+        GameHost.Settle();
+        OtherPlayerMovement bob = Object.FindObjectOfType<OtherPlayerMovement>();
+        Assert.NotNull(bob);
+        Assert.Equal(new Vector3(3f, 0f, 4f), bob.transform.position);
+
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_UPDATEPOS_NTF\"},\"stBody\":{\"stCSUpdatePosNtf\":{\"ullRoleID\":77,\"stPos\":{\"x\":6000,\"z\":4000}}}}");
+        GameHost.Settle();
+        Engine.Run(5f);
+        Assert.True(Vector3.Distance(bob.transform.position, new Vector3(6f, 0f, 4f)) < 0.3f, "Bob is at " + bob.transform.position);
+    }
+}
