@@ -105,4 +105,29 @@ public class MapTests
         Engine.Run(5f);
         Assert.True(Vector3.Distance(bob.transform.position, new Vector3(6f, 0f, 4f)) < 0.3f, "Bob is at " + bob.transform.position);
     }
+
+    [Fact]
+    public void TappingTheNoticeNpcTalksThenShowsTheNoticeBox()
+    {
+        EnterMap();
+        GameHost.Tap("/FamilyMapContent/noticeNPC");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/CommonNPCTalk/labelNPCName \"Herald\"", screen);
+        Assert.Contains("/UIRoot/CommonNPCTalk/labelNPCTalk \"Want to read the guild notice?\"", screen);
+        Assert.DoesNotContain(Main + "danceBtn", screen);
+
+        GameHost.Tap("/UIRoot/CommonNPCTalk/clickBtn");
+        GameHost.Tap("/UICommonManager/UINoticeBoxControl/UINoticeBox/confirmButton");
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheBackButtonLeavesTheMapForTheHallsDungeonScreen()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "backButton");
+        Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+        Assert.Equal(UIHallManager.ViewType.BattleHall, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.False(MonoSingleton<FamilyMapManager>.HasInstance());
+    }
 }
