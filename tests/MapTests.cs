@@ -26,6 +26,7 @@ public class MapTests
         GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
         GameServer.Server.SetReply("CS_CMD_FAMILY_ENTER_SCENE_REQ", EnterReply);
+        GameServer.Server.SetReply("CMD_GET_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_GET_DIAMOND_RES\"},\"stBody\":{\"stCSGetDiamondRes\":{\"iResult\":0,\"iDiamond\":250}}}");
         MonoSingleton<FamilyMapManager>.GetInstance().CheckMemberInfoBeforeEnterMap();
         GameHost.Settle();
     }
@@ -129,5 +130,25 @@ public class MapTests
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
         Assert.Equal(UIHallManager.ViewType.BattleHall, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
         Assert.False(MonoSingleton<FamilyMapManager>.HasInstance());
+    }
+
+    [Fact]
+    public void TheWingButtonBelowTheWingRoleLevelOnlyTellsTheLevelNeeded()
+    {
+        EnterMap();
+        GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_WINGS_BASE_INFO_RES\"},\"stBody\":{\"stCSWingsBaseInfoRsp\":{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":1}}}}");
+        GameHost.Tap(Main + "FwingUpgradeBtn");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UICommonManager/UIBubbleLoopTipsControl/tipsLabel \"Wings open at role level 20.\"", screen);
+        Assert.Contains(Main + "danceBtn [tap]", screen);
+    }
+
+    [Fact]
+    public void TheTopBarFetchesTheDiamondBalanceAndExplainsContribution()
+    {
+        EnterMap();
+        Assert.Contains(Main + "topBar/diamond/valueLabel \"250\"", GameHost.Screen());
+        GameHost.Tap(Main + "topBar/familyContribute/addButton");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"Earn contribution by donating to the guild and finishing guild quests.\"", GameHost.Screen());
     }
 }
