@@ -3,7 +3,7 @@ using Xunit;
 
 public class GuildShopTests
 {
-    private static string Reply(string res, string body, string json)
+    internal static string Reply(string res, string body, string json)
     {
         return "{\"stHead\":{\"dwCmd\":\"" + res + "\"},\"stBody\":{\"" + body + "\":" + json + "}}";
     }
@@ -13,7 +13,7 @@ public class GuildShopTests
     /// guild money given). The hall's guild screens have no prefab on this branch yet, so the map is
     /// entered with the call their enter button makes (CheckMemberInfoBeforeEnterMap).
     /// </summary>
-    private static void EnterGuildMap(int guildMoney)
+    internal static void EnterGuildMap(int guildMoney)
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
