@@ -13,7 +13,7 @@ public class GuildShopTests
     /// guild money given). The hall's guild screens have no prefab on this branch yet, so the map is
     /// entered with the call their enter button makes (CheckMemberInfoBeforeEnterMap).
     /// </summary>
-    internal static void EnterGuildMap(int guildMoney)
+    internal static void EnterGuildMap(int guildMoney, System.Action setReplies = null)
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
@@ -22,6 +22,10 @@ public class GuildShopTests
         GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", Reply("CS_CMD_FAMILY_BELONG_INFO_RES", "stCSFamilyBelongInfoRes", "{\"bStatus\":2,\"ullFamilyGUID\":7,\"dwContribution\":500}"));
         GameServer.Server.SetReply("CS_CMD_FAMILY_BRIEF_INFO_REQ", Reply("CS_CMD_FAMILY_BRIEF_INFO_RES", "stCSFamilyBriefInfoRes", "{\"ullFamilyGUID\":7,\"dwLevel\":2,\"iMoney\":" + guildMoney + ",\"bIsOpenBackPat\":1}"));
         GameServer.Server.SetReply("CS_CMD_FAMILY_ENTER_SCENE_REQ", Reply("CS_CMD_FAMILY_ENTER_SCENE_RSP", "stCsFamilyEnterSceneRsp", "{\"bSuccess\":0}"));
+        if (setReplies != null)
+        {
+            setReplies();
+        }
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
         MonoSingleton<FamilyMapManager>.GetInstance().CheckMemberInfoBeforeEnterMap();
@@ -135,18 +139,5 @@ public class GuildShopTests
         Assert.Contains("\"ullCode\":22,\"dwNum\":3,\"dwPrice\":35", GameServer.Server.RequestsOf("CS_CMD_FAMILY_BACKPAT_REQ")[0].Json);
         Assert.Contains(Shop + "listTransform/FamilyBackPatShopListItem#2/backPatLabelNum \"1\"", GameHost.Screen());
         Assert.Contains(Shop + "helpGongLabel \"265\"", GameHost.Screen());
-    }
-
-    [Fact]
-    public void QuickAcceptWithNoQuestToAcceptSaysSo()
-    {
-        EnterGuildMap(1000);
-        MonoSingleton<UIFamilyManager>.GetInstance().familyTaskNPCControl.controlEnabled = true;
-        MonoSingleton<UIFamilyManager>.GetInstance().SwitchMainControlEnable(false);
-        GameHost.Settle();
-        GameHost.Tap("/UIRoot/UIFamilyNPCTaskControl/familyTaskBtn");
-        GameHost.Tap("/UIRoot/UIFamilyNPCTaskControl/childList/TaskQuickAccept/Btn");
-        Assert.Contains("\"There is no task you can accept now.\"", GameHost.Screen());
-        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TASK_ACCEPT_REQ"));
     }
 }

@@ -1,0 +1,86 @@
+using Assets.Scripts.Common;
+using Xunit;
+
+public class GuildQuestTests
+{
+    private const string Npc = "/UIRoot/UIFamilyNPCTaskControl/";
+
+    private static string Task(int id, int state) => "{\"dwTaskID\":" + id + ",\"dwVersion\":1,\"bState\":" + state + "}";
+
+    /// <summary>
+    /// Enters the guild map (guild level 2) with the role's tasks given at login and opens the
+    /// reception NPC's guild task list, as taskNPC's handler does.
+    /// </summary>
+    private static void OpenGuildTasks(params string[] tasks)
+    {
+        GuildShopTests.EnterGuildMap(1000, delegate
+        {
+            GameServer.Server.SetReply("CSCMD_TASK_INFO_REQ", GuildShopTests.Reply("CSCMD_TASK_INFO_RES", "stCSTaskInfoRes", "{\"iResult\":0,\"astTaskInfo\":[" + string.Join(",", tasks) + "]}"));
+        });
+        MonoSingleton<UIFamilyManager>.GetInstance().familyTaskNPCControl.controlEnabled = true;
+        MonoSingleton<UIFamilyManager>.GetInstance().SwitchMainControlEnable(false);
+        GameHost.Settle();
+        GameHost.Tap(Npc + "familyTaskBtn");
+    }
+
+    private static string OperateReply(string res, int id, int state) => GuildShopTests.Reply(res, "stCSTaskOperateRes", "{\"iResult\":0,\"stTaskInfo\":" + Task(id, state) + "}");
+
+    [Fact]
+    public void QuickAcceptTakesEveryQuestOfTheGuildsLevel()
+    {
+        OpenGuildTasks(Task(101, 1), Task(102, 1), Task(103, 1));
+        GameHost.Tap(Npc + "childList/TaskQuickAccept/Btn");
+        var sent = GameServer.Server.RequestsOf("CSCMD_TASK_ACCEPT_REQ");
+        Assert.Equal(2, sent.Count);
+        Assert.Contains("\"dwTaskID\":101,\"dwVersion\":1", sent[0].Json);
+        Assert.Contains("\"dwTaskID\":102,\"dwVersion\":1", sent[1].Json);
+    }
+
+    [Fact]
+    public void QuickAcceptWithNoQuestToAcceptSaysSo()
+    {
+        OpenGuildTasks(Task(101, 4), Task(102, 0));
+        GameHost.Tap(Npc + "childList/TaskQuickAccept/Btn");
+        Assert.Contains("\"There is no task you can accept now.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TASK_ACCEPT_REQ"));
+    }
+
+    private const string Quest = "/UIRoot/UIFamilyTaskControl/";
+
+    [Fact]
+    public void AcceptingAQuestFromItsPageSendsItAndGoesBackToTheNpc()
+    {
+        OpenGuildTasks(Task(101, 1), Task(102, 1));
+        GameHost.Tap(Npc + "childList/TaskItem#2/clickEvent");
+        Assert.Contains(Quest + "mTaskName \"Patrol the Courtyard\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_TASK_ACCEPT_REQ", OperateReply("CSCMD_TASK_ACCEPT_RES", 102, 2));
+        GameHost.Tap(Quest + "mConfirmAccept");
+        // The row sets the current version to 0 on a tap (UITaskItem.ClickChildBtn), so the page asks with version 0.
+        Assert.Contains("\"dwTaskID\":102,\"dwVersion\":0", GameServer.Server.RequestsOf("CSCMD_TASK_ACCEPT_REQ")[0].Json);
+        Assert.DoesNotContain(Quest + "mTaskName", GameHost.Screen());
+        Assert.Contains(Npc + "childList/TaskItem#2/name \"Patrol the Courtyard\"", GameHost.Screen());
+        Assert.Equal(taskState.TASK_STATE_NOT_SUBMIT, MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(102, 1).curState);
+    }
+
+    [Fact]
+    public void AnAcceptedHandInQuestOpensTheHandInScreen()
+    {
+        OpenGuildTasks(Task(101, 2), Task(102, 1));
+        GameHost.Tap(Npc + "childList/TaskItem/clickEvent");
+        GameHost.Tap(Quest + "mConfirmAccept");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_TASK_ITEM_INFO_REQ"));
+        Assert.True(MonoSingleton<UIFamilyManager>.GetInstance().myFamilySubmitTaskControl.controlEnabled);
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TASK_COMMIT_REQ"));
+    }
+
+    [Fact]
+    public void AReachedHandInQuestIsCommitted()
+    {
+        OpenGuildTasks(Task(101, 3), Task(102, 1));
+        GameHost.Tap(Npc + "childList/TaskItem/clickEvent");
+        GameServer.Server.SetReply("CSCMD_TASK_COMMIT_REQ", OperateReply("CSCMD_TASK_COMMIT_RES", 101, 4));
+        GameHost.Tap(Quest + "mConfirmAccept");
+        Assert.Contains("\"dwTaskID\":101,\"dwVersion\":1", GameServer.Server.RequestsOf("CSCMD_TASK_COMMIT_REQ")[0].Json);
+        Assert.Equal(taskState.TASK_STATE_GOT_SUBMIT, MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(101, 1).curState);
+    }
+}
