@@ -15,6 +15,13 @@ public class UIBaseTabBarControl : UIBaseControl
         OnPostChangeView();
     }
 
+    /// <summary>Each show puts up the view the control is on.</summary>
+    protected override void OnIntializeRepeat()
+    {
+        base.OnIntializeRepeat();
+        PostChangeView();
+    }
+
     protected virtual void OnPreChangeView()
     {
     }
