@@ -13,9 +13,9 @@ public class ItemTests
         mOut = output;
     }
 
-    /// <summary>12 sword fragments, a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe; a sword and an armor.</summary>
+    /// <summary>12 sword fragments (10 forge one), 3 armor fragments (8 forge one), a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe; a sword and an armor.</summary>
     public const string Bag = "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0," +
-        "\"astItemList\":[{\"dwId\":1001,\"dwNum\":12},{\"dwId\":2001,\"dwNum\":2},{\"dwId\":2002,\"dwNum\":1},{\"dwId\":3001,\"dwNum\":3}," +
+        "\"astItemList\":[{\"dwId\":1001,\"dwNum\":12},{\"dwId\":1002,\"dwNum\":3},{\"dwId\":2001,\"dwNum\":2},{\"dwId\":2002,\"dwNum\":1},{\"dwId\":3001,\"dwNum\":3}," +
         "{\"dwId\":4001,\"dwNum\":5},{\"dwId\":5001,\"dwNum\":1}]," +
         "\"astEquipList\":[{\"dwId\":101,\"dwNum\":1},{\"dwId\":102,\"dwNum\":1}]}}}";
 
@@ -69,15 +69,15 @@ public class ItemTests
     public void TheBackpackListsTheBagAndItsTabsFilterIt()
     {
         OpenBackpack();
-        Assert.Equal(8, BagCells());
+        Assert.Equal(9, BagCells());
         GameHost.Tap("/UIRoot/UIBackPackCollectionControl/tabBar/grid/UICommonTabBarItem#3");
         Assert.Equal(2, BagCells());
         TapBagCell(102);
         Assert.Contains(GoodsInfo + "nameLabel \"Leather Armor\"", GameHost.Screen());
         GameHost.Tap("/UIRoot/UIBackPackCollectionControl/tabBar/grid/UICommonTabBarItem#4");
-        Assert.Equal(1, BagCells());
+        Assert.Equal(2, BagCells());
         GameHost.Tap("/UIRoot/UIBackPackCollectionControl/sortOut");
-        Assert.Equal(1, BagCells());
+        Assert.Equal(2, BagCells());
     }
 
     [Fact]
@@ -194,5 +194,115 @@ public class ItemTests
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("CommErrCode_12") + "\"", GameHost.Screen());
         Assert.Equal(5u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(4001));
+    }
+
+    private const string Smithy = "/UIRoot/UISmithyTabControl/";
+    private const string Forge = "/UIRoot/UISmithyComposeControl/leftSideInfo/";
+
+    /// <summary>The smithy, opened as its hall NPC (or a daily task's jump) opens it.</summary>
+    private static void OpenSmithy()
+    {
+        EnterHallWithBag();
+        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Smithy);
+        GameHost.Settle();
+    }
+
+    /// <summary>Opens the forge on that equipment, as the tutorial's step does (no button of the smithy opens it).</summary>
+    private static void OpenForge(uint equipmentId)
+    {
+        OpenSmithy();
+        UISmithyTabControl smithy = Singleton<UIHallManagerRegister>.GetInstance().smithyTabControl;
+        smithy.SetData(equipmentId == 0 ? null : new Equipment(equipmentId, 1u));
+        smithy.ChangeViewType(UISmithyNotificationConst.ViewType.Decompose);
+        GameHost.Settle();
+    }
+
+    private static string ForgeReply(int result)
+    {
+        return "{\"stHead\":{\"dwCmd\":731},\"stBody\":{\"stCSComposeEquipRes\":{\"iResult\":" + result + ",\"stComposedEquipInfo\":{\"dwId\":101,\"dwNum\":1}}}}";
+    }
+
+    [Fact]
+    public void TheSmithyListsEachForgeableEquipmentWithTheFragmentsOwned()
+    {
+        OpenSmithy();
+        string screen = GameHost.Screen();
+        Assert.Contains("UISmithyCollectionBagItem/nameLabel \"Iron Sword\"", screen);
+        Assert.Contains("UISmithyCollectionBagItem/descLabel \"12/10\"", screen);
+        Assert.Contains("UISmithyCollectionBagItem#2/nameLabel \"Leather Armor\"", screen);
+        Assert.Contains("UISmithyCollectionBagItem#2/descLabel \"3/8\"", screen);
+    }
+
+    [Fact]
+    public void SelectingAnEquipmentLeavesTheListForItsSource()
+    {
+        OpenSmithy();
+        GameHost.Tap("/UIRoot/UISmithyCollectionControl/bag/unownGrid/UISmithyCollectionBagItem");
+        Assert.Equal(UISmithyNotificationConst.ViewType.EQUIPMENT_SOURCE, Singleton<UIHallManagerRegister>.GetInstance().smithyTabControl.currentViewType);
+        Assert.DoesNotContain("/UIRoot/UISmithyCollectionControl/", GameHost.Screen());
+        GameHost.Tap(Smithy + "backBtn");
+        Assert.Contains("/UIRoot/UISmithyCollectionControl/bag/", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheArrowsStepThroughTheForgeableEquipmentAndWrapAround()
+    {
+        OpenForge(101);
+        GameHost.Tap(Smithy + "rightNavBtn");
+        Assert.Contains("/equipItemInfo/nameLabel \"Leather Armor\"", GameHost.Screen());
+        Assert.Contains(Forge + "descLabel \"3/8\"", GameHost.Screen());
+        GameHost.Tap(Smithy + "rightNavBtn");
+        Assert.Contains("/equipItemInfo/nameLabel \"Iron Sword\"", GameHost.Screen());
+        GameHost.Tap(Smithy + "leftNavBtn");
+        Assert.Contains("/equipItemInfo/nameLabel \"Leather Armor\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ForgingSpendsTheFragmentsForTheEquipment()
+    {
+        OpenForge(101);
+        GameServer.Server.SetReply("CSCMD_COMPOSE_EQUIP_REQ", ForgeReply(0));
+        GameHost.Tap(Forge + "composeButton");
+        Assert.Contains("\"dwItemID\":101", GameServer.Server.RequestsOf("CSCMD_COMPOSE_EQUIP_REQ")[0].Json);
+        BackpackManager bag = MonoSingleton<BackpackManager>.GetInstance();
+        Assert.Equal(2u, bag.GetBaseItemNum(1001));
+        Assert.Equal(2u, bag.GetBaseGoodsNum(101, BaseGoods.GoodsType.EQUIPMENT));
+        Assert.Contains(Forge + "descLabel \"2/10\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ForgingWithNothingSelectedSaysSo()
+    {
+        OpenForge(0);
+        GameHost.Tap(Forge + "composeButton");
+        Assert.Contains("\"Nothing is selected.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_COMPOSE_EQUIP_REQ"));
+    }
+
+    [Fact]
+    public void ForgingWithTooFewFragmentsAsksToCollectMore()
+    {
+        OpenForge(102);
+        GameHost.Tap(Forge + "composeButton");
+        Assert.Contains("\"Not enough pieces. Collect more first.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_COMPOSE_EQUIP_REQ"));
+    }
+
+    [Fact]
+    public void AForgeTheServerRefusesKeepsTheFragments()
+    {
+        OpenForge(101);
+        GameServer.Server.SetReply("CSCMD_COMPOSE_EQUIP_REQ", ForgeReply(-4));
+        GameHost.Tap(Forge + "composeButton");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"Not enough pieces.\"", GameHost.Screen());
+        Assert.Equal(12u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(1001));
+    }
+
+    [Fact]
+    public void WhereToGetFragmentsOpensTheDungeonList()
+    {
+        OpenForge(101);
+        GameHost.Tap(Forge + "itemDungeonButton");
+        Assert.True(MonoSingleton<UIHallManager>.GetInstance().teammateItemDungeonControl.controlEnabled);
     }
 }
