@@ -154,12 +154,18 @@ public class BackpackManager : MonoSingleton<BackpackManager>
         }
     }
 
-    /// <summary>Removes goods: an equipment piece itself, or the item count of an item.</summary>
+    /// <summary>
+    /// Removes goods: an equipment piece itself (or, for goods made from a reply, that many pieces
+    /// of its id), or the item count of an item.
+    /// </summary>
     public void RemoveGoods(BaseGoods goods)
     {
         if (goods is Equipment)
         {
-            mEquipments.Remove((Equipment)goods);
+            if (!mEquipments.Remove((Equipment)goods))
+            {
+                RemoveEquipment(goods.id, goods.num);
+            }
         }
         else if (goods is BaseItem)
         {

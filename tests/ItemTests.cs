@@ -1,18 +1,10 @@
 using Assets.Scripts.Common;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>The backpack, the smithy and fusion, reached from the hall with a bag the server gives at login.</summary>
 public class ItemTests
 {
-    private readonly ITestOutputHelper mOut;
-
-    public ItemTests(ITestOutputHelper output)
-    {
-        mOut = output;
-    }
-
     /// <summary>12 sword fragments (10 forge one), 3 armor fragments (8 forge one), a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe; a sword and an armor.</summary>
     public const string Bag = "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0," +
         "\"astItemList\":[{\"dwId\":1001,\"dwNum\":12},{\"dwId\":1002,\"dwNum\":3},{\"dwId\":2001,\"dwNum\":2},{\"dwId\":2002,\"dwNum\":1},{\"dwId\":3001,\"dwNum\":3}," +
@@ -304,5 +296,115 @@ public class ItemTests
         OpenForge(101);
         GameHost.Tap(Forge + "itemDungeonButton");
         Assert.True(MonoSingleton<UIHallManager>.GetInstance().teammateItemDungeonControl.controlEnabled);
+    }
+
+    private const string Fusion = "/UIRoot/UIFusionCollectionControl/";
+
+    /// <summary>Fusion, opened as its hall entry opens it.</summary>
+    private static void OpenFusion()
+    {
+        EnterHallWithBag();
+        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Fusion);
+        GameHost.Settle();
+    }
+
+    /// <summary>Taps the fusion bag cell of the goods of that id.</summary>
+    private static void TapFusionCell(uint id)
+    {
+        foreach (UIFusionCollectionBagItem cell in Object.FindObjectsOfType(typeof(UIFusionCollectionBagItem)))
+        {
+            if (cell.gameObject.activeInHierarchy && cell.data != null && cell.data.baseGoods != null && cell.data.baseGoods.id == id)
+            {
+                GameHost.Tap(Engine.PathOf(cell.gameObject));
+                return;
+            }
+        }
+        Assert.Fail("no fusion cell for " + id + "\n" + GameHost.Screen());
+    }
+
+    private static string MeltReply(int result, uint target, string goods)
+    {
+        return "{\"stHead\":{\"dwCmd\":\"CS_CMD_ITEM_MELT_RES\"},\"stBody\":{\"stCSMeltGoodsRes\":{\"iResult\":" + result +
+            ",\"dwTargetItemID\":" + target + ",\"dwTargetItemCount\":" + (target == 0 ? 0 : 1) + ",\"dwNum\":1,\"astGoodsList\":[" + goods + "]}}}";
+    }
+
+    private const string Recipe = Fusion + "recipePanel/";
+
+    [Fact]
+    public void MeltingTheSelectedEquipmentSendsItAndTakesItFromTheBag()
+    {
+        OpenFusion();
+        TapFusionCell(102);
+        Assert.Contains(Recipe + "fusionPointItem/labelNum \"[eabf15]20[-]\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_ITEM_MELT", MeltReply(0, 0, "{\"bGoodsType\":0,\"dwGoodsID\":102,\"dwGoodsNum\":1}"));
+        GameHost.Tap(Recipe + "fusionBtn");
+        string sent = GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT")[0].Json;
+        Assert.Contains("\"dwTargetItemID\":0", sent);
+        Assert.Contains("{\"bGoodsType\":1,\"dwGoodsID\":102,\"dwGoodsNum\":1}", sent);
+        Assert.Contains("\"Melting done.\"", GameHost.Screen());
+        Assert.Equal(0u, MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(102, BaseGoods.GoodsType.EQUIPMENT));
+    }
+
+    [Fact]
+    public void MeltingWithNothingSelectedSaysSo()
+    {
+        OpenFusion();
+        GameHost.Tap(Recipe + "fusionBtn");
+        Assert.Contains("\"Choose goods to melt first.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT"));
+    }
+
+    [Fact]
+    public void SelectAllOnTheItemsMeltsTheWholeStack()
+    {
+        OpenFusion();
+        GameHost.Tap(Fusion + "equipBtn");
+        GameHost.Tap(Fusion + "selectAllBtn");
+        Assert.Contains(Recipe + "fusionPointItem/labelNum \"[eabf15]50[-]\"", GameHost.Screen());
+        GameHost.Tap(Recipe + "fusionBtn");
+        Assert.Contains("{\"bGoodsType\":0,\"dwGoodsID\":4001,\"dwGoodsNum\":5}", GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT")[0].Json);
+    }
+
+    [Fact]
+    public void AMeltRefusedInADungeonKeepsTheGoods()
+    {
+        OpenFusion();
+        TapFusionCell(102);
+        GameServer.Server.SetReply("CS_CMD_ITEM_MELT", MeltReply(10019, 0, ""));
+        GameHost.Tap(Recipe + "fusionBtn");
+        Assert.Contains("\"" + Localization.instance.Get("DungeonDeny") + "\"", GameHost.Screen());
+        Assert.Equal(1u, MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(102, BaseGoods.GoodsType.EQUIPMENT));
+    }
+
+    [Fact]
+    public void ExchangingPointsForARecipeMeltsTheSelectionAndGivesTheRecipe()
+    {
+        OpenFusion();
+        TapFusionCell(101);
+        GameServer.Server.SetReply("CS_CMD_ITEM_MELT", MeltReply(0, 5001, "{\"bGoodsType\":0,\"dwGoodsID\":101,\"dwGoodsNum\":1}"));
+        GameHost.Tap(Recipe + "fusionRecipeGrid/UIFusionRecipeItem/exchangeBtn");
+        string sent = GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT")[0].Json;
+        Assert.Contains("\"dwTargetItemID\":5001,\"dwTargetItemCount\":1", sent);
+        Assert.Contains("\"dwGoodsID\":101", sent);
+        Assert.Contains("\"" + Localization.instance.Get("FusionExchangeSuccess", "Fusion Recipe") + "\"", GameHost.Screen());
+        Assert.Equal(2u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(5001));
+    }
+
+    [Fact]
+    public void ARecipeNeedsEnoughPoints()
+    {
+        OpenFusion();
+        GameHost.Tap(Recipe + "fusionRecipeGrid/UIFusionRecipeItem/exchangeBtn");
+        Assert.Contains("\"Not enough fusion points.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT"));
+    }
+
+    [Fact]
+    public void ClosingFusionGoesBackToTheHall()
+    {
+        OpenFusion();
+        GameHost.Tap("/UIRoot/UIFusionTabControl/backBtn");
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Contains("/UIRoot/UIHallMainControl/backpackButton [tap]", GameHost.Screen());
     }
 }
