@@ -5,10 +5,10 @@ using Xunit;
 /// <summary>The backpack, the smithy and fusion, reached from the hall with a bag the server gives at login.</summary>
 public class ItemTests
 {
-    /// <summary>12 sword fragments (10 forge one), 3 armor fragments (8 forge one), a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe; a sword and an armor.</summary>
+    /// <summary>12 sword fragments (10 forge one), 3 armor fragments (8 forge one), a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe, 4 EXP books; a sword and an armor.</summary>
     public const string Bag = "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0," +
         "\"astItemList\":[{\"dwId\":1001,\"dwNum\":12},{\"dwId\":1002,\"dwNum\":3},{\"dwId\":2001,\"dwNum\":2},{\"dwId\":2002,\"dwNum\":1},{\"dwId\":3001,\"dwNum\":3}," +
-        "{\"dwId\":4001,\"dwNum\":5},{\"dwId\":5001,\"dwNum\":1}]," +
+        "{\"dwId\":4001,\"dwNum\":5},{\"dwId\":5001,\"dwNum\":1},{\"dwId\":7001,\"dwNum\":4}]," +
         "\"astEquipList\":[{\"dwId\":101,\"dwNum\":1},{\"dwId\":102,\"dwNum\":1}]}}}";
 
     private static void EnterHallWithBag()
@@ -61,7 +61,7 @@ public class ItemTests
     public void TheBackpackListsTheBagAndItsTabsFilterIt()
     {
         OpenBackpack();
-        Assert.Equal(9, BagCells());
+        Assert.Equal(10, BagCells());
         GameHost.Tap("/UIRoot/UIBackPackCollectionControl/tabBar/grid/UICommonTabBarItem#3");
         Assert.Equal(2, BagCells());
         TapBagCell(102);
@@ -139,6 +139,15 @@ public class ItemTests
         TapBagCell(1001);
         GameHost.Tap(GoodsInfo + "dungeonBtn");
         Assert.True(MonoSingleton<UIHallManager>.GetInstance().teammateItemDungeonControl.controlEnabled);
+    }
+
+    [Fact]
+    public void AnExpBookOpensTheBookPanel()
+    {
+        OpenBackpack();
+        TapBagCell(7001);
+        GameHost.Tap(GoodsInfo + "openBtn");
+        Assert.Contains("UIExpBookUseControl/itemName \"Hero EXP Book\"", GameHost.Screen());
     }
 
     private const string Sell = "/UIRoot/UIBackPackSellItemControl/";
