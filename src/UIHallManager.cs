@@ -261,34 +261,34 @@ public class UIHallManager : UIManager<UIHallManager>
     private UIBaseControl mShoppingCartControl;
     private UIBaseControl mAvatarTotalAddProControl;
     private UIBaseControl mTaskInfoTabControl;
-    public UIBaseControl mDailyTaskControl;
-    public UIBaseControl mHallAchievementControl;
-    public UIBaseControl mMonthSignInControl;
-    public UIBaseControl mTaskControl;
+    [System.NonSerialized] public UIBaseControl mDailyTaskControl;
+    [System.NonSerialized] public UIBaseControl mHallAchievementControl;
+    [System.NonSerialized] public UIBaseControl mMonthSignInControl;
+    [System.NonSerialized] public UIBaseControl mTaskControl;
     private UIBaseControl mTradeShopControl;
     private UIBaseControl mFriendMgrControl;
-    public UIBaseControl mFriendListControl;
-    public UIBaseControl mAddFriendControl;
-    public UIBaseControl mFriendInviteControl;
-    public UIBaseControl mBlockListControl;
+    [System.NonSerialized] public UIBaseControl mFriendListControl;
+    [System.NonSerialized] public UIBaseControl mAddFriendControl;
+    [System.NonSerialized] public UIBaseControl mFriendInviteControl;
+    [System.NonSerialized] public UIBaseControl mBlockListControl;
     private UIBaseControl mSummonBeastInfoTabControl;
-    public UIBaseControl mSummonBeastInfoCommonControl;
-    public UIBaseControl mSummonBeastStrengthenControl;
+    [System.NonSerialized] public UIBaseControl mSummonBeastInfoCommonControl;
+    [System.NonSerialized] public UIBaseControl mSummonBeastStrengthenControl;
     private UIBaseControl mSummonBeastGrabResultControl;
     private UIBaseControl mSummonBeastGrabPanel;
     private UIBaseControl mSunmmonBeastGrabStartControl;
     private UIBaseControl mSmithyTabControl;
-    public UIBaseControl mSmithyComposeControl;
-    public UIBaseControl mSmithyCollectionControl;
+    [System.NonSerialized] public UIBaseControl mSmithyComposeControl;
+    [System.NonSerialized] public UIBaseControl mSmithyCollectionControl;
     private UIBaseControl mBackPackTabControl;
     private UIBaseControl mBackPackCollectionControl;
     private UIBaseControl mBackPackSellItemControl;
     private UIExpBookUseControl mExpBookUseControl;
     private UITeammateItemDungeonControl mTeammateItemDungeonControl;
     private UIBaseControl mPayShopControl;
-    public UIBaseControl mPayChargeControl;
+    [System.NonSerialized] public UIBaseControl mPayChargeControl;
     private UIBaseControl mFusionTabControl;
-    public UIBaseControl mFusionCollectionControl;
+    [System.NonSerialized] public UIBaseControl mFusionCollectionControl;
     private UIBaseControl mFusionCollectionCommonControl;
     private UIBaseControl mDeployControl;
     private UIBaseControl mCharacterListControl;
@@ -1359,6 +1359,19 @@ public class UIHallManager : UIManager<UIHallManager>
             hallScene.ChallengeTargetInfoEvent += ChallengeTargetInfoHandler;
             hallScene.ActorClickEvent += ActorClickHandler;
         }
+        Singleton<DiamondStoreMgr>.GetInstance().ShowStoreEvent += ShowDiamondStoreHandler;
+    }
+
+    protected override void OnDestroy()
+    {
+        Singleton<DiamondStoreMgr>.GetInstance().ShowStoreEvent -= ShowDiamondStoreHandler;
+        base.OnDestroy();
+    }
+
+    /// <summary>The diamond store is the top-up panel's diamond list.</summary>
+    private void ShowDiamondStoreHandler()
+    {
+        (payChargeControl as UIPayChargeControl).Show(UIPayShopNotificationConst.Type.Diamond);
     }
 
     /// <summary>The fusion button of the "where to get it" window opens the fusion collection over it.</summary>
@@ -1405,6 +1418,8 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             SwitchControl(mMainControl, false);
             SwitchControl(screen, true);
+            // A screen shows its current data each time it opens (the avatar shop loads here).
+            screen.Refresh();
         }
         else
         {

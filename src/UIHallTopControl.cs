@@ -1,4 +1,5 @@
 using Assets.Scripts.Common;
+using UnityEngine;
 
 /// <summary>
 /// The hall's top bar: the leader's money and diamonds, kept up to date while it is shown.
@@ -17,7 +18,24 @@ public class UIHallTopControl : UIBaseControl
         if (diamond != null)
         {
             diamond.type = HallTopBarItemType.Consumable_Diamond;
+            UIEventListener.Get(diamond.addButton).onClick = DiamondClickHandler;
         }
+        if (money != null)
+        {
+            UIEventListener.Get(money.addButton).onClick = MoneyClickHandler;
+        }
+    }
+
+    /// <summary>"+" by the gold: the top-up panel's gold offers, bought with diamonds.</summary>
+    private void MoneyClickHandler(GameObject go)
+    {
+        Singleton<UIHallManagerRegister>.GetInstance().payChargeControl.Show(UIPayShopNotificationConst.Type.Money);
+    }
+
+    /// <summary>"+" by the diamonds: the diamond store.</summary>
+    private void DiamondClickHandler(GameObject go)
+    {
+        Singleton<DiamondStoreMgr>.GetInstance().ShowDiamondStore(this);
     }
 
     protected override void OnControlEnable()

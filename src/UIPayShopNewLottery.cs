@@ -625,6 +625,8 @@ public class UIPayShopNewLottery : MonoBehaviour
                         Singleton<UIHallManagerRegister>.instance.payShopControl.duplicateAward.Initialize(mShopItem, items);
                     }
                 }
+                // The box flies and opens, then the awards fly out (ItemFly), which unlocks the screen.
+                PlayBoxFly();
 
                 if (mShopItem != null)
                 {

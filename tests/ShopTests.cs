@@ -132,6 +132,28 @@ public class ShopTests
             "{\"iResult\":0,\"astAwardList\":[{\"wType\":3,\"stGoodsInfo\":{\"stItem\":{\"dwId\":1001,\"dwNum\":2}}}]}}}");
         GameHost.Tap(PayShop + "leftLottery/lotteryButton");
         Assert.Contains("\"dwBoxPurchaseID\":1,\"chBounsAndFreeFlag\":0", GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ")[0].Json);
+
+        // The box flies and opens, the award view shows what was won and the screen is free again.
+        string screen = GameHost.Screen();
+        Assert.Contains(PayShop + "award/costCnt \"10000\"", screen);
+        Assert.Contains(PayShop + "award/confirmButton [tap]", screen);
+        Assert.DoesNotContain("UIScreenLockControl", screen);
+
+        // Confirm sends the box back and returns to the hall.
+        GameHost.Tap(PayShop + "award/confirmButton");
+        Assert.DoesNotContain(PayShop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/LotteryBtn/button [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ADrawThatWinsNothingSaysSoInsteadOfTheAwardView()
+    {
+        OpenLottery(0, 20000);
+        GameServer.Server.SetReply("CSCMDID_SHOPBUYREQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOPBUYRES\"},\"stBody\":{\"stCSBoxPurchaseRes\":{\"iResult\":0,\"astAwardList\":[]}}}");
+        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
+        string screen = GameHost.Screen();
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DrawPriceNotWin") + "\"", screen);
+        Assert.DoesNotContain(PayShop + "award/", screen);
     }
 
     [Fact]
@@ -144,5 +166,101 @@ public class ShopTests
         Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
         GameHost.Tap(PayShop + "rightLottery/lotteryDuplicateButton");
         Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ"));
+    }
+
+    private const string Charge = "/UIRoot/UIPayChargeControl/";
+
+    /// <summary>
+    /// From the hall, a "+" of the top bar opens the top-up panel; the pay info gives one diamond
+    /// pack (6 for 60 diamonds) and says the first gold offer was bought once today.
+    /// </summary>
+    private static void OpenTopUp(string button, int diamonds)
+    {
+        GameHost.EnterHall();
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond = diamonds;
+        Billing.BillingService.requests.Clear();
+        GameServer.Server.SetReply("CSCMDID_SHOP_BUY_CD_TIME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOP_BUY_CD_TIME_RES\"},\"stBody\":{\"stCSShopBuyCDTimeRes\":" +
+            "{\"iResult\":0,\"astShopInfo\":[{\"dwID\":3,\"dwUseTimes\":1},{\"dwID\":4,\"dwUseTimes\":5}],\"astDiamondPurchase\":[{\"dwID\":7,\"szName\":\"Pack\",\"iNum\":60,\"iPrice\":6}]}}}");
+        GameHost.Tap("/UIRoot/UIHallTopControl/" + button + "/addButton");
+    }
+
+    [Fact]
+    public void ADiamondPackStaysUnpaidThroughTheBillingUntilItIsPaid()
+    {
+        OpenTopUp("diamond", 0);
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"钻石x60\"", GameHost.Screen());
+        int bought = 0;
+        Singleton<DiamondStoreMgr>.GetInstance().DiamondBoughtEvent += () => bought++;
+        try
+        {
+            GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+            Assert.Equal(new[] { "Pack 6 60" }, Billing.BillingService.requests);
+            Assert.Equal(0, bought);
+
+            Billing.BillingService.SetPaid(true);
+            GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+            Assert.Equal(1, bought);
+        }
+        finally
+        {
+            Billing.BillingService.SetPaid(false);
+        }
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_DIAMOND_REQ"));
+    }
+
+    [Fact]
+    public void GoldIsBoughtWithDiamondsAfterTheConfirmBoxAndItsDailyCountDrops()
+    {
+        OpenTopUp("money", 100);
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"Goldx10000，剩余次数9\"", GameHost.Screen());
+        GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondBuyItemInfo", 20, "金币", 10000, 9) + "\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_BUY_ITEM_BY_DIAMOND_RES\"},\"stBody\":{\"stCSBuyItemByDiamondRes\":{\"iResult\":0,\"iDiamond\":80}}}");
+        GameHost.Tap(Box + "confirmButton");
+
+        Assert.Contains("\"dwBuyID\":3,\"dwBuyType\":2", GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ")[0].Json);
+        string screen = GameHost.Screen();
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("BuySuccess") + "\"", screen);
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"Goldx10000，剩余次数8\"", screen);
+        Assert.Equal(80, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+    }
+
+    [Fact]
+    public void GoldWithItsDailyCountUsedUpOrTooFewDiamondsIsNotBought()
+    {
+        OpenTopUp("money", 10);
+        GameHost.Tap(Charge + "list/UIPayChargeItem#2/confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("TimeUseOut") + "\"", GameHost.Screen());
+        Assert.DoesNotContain(Charge, GameHost.Screen());
+        GameHost.Tap(Box + "confirmButton");
+
+        GameHost.Tap("/UIRoot/UIHallTopControl/money/addButton");
+        GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ"));
+    }
+
+    [Fact]
+    public void TheTopUpCloseButtonClosesThePanel()
+    {
+        OpenTopUp("diamond", 0);
+        GameHost.Tap(Charge + "closeButton");
+        Assert.DoesNotContain(Charge, GameHost.Screen());
+    }
+
+    private const string AvatarShop = "/UIRoot/UIHallAvatarShopControl/";
+
+    [Fact]
+    public void TheAvatarShopOpensOnItsSlotTabsAsksForTheCellCountAndClosesBackToTheHall()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/avatarShopButton");
+        Assert.Contains(AvatarShop + "UIAvatarShopPanel(Clone)/tabBar/UIChooseRoleCustomTabBarItem [tap]", GameHost.Screen());
+        Assert.Contains("\"ullRoleID\":42", GameServer.Server.RequestsOf("CSCMDID_ROLE_REFRESH_AVATAR_CELL_CNT_REQ")[0].Json);
+
+        GameHost.Tap(AvatarShop + "closeButton");
+        Assert.DoesNotContain(AvatarShop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/avatarShopButton [tap]", GameHost.Screen());
     }
 }

@@ -4,8 +4,8 @@ namespace PkgData
     /// The kind of an award or a cost in the config tables. Each screen's table names the kinds its
     /// own way (achievements ACHIEVMENT_AWARD_TYPE_*, daily tasks DA_* and ITEM_TYPE_EXPLORATION_*,
     /// lottery DAT_* and PayShop*, top-up DUNGENO_AWARD_TYPE_*, formation upgrade DUNGEON_AWARD_TYPE_*);
-    /// names of one kind share its number. DUNGEON_AWARD_NORMAL and _BINGO tell a plain lottery
-    /// award from a jackpot.
+    /// names of one kind share its number. The lottery award view names the boxes DUNGEON_AWARD_BINGO
+    /// (the diamond box) and DUNGEON_AWARD_NORMAL (the coin box).
     /// </summary>
     public enum DungeonAwardType
     {
@@ -71,10 +71,9 @@ namespace PkgData
         /// <summary>The gold and the silver lottery box.</summary>
         DAT_GOLD_ART_BOX = 13,
         PayShopGold = 13,
+        DUNGEON_AWARD_BINGO = 13,
         DAT_SILVERY_ART_BOX = 14,
         PayShopSilver = 14,
-
-        DUNGEON_AWARD_NORMAL = 15,
-        DUNGEON_AWARD_BINGO = 16
+        DUNGEON_AWARD_NORMAL = 14,
     }
 }

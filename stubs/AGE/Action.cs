@@ -1,6 +1,8 @@
 // Stand-in for AGE, the outside action (timeline) library: an action named after its asset path
 // plays on the objects it is given. Nothing is animated here: an action tells its objects
-// onPlayActionBegin when it starts and onPlayActionEnd when its length has passed.
+// onPlayActionBegin when it starts and onPlayActionEnd when its length has passed. An action's
+// asset (Resources/<path>.txt, if there is one) holds its event track: each line "end Method"
+// sends that message to the action's objects when the action has played to its end.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -117,7 +119,26 @@ namespace AGE
                 return true;
             }
             Stop();
+            TellEndEvents();
             return false;
+        }
+
+        /// <summary>Sends the "end" messages of the action's asset to its objects.</summary>
+        private void TellEndEvents()
+        {
+            TextAsset asset = Resources.Load(actionName) as TextAsset;
+            if (asset == null)
+            {
+                return;
+            }
+            foreach (string raw in asset.text.Split('\n'))
+            {
+                string[] words = raw.Trim().Split(' ');
+                if (words.Length == 2 && words[0] == "end")
+                {
+                    Tell(words[1]);
+                }
+            }
         }
 
         private void Tell(string message)

@@ -40,7 +40,20 @@ namespace AGE
             }
             mActions.Add(action);
             action.Play();
+            if (!loop)
+            {
+                StartCoroutine(WaitForEnd(action));
+            }
             return action;
+        }
+
+        /// <summary>Runs while the action plays, so the engine counts the action as work still to do.</summary>
+        private System.Collections.IEnumerator WaitForEnd(Action action)
+        {
+            while (!action.isStopped && mActions.Contains(action))
+            {
+                yield return null;
+            }
         }
 
         public void StopAction(Action action)
