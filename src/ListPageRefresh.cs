@@ -13,8 +13,8 @@ public class ListPageRefresh : MonoBehaviour
     public GameObject nextPageItemPrefab;
 
     /// <summary>The items once made (null before).</summary>
-    public GameObject _prePageItem;
-    public GameObject _nextPageItem;
+    [System.NonSerialized] public GameObject _prePageItem;
+    [System.NonSerialized] public GameObject _nextPageItem;
 
     public event PageEvent OnPrePageEvent;
     public event PageEvent OnNextPageEvent;

@@ -128,6 +128,9 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
         int id;
         if (!mInstancePrefabs.TryGetValue(go, out id))
         {
+            // Taken off its parent at once (Destroy waits for the frame's end), as lists that
+            // free their children one by one until none is left need.
+            go.transform.SetParent(null, false);
             Object.Destroy(go);
             return;
         }

@@ -78,6 +78,18 @@ public class UITabBar : MonoBehaviour
         get { return list.Count; }
     }
 
+    /// <summary>The tabs laid out in the prefab belong to this bar from the start.</summary>
+    private void Awake()
+    {
+        foreach (UITabBarItem item in list)
+        {
+            if (item != null)
+            {
+                item.SetTabBar(this);
+            }
+        }
+    }
+
     /// <summary>Called from a PreStateChangeEvent handler: the tab change does not happen.</summary>
     public void StopEvent()
     {
