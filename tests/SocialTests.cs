@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Friends (JOBS.md §9), reached by the hall's friend button.</summary>
+/// <summary>Friends (JOBS.md §9) and the task hub (§10), reached by the hall's friend and task buttons.</summary>
 public class SocialTests
 {
     private const string FriendList = "/UIRoot/UIFriendListControl/friendList/";
@@ -70,5 +70,37 @@ public class SocialTests
         GameHost.Tap("/UIRoot/UIAddFriendControl/FindFriendPanel(Clone)/ConfirmButton");
         Assert.Contains("Enter a role ID (digits only).", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_QUERY_ROLE_BRIEF_BY_ID_REQ"));
+    }
+
+    /// <summary>From the start to the hall, then the task button.</summary>
+    private static void OpenTaskHub()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/taskButton");
+    }
+
+    [Fact]
+    public void TheSignInTabShowsTheMonth()
+    {
+        OpenTaskHub();
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[1]");
+        Assert.Contains("/UIRoot/UIMonthSignInControl/mEvtDescBtn \"Rules\" [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheSignInRulesOpenFromTheirButton()
+    {
+        OpenTaskHub();
+        GameHost.Tap("/UIRoot/UIMonthSignInControl/mEvtDescBtn");
+        UIMonthSignInControl signIn = Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().mMonthSignInControl as UIMonthSignInControl;
+        Assert.True(signIn.mDescPanel.activeSelf);
+    }
+
+    [Fact]
+    public void TheQuestTabWithNothingToShowSaysSo()
+    {
+        OpenTaskHub();
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[3]");
+        Assert.Contains("There are no quests to show.", GameHost.Screen());
     }
 }
