@@ -260,6 +260,8 @@ public class UIHallManager : UIManager<UIHallManager>
     private UIBaseControl mAvtShopControl;
     private UIBaseControl mShoppingCartControl;
     private UIBaseControl mAvatarTotalAddProControl;
+    // The screens below (public ones are read by their tab controls) are loaded from their
+    // prefabs when first asked for, never given by the scene.
     private UIBaseControl mTaskInfoTabControl;
     [System.NonSerialized] public UIBaseControl mDailyTaskControl;
     [System.NonSerialized] public UIBaseControl mHallAchievementControl;
