@@ -7,7 +7,14 @@ using Assets.Scripts.Common;
 /// </summary>
 public class ActivityManager : Singleton<ActivityManager>
 {
+    /// <summary>The kind (HydraActivityData.dwActType) of the month-card activity.</summary>
+    public const uint MonthCardType = 1;
+
+    public delegate void ActivityListDelegate();
+
     private List<ActivityInfo> mActivityList = new List<ActivityInfo>();
+
+    private ActivityListDelegate mOnActivityList;
 
     /// <summary>Actions started with DoActivityAct that wait for the diamond store.</summary>
     private List<KeyValuePair<ActivityInfo, string>> mPendingActs = new List<KeyValuePair<ActivityInfo, string>>();
@@ -29,6 +36,77 @@ public class ActivityManager : Singleton<ActivityManager>
             info.logic.mInfo = info;
         }
         mActivityList.Add(info);
+    }
+
+    /// <summary>The activities, in the order the server listed them.</summary>
+    public List<ActivityInfo> activityList
+    {
+        get { return mActivityList; }
+    }
+
+    /// <summary>
+    /// Asks the server which activities run; once they arrive the list holds them (an activity
+    /// already known keeps its logic and data) and onList is run.
+    /// </summary>
+    public void ReqActivityList(ActivityListDelegate onList)
+    {
+        mOnActivityList = onList;
+        PkgCS.CSPKG msg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_ACTIVITY_LIST_REQ);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnActivityListRes);
+    }
+
+    private void OnActivityListRes(CSMsgResult result, PkgCS.CSPKG msg)
+    {
+        if (result != CSMsgResult.Success || msg == null || msg.stHead.dwCmd != (uint)PkgCS.CSCMDID.CSCMD_ACTIVITY_LIST_RES
+            || msg.stBody.stCSActivityListRes == null || msg.stBody.stCSActivityListRes.iResult != 0)
+        {
+            return;
+        }
+        List<ActivityInfo> old = new List<ActivityInfo>(mActivityList);
+        mActivityList.Clear();
+        PkgCS.HydraActivityInfo[] list = msg.stBody.stCSActivityListRes.astActivityList;
+        for (int i = 0; i < list.Length; i++)
+        {
+            if (list[i] == null || list[i].stHydraActivityData == null)
+            {
+                continue;
+            }
+            ActivityInfo info = null;
+            for (int j = 0; j < old.Count; j++)
+            {
+                if (old[j].data.stHydraActivityData.dwActID == list[i].stHydraActivityData.dwActID)
+                {
+                    info = old[j];
+                    break;
+                }
+            }
+            if (info == null)
+            {
+                info = new ActivityInfo();
+                info.logic = CreateLogic(list[i].stHydraActivityData.dwActType);
+                if (info.logic == null)
+                {
+                    // A kind this client has no logic for is not listed.
+                    continue;
+                }
+            }
+            info.data = list[i];
+            AddActivity(info);
+        }
+        if (mOnActivityList != null)
+        {
+            mOnActivityList();
+        }
+    }
+
+    /// <summary>The logic of an activity kind; null for a kind this client does not know.</summary>
+    private ActivityDefault CreateLogic(uint actType)
+    {
+        if (actType == MonthCardType)
+        {
+            return new ActivityMonthCard();
+        }
+        return null;
     }
 
     /// <summary>Ticks every activity's logic.</summary>

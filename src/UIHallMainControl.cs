@@ -19,6 +19,7 @@ public class UIHallMainControl : UIBaseControl
     public GameObject mailButton;
     public GameObject avatarShopButton;
     public GameObject tradeShopButton;
+    public GameObject activityButton;
 
     /// <summary>The menu button, the extended menu it opens and that menu's entries.</summary>
     public GameObject menuButton;
@@ -37,7 +38,7 @@ public class UIHallMainControl : UIBaseControl
         {
             friendButton, deployButton, dungeonButton, SociatyBtn, TeamActivityBtn, SoulLinkBtn, WingBtn,
             LotteryBtn != null ? LotteryBtn.button : null, taskButton, backpackButton, mailButton,
-            avatarShopButton, tradeShopButton,
+            avatarShopButton, tradeShopButton, activityButton,
         };
         for (int i = 0; i < buttons.Length; i++)
         {

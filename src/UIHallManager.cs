@@ -1528,6 +1528,10 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             ChangeViewType(ViewType.TOP_TRADE_SHOP);
         }
+        else if (go == main.activityButton)
+        {
+            activityControl.controlEnabled = true;
+        }
     }
 
     /// <summary>

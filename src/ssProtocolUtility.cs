@@ -345,6 +345,9 @@ public static class ssProtocolUtility
             case CSCMDID.CSCMD_ACTIVITY_PIC_NOTICE_REQ:
                 msg.stBody.stCSActivityPicNoticeReq = new CSActivityPicNoticeReq();
                 break;
+            case CSCMDID.CSCMD_ACTIVITY_LIST_REQ:
+                msg.stBody.stCSActivityListReq = new CSActivityListReq();
+                break;
             case CSCMDID.CSCMD_ACTIVITY_STORE_OPEN_CFG_REQ:
                 msg.stBody.stCSActivityStoreOpenCfgReq = new CSActivityStoreOpenCfgReq();
                 break;

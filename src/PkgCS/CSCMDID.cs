@@ -272,6 +272,9 @@ namespace PkgCS
         // Picture notices after login (ActivityManager; no caller names these)
         CSCMD_ACTIVITY_PIC_NOTICE_REQ = 9565,
         CSCMD_ACTIVITY_PIC_NOTICE_RES = 9566,
+        // The activities the activity screen lists (ActivityManager; no caller names these)
+        CSCMD_ACTIVITY_LIST_REQ = 9597,
+        CSCMD_ACTIVITY_LIST_RES = 9598,
         // Activity store open state (ActivityStoreNetwork; no caller names these)
         CSCMD_ACTIVITY_STORE_OPEN_CFG_REQ = 9567,
         CSCMD_ACTIVITY_STORE_OPEN_CFG_RES = 9568,

@@ -263,6 +263,8 @@ namespace PkgCS
         public CSDungeonAreaInfoRes stCSDungeonAreaInfoRes;
         public CSActivityPicNoticeReq stCSActivityPicNoticeReq;
         public CSActivityPicNoticeRes stCSActivityPicNoticeRes;
+        public CSActivityListReq stCSActivityListReq;
+        public CSActivityListRes stCSActivityListRes;
         public CSActivityStoreOpenCfgReq stCSActivityStoreOpenCfgReq;
         public CSActivityStoreOpenCfgRes stCSActivityStoreOpenCfgRes;
         public CSActivityFundRedFlagReq stCSActivityFundRedFlagReq;
