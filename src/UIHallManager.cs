@@ -1530,6 +1530,10 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             ChangeViewType(ViewType.TOP_TRADE_SHOP);
         }
+        else if (go == main.activityButton)
+        {
+            activityControl.controlEnabled = true;
+        }
     }
 
     /// <summary>
