@@ -100,6 +100,33 @@ public class TeamPVEManager : Singleton<TeamPVEManager>
         network.RegisterServerNotification(CSCMDID.CSCMD_TEAM_PVE_END_NTF, OnEndNtf);
     }
 
+    /// <summary>
+    /// Enters a team map (activity map index) to fight a boss (section) from the start: a normal
+    /// entry, for the first time, with nothing opened yet. TeamPveMapLoadingState loads the map.
+    /// </summary>
+    public void EnterTeamPveMapOf(int teamPveIndex, int bossIndex)
+    {
+        mTeamPveIndex = teamPveIndex;
+        mSelectBossIndex = bossIndex;
+        isNormalEnterOrRelogin = true;
+        m_firsTimeEnter = true;
+        isTimeOut = false;
+        m_haveOpenCallShuiJing = 0;
+        m_haveOpenBuffShuiJing = 0;
+        mHasGatherShuijingPos.Clear();
+        // A map left without its end (e.g. after its time ran out) is taken down, so the new one joins afresh.
+        if (TeamPveMapManager.HasInstance())
+        {
+            TeamPveMapManager.GetInstance().DestroySelf();
+        }
+        HallState hall = MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() as HallState;
+        if (hall != null)
+        {
+            hall.forbidUnloadAtlas = true;
+        }
+        MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("TeamPveMapLoadingState");
+    }
+
     /// <summary>Raises EnterTeamPveMap, then EnterTeamPveMapFinish: the state that loads the team map calls it once the scene is up.</summary>
     public void FinishEnterTeamPveMap()
     {
