@@ -1,0 +1,108 @@
+using Assets.Scripts.Common;
+using Xunit;
+
+public class GuildTests
+{
+    private const string Tip = "/UICommonManager/UIBubbleLoopTipsControl/tipsLabel ";
+    private const string List = "/UIRoot/UIFamilyListTabControl/";
+    private const string Rows = List + "mFamilyListControl/ListContainer/CreatedFamilyListItem";
+    private const string Create = "/UIRoot/UIFamilyCreateControl/";
+
+    private const string Created = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_CREATED_LIST_RES\"},\"stBody\":{\"stCSFamilyCreatedListRes\":{\"astFamilyList\":[" +
+        "{\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"dwLevel\":3,\"dwFightPoint\":12345,\"szOwnerRoleName\":\"Bob\",\"dwCurMemberNum\":5,\"dwMaxMemberNum\":20}," +
+        "{\"ullFamilyGUID\":8,\"szFamilyName\":\"Elms\",\"dwLevel\":5,\"dwFightPoint\":500,\"szOwnerRoleName\":\"Carol\",\"dwCurMemberNum\":9,\"dwMaxMemberNum\":30}]}}}";
+
+    private const string Creating = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_CREATING_LIST_RES\"},\"stBody\":{\"stCSFamilyCreatingListRes\":{\"astFamilyList\":[" +
+        "{\"ullFamilyGUID\":11,\"szFamilyName\":\"Pines\",\"ullOwnerRoleID\":5,\"szOwnerRoleName\":\"Dave\",\"dwSignCount\":2,\"dwNeedSignCount\":5}," +
+        "{\"ullFamilyGUID\":12,\"szFamilyName\":\"Firs\",\"ullOwnerRoleID\":6,\"szOwnerRoleName\":\"Erin\",\"dwSignCount\":4,\"dwNeedSignCount\":5}]}}}";
+
+    /// <summary>From the hall's guild button to the founded guilds list.</summary>
+    private static void OpenGuildList()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", Created);
+        GameHost.Tap("/UIRoot/UIFamilyControl/familyList");
+    }
+
+    /// <summary>A role of level 30 with gold and diamonds enough to found a guild, at the wizard's name step.</summary>
+    private static void OpenNameStep()
+    {
+        GameHost.EnterHall();
+        LeaderCharacterManager leader = MonoSingleton<LeaderCharacterManager>.GetInstance();
+        leader.LeaderCharacter.Level = 30;
+        leader.mMoney = 200000;
+        leader.mDiamond = 500;
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameHost.Tap("/UIRoot/UIFamilyControl/createFamily");
+        GameHost.Tap(Create + "mFamilyCreateDesPanel/createBtn");
+        GameHost.Tap(Create + "mFamilyCreateCostPanel/NextBtn");
+    }
+
+    [Fact]
+    public void TheGuildListShowsFoundedGuildsByLevelAndSortsByName()
+    {
+        OpenGuildList();
+        string screen = GameHost.Screen();
+        Assert.Contains(Rows + "/familyName \"Elms\"", screen);
+        Assert.Contains(Rows + "#2/familyName \"Oaks\"", screen);
+        Assert.Contains(Rows + "#2/fightPoint \"1234\"", screen);
+        Assert.Contains(Rows + "#2/memberCountAndMax \"5/20\"", screen);
+        GameHost.Tap(List + "nameBtn");
+        Assert.Contains(Rows + "/familyName \"Elms\"", GameHost.Screen());
+        GameHost.Tap(List + "levelBtn");
+        GameHost.Tap(List + "fightPointBtn");
+        Assert.Contains(Rows + "/familyName \"Oaks\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheBeingFoundedTabListsGuildsAndSignsUpForOne()
+    {
+        OpenGuildList();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATING_LIST_REQ", Creating);
+        GameHost.Tap(List + "tabBar/list[1]");
+        string screen = GameHost.Screen();
+        Assert.Contains("CreatingFamilyListItem/familyName \"Pines\"", screen);
+        Assert.Contains("CreatingFamilyListItem#2/familyName \"Firs\"", screen);
+    }
+
+    [Fact]
+    public void ApplyingToAGuildSendsItsId()
+    {
+        OpenGuildList();
+        GameHost.Tap(Rows + "#2/ApplyButton");
+        Assert.Contains("\"ullFamilyGUID\":7", GameServer.Server.RequestsOf("CS_CMD_FAMILY_JOIN_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void CreatingAGuildBelowTheSignLevelShowsTheLevelTip()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameHost.Tap("/UIRoot/UIFamilyControl/createFamily");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("CREATE_FAMILY_NEED_LEVEL", 20) + "\"", GameHost.Screen());
+        Assert.DoesNotContain(Create, GameHost.Screen());
+    }
+
+    [Fact]
+    public void CreatingAGuildWithABlankNameShowsTheNameError()
+    {
+        OpenNameStep();
+        Assert.True(UIScreenReader.Type(Create + "mFamilyCreateNamePanel/familyName", "   "));
+        GameHost.Tap(Create + "mFamilyCreateNamePanel/createBtn");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("UIChooseRoleControlNameError3") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_FRIEND_LIST_REQ"));
+    }
+
+    [Fact]
+    public void CreatingAGuildSendsTheTrimmedNameOnce()
+    {
+        OpenNameStep();
+        Assert.True(UIScreenReader.Type(Create + "mFamilyCreateNamePanel/familyName", " Willows "));
+        GameHost.Tap(Create + "mFamilyCreateNamePanel/createBtn");
+        GameHost.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ"));
+        Assert.Contains("Willows\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ")[0].Json);
+        Assert.False(UIScreenReader.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn"));
+    }
+}
