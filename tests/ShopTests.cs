@@ -1,0 +1,266 @@
+using Assets.Scripts.Common;
+using Xunit;
+
+public class ShopTests
+{
+    private const string TradeShop = "/UIRoot/UITradeShopControl/";
+    private const string Box = "/UICommonManager/UIMessageBoxControl/";
+    private const string Tip = "/UICommonManager/UIBubbleLoopTipsControl/tipsLabel ";
+
+    private const string TradeData = "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_DATA_RES\"},\"stBody\":{\"stCSTradeShopDataRes\":{\"iResult\":0,\"astShop\":[" +
+        "{\"bShopType\":1,\"ullDisappearTime\":99999999999,\"astGoods\":[" +
+        "{\"ullCode\":11,\"bGoodsType\":0,\"dwGoodsID\":1001,\"dwNum\":2,\"dwCost\":30,\"bCurrencyType\":2}," +
+        "{\"ullCode\":12,\"bGoodsType\":0,\"dwGoodsID\":1002,\"dwNum\":1,\"dwCost\":500,\"bCurrencyType\":1}]}]}}}";
+
+    private const string TradeBought = "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_BUY_RES\"},\"stBody\":{\"stCSTradeShopBuyRes\":" +
+        "{\"iResult\":0,\"ullCode\":11,\"dwCurrencyLeft\":70,\"stItem\":{\"dwId\":1001,\"dwNum\":2}}}}";
+
+    /// <summary>From the hall into the trade shop, whose regular shop sells two goods (30 diamonds, 500 gold).</summary>
+    private static void OpenTradeShop(int diamonds, int money)
+    {
+        GameHost.EnterHall();
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond = diamonds;
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney = money;
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_DATA_REQ", TradeData);
+        GameHost.Tap("/UIRoot/UIHallMainControl/tradeShopButton");
+    }
+
+    [Fact]
+    public void TheTradeShopListsItsGoodsAndBuysOneForDiamondsAfterTheConfirmBox()
+    {
+        OpenTradeShop(100, 0);
+        string screen = GameHost.Screen();
+        Assert.Contains(TradeShop + "tabbar/TradeShopTabbarItem/label \"Shop\"", screen);
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"30\"", screen);
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem#2/priceLabel \"500\"", screen);
+
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        Assert.Contains(TradeShop + "confirmPanel/costLabel \"30\"", GameHost.Screen());
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        Assert.Contains(Box + "content \"Spend 30 diamonds?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_BUY_REQ", TradeBought);
+        GameHost.Tap(Box + "confirmButton");
+
+        Assert.Contains("\"bShopType\":1,\"ullCode\":11,\"bCurrencyType\":2,\"dwCost\":30", GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ")[0].Json);
+        screen = GameHost.Screen();
+        Assert.Contains(Tip + "\"Purchase successful.\"", screen);
+        Assert.Contains(TradeShop + "diamondLabel \"70\"", screen);
+        Assert.Equal(70, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+    }
+
+    [Fact]
+    public void ASecondTapOnTheChosenItemDeselectsItAndHidesTheConfirmPanel()
+    {
+        OpenTradeShop(100, 0);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        Assert.DoesNotContain(TradeShop + "confirmPanel/confirmButton", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ConfirmingWhenTheChoiceWasDroppedUnderTheBoxShowsBuyItemErrorAndSendsNothing()
+    {
+        OpenTradeShop(100, 0);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("BuyItemError") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ"));
+    }
+
+    [Fact]
+    public void TooFewDiamondsOffersTheDiamondStoreAndTooLittleGoldSaysSoWithoutBuying()
+    {
+        OpenTradeShop(10, 100);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("NoDiamondAndBuy") + "\"", GameHost.Screen());
+        GameHost.Tap(Box + "cancelButton");
+
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem#2");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("MoneyNotEnough") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ"));
+    }
+
+    [Fact]
+    public void TheRefreshButtonAsksInTheShopsCurrencyAndRenewsTheGoods()
+    {
+        OpenTradeShop(100, 0);
+        GameHost.Tap(TradeShop + "refreshButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("TradeShopRefresh", 20, BaseShopGoods.GetCurrencyString(PkgCS.MONEY_TYPE_MACRO.MONEY_TYPE_DIAMOND)) + "\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_REFRESH_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_REFRESH_RES\"},\"stBody\":{\"stCSTradeShopRefreshRes\":" +
+            "{\"iResult\":0,\"dwCurrencyLeft\":80,\"stShop\":{\"bShopType\":1,\"ullDisappearTime\":99999999999,\"dwManualRefreshCount\":1,\"astGoods\":[" +
+            "{\"ullCode\":21,\"bGoodsType\":0,\"dwGoodsID\":1001,\"dwNum\":5,\"dwCost\":45,\"bCurrencyType\":2}]}}}}");
+        GameHost.Tap(Box + "confirmButton");
+
+        Assert.Contains("\"bShopType\":1,\"bRefreshType\":2", GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_REFRESH_REQ")[0].Json);
+        string screen = GameHost.Screen();
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"45\"", screen);
+        Assert.DoesNotContain(TradeShop + "listTransform/TradeShopListItem#2", screen);
+        Assert.Contains(TradeShop + "diamondLabel \"80\"", screen);
+    }
+
+    [Fact]
+    public void TheCloseButtonGoesBackToTheHall()
+    {
+        OpenTradeShop(0, 0);
+        GameHost.Tap(TradeShop + "closeButton");
+        Assert.DoesNotContain(TradeShop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/tradeShopButton [tap]", GameHost.Screen());
+    }
+    private const string PayShop = "/UIRoot/UIPayShopControl/";
+
+    /// <summary>From the hall into the lottery boxes: no free draw left on either box.</summary>
+    private static void OpenLottery(int diamonds, int money)
+    {
+        GameHost.EnterHall();
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond = diamonds;
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney = money;
+        GameServer.Server.SetReply("CSCMDID_SHOP_BUY_CD_TIME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOP_BUY_CD_TIME_RES\"},\"stBody\":{\"stCSShopBuyCDTimeRes\":" +
+            "{\"iResult\":0,\"astShopInfo\":[{\"dwID\":1,\"ullNextFreeTime\":99999999999},{\"dwID\":2}]}}}");
+        GameHost.Tap("/UIRoot/UIHallMainControl/LotteryBtn/button");
+    }
+
+    [Fact]
+    public void APaidSilverDrawWithEnoughGoldSendsTheDrawAsPaid()
+    {
+        OpenLottery(0, 20000);
+        GameServer.Server.SetReply("CSCMDID_SHOPBUYREQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOPBUYRES\"},\"stBody\":{\"stCSBoxPurchaseRes\":" +
+            "{\"iResult\":0,\"astAwardList\":[{\"wType\":3,\"stGoodsInfo\":{\"stItem\":{\"dwId\":1001,\"dwNum\":2}}}]}}}");
+        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
+        Assert.Contains("\"dwBoxPurchaseID\":1,\"chBounsAndFreeFlag\":0", GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ")[0].Json);
+
+        // The box flies and opens, the award view shows what was won and the screen is free again.
+        string screen = GameHost.Screen();
+        Assert.Contains(PayShop + "award/costCnt \"10000\"", screen);
+        Assert.Contains(PayShop + "award/confirmButton [tap]", screen);
+        Assert.DoesNotContain("UIScreenLockControl", screen);
+
+        // Confirm sends the box back and returns to the hall.
+        GameHost.Tap(PayShop + "award/confirmButton");
+        Assert.DoesNotContain(PayShop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/LotteryBtn/button [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ADrawThatWinsNothingSaysSoInsteadOfTheAwardView()
+    {
+        OpenLottery(0, 20000);
+        GameServer.Server.SetReply("CSCMDID_SHOPBUYREQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOPBUYRES\"},\"stBody\":{\"stCSBoxPurchaseRes\":{\"iResult\":0,\"astAwardList\":[]}}}");
+        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
+        string screen = GameHost.Screen();
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DrawPriceNotWin") + "\"", screen);
+        Assert.DoesNotContain(PayShop + "award/", screen);
+    }
+
+    [Fact]
+    public void APaidDrawWithTooLittleGoldOrTooFewDiamondsShowsTheShortageAndSendsNoDraw()
+    {
+        OpenLottery(279, 9999);
+        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("MoneyShortage") + "\"", GameHost.Screen());
+        GameHost.Tap(PayShop + "rightLottery/lotteryButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
+        GameHost.Tap(PayShop + "rightLottery/lotteryDuplicateButton");
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ"));
+    }
+
+    private const string Charge = "/UIRoot/UIPayChargeControl/";
+
+    /// <summary>
+    /// From the hall, a "+" of the top bar opens the top-up panel; the pay info gives one diamond
+    /// pack (6 for 60 diamonds) and says the first gold offer was bought once today.
+    /// </summary>
+    private static void OpenTopUp(string button, int diamonds)
+    {
+        GameHost.EnterHall();
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond = diamonds;
+        Billing.BillingService.requests.Clear();
+        GameServer.Server.SetReply("CSCMDID_SHOP_BUY_CD_TIME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOP_BUY_CD_TIME_RES\"},\"stBody\":{\"stCSShopBuyCDTimeRes\":" +
+            "{\"iResult\":0,\"astShopInfo\":[{\"dwID\":3,\"dwUseTimes\":1},{\"dwID\":4,\"dwUseTimes\":5}],\"astDiamondPurchase\":[{\"dwID\":7,\"szName\":\"Pack\",\"iNum\":60,\"iPrice\":6}]}}}");
+        GameHost.Tap("/UIRoot/UIHallTopControl/" + button + "/addButton");
+    }
+
+    [Fact]
+    public void ADiamondPackStaysUnpaidThroughTheBillingUntilItIsPaid()
+    {
+        OpenTopUp("diamond", 0);
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"钻石x60\"", GameHost.Screen());
+        int bought = 0;
+        Singleton<DiamondStoreMgr>.GetInstance().DiamondBoughtEvent += () => bought++;
+        try
+        {
+            GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+            Assert.Equal(new[] { "Pack 6 60" }, Billing.BillingService.requests);
+            Assert.Equal(0, bought);
+
+            Billing.BillingService.SetPaid(true);
+            GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+            Assert.Equal(1, bought);
+        }
+        finally
+        {
+            Billing.BillingService.SetPaid(false);
+        }
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_DIAMOND_REQ"));
+    }
+
+    [Fact]
+    public void GoldIsBoughtWithDiamondsAfterTheConfirmBoxAndItsDailyCountDrops()
+    {
+        OpenTopUp("money", 100);
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"Goldx10000，剩余次数9\"", GameHost.Screen());
+        GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondBuyItemInfo", 20, "金币", 10000, 9) + "\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_BUY_ITEM_BY_DIAMOND_RES\"},\"stBody\":{\"stCSBuyItemByDiamondRes\":{\"iResult\":0,\"iDiamond\":80}}}");
+        GameHost.Tap(Box + "confirmButton");
+
+        Assert.Contains("\"dwBuyID\":3,\"dwBuyType\":2", GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ")[0].Json);
+        string screen = GameHost.Screen();
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("BuySuccess") + "\"", screen);
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"Goldx10000，剩余次数8\"", screen);
+        Assert.Equal(80, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+    }
+
+    [Fact]
+    public void GoldWithItsDailyCountUsedUpOrTooFewDiamondsIsNotBought()
+    {
+        OpenTopUp("money", 10);
+        GameHost.Tap(Charge + "list/UIPayChargeItem#2/confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("TimeUseOut") + "\"", GameHost.Screen());
+        Assert.DoesNotContain(Charge, GameHost.Screen());
+        GameHost.Tap(Box + "confirmButton");
+
+        GameHost.Tap("/UIRoot/UIHallTopControl/money/addButton");
+        GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ"));
+    }
+
+    [Fact]
+    public void TheTopUpCloseButtonClosesThePanel()
+    {
+        OpenTopUp("diamond", 0);
+        GameHost.Tap(Charge + "closeButton");
+        Assert.DoesNotContain(Charge, GameHost.Screen());
+    }
+
+    private const string AvatarShop = "/UIRoot/UIHallAvatarShopControl/";
+
+    [Fact]
+    public void TheAvatarShopOpensOnItsSlotTabsAsksForTheCellCountAndClosesBackToTheHall()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/avatarShopButton");
+        Assert.Contains(AvatarShop + "UIAvatarShopPanel(Clone)/tabBar/UIChooseRoleCustomTabBarItem [tap]", GameHost.Screen());
+        Assert.Contains("\"ullRoleID\":42", GameServer.Server.RequestsOf("CSCMDID_ROLE_REFRESH_AVATAR_CELL_CNT_REQ")[0].Json);
+
+        GameHost.Tap(AvatarShop + "closeButton");
+        Assert.DoesNotContain(AvatarShop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/avatarShopButton [tap]", GameHost.Screen());
+    }
+}
