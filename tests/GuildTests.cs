@@ -101,8 +101,49 @@ public class GuildTests
         Assert.True(UIScreenReader.Type(Create + "mFamilyCreateNamePanel/familyName", " Willows "));
         GameHost.Tap(Create + "mFamilyCreateNamePanel/createBtn");
         GameHost.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn");
+        UIScreenReader.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn");
+        GameHost.Settle();
         Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ"));
-        Assert.Contains("Willows\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ")[0].Json);
-        Assert.False(UIScreenReader.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn"));
+        Assert.Contains("\"szFamilyName\":\"Willows\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ")[0].Json);
+    }
+
+    private const string Belong = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_BELONG_INFO_RES\"},\"stBody\":{\"stCSFamilyBelongInfoRes\":" +
+        "{\"bStatus\":2,\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"ullOwnerRoleID\":42,\"szOwnerRoleName\":\"Alice\"}}}";
+
+    private const string Brief = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_BRIEF_INFO_RES\"},\"stBody\":{\"stCSFamilyBriefInfoRes\":" +
+        "{\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"szOwnerRoleName\":\"Alice\",\"dwLevel\":3,\"iMoney\":900,\"dwMaintainMoney\":100," +
+        "\"dwCurMemberNum\":5,\"dwMaxMemberNum\":20,\"szManifesto\":\"Grow together\",\"dwRights\":65535," +
+        "\"astNotice\":[{\"szContent\":\"Raid at nine\",\"dwTime\":1},{\"szContent\":\"Be kind\",\"dwTime\":2}]}}}";
+
+    /// <summary>As GameHost.EnterHall, with Alice the leader of the guild Oaks (the login asks for her guild).</summary>
+    private static void EnterHallAsLeader()
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", Belong);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BRIEF_INFO_REQ", Brief);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+    }
+
+    private const string Mine = "/UIRoot/UIMyFamilyTabControl/";
+
+    [Fact]
+    public void MyGuildShowsItsOverviewAndAnEmptyNoticeSendsNothing()
+    {
+        EnterHallAsLeader();
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameHost.Tap("/UIRoot/UIFamilyControl/myFamily");
+        string screen = GameHost.Screen();
+        Assert.Contains(Mine + "overviewPanel/familyName \"Oaks\"", screen);
+        Assert.Contains(Mine + "overviewPanel/mainifesto \"Grow together\"", screen);
+        Assert.Contains("\"Raid at nine\"", screen);
+        Assert.Contains("\"Be kind\"", screen);
+        GameHost.Tap(Mine + "overviewPanel/editNoticeBtn");
+        GameHost.Tap(Mine + "overviewPanel/inputBox/okBtn");
+        Assert.DoesNotContain(Mine + "overviewPanel/inputBox/", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_ADD_NOTICE_REQ"));
     }
 }
