@@ -56,7 +56,7 @@ public class GuildTests
     }
 
     [Fact]
-    public void TheBeingFoundedTabListsGuildsAndSignsUpForOne()
+    public void TheBeingFoundedTabListsTheGuildsBeingFounded()
     {
         OpenGuildList();
         GameServer.Server.SetReply("CS_CMD_FAMILY_CREATING_LIST_REQ", Creating);
@@ -100,6 +100,7 @@ public class GuildTests
         OpenNameStep();
         Assert.True(UIScreenReader.Type(Create + "mFamilyCreateNamePanel/familyName", " Willows "));
         GameHost.Tap(Create + "mFamilyCreateNamePanel/createBtn");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATE_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_CREATE_RES\"},\"stBody\":{\"stCSFamilyCreateRes\":{\"ullFamilyGUID\":9}}}");
         GameHost.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn");
         UIScreenReader.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn");
         GameHost.Settle();
