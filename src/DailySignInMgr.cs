@@ -44,6 +44,12 @@ public class DailySignInMgr
         return inst;
     }
 
+    /// <summary>A role signed in: the calendars of the role before are forgotten, so each is asked anew.</summary>
+    public static void ForgetAll()
+    {
+        sInsts.Clear();
+    }
+
     /// <summary>The calendar's table row, or null when the table has none.</summary>
     public DailySignInConf CfgData
     {
@@ -172,6 +178,12 @@ public class DailySignInMgr
         if (ChangeSignInCountEvent != null)
         {
             ChangeSignInCountEvent();
+        }
+        // The sign-in tab, when open, draws the new state (its "RefreshContent" notification).
+        UIBaseControl signInControl = MonoSingleton<UIHallManager>.GetInstance().mMonthSignInControl;
+        if (signInControl != null && signInControl.controlEnabled)
+        {
+            signInControl.SendNotification("RefreshContent");
         }
     }
 

@@ -125,6 +125,7 @@ public class OnlineModule : Singleton<OnlineModule>
     public void SetLoginRes(CSPlayerRoleLoginRes res)
     {
         LoginRes = res;
+        DailySignInMgr.ForgetAll();
     }
 
     /// <summary>Tells the server where this client reaches it: the address of the current session.</summary>

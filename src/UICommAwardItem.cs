@@ -133,7 +133,7 @@ public class UICommAwardItem : MonoBehaviour
     public void SetClickHandler(ClickDelegate handler)
     {
         mClickHandler = handler;
-        UIEventListener.Get(gameObject).onClick = OnClick;
+        UIEventListener.Get(gameObject).onClick = ClickHandler;
     }
 
     /// <summary>Shows or hides one flag (an ItemFlags value).</summary>
@@ -157,7 +157,7 @@ public class UICommAwardItem : MonoBehaviour
         return (mFlags & flag) != 0;
     }
 
-    private void OnClick(GameObject go)
+    private void ClickHandler(GameObject go)
     {
         if (EnableClick && mClickHandler != null)
         {

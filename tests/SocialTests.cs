@@ -72,11 +72,207 @@ public class SocialTests
         Assert.Empty(GameServer.Server.RequestsOf("CS_QUERY_ROLE_BRIEF_BY_ID_REQ"));
     }
 
+    private const string FindPanel = "/UIRoot/UIAddFriendControl/FindFriendPanel(Clone)/";
+
+    /// <summary>Opens the find panel on the add-friend tab and looks up the id with that reply.</summary>
+    private static void Find(string id, string reply)
+    {
+        OpenFriends(TwoFriends);
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/tabBar/list[1]");
+        GameHost.Tap("/UIRoot/UIAddFriendControl/findFriendBtn");
+        GameServer.Server.SetReply("CS_QUERY_ROLE_BRIEF_BY_ID_REQ", reply);
+        Assert.True(UIScreenReader.Type(FindPanel + "Input", id));
+        GameHost.Tap(FindPanel + "ConfirmButton");
+    }
+
+    [Fact]
+    public void FindingAPlayerShowsThemAndAddsThemAsAFriend()
+    {
+        Find("99", "{\"stHead\":{\"dwCmd\":\"CS_QUERY_ROLE_BRIEF_BY_ID_RES\"},\"stBody\":{\"stCSQueryRoleBriefByIDRes\":{\"iResult\":0," +
+            "\"szOpenid\":\"dave-open\",\"ullRoleID\":99,\"szRoleName\":\"Dave\",\"dwLevel\":30,\"dwFightValue\":5000}}}");
+        Assert.Contains("\"ullRoleID\":99", GameServer.Server.RequestsOf("CS_QUERY_ROLE_BRIEF_BY_ID_REQ")[0].Json);
+        Assert.Contains("\"Dave\"", GameHost.Screen());
+        GameHost.Tap(FindPanel + "ResultItem/addBtn");
+        Assert.Contains("\"ullRoleID\":99", GameServer.Server.RequestsOf("CSCMD_FRIEND_ADD_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void FindingNobodyShowsTheError()
+    {
+        Find("99", "{\"stHead\":{\"dwCmd\":\"CS_QUERY_ROLE_BRIEF_BY_ID_RES\"},\"stBody\":{\"stCSQueryRoleBriefByIDRes\":{\"iResult\":1}}}");
+        Assert.Contains("No player has that role ID.", GameHost.Screen());
+        Assert.DoesNotContain(FindPanel + "ResultItem", GameHost.Screen());
+    }
+
+    private static string Players(string res, string field)
+    {
+        return "{\"stHead\":{\"dwCmd\":\"" + res + "\"},\"stBody\":{\"" + field + "\":{\"iResult\":0,\"" + (field == "stCSBlockListRes" ? "astBlockList" : field == "stCSFriendInviteListRes" ? "astInvite" : "astFriend") + "\":[" +
+            "{\"szOpenID\":\"erin-open\",\"ullRoleID\":11,\"szRoleName\":\"Erin\",\"dwLevel\":9,\"dwFightValue\":300}]}}}";
+    }
+
+    [Fact]
+    public void ARecommendedPlayerCanBeAsked()
+    {
+        GameHost.EnterHall();
+        GameServer.Server.SetReply("CSCMD_GAME_FRIEND_RANK_REQ", TwoFriends);
+        GameServer.Server.SetReply("CSCMD_FRIEND_RECOMMEND_REQ", Players("CSCMD_FRIEND_RECOMMEND_RES", "stCSFriendRecommendRes"));
+        GameHost.Tap("/UIRoot/UIHallMainControl/friendButton");
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/tabBar/list[1]");
+        Assert.Contains("\"Erin\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UIAddFriendControl/friendList/UISearchFriendItem/addBtn");
+        Assert.Contains("\"ullRoleID\":11", GameServer.Server.RequestsOf("CSCMD_FRIEND_ADD_REQ")[0].Json);
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/refreshBtn");
+        Assert.Contains("\"Erin\"", GameHost.Screen());
+    }
+
+    /// <summary>The friend screen's requests tab with one request, from Erin.</summary>
+    private static void OpenRequests()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CSCMD_FRIEND_INVITE_LIST_REQ", Players("CSCMD_FRIEND_INVITE_LIST_RES", "stCSFriendInviteListRes"));
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/tabBar/list[2]");
+        Assert.Contains("\"Erin\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void AcceptingARequestAnswersYes()
+    {
+        OpenRequests();
+        GameHost.Tap("/UIRoot/UIFriendInviteControl/inviteList/UIFriendInviteItem/agreeBtn");
+        string sent = GameServer.Server.RequestsOf("CSCMD_FRIEND_REPLY_INVITE_REQ")[0].Json;
+        Assert.Contains("\"ullRoleID\":11", sent);
+        Assert.Contains("\"bAgree\":1", sent);
+    }
+
+    [Fact]
+    public void RefusingARequestAsksFirstThenAnswersNo()
+    {
+        OpenRequests();
+        GameHost.Tap("/UIRoot/UIFriendInviteControl/inviteList/UIFriendInviteItem/refuseBtn");
+        Assert.Contains("Refuse this friend request?", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_FRIEND_REPLY_INVITE_REQ"));
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("\"bAgree\":0", GameServer.Server.RequestsOf("CSCMD_FRIEND_REPLY_INVITE_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void TheRefuseAllSwitchFlipsAtOnceEachWay()
+    {
+        OpenRequests();
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/refuseInvite");
+        Assert.Contains("Friend requests are now refused.", GameHost.Screen());
+        Assert.Contains("\"bIsRefuse\":1", GameServer.Server.RequestsOf("CSCMD_FRIEND_SETISREFUSE_REQ")[0].Json);
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/refuseInvite");
+        Assert.Contains("refuseInviteLabelY \"Accept requests\"", GameHost.Screen());
+        Assert.Contains("\"bIsRefuse\":0", GameServer.Server.RequestsOf("CSCMD_FRIEND_SETISREFUSE_REQ")[1].Json);
+    }
+
+    [Fact]
+    public void BlockingAFriendAsksFirstThenTellsTheServer()
+    {
+        OpenFriends(TwoFriends);
+        GameHost.Tap("/UIRoot/UIFriendListControl/deleteBtn");
+        GameHost.Tap(FriendList + "UIFriendListItem#2/blockBtn");
+        Assert.Contains("Block this friend?", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("\"ullRoleID\":8", GameServer.Server.RequestsOf("CSCMD_BLOCK_ADD_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void TheBlockListShowsTheBlockedAndUnblocksAfterAsking()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CSCMD_BLOCK_LIST_REQ", Players("CSCMD_BLOCK_LIST_RES", "stCSBlockListRes"));
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/tabBar/list[3]");
+        Assert.Contains("\"Erin\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UIBlockListControl/blockList/UIBlockListItem/removeBtn");
+        Assert.Contains("Remove this player from your block list?", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("\"ullRoleID\":11", GameServer.Server.RequestsOf("CSCMD_BLOCK_REMOVE_REQ")[0].Json);
+    }
+
     /// <summary>From the start to the hall, then the task button.</summary>
     private static void OpenTaskHub()
     {
         GameHost.EnterHall();
         GameHost.Tap("/UIRoot/UIHallMainControl/taskButton");
+    }
+
+    private const string Daily = "/UIRoot/UIDailyTaskControl/";
+
+    /// <summary>The task hub's daily tab after the server told today's state: the points and the chests claimed.</summary>
+    private static void OpenDailyTasks(uint points, string claimed)
+    {
+        OpenTaskHub();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CSCMD_DAILY_TASK_INFO_RES\"},\"stBody\":{\"stCSDailyTaskInfoRes\":{\"iResult\":0,\"dwLiveness\":" + points +
+            ",\"ullNextFreshTime\":2000000000,\"astTask\":[{\"dwTaskID\":1,\"dwProgress\":1}],\"awAwardID\":[" + claimed + "]}}}");
+        GameHost.Settle();
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[0]");
+    }
+
+    [Fact]
+    public void TheDailyTabShowsTheTasksAndGoesToWhereOneIsDone()
+    {
+        OpenDailyTasks(10, "");
+        string screen = GameHost.Screen();
+        Assert.Contains("Clear 3 dungeons", screen);
+        Assert.Contains("Activity points today: 10", screen);
+        GameHost.Tap(Daily + "taskList/UIDailyTaskItem/enterBtn");
+        Assert.Equal(UIHallManager.ViewType.BattleHall, Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+    }
+
+    [Fact]
+    public void AReachedChestIsClaimed()
+    {
+        OpenDailyTasks(20, "");
+        GameServer.Server.SetReply("CSCMD_GET_LIVENESS_AWARD_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_GET_LIVENESS_AWARD_RES\"},\"stBody\":{\"stCSGetLivenessAwardRes\":{\"iResult\":0,\"wLivenessAwardID\":1}}}");
+        GameHost.Tap(Daily + "awardList/UIDailyTaskAwardItem");
+        GameHost.Tap(Daily + "awardPanel/confirmButton");
+        Assert.Contains("\"wLivenessAwardID\":1", GameServer.Server.RequestsOf("CSCMD_GET_LIVENESS_AWARD_REQ")[0].Json);
+        Assert.True(Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().awardShowControl.gameObject.activeInHierarchy);
+        Assert.True(Assets.Scripts.Common.MonoSingleton<DailyTaskManager>.GetInstance().HasAward(1));
+    }
+
+    [Theory]
+    [InlineData("1", "UIDailyTaskAwardItem", "This chest has been claimed already.")]
+    [InlineData("", "UIDailyTaskAwardItem#2", "Reach 40 activity points to open this chest.")]
+    public void AChestClaimedOrOutOfReachOnlySaysSo(string claimed, string chest, string tip)
+    {
+        OpenDailyTasks(20, claimed);
+        GameHost.Tap(Daily + "awardList/" + chest);
+        Assert.Contains(tip, GameHost.Screen());
+        Assert.False((Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().dailyTaskControl as UIDailyTaskControl).awardPanel.gameObject.activeSelf);
+    }
+
+    /// <summary>The task hub's achievement tab, with the first achievement reached and its award waiting.</summary>
+    private static void OpenAchievements()
+    {
+        OpenTaskHub();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CSCMD_ACHIEVEMENT_INFO_RES\"},\"stBody\":{\"stCSAchievementInfoRes\":{\"iResult\":0," +
+            "\"astAchievement\":[{\"wAchievementID\":1,\"bState\":1,\"dwProgress\":10}]}}}");
+        GameHost.Settle();
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[2]");
+        Assert.Contains("Reach level 10", GameHost.Screen());
+    }
+
+    [Fact]
+    public void AReachedAchievementIsClaimed()
+    {
+        OpenAchievements();
+        GameServer.Server.SetReply("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CS_GET_ACHIEVEMENT_AWARD_RES\"},\"stBody\":{\"stCSGetAchievementAwardRes\":{\"iResult\":0,\"wAchievementID\":1}}}");
+        GameHost.Tap("/UIRoot/UIHallAchievementControl/achievementList/UIHallAchievementInfoItem/awardButton");
+        Assert.Contains("\"wAchievementID\":1", GameServer.Server.RequestsOf("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ")[0].Json);
+        Assert.True(Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().awardShowControl.gameObject.activeInHierarchy);
+        Assert.Equal(BaseTaskItem.State.Completed, Assets.Scripts.Common.MonoSingleton<AchievementManager>.GetInstance().GetBaseTaskItem(1).state);
+    }
+
+    [Fact]
+    public void AnAchievementTheServerRefusesSaysItFailed()
+    {
+        OpenAchievements();
+        GameServer.Server.SetReply("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CS_GET_ACHIEVEMENT_AWARD_RES\"},\"stBody\":{\"stCSGetAchievementAwardRes\":{\"iResult\":1,\"wAchievementID\":1}}}");
+        GameHost.Tap("/UIRoot/UIHallAchievementControl/achievementList/UIHallAchievementInfoItem/awardButton");
+        Assert.Contains("The award could not be claimed.", GameHost.Screen());
     }
 
     [Fact]
@@ -94,6 +290,20 @@ public class SocialTests
         GameHost.Tap("/UIRoot/UIMonthSignInControl/mEvtDescBtn");
         UIMonthSignInControl signIn = Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().mMonthSignInControl as UIMonthSignInControl;
         Assert.True(signIn.mDescPanel.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("DailySignInAwardItem", 1)]
+    [InlineData("DailySignInAwardItem#2", 0)]
+    public void OnlyTheFlaggedDaySignsIn(string day, int sent)
+    {
+        GameHost.EnterHall();
+        GameServer.Server.SetReply("CSCMD_DAILY_SIGN_IN_INFO_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DAILY_SIGN_IN_INFO_RES\"},\"stBody\":{\"stCSDailySignInInfoRes\":{\"iResult\":0,\"dwSignInID\":1,\"dwSignCount\":0,\"bCanSign\":1}}}");
+        GameServer.Server.SetReply("CSCMD_DAILY_SIGN_IN_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DAILY_SIGN_IN_RES\"},\"stBody\":{\"stCSDailySignInRes\":{\"iResult\":0,\"dwSignInID\":1,\"dwSignCount\":1,\"bCanSign\":0}}}");
+        GameHost.Tap("/UIRoot/UIHallMainControl/taskButton");
+        GameHost.Tap("/UIRoot/UIMonthSignInControl/mAwardList/" + day);
+        Assert.Equal(sent, GameServer.Server.RequestsOf("CSCMD_DAILY_SIGN_IN_REQ").Count);
+        Assert.Equal((uint)sent, DailySignInMgr.GetInst(1).SignCount);
     }
 
     [Fact]
