@@ -167,6 +167,8 @@ public class OnlineModule : Singleton<OnlineModule>
     {
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMDC104);
         msg.stBody.stCSPlayerRoleListReq.szOpenID = StringHelper.StringToUTF8Bytes(WgPlatform.OpenId);
+        // The launch screen lifts the lock when EnterGameEvent tells it the answer.
+        MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnPlayerListRes);
     }
 
@@ -176,6 +178,7 @@ public class OnlineModule : Singleton<OnlineModule>
         if (success && msg.stBody.stCSPlayerRoleListRes.bGuestNeedRename != 0)
         {
             // A guest account has to be named first; the rename screen asks again when done.
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen(false);
             if (GuestRenameEvent != null)
             {
                 GuestRenameEvent(true);
@@ -192,6 +195,10 @@ public class OnlineModule : Singleton<OnlineModule>
             {
                 MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("ChooseRoleState");
             }
+        }
+        else
+        {
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("EnterGameFail"));
         }
         if (EnterGameEvent != null)
         {

@@ -40,12 +40,15 @@ public class ChooseRoleTests
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.Empty(GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ"));
 
+        GameHost.Tap("/UIRoot/RoleCustomControl/UIAvatarCustomPanel(Clone)/colorContent/normalList/UIChooseRoleCustomListBigItem#2");
         GameServer.Server.SetReply("CMD_CREATETROLE_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CREATETROLE_RES\"},\"stBody\":{\"stCSCreatetRoleRes\":{\"iResult\":0,\"ullRoleID\":43,\"wLevel\":1,\"dwResJobID\":2}}}");
         GameServer.Server.SetReply("CMD_ROLE_LOGIN_REQ", GameHost.LoginReply);
         Assert.True(UIScreenReader.Type("/UIRoot/RoleCustomControl/nameInput", "Bob"));
         GameHost.Tap("/UIRoot/RoleCustomControl/confirmButton");
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
-        Assert.Contains("Bob", GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ")[0].Json);
+        string create = GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ")[0].Json;
+        Assert.Contains("\"szRoleName\":\"Bob\"", create);
+        Assert.Contains("\"AvatarInfo\":[2,", create);
         Assert.Contains("\"ullHeroID\":43", GameServer.Server.RequestsOf("CMD_ROLE_LOGIN_REQ")[0].Json);
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
     }
@@ -69,5 +72,24 @@ public class ChooseRoleTests
         GameHost.Tap("/UIRoot/ChooseRoleControl/SelectSvrBtn");
         Assert.Equal("LaunchState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
         Assert.Contains("/UIRoot/UISvrListControl/MyOwnSvrList/LastLoginItem/label \"Server 1\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ARoleListOfTwoShowsBothAndATakenNameIsRefused()
+    {
+        EnterServer(GameHost.OneRole.Replace("}]}}}", "},{\"ullRoleID\":44,\"szRoleName\":\"Bea\",\"wLevel\":3,\"dwResJobID\":2}]}}}"));
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/nameLabel \"Alice\"", screen);
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2/nameLabel \"Bea\"", screen);
+
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#3");
+        GameHost.Tap("/UIRoot/CreateRoleControl/nextStepButton");
+        GameServer.Server.SetReply("CMD_CREATETROLE_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CREATETROLE_RES\"},\"stBody\":{\"stCSCreatetRoleRes\":{\"iResult\":10701}}}");
+        Assert.True(UIScreenReader.Type("/UIRoot/RoleCustomControl/nameInput", "Alice"));
+        GameHost.Tap("/UIRoot/RoleCustomControl/confirmButton");
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("\"That name is already taken.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CMD_ROLE_LOGIN_REQ"));
+        Assert.Equal("ChooseRoleState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
     }
 }

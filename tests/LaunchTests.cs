@@ -160,4 +160,37 @@ public class LaunchTests
         Assert.Equal("https://game.example/refund-form/?user_id=" + Singleton<AuthManager>.GetInstance().OpenID, Application.openedURLs[0]);
         Assert.Equal("https://game.example/news/?from=ingame", Application.openedURLs[1]);
     }
+
+    [Fact]
+    public void WithoutAnAnswerToEnteringTheScreenUnlocksAndTheFailureShows()
+    {
+        GameHost.Start(TwoServers);
+        GameHost.SignIn();
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        Assert.Contains("/UICommonManager/UIScreenLockControl/modal", GameHost.Screen());
+
+        Engine.Run(SSNetwork.REQUEST_TIMEOUT_SECONDS + 1f);
+        GameHost.Settle();
+        string screen = GameHost.Screen();
+        Assert.DoesNotContain("UIScreenLockControl", screen);
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"The server did not answer. Please try again.\"", screen);
+        Assert.Equal("LaunchState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+    }
+
+    [Fact]
+    public void ADuplicateGuestNameIsNumberedAfterTheMessage()
+    {
+        GameHost.Start(TwoServers);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"bGuestNeedRename\":1}}}");
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDID_CHANGE_GUEST_NAME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_CHANGE_GUEST_NAME_RES\"},\"stBody\":{\"stCSChangeGuestNameRes\":{\"iResult\":" + (int)PkgCS.ERR_CHANGE_GUEST_NAME_RESULT.ERR_GUEST_MIGRATION_DUOLICATENAME + "}}}");
+        Assert.True(UIScreenReader.Type("/UIRoot/UIGuestRenameControl/nameInput", "Aki"));
+        GameHost.Tap("/UIRoot/UIGuestRenameControl/confirmButton");
+        Assert.Contains("\"That name is taken; a number has been added to it.\"", GameHost.Screen());
+
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        string name = GameHost.Screen();
+        Assert.Matches("/UIRoot/UIGuestRenameControl/nameInput \\[input\\] \"Aki[0-9]+\"", name);
+    }
 }
