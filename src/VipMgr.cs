@@ -28,12 +28,6 @@ public class VipMgr : MonoSingleton<VipMgr>
         }
     }
 
-    /// <summary>Sets the player's VIP level (as the server gives it).</summary>
-    public void SetCurrentVipLevel(uint level)
-    {
-        mCurrentVipLevel = level;
-    }
-
     public uint GetCurrentVipLevel()
     {
         return mCurrentVipLevel;
