@@ -37,7 +37,7 @@ public class UIDungeonAreaControl : UIBaseControl
 
     public override void OnBack()
     {
-        controlEnabled = false;
+        CloseClickHandler(null);
     }
 
     /// <summary>The area of that kind and id (null when the map has none).</summary>
@@ -62,8 +62,9 @@ public class UIDungeonAreaControl : UIBaseControl
         }
     }
 
+    /// <summary>Closes the map for the hall's main view.</summary>
     private void CloseClickHandler(GameObject go)
     {
-        controlEnabled = false;
+        Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Default);
     }
 }

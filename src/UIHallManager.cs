@@ -261,24 +261,37 @@ public class UIHallManager : UIManager<UIHallManager>
     private UIBaseControl mShoppingCartControl;
     private UIBaseControl mAvatarTotalAddProControl;
     private UIBaseControl mTaskInfoTabControl;
+    // The public m* fields are loaded by their getters, never set in the scene.
+    [System.NonSerialized]
     public UIBaseControl mDailyTaskControl;
+    [System.NonSerialized]
     public UIBaseControl mHallAchievementControl;
+    [System.NonSerialized]
     public UIBaseControl mMonthSignInControl;
+    [System.NonSerialized]
     public UIBaseControl mTaskControl;
     private UIBaseControl mTradeShopControl;
     private UIBaseControl mFriendMgrControl;
+    [System.NonSerialized]
     public UIBaseControl mFriendListControl;
+    [System.NonSerialized]
     public UIBaseControl mAddFriendControl;
+    [System.NonSerialized]
     public UIBaseControl mFriendInviteControl;
+    [System.NonSerialized]
     public UIBaseControl mBlockListControl;
     private UIBaseControl mSummonBeastInfoTabControl;
+    [System.NonSerialized]
     public UIBaseControl mSummonBeastInfoCommonControl;
+    [System.NonSerialized]
     public UIBaseControl mSummonBeastStrengthenControl;
     private UIBaseControl mSummonBeastGrabResultControl;
     private UIBaseControl mSummonBeastGrabPanel;
     private UIBaseControl mSunmmonBeastGrabStartControl;
     private UIBaseControl mSmithyTabControl;
+    [System.NonSerialized]
     public UIBaseControl mSmithyComposeControl;
+    [System.NonSerialized]
     public UIBaseControl mSmithyCollectionControl;
     private UIBaseControl mBackPackTabControl;
     private UIBaseControl mBackPackCollectionControl;
@@ -286,8 +299,10 @@ public class UIHallManager : UIManager<UIHallManager>
     private UIExpBookUseControl mExpBookUseControl;
     private UITeammateItemDungeonControl mTeammateItemDungeonControl;
     private UIBaseControl mPayShopControl;
+    [System.NonSerialized]
     public UIBaseControl mPayChargeControl;
     private UIBaseControl mFusionTabControl;
+    [System.NonSerialized]
     public UIBaseControl mFusionCollectionControl;
     private UIBaseControl mFusionCollectionCommonControl;
     private UIBaseControl mDeployControl;
@@ -1410,6 +1425,8 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             SwitchControl(mainControl, true);
         }
+        // The formation view has the hero list (with its close button) beside the formation.
+        SwitchControl(viewType == ViewType.Deploy ? characterListControl : mCharacterListControl, viewType == ViewType.Deploy);
     }
 
     /// <summary>The screen a view shows; null for the main view.</summary>
@@ -1451,8 +1468,10 @@ public class UIHallManager : UIManager<UIHallManager>
                 return summonBeastInfoTabControl;
             case ViewType.Mail:
                 return hallMailTabControl;
+            case ViewType.BattleHall:
+                return dungeonAreaControl;
             default:
-                // Default, Social, PayShop_FinishGet and BattleHall show the main view.
+                // Default, Social and PayShop_FinishGet show the main view.
                 return null;
         }
     }
@@ -1485,6 +1504,10 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             ChangeToTeamActivity();
         }
+        else if (go == main.SoulLinkBtn)
+        {
+            SoulLinkControl.controlEnabled = true;
+        }
         else if (go == main.WingBtn)
         {
             familyWingUpgradeControl.controlEnabled = true;
@@ -1500,6 +1523,8 @@ public class UIHallManager : UIManager<UIHallManager>
         else if (go == main.backpackButton)
         {
             ChangeViewType(ViewType.item);
+            // The backpack opens on its goods.
+            Singleton<UIHallManagerRegister>.GetInstance().backPackTabControl.ChangeViewType(UIBackPackNotificationConst.ViewType.EquipmentInfo);
         }
         else if (go == main.mailButton)
         {

@@ -51,4 +51,16 @@ public class HallTests
         Assert.True(Hall.hallMailTabControl.controlEnabled);
         Assert.False(Hall.mainControl.controlEnabled);
     }
+
+    [Fact]
+    public void TheSoulLinkOpensOverTheMainViewAndClosesBackToIt()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/SoulLinkBtn");
+        Assert.Contains("/UIRoot/UISoulLinkControl/tabs[0]/label \"Soul link\"", GameHost.Screen());
+
+        GameHost.Tap("/UIRoot/UISoulLinkControl/closeBtn");
+        Assert.DoesNotContain("UISoulLinkControl", GameHost.Screen());
+        Assert.Contains("/UIRoot/UIHallMainControl/SoulLinkBtn [tap]", GameHost.Screen());
+    }
 }
