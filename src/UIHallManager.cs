@@ -1427,6 +1427,8 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             SwitchControl(mainControl, true);
         }
+        // The formation view has the hero list (with its close button) beside the formation.
+        SwitchControl(viewType == ViewType.Deploy ? characterListControl : mCharacterListControl, viewType == ViewType.Deploy);
     }
 
     /// <summary>The screen a view shows; null for the main view.</summary>
@@ -1468,8 +1470,10 @@ public class UIHallManager : UIManager<UIHallManager>
                 return summonBeastInfoTabControl;
             case ViewType.Mail:
                 return hallMailTabControl;
+            case ViewType.BattleHall:
+                return dungeonAreaControl;
             default:
-                // Default, Social, PayShop_FinishGet and BattleHall show the main view.
+                // Default, Social and PayShop_FinishGet show the main view.
                 return null;
         }
     }
@@ -1502,6 +1506,10 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             ChangeToTeamActivity();
         }
+        else if (go == main.SoulLinkBtn)
+        {
+            SoulLinkControl.controlEnabled = true;
+        }
         else if (go == main.WingBtn)
         {
             familyWingUpgradeControl.controlEnabled = true;
@@ -1517,6 +1525,8 @@ public class UIHallManager : UIManager<UIHallManager>
         else if (go == main.backpackButton)
         {
             ChangeViewType(ViewType.item);
+            // The backpack opens on its goods.
+            Singleton<UIHallManagerRegister>.GetInstance().backPackTabControl.ChangeViewType(UIBackPackNotificationConst.ViewType.EquipmentInfo);
         }
         else if (go == main.mailButton)
         {
