@@ -41,7 +41,7 @@ public class ChooseRoleTests
         Assert.Empty(GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ"));
 
         GameHost.Tap("/UIRoot/RoleCustomControl/UIAvatarCustomPanel(Clone)/colorContent/normalList/UIChooseRoleCustomListBigItem#2");
-        GameServer.Server.SetReply("CMD_CREATETROLE_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CREATETROLE_RES\"},\"stBody\":{\"stCSCreatetRoleRes\":{\"iResult\":0,\"ullRoleID\":43,\"wLevel\":1,\"dwResJobID\":2}}}");
+        GameServer.Server.SetReply("CMD_CREATETROLE_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CREATETROLE_RES\"},\"stBody\":{\"stCSCreatetRoleRes\":{\"iResult\":0,\"ullRoleID\":43,\"wLevel\":1,\"dwResJobID\":1002}}}");
         GameServer.Server.SetReply("CMD_ROLE_LOGIN_REQ", GameHost.LoginReply);
         Assert.True(UIScreenReader.Type("/UIRoot/RoleCustomControl/nameInput", "Bob"));
         GameHost.Tap("/UIRoot/RoleCustomControl/confirmButton");
@@ -77,7 +77,7 @@ public class ChooseRoleTests
     [Fact]
     public void ARoleListOfTwoShowsBothAndATakenNameIsRefused()
     {
-        EnterServer(GameHost.OneRole.Replace("}]}}}", "},{\"ullRoleID\":44,\"szRoleName\":\"Bea\",\"wLevel\":3,\"dwResJobID\":2}]}}}"));
+        EnterServer(GameHost.OneRole.Replace("}]}}}", "},{\"ullRoleID\":44,\"szRoleName\":\"Bea\",\"wLevel\":3,\"dwResJobID\":1002}]}}}"));
         string screen = GameHost.Screen();
         Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/nameLabel \"Alice\"", screen);
         Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2/nameLabel \"Bea\"", screen);

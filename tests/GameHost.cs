@@ -16,7 +16,7 @@ public static class GameHost
         " { \"id\": 1, \"name\": \"Server 1\", \"ip\": \"127.0.0.1\", \"port\": \"8001\", \"status\": 3, \"recommended\": true } ] } ] }";
 
     public const string OneRole = "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"astRoleList\":[" +
-        "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"wLevel\":12,\"dwResJobID\":1}]}}}";
+        "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"wLevel\":12,\"dwResJobID\":1001}]}}}";
 
     public const string LoginReply = "{\"stHead\":{\"dwCmd\":\"CSCMDC107\"},\"stBody\":{\"stCSPlayerRoleLoginRes\":{\"bHasPassNewBieDongeoun\":1}}}";
 

@@ -20,7 +20,7 @@ public class MapTests
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
-        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole.Replace("\"dwResJobID\":1", "\"dwResJobID\":1001"));
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", BelongReply);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);

@@ -14,7 +14,7 @@ public class TeamPveTests
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
-        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole.Replace("\"dwResJobID\":1", "\"dwResJobID\":1001"));
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
