@@ -34,6 +34,19 @@ public class EffectsTests
     }
 
     [Fact]
+    public void InvertColorDrawsTheCameraViewThroughItsInvertMaterialAfterEachRender()
+    {
+        GameHost.EnterHall();
+        GameObject go = new GameObject("InvertCamera");
+        Camera camera = go.AddComponent<Camera>();
+        go.AddComponent<InvertColor>();
+        Frames(1, 0.1f);
+        Assert.Equal("Hydra/Post/InvertColor", GL.lastMaterial.shader.name);
+        Assert.Equal(camera.pixelRect.width, GL.lastViewport.width);
+        Assert.Equal(new[] { new Vector3(0f, 0f, 0f), new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 0f), new Vector3(1f, 0f, 0f) }, GL.lastVertices);
+    }
+
+    [Fact]
     public void AutoPlaySoundPlaysItsClipsOneAfterAnotherThenStops()
     {
         GameHost.EnterHall();

@@ -121,9 +121,13 @@ namespace UnityEngine
         private int m_Pass;
 
         /// <summary>Makes the given shader pass the current one; true while the pass number is valid.</summary>
+        /// <summary>The material whose pass GL draws with.</summary>
+        internal static Material s_Active;
+
         public bool SetPass(int pass)
         {
             m_Pass = pass;
+            s_Active = this;
             return pass >= 0;
         }
 

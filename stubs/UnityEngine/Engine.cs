@@ -639,6 +639,15 @@ namespace UnityEngine
                     Call(mb, "LateUpdate");
                 }
             }
+            // Each enabled camera has rendered: the scripts on it get OnPostRender.
+            foreach (MonoBehaviour mb in Running())
+            {
+                Camera camera = mb.GetComponent<Camera>();
+                if (mb.m_Started && Live(mb) && camera != null && camera.enabled)
+                {
+                    Call(mb, "OnPostRender");
+                }
+            }
             foreach (Object o in s_PendingDestroy.ToArray())
             {
                 Object.DestroyImmediate(o);

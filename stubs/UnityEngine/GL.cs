@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's GL immediate-mode drawing: nothing is drawn; it keeps the matrix
-// stack depth, the viewport and the vertices of the primitive last begun.
+// stack depth, the viewport, and the vertices and material of the primitive last drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -55,7 +55,19 @@ namespace UnityEngine
         public static void End()
         {
             s_Mode = -1;
+            lastVertices = s_Vertices.ToArray();
+            lastMaterial = Material.s_Active;
+            lastViewport = s_Viewport;
         }
+
+        /// <summary>The corners of the primitive last drawn.</summary>
+        public static Vector3[] lastVertices { get; private set; }
+
+        /// <summary>The material whose pass was set when the last primitive was drawn.</summary>
+        public static Material lastMaterial { get; private set; }
+
+        /// <summary>The viewport the last primitive was drawn in.</summary>
+        public static Rect lastViewport { get; private set; }
 
         /// <summary>The texture coordinate given to the vertices that follow.</summary>
         public static void TexCoord2(float x, float y)
