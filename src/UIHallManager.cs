@@ -1429,6 +1429,16 @@ public class UIHallManager : UIManager<UIHallManager>
         }
         // The formation view has the hero list (with its close button) beside the formation.
         SwitchControl(viewType == ViewType.Deploy ? characterListControl : mCharacterListControl, viewType == ViewType.Deploy);
+        // The hero list follows the formation's changes only while the formation view is open.
+        if (viewType == ViewType.Deploy && mLastViewType != ViewType.Deploy)
+        {
+            characterListControl.SendNotification("characterListControlRegDelegate", new object[] { true });
+            ((UICharacterListControl)characterListControl).RefreshContent();
+        }
+        else if (viewType != ViewType.Deploy && mLastViewType == ViewType.Deploy && mCharacterListControl != null)
+        {
+            mCharacterListControl.SendNotification("characterListControlRegDelegate", new object[] { false });
+        }
     }
 
     /// <summary>The screen a view shows; null for the main view.</summary>

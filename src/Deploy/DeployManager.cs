@@ -93,7 +93,10 @@ namespace Deploy
         {
             if (mDeploys.Count == 0)
             {
-                mDeploys.Add(new Deploy());
+                // The first formation type, as the type list takes when there is no formation.
+                Deploy first = new Deploy();
+                first.mDeployType = 1;
+                mDeploys.Add(first);
             }
             mCurrentIndex = 0;
             MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("HallState");

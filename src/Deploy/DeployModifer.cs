@@ -37,6 +37,22 @@ namespace Deploy
             }
         }
 
+        /// <summary>A tap on a position's place (its collider) goes to OnClickPos, with the unlock tip.</summary>
+        void Start()
+        {
+            for (int i = 0; i < mPosTran.Length; i++)
+            {
+                if (mPosTran[i] != null)
+                {
+                    uint pos = (uint)i;
+                    UIEventListener.Get(mPosTran[i].gameObject).onClick = delegate(GameObject go)
+                    {
+                        OnClickPos(pos, true);
+                    };
+                }
+            }
+        }
+
         void OnDestroy()
         {
             if (sInstance == this)
