@@ -150,10 +150,17 @@ public class UpdateStrtegy : MonoSingleton<UpdateStrtegy>
         Singleton<OnlineModule>.GetInstance().Login(null, null);
     }
 
-    /// <summary>The game is ready to log in: the flow's callback is let go, so it cannot run again.</summary>
+    /// <summary>
+    /// The game is ready to log in: the flow's callback is let go, so it cannot run again, and the
+    /// update screen is put away.
+    /// </summary>
     public void Done()
     {
         mCallback = null;
+        if (MonoSingleton<UICommonManager>.GetInstance().mGameUpdateControl != null)
+        {
+            MonoSingleton<UICommonManager>.GetInstance().mGameUpdateControl.Hide();
+        }
     }
 
     /// <summary>
