@@ -228,7 +228,7 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
         return LeaderCharacter == null ? 0uL : LeaderCharacter.code;
     }
 
-    /// <summary>Takes the logged-in leader's level from its (first) attribute entry.</summary>
+    /// <summary>Takes the logged-in leader's level, gold and diamonds from its (first) attribute entry.</summary>
     public void RefreshLeaderInfo(RoleAttrPile pile)
     {
         if (LeaderCharacter == null || pile == null || pile.astInfo.Length == 0 || pile.astInfo[0] == null)
@@ -239,6 +239,8 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
         {
             LeaderCharacter.Level = pile.astInfo[0].dwLevel;
         }
+        mMoney = (int)pile.astInfo[0].dwMoney;
+        mDiamond = (int)pile.astInfo[0].dwDiamond;
     }
 
     /// <summary>

@@ -63,4 +63,18 @@ public class HallTests
         Assert.DoesNotContain("UISoulLinkControl", GameHost.Screen());
         Assert.Contains("/UIRoot/UIHallMainControl/SoulLinkBtn [tap]", GameHost.Screen());
     }
+
+    [Fact]
+    public void TheTopBarShowsTheGoldAndDiamondsTheLoginReplyGives()
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply.Replace("\"bHasPassNewBieDongeoun\":1", "\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":12,\"dwMoney\":5000,\"dwDiamond\":100}]}"));
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIHallTopControl/money/valueLabel \"5000\"", screen);
+        Assert.Contains("/UIRoot/UIHallTopControl/diamond/valueLabel \"100\"", screen);
+    }
 }

@@ -80,6 +80,9 @@ namespace PkgCS
         public uint[] adwEquipID = new uint[0];
         /// <summary>The summon beast following this character (0: none).</summary>
         public uint dwSummonBeastID;
+        /// <summary>The leader's gold and diamonds (in the leader's entry).</summary>
+        public uint dwMoney;
+        public uint dwDiamond;
     }
 
     /// <summary>Read by CharacterManager.InitTeammatesSkills; its members come with that code.</summary>
