@@ -103,6 +103,109 @@ public class ShopTests
         Assert.Contains(TradeShop + "diamondLabel \"80\"", screen);
     }
 
+    private const string AllShops = "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_DATA_RES\"},\"stBody\":{\"stCSTradeShopDataRes\":{\"iResult\":0,\"astShop\":[" +
+        "{\"bShopType\":1,\"astGoods\":[{\"ullCode\":11,\"dwGoodsID\":1001,\"dwNum\":2,\"dwCost\":30,\"bCurrencyType\":2}]}," +
+        "{\"bShopType\":2,\"ullDisappearTime\":BLACK,\"astGoods\":[{\"ullCode\":21,\"dwGoodsID\":2002,\"dwNum\":1,\"dwCost\":80,\"bCurrencyType\":2}]}," +
+        "{\"bShopType\":3,\"astGoods\":[{\"ullCode\":31,\"dwGoodsID\":5001,\"dwNum\":1,\"dwCost\":100,\"bCurrencyType\":2}]}," +
+        "{\"bShopType\":4,\"astGoods\":[{\"ullCode\":41,\"dwGoodsID\":2001,\"dwNum\":1,\"dwCost\":60,\"bCurrencyType\":2}]}]}}}";
+
+    /// <summary>The trade shop with all four shops; the black market is open for that many seconds more (0: closed).</summary>
+    private static void OpenAllShops(ulong blackMarketOpenFor)
+    {
+        GameHost.EnterHall();
+        ulong blackMarketEnd = blackMarketOpenFor == 0 ? 1 : HeartBeat.Instance.CurrentServerSec + blackMarketOpenFor;
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_DATA_REQ", AllShops.Replace("BLACK", blackMarketEnd.ToString()));
+        GameHost.Tap("/UIRoot/UIHallMainControl/tradeShopButton");
+    }
+
+    [Fact]
+    public void AnOpenBlackMarketTabShowsItsGoodsAndTimeLeft()
+    {
+        OpenAllShops(7230);
+        GameHost.Tap(TradeShop + "tabbar/TradeShopTabbarItem#2");
+        string screen = GameHost.Screen();
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/nameLabel \"Royal Chest\"", screen);
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"80\"", screen);
+        Assert.Contains(TradeShop + "timeLeftLabel \"02:00:", screen);
+    }
+
+    [Fact]
+    public void AClosedBlackMarketAVipShopAboveTheVipLevelAndASecretShopWithoutStarsKeepTheShownShop()
+    {
+        OpenAllShops(0);
+        GameHost.Tap(TradeShop + "tabbar/TradeShopTabbarItem#2");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("BlackMarketNotOpen") + "\"", GameHost.Screen());
+
+        GameHost.Tap(TradeShop + "tabbar/TradeShopTabbarItem#4");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("VIP_OPEN_TRADE_SHOP", 3, "VIP shop") + "\"", GameHost.Screen());
+        GameHost.Tap(Box + "cancelButton");
+
+        GameHost.Tap(TradeShop + "tabbar/TradeShopTabbarItem#3");
+        UnityEngine.Engine.Run(4f);
+        GameHost.Settle();
+        Assert.Contains(Tip + "\"" + Singleton<UnlockDataManager>.GetInstance().GetUnlockTip(PkgCS.UNLOCK_ID_MACRO.UNLOCK_SECRET_SHOP) + "\"", GameHost.Screen());
+
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"30\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheSecretShopOpensOnceItsDungeonHasAStar()
+    {
+        OpenAllShops(0);
+        GameServer.Server.SetReply("CSCMD_DUNGEON_AREA_INFO_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DUNGEON_AREA_INFO_RES\"},\"stBody\":{\"stCSDungeonAreaInfoRes\":" +
+            "{\"iResult\":0,\"astDungeon\":[{\"wDungeonID\":9101,\"bStar\":2}]}}}");
+        DungeonSerialize.GetSerialize().RequestDugeonAreaInfoData();
+        GameHost.Settle();
+        GameHost.Tap(TradeShop + "tabbar/TradeShopTabbarItem#3");
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/nameLabel \"Fusion Recipe\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ReputationOrKungFuCoinsShortOfThePriceSayWhichAndBuyNothing()
+    {
+        GameHost.EnterHall();
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_DATA_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_TRADE_SHOP_DATA_RES\"},\"stBody\":{\"stCSTradeShopDataRes\":{\"iResult\":0,\"astShop\":[" +
+            "{\"bShopType\":1,\"astGoods\":[{\"ullCode\":13,\"dwGoodsID\":3001,\"dwNum\":1,\"dwCost\":200,\"bCurrencyType\":3}," +
+            "{\"ullCode\":14,\"dwGoodsID\":7001,\"dwNum\":3,\"dwCost\":40,\"bCurrencyType\":4}]}]}}}");
+        GameHost.Tap("/UIRoot/UIHallMainControl/tradeShopButton");
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("PrestigeShortage") + "\"", GameHost.Screen());
+        UnityEngine.Engine.Run(2f);
+        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem#2");
+        GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("KungFuCoinShortage") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ"));
+    }
+
+    [Fact]
+    public void ARefreshWithTooFewDiamondsOffersTheDiamondStoreAndSendsNoRefresh()
+    {
+        OpenTradeShop(10, 0);
+        GameHost.Tap(TradeShop + "refreshButton");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("NoDiamondAndBuy") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_REFRESH_REQ"));
+    }
+
+    [Fact]
+    public void OpeningTheShopOffersToSellJunkAndSellsItOnConfirm()
+    {
+        GameHost.EnterHall();
+        MonoSingleton<BackpackManager>.GetInstance().AddBaseItem(new BaseItem(4001, 3));
+        MonoSingleton<BackpackManager>.GetInstance().AddBaseItem(new BaseItem(1001, 2));
+        GameServer.Server.SetReply("CSCMD_TRADE_SHOP_DATA_REQ", TradeData);
+        GameHost.Tap("/UIRoot/UIHallMainControl/tradeShopButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("SellAutoTips") + "\\nFusion Stonex3\\n" + Localization.instance.Get("GetMoney") + "3\"", GameHost.Screen());
+
+        GameServer.Server.SetReply("CSCMD_SELL_ITEM_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_SELL_ITEM_RES\"},\"stBody\":{\"stCSSellItemRes\":{\"iResult\":0}}}");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"dwNum\":1,\"astItemList\":[{\"dwId\":4001,\"dwNum\":3}]", GameServer.Server.RequestsOf("CSCMD_SELL_ITEM_REQ")[0].Json);
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("SellSuccess") + "\"", GameHost.Screen());
+        Assert.Equal(0u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(4001));
+        Assert.Equal(2u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(1001));
+    }
+
     [Fact]
     public void TheCloseButtonGoesBackToTheHall()
     {
@@ -239,6 +342,62 @@ public class ShopTests
         GameHost.Tap(Box + "confirmButton");
         Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ"));
+
+        // Its OK goes to the diamond store: the panel's diamond packs.
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"钻石x60\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void WithDiamondTopUpOffTheDiamondStoreStaysShutAndGoldShortOfDiamondsSaysDiamondShortage()
+    {
+        UIPayShopNotificationConst.isEnableChargeDiamond = false;
+        try
+        {
+            OpenTopUp("money", 10);
+            Singleton<UIHallManagerRegister>.GetInstance().payChargeControl.Show(UIPayShopNotificationConst.Type.Diamond);
+            GameHost.Settle();
+            Assert.DoesNotContain(Charge, GameHost.Screen());
+
+            GameHost.Tap("/UIRoot/UIHallTopControl/money/addButton");
+            GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+            GameHost.Tap(Box + "confirmButton");
+            string screen = GameHost.Screen();
+            Assert.Contains(Tip + "\"" + Localization.instance.Get("DiamondShortage") + "\"", screen);
+            Assert.DoesNotContain(Charge, screen);
+            Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ"));
+        }
+        finally
+        {
+            UIPayShopNotificationConst.isEnableChargeDiamond = true;
+        }
+    }
+
+    /// <summary>
+    /// No screen in the code asks for the stamina offer: the panel's own notification (with the
+    /// Heart type) is its only entry, so the test sends it.
+    /// </summary>
+    [Fact]
+    public void StaminaIsBoughtWithDiamondsStraightFromItsConfirmBoxAndThePanelCloses()
+    {
+        OpenTopUp("money", 100);
+        GameHost.Tap(Charge + "closeButton");
+        GameServer.Server.SetReply("CSCMDID_SHOP_BUY_CD_TIME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOP_BUY_CD_TIME_RES\"},\"stBody\":{\"stCSShopBuyCDTimeRes\":" +
+            "{\"iResult\":0,\"astShopInfo\":[{\"dwID\":5,\"dwUseTimes\":1}]}}}");
+        Singleton<UIHallManagerRegister>.GetInstance().payChargeControl.SendNotification("payChargeControlShow", UIPayShopNotificationConst.Type.Heart);
+        GameHost.Settle();
+        string screen = GameHost.Screen();
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondBuyItemInfo", 50, "体力", 60, 2) + "\"", screen);
+        Assert.DoesNotContain(Charge + "list/", screen);
+
+        GameServer.Server.SetReply("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_BUY_ITEM_BY_DIAMOND_RES\"},\"stBody\":{\"stCSBuyItemByDiamondRes\":{\"iResult\":0,\"iDiamond\":50}}}");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"dwBuyID\":5,\"dwBuyType\":1", GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ")[0].Json);
+        screen = GameHost.Screen();
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("BuySuccess") + "\"", screen);
+        Assert.DoesNotContain(Charge, screen);
+        Assert.Equal(50, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+        Assert.Equal(2u, Singleton<PayShopDataManager>.GetInstance().GetBuyUseTime(5));
     }
 
     [Fact]
