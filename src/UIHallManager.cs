@@ -1376,10 +1376,18 @@ public class UIHallManager : UIManager<UIHallManager>
         (payChargeControl as UIPayChargeControl).Show(UIPayShopNotificationConst.Type.Diamond);
     }
 
-    /// <summary>The fusion button of the "where to get it" window opens the fusion collection over it.</summary>
+    /// <summary>
+    /// The fusion button of the "where to get it" window opens the fusion collection over it, on
+    /// the window's item as the target to make.
+    /// </summary>
     private void TeammateItemDungeonFusionClickHandler(GameObject go)
     {
         fusionCollectionCommonControl.controlEnabled = true;
+        BaseItem target = mTeammateItemDungeonControl.item as BaseItem;
+        if (target != null)
+        {
+            fusionCollectionCommonControl.SendNotification("RefreshPanelByFusionItem", new object[] { target });
+        }
     }
 
     /// <summary>A chosen arena player's info is shown; its start button challenges that player.</summary>

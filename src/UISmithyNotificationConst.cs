@@ -9,6 +9,7 @@ public class UISmithyNotificationConst
         CommonHandWork,
         MasterHandWork,
         Decompose,
-        EQUIPMENT_SOURCE,
+        /// <summary>A piece chosen in the collection: shown by the forge (the Decompose view).</summary>
+        EQUIPMENT_SOURCE = Decompose,
     }
 }

@@ -5,10 +5,11 @@ using Xunit;
 /// <summary>The backpack, the smithy and fusion, reached from the hall with a bag the server gives at login.</summary>
 public class ItemTests
 {
-    /// <summary>12 sword fragments (10 forge one), 3 armor fragments (8 forge one), a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe, 4 EXP books; a sword and an armor.</summary>
+    /// <summary>12 sword fragments (10 forge one), 3 armor fragments (8 forge one), a small chest, a royal chest (level 30), 3 EXP potions, 5 fusion stones, a recipe, 4 EXP books,
+    /// 2 stamina tonics, an archer's tonic (the leader is a warrior); a sword and an armor.</summary>
     public const string Bag = "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0," +
         "\"astItemList\":[{\"dwId\":1001,\"dwNum\":12},{\"dwId\":1002,\"dwNum\":3},{\"dwId\":2001,\"dwNum\":2},{\"dwId\":2002,\"dwNum\":1},{\"dwId\":3001,\"dwNum\":3}," +
-        "{\"dwId\":4001,\"dwNum\":5},{\"dwId\":5001,\"dwNum\":1},{\"dwId\":7001,\"dwNum\":4}]," +
+        "{\"dwId\":4001,\"dwNum\":5},{\"dwId\":5001,\"dwNum\":1},{\"dwId\":7001,\"dwNum\":4},{\"dwId\":3002,\"dwNum\":2},{\"dwId\":3003,\"dwNum\":1}]," +
         "\"astEquipList\":[{\"dwId\":101,\"dwNum\":1},{\"dwId\":102,\"dwNum\":1}]}}}";
 
     private static void EnterHallWithBag()
@@ -61,7 +62,7 @@ public class ItemTests
     public void TheBackpackListsTheBagAndItsTabsFilterIt()
     {
         OpenBackpack();
-        Assert.Equal(10, BagCells());
+        Assert.Equal(12, BagCells());
         GameHost.Tap("/UIRoot/UIBackPackCollectionControl/tabBar/grid/UICommonTabBarItem#3");
         Assert.Equal(2, BagCells());
         TapBagCell(102);
@@ -150,6 +151,28 @@ public class ItemTests
         Assert.Contains("UIExpBookUseControl/itemName \"Hero EXP Book\"", GameHost.Screen());
     }
 
+    [Fact]
+    public void UsingAStaminaTonicSendsItAndSaysWhatItGave()
+    {
+        OpenBackpack();
+        TapBagCell(3002);
+        GameServer.Server.SetReply("CSCMD_ITEM_USE_REQ", "{\"stHead\":{\"dwCmd\":603},\"stBody\":{\"stCSItemUseRes\":{\"iResult\":0}}}");
+        GameHost.Tap(GoodsInfo + "openBtn");
+        Assert.Contains("3002", GameServer.Server.RequestsOf("CSCMD_ITEM_USE_REQ")[0].Json);
+        Assert.Contains("\"Stamina Tonic: stamina +20\"", GameHost.Screen());
+        Assert.Equal(1u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(3002));
+    }
+
+    [Fact]
+    public void AnItemForAnotherProfessionIsNotUsed()
+    {
+        OpenBackpack();
+        TapBagCell(3003);
+        GameHost.Tap(GoodsInfo + "openBtn");
+        Assert.Contains("\"Your profession cannot use this.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_ITEM_USE_REQ"));
+    }
+
     private const string Sell = "/UIRoot/UIBackPackSellItemControl/";
 
     [Fact]
@@ -200,20 +223,32 @@ public class ItemTests
     private const string Smithy = "/UIRoot/UISmithyTabControl/";
     private const string Forge = "/UIRoot/UISmithyComposeControl/leftSideInfo/";
 
-    /// <summary>The smithy, opened as its hall NPC (or a daily task's jump) opens it.</summary>
+    /// <summary>The smithy, opened by the "Go" of the daily task to strengthen an equipment (task 2).</summary>
     private static void OpenSmithy()
     {
         EnterHallWithBag();
-        MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Smithy);
+        GameHost.Tap("/UIRoot/UIHallMainControl/taskButton");
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CSCMD_DAILY_TASK_INFO_RES\"},\"stBody\":{\"stCSDailyTaskInfoRes\":{\"iResult\":0,\"dwLiveness\":0," +
+            "\"ullNextFreshTime\":2000000000,\"astTask\":[{\"dwTaskID\":1,\"dwProgress\":0},{\"dwTaskID\":2,\"dwProgress\":0}],\"awAwardID\":[]}}}");
         GameHost.Settle();
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[0]");
+        GameHost.Tap("/UIRoot/UIDailyTaskControl/taskList/UIDailyTaskItem#2/enterBtn");
     }
 
-    /// <summary>Opens the forge on that equipment, as the tutorial's step does (no button of the smithy opens it).</summary>
+    /// <summary>
+    /// Opens the forge on the sword (101) or the armor (102) by tapping it in the smithy's list; with 0, on
+    /// nothing, as only code can (no tap opens the forge without a piece).
+    /// </summary>
     private static void OpenForge(uint equipmentId)
     {
         OpenSmithy();
+        if (equipmentId != 0)
+        {
+            GameHost.Tap("/UIRoot/UISmithyCollectionControl/bag/unownGrid/UISmithyCollectionBagItem" + (equipmentId == 101 ? "" : "#2"));
+            return;
+        }
         UISmithyTabControl smithy = Singleton<UIHallManagerRegister>.GetInstance().smithyTabControl;
-        smithy.SetData(equipmentId == 0 ? null : new Equipment(equipmentId, 1u));
+        smithy.SetData(null);
         smithy.ChangeViewType(UISmithyNotificationConst.ViewType.Decompose);
         GameHost.Settle();
     }
@@ -235,12 +270,22 @@ public class ItemTests
     }
 
     [Fact]
-    public void SelectingAnEquipmentLeavesTheListForItsSource()
+    public void TheDailyEquipmentTaskGoesToTheSmithy()
     {
         OpenSmithy();
-        GameHost.Tap("/UIRoot/UISmithyCollectionControl/bag/unownGrid/UISmithyCollectionBagItem");
-        Assert.Equal(UISmithyNotificationConst.ViewType.EQUIPMENT_SOURCE, Singleton<UIHallManagerRegister>.GetInstance().smithyTabControl.currentViewType);
-        Assert.DoesNotContain("/UIRoot/UISmithyCollectionControl/", GameHost.Screen());
+        Assert.Equal(UIHallManager.ViewType.Smithy, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Contains("/UIRoot/UISmithyCollectionControl/bag/", GameHost.Screen());
+    }
+
+    [Fact]
+    public void SelectingAnEquipmentOpensItsForgeAndBackReturnsToTheList()
+    {
+        OpenSmithy();
+        GameHost.Tap("/UIRoot/UISmithyCollectionControl/bag/unownGrid/UISmithyCollectionBagItem#2");
+        string screen = GameHost.Screen();
+        Assert.DoesNotContain("/UIRoot/UISmithyCollectionControl/", screen);
+        Assert.Contains("/equipItemInfo/nameLabel \"Leather Armor\"", screen);
+        Assert.Contains(Forge + "descLabel \"3/8\"", screen);
         GameHost.Tap(Smithy + "backBtn");
         Assert.Contains("/UIRoot/UISmithyCollectionControl/bag/", GameHost.Screen());
     }
@@ -415,5 +460,63 @@ public class ItemTests
         GameHost.Tap("/UIRoot/UIFusionTabControl/backBtn");
         Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
         Assert.Contains("/UIRoot/UIHallMainControl/backpackButton [tap]", GameHost.Screen());
+    }
+
+    private const string Target = Fusion + "targetPanel/";
+
+    /// <summary>Fusion on a fragment as its target, opened by the fusion button of the fragment's "where to get it" window in the backpack.</summary>
+    private static void OpenFusionOn(uint fragment)
+    {
+        OpenBackpack();
+        TapBagCell(fragment);
+        GameHost.Tap(GoodsInfo + "dungeonBtn");
+        GameHost.Tap("/UIRoot/UITeammateItemDungeonControl/fusionButton");
+    }
+
+    [Fact]
+    public void WhereToGetAFragmentOpensFusionOnIt()
+    {
+        OpenFusionOn(1002);
+        string screen = GameHost.Screen();
+        Assert.Contains(Target + "fusionItem/nameLabel \"Leather Armor Fragment\"", screen);
+        Assert.Contains(Target + "fusionItem/labelNum \"3/8\"", screen);
+        Assert.Contains(Target + "fusionBtn [tap]", screen);
+        Assert.DoesNotContain(Target + "fusionTotalBtn", screen);
+    }
+
+    [Fact]
+    public void ComposingAFragmentTargetForgesItsEquipment()
+    {
+        OpenFusionOn(1001);
+        GameServer.Server.SetReply("CS_CMD_EQUIP_COMPOSE", "{\"stHead\":{\"dwCmd\":\"CS_CMD_EQUIP_COMPOSE_RES\"},\"stBody\":{\"stCSComposeEquipRes\":{\"iResult\":0,\"stComposedEquipInfo\":{\"dwId\":101,\"dwNum\":1}}}}");
+        GameHost.Tap(Target + "fusionTotalBtn");
+        Assert.Contains("\"dwItemID\":101", GameServer.Server.RequestsOf("CS_CMD_EQUIP_COMPOSE")[0].Json);
+        BackpackManager bag = MonoSingleton<BackpackManager>.GetInstance();
+        Assert.Equal(2u, bag.GetBaseItemNum(1001));
+        Assert.Equal(2u, bag.GetBaseGoodsNum(101, BaseGoods.GoodsType.EQUIPMENT));
+        string screen = GameHost.Screen();
+        Assert.Contains(Target + "fusionItem/labelNum \"2/10\"", screen);
+        Assert.Contains(Fusion + "fusionComposeFinishPanel/", screen);
+    }
+
+    [Fact]
+    public void AComposeRefusedForWantOfPiecesSaysSoAndKeepsThem()
+    {
+        OpenFusionOn(1001);
+        GameServer.Server.SetReply("CS_CMD_EQUIP_COMPOSE", "{\"stHead\":{\"dwCmd\":\"CS_CMD_EQUIP_COMPOSE_RES\"},\"stBody\":{\"stCSComposeEquipRes\":{\"iResult\":-4}}}");
+        GameHost.Tap(Target + "fusionTotalBtn");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("FragmentShortage") + "\"", GameHost.Screen());
+        Assert.Equal(12u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(1001));
+    }
+
+    [Fact]
+    public void MakingOneFragmentFromPointsSendsItAsTheTarget()
+    {
+        OpenFusionOn(1002);
+        GameServer.Server.SetReply("CS_CMD_ITEM_MELT", MeltReply(0, 1002, ""));
+        GameHost.Tap(Target + "fusionBtn");
+        Assert.Contains("\"dwTargetItemID\":1002,\"dwTargetItemCount\":1", GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT")[0].Json);
+        Assert.Contains("\"" + Localization.instance.Get("FusionCombineSuccess", "Leather Armor Fragment") + "\"", GameHost.Screen());
+        Assert.Equal(4u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(1002));
     }
 }
