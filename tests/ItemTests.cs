@@ -294,12 +294,12 @@ public class ItemTests
     public void TheArrowsStepThroughTheForgeableEquipmentAndWrapAround()
     {
         OpenForge(101);
-        GameHost.Tap(Smithy + "rightNavBtn");
+        GameHost.Tap(Smithy + "naviPos/rightNavBtn");
         Assert.Contains("/equipItemInfo/nameLabel \"Leather Armor\"", GameHost.Screen());
         Assert.Contains(Forge + "descLabel \"3/8\"", GameHost.Screen());
-        GameHost.Tap(Smithy + "rightNavBtn");
+        GameHost.Tap(Smithy + "naviPos/rightNavBtn");
         Assert.Contains("/equipItemInfo/nameLabel \"Iron Sword\"", GameHost.Screen());
-        GameHost.Tap(Smithy + "leftNavBtn");
+        GameHost.Tap(Smithy + "naviPos/leftNavBtn");
         Assert.Contains("/equipItemInfo/nameLabel \"Leather Armor\"", GameHost.Screen());
     }
 
