@@ -56,10 +56,18 @@ public abstract class UIBaseCollection : UIBaseControl
         SortByQuality(unownData);
     }
 
-    /// <summary>The tab bar's back button: hides the screen.</summary>
+    /// <summary>
+    /// The tab bar's back button: hides the screen; in the hall, a screen not opened over the
+    /// backpack (isBackPackChild) is a hall view of its own (the smithy's list), left for the view
+    /// before.
+    /// </summary>
     public virtual void BackClickHandler(GameObject go)
     {
         controlEnabled = false;
+        if (!isBackPackChild && Assets.Scripts.Common.MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() is HallState)
+        {
+            Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().BackToLastViewType();
+        }
     }
 
     protected override void OnPreInitialize()

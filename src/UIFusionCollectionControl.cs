@@ -342,8 +342,8 @@ public class UIFusionCollectionControl : UIBaseCollection
     }
 
     /// <summary>
-    /// Simple exchange sort in place; with sortBtn selected, higher quality comes first and ties go
-    /// to lower count, otherwise lower count comes first and ties go to higher quality.
+    /// Simple exchange sort in place; with sortBtn selected, lower quality comes first and ties go
+    /// to the higher count, otherwise the higher count comes first and ties go to lower quality.
     /// </summary>
     private void Sort(List<BaseGoods> list)
     {

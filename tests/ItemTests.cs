@@ -278,6 +278,17 @@ public class ItemTests
     }
 
     [Fact]
+    public void LeavingTheSmithyListGoesBackToTheTasks()
+    {
+        OpenSmithy();
+        GameHost.Tap("/UIRoot/UISmithyCollectionControl/tabBar/backButton");
+        Assert.Equal(UIHallManager.ViewType.TaskInfo, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        string screen = GameHost.Screen();
+        Assert.DoesNotContain("/UIRoot/UISmithy", screen);
+        Assert.Contains("/UIRoot/UITaskInfoTabControl/tabBar/list[0]/label \"Daily tasks\"", screen);
+    }
+
+    [Fact]
     public void SelectingAnEquipmentOpensItsForgeAndBackReturnsToTheList()
     {
         OpenSmithy();
