@@ -39,6 +39,12 @@ public class UIBattleEvaluationControl : UIBaseControl
 
     private void OnClickReturnHall(GameObject go)
     {
+        DungeonMgr dungeonMgr = MonoSingleton<DungeonMgr>.GetInstance();
+        if (dungeonMgr.CurDungeon != null && dungeonMgr.CurDungeon.enterType == DungeonEnterType.TEAMPVE && TeamPveMapManager.HasInstance())
+        {
+            MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("TeamPveMapLoadingState");
+            return;
+        }
         MonoSingleton<Boot>.GetInstance().RootStateMachine.ChangeState("HallState");
     }
 
