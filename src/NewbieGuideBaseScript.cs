@@ -110,6 +110,17 @@ public class NewbieGuideBaseScript : MonoBehaviour
         {
             ShowGuide();
         }
+        // A screen that sets its own handler on the region after the step caught it (it opens for
+        // the first time) is caught again, its handler getting the click after the step.
+        if (mClickHooked && mClickRegion != null)
+        {
+            UIEventListener listener = UIEventListener.Get(mClickRegion);
+            if (listener.onClick != (UIEventListener.VoidDelegate)OnRegionClick)
+            {
+                clickDelegate = listener.onClick;
+                listener.onClick = OnRegionClick;
+            }
+        }
     }
 
     /// <summary>Whether every step of DependScriptIds is done.</summary>

@@ -4,7 +4,8 @@ using PkgData;
 using UnityEngine;
 
 /// <summary>
-/// The tutorial: starts a guide of the table when its trigger time comes (CheckTriggerTime), runs it
+/// The tutorial: starts a guide of the table when its trigger time comes (CheckTriggerTime) for a
+/// role that has not passed the newbie dungeon, runs it
 /// with a NewbieGuideScriptControl, completes the running step on its skip condition, and keeps
 /// which guides and steps are done and which weak guides are on. What is done is kept in
 /// PlayerPrefs, so a guide runs once.
@@ -61,7 +62,9 @@ public class NewbieGuideManager : MonoSingleton<NewbieGuideManager>
     /// </summary>
     public void CheckTriggerTime(NewbieGuideTriggerTimeType type, params uint[] param)
     {
-        if (mScriptControl == null || isNewbieGuiding)
+        // The guides are for a role still in its tutorial: one whose login says it has passed the
+        // newbie dungeon gets none.
+        if (mScriptControl == null || isNewbieGuiding || MonoSingleton<LeaderCharacterManager>.GetInstance().IsNewbieDungeonFinish())
         {
             return;
         }

@@ -1356,6 +1356,14 @@ public class UIHallManager : UIManager<UIHallManager>
     {
         SwitchControl(topControl, true);
         ChangeViewType(ViewType.Default);
+        // The role's first login of the day opens the task hub on its sign-in, where the newbie
+        // guide is checked (AUTO_CHECK_NEWBIE_GUIDE: its close goes back to the main view).
+        if (Singleton<ActivityStoreManager>.GetInstance().isFirstTimeLoginToday)
+        {
+            Singleton<ActivityStoreManager>.GetInstance().isFirstTimeLoginToday = false;
+            ChangeViewType(ViewType.TaskInfo);
+            taskInfoTabControl.SendNotification("AUTO_CHECK_NEWBIE_GUIDE");
+        }
         if (hallScene != null)
         {
             hallScene.ChallengeTargetInfoEvent += ChallengeTargetInfoHandler;

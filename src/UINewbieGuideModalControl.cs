@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The guide's modal layer: a cover over the screen (dark when asked) that, when it blocks clicks,
 /// takes the taps outside the step's region; the objects the step lights up; and the arrow on the
-/// one it points at, kept on it every frame when the target moves with the camera.
+/// one it points at, kept on it every frame when the target moves with the camera. The region to
+/// tap is lifted above the cover (a panel of higher depth than the layer's own) while it is shown.
 /// </summary>
 public class UINewbieGuideModalControl : UIBaseControl
 {
@@ -17,6 +18,9 @@ public class UINewbieGuideModalControl : UIBaseControl
     private GameObject mArrowTarget;
     private bool mFollowTarget;
     private List<GameObject> mHighLightList = new List<GameObject>();
+    private UIPanel mLiftPanel;
+    private bool mLiftAdded;
+    private int mLiftDepth;
 
     /// <summary>The object the player is to tap, or null.</summary>
     public GameObject clickRegion
@@ -44,6 +48,7 @@ public class UINewbieGuideModalControl : UIBaseControl
     public void Show(GameObject region, bool showBlack, bool disableClick, bool followTarget)
     {
         mClickRegion = region;
+        Lift(region);
         mFollowTarget = followTarget;
         mHighLightList.Clear();
         mArrowTarget = null;
@@ -74,7 +79,38 @@ public class UINewbieGuideModalControl : UIBaseControl
         mHighLightList.Clear();
         mArrowTarget = null;
         mClickRegion = null;
+        Lift(null);
         controlEnabled = false;
+    }
+
+    /// <summary>Puts the region lifted before back, then lifts region (null: none) above the layer's panel.</summary>
+    private void Lift(GameObject region)
+    {
+        if (mLiftPanel != null)
+        {
+            if (mLiftAdded)
+            {
+                Object.DestroyImmediate(mLiftPanel);
+            }
+            else
+            {
+                mLiftPanel.depth = mLiftDepth;
+            }
+            mLiftPanel = null;
+        }
+        UIPanel own = GetComponent<UIPanel>();
+        if (region == null || own == null)
+        {
+            return;
+        }
+        mLiftPanel = region.GetComponent<UIPanel>();
+        mLiftAdded = mLiftPanel == null;
+        if (mLiftAdded)
+        {
+            mLiftPanel = region.AddComponent<UIPanel>();
+        }
+        mLiftDepth = mLiftPanel.depth;
+        mLiftPanel.depth = own.depth + 1;
     }
 
     private void LateUpdate()

@@ -96,4 +96,52 @@ public class NewbieGuideTests
         Assert.Null(NewbieGuideScriptFactory.AddScript((NewbieGuideScriptType)60000, go));
         Assert.Equal(before, go.GetComponents<NewbieGuideBaseScript>().Length);
     }
+
+    /// <summary>A new role (Bob, who has not passed the newbie dungeon) is created and logs in for the first time today.</summary>
+    private static void CreateNewRole()
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2");
+        GameHost.Tap("/UIRoot/CreateRoleControl/m_CreateRolePanel/mRoleBtnList[1]");
+        GameHost.Tap("/UIRoot/CreateRoleControl/nextStepButton");
+        GameServer.Server.SetReply("CMD_CREATETROLE_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CREATETROLE_RES\"},\"stBody\":{\"stCSCreatetRoleRes\":{\"iResult\":0,\"ullRoleID\":43,\"wLevel\":1,\"dwResJobID\":1002}}}");
+        GameServer.Server.SetReply("CMD_ROLE_LOGIN_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDC107\"},\"stBody\":{\"stCSPlayerRoleLoginRes\":{\"bHasPassNewBieDongeoun\":0,\"bIsFirstTimeLoginToday\":1}}}");
+        Assert.True(UIScreenReader.Type("/UIRoot/RoleCustomControl/nameInput", "Bob"));
+        GameHost.Tap("/UIRoot/RoleCustomControl/confirmButton");
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+    }
+
+    [Fact]
+    public void ANewRolesFirstHallVisitRunsTheSignInGuideOneLitButtonAtATime()
+    {
+        CreateNewRole();
+        NewbieGuideManager guides = MonoSingleton<NewbieGuideManager>.GetInstance();
+        Assert.True(guides.isNewbieGuiding);
+        GameObject close = Singleton<UIHallManagerRegister>.GetInstance().taskInfoTabControl.GetNewbieGuideCloseButton();
+        Assert.Same(close, Modal.clickRegion);
+        Assert.Same(close, Modal.arrowTarget);
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UITaskInfoTabControl/closeButton \"Close\" [tap]", screen);
+        Assert.DoesNotContain("/UIRoot/UITaskInfoTabControl/tabBar/list[0] [tap]", screen);
+        Assert.False(UIScreenReader.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[0]"));
+
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/closeButton");
+        Assert.True(guides.IsScriptComplete(101));
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Same(MonoSingleton<UIHallManager>.GetInstance().mainControl.friendButton, Modal.clickRegion);
+        Assert.False(UIScreenReader.Tap("/UIRoot/UIHallMainControl/taskButton"));
+
+        GameHost.Tap("/UIRoot/UIHallMainControl/friendButton");
+        Assert.Equal(UIHallManager.ViewType.Friend, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Contains("/UIRoot/UIFriendMgrControl/backButton \"Back\" [tap]", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/backButton");
+        Assert.True(guides.IsGuideComplete(1));
+        Assert.False(guides.isNewbieGuiding);
+        Assert.False(Modal.controlEnabled);
+        Assert.Contains("/UIRoot/UIHallMainControl/taskButton [tap]", GameHost.Screen());
+    }
 }

@@ -1,6 +1,9 @@
 // Not part of NGUI: the stand-in's screen reader, for the start program and the tests. Describe
 // lists what the screen shows (one line per active object that shows text, an input, a toggle or
-// can be tapped); Tap and Type give input the way NGUI's camera would.
+// can be tapped); Tap and Type give input the way NGUI's camera would. As NGUI's camera sends a
+// tap to what is in front, an object cannot be tapped while a cover is in front of it: an active,
+// enabled BoxCollider as large as the screen (ScreenWidth x ScreenHeight) under a panel of higher
+// depth (an object's depth is that of its nearest UIPanel, 0 without one).
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -8,12 +11,19 @@ using UnityEngine;
 
 public static class UIScreenReader
 {
+    /// <summary>The size of the stand-in's screen, in the units of NGUI's colliders.</summary>
+    public const float ScreenWidth = 1280f;
+    public const float ScreenHeight = 720f;
+
+    private static List<GameObject> sCovers = new List<GameObject>();
+
     /// <summary>One line per active object worth showing, root by root, depth first:
     /// its path, then "text" for a label, [input] "value", [toggle on|off], [sprite name] for a
     /// sprite that can be tapped, and [tap] when it can be tapped.</summary>
     public static List<string> Describe()
     {
         List<string> lines = new List<string>();
+        FindCovers();
         foreach (GameObject root in Engine.RootObjects())
         {
             Walk(root, lines);
@@ -26,6 +36,7 @@ public static class UIScreenReader
     public static bool Tap(string path)
     {
         GameObject go = Engine.FindByPath(path);
+        FindCovers();
         if (go == null || !CanTap(go))
         {
             return false;
@@ -116,7 +127,7 @@ public static class UIScreenReader
     /// onClick or onPress, or another enabled component with an OnClick method.</summary>
     private static bool CanTap(GameObject go)
     {
-        if (!go.activeInHierarchy)
+        if (!go.activeInHierarchy || Covered(go))
         {
             return false;
         }
@@ -148,5 +159,42 @@ public static class UIScreenReader
     {
         MethodInfo m = Engine.FindMethod(mb.GetType(), "OnClick");
         return m != null && m.GetParameters().Length == 0;
+    }
+
+    /// <summary>Collects the active screen-sized colliders (the covers) of the screen as it is now.</summary>
+    private static void FindCovers()
+    {
+        sCovers.Clear();
+        foreach (GameObject root in Engine.RootObjects())
+        {
+            foreach (BoxCollider box in root.GetComponentsInChildren<BoxCollider>())
+            {
+                if (box.enabled && box.gameObject.activeInHierarchy && box.size.x >= ScreenWidth && box.size.y >= ScreenHeight)
+                {
+                    sCovers.Add(box.gameObject);
+                }
+            }
+        }
+    }
+
+    /// <summary>Whether a cover under a panel of higher depth is in front of the object.</summary>
+    private static bool Covered(GameObject go)
+    {
+        int depth = PanelDepth(go);
+        for (int i = 0; i < sCovers.Count; i++)
+        {
+            GameObject cover = sCovers[i];
+            if (cover != go && cover.activeInHierarchy && PanelDepth(cover) > depth)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    private static int PanelDepth(GameObject go)
+    {
+        UIPanel panel = go.GetComponentInParent<UIPanel>();
+        return panel != null ? panel.depth : 0;
     }
 }
