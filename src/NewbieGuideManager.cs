@@ -5,10 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// The tutorial: starts a guide of the table when its trigger time comes (CheckTriggerTime) for a
-/// role that has not passed the newbie dungeon, runs it
-/// with a NewbieGuideScriptControl, completes the running step on its skip condition, and keeps
-/// which guides and steps are done and which weak guides are on. What is done is kept in
-/// PlayerPrefs, so a guide runs once.
+/// role that has not passed the newbie dungeon, runs it with a NewbieGuideScriptControl, completes
+/// the running step on its skip condition, and keeps which guides and steps are done and which
+/// weak guides are on. What is done is kept in PlayerPrefs, so a guide runs once.
 /// </summary>
 public class NewbieGuideManager : MonoSingleton<NewbieGuideManager>
 {
