@@ -12,11 +12,21 @@ public class HeroTests
     /// <summary>From the start to the formation screen with Alice and her two teammates.</summary>
     private static void OpenDeploy()
     {
+        OpenDeploy(0, null);
+    }
+
+    /// <summary>As OpenDeploy, Alice having that gold and the bag the server gives (null: none).</summary>
+    private static void OpenDeploy(int gold, string bag)
+    {
         GameHost.Start(GameHost.OneServer);
+        if (bag != null)
+        {
+            GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", bag);
+        }
         GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
-        GameServer.Server.SetReply("CSCMDC106", LoginWithHeroes);
+        GameServer.Server.SetReply("CSCMDC106", LoginWithHeroes.Replace("\"dwLevel\":12}", "\"dwLevel\":12,\"dwMoney\":" + gold + "}"));
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
         GameHost.Tap("/UIRoot/UIHallMainControl/deployButton");
     }
@@ -89,11 +99,95 @@ public class HeroTests
     [Fact]
     public void UpgradingASlotAtItsTopLevelSaysSo()
     {
-        OpenDeploy();
+        OpenDeploy(5000, Scrolls);
+        Upgrade(0, 1);
+        Upgrade(0, 2);
+        Assert.DoesNotContain(Panel, GameHost.Screen());
         GameHost.Tap("/UIRoot/UIDeployControl/upgradeButton[0]");
         string screen = GameHost.Screen();
         Assert.Contains(Tip + "\"This position is at its highest level.\"", screen);
         Assert.DoesNotContain("confirmButton", screen);
+        Assert.Equal(2, GameServer.Server.RequestsOf("CSID_MATRIX_UPGRADE_POS_REQ").Count);
+    }
+
+    /// <summary>The upgrade panel shows the slot, its levels, the chance and the scrolls; its confirm asks the server, and the yes raises the slot, spends the scrolls and tells the bonus.</summary>
+    [Fact]
+    public void ConfirmingTheUpgradePanelRaisesTheSlot()
+    {
+        OpenDeploy(5000, Scrolls);
+        GameHost.Tap("/UIRoot/UIDeployControl/upgradeButton[2]");
+        string screen = GameHost.Screen();
+        Assert.Contains(Panel + "positionLabel \"Position 3\"", screen);
+        Assert.Contains(Panel + "nextLevel \"Lv.1\"", screen);
+        Assert.Contains(Panel + "probabilityLabel \"Success chance 100%\"", screen);
+        Assert.Contains(Panel + "itemList/item0/numLabel \"x2\"", screen);
+        Assert.Contains(Panel + "currencyLabel \"500\"", screen);
+        Upgrade(2, 1);
+        Assert.Contains("\"bPos\":2", GameServer.Server.RequestsOf("CSID_MATRIX_UPGRADE_POS_REQ")[0].Json);
+        Assert.Equal(1u, MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true).GetPosLevel(2));
+        Assert.Equal(3u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8001));
+        UnityEngine.Engine.Run(0.1f);
+        screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIDeployControl/labels[2] \"Max HP: 200\"", screen);
+        Assert.Contains("/successState/title \"Line: upgrade succeeded\"", screen);
+        Assert.Contains("/contentLabel \"Position 3 reached level 1: Max HP 200\"", screen);
+    }
+
+    /// <summary>Without the scrolls the level needs, confirming says so and sends nothing.</summary>
+    [Fact]
+    public void UpgradingWithoutScrollsSaysTheyAreShort()
+    {
+        OpenDeploy(5000, null);
+        GameHost.Tap("/UIRoot/UIDeployControl/upgradeButton[0]");
+        GameHost.Tap(Panel + "confirmButton");
+        Assert.Contains(Tip + "\"Not enough materials.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSID_MATRIX_UPGRADE_POS_REQ"));
+    }
+
+    /// <summary>A type bought with gold shows its price; the unlock button's box, confirmed, asks the server to unlock it, and the yes switches the formation to it.</summary>
+    [Fact]
+    public void UnlockingAFormationTypeWithGoldSwitchesToIt()
+    {
+        OpenDeploy(5000, null);
+        PickType(3);
+        Assert.Contains("/UIRoot/UICharacterListControl/lockContent/lockLabel \"Unlock for 1000 gold.\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UICharacterListControl/lockContent/unlockButton");
+        Assert.Contains(Box + "content \"Spend 1000 gold to unlock Circle?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSID_MATRIX_SWITCH_TYPE_REQ", SwitchYes);
+        GameServer.Server.SetReply("CSID_MATRIX_UNLOCK_REQ", "{\"stHead\":{\"dwCmd\":\"CSID_MATRIX_UNLOCK_RES\"},\"stBody\":{\"stCSMatrixUnlockRes\":{\"iResult\":0,\"iMatrixType\":3}}}");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"iMatrixType\":3", GameServer.Server.RequestsOf("CSID_MATRIX_UNLOCK_REQ")[0].Json);
+        Assert.True(MonoSingleton<DeployStateManager>.GetInstance().GetDeployState(3).isUnlock);
+        Assert.Equal(3u, MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true).GetDeployType());
+        Assert.Contains("\"iMatrixType\":3", GameServer.Server.RequestsOf("CSID_MATRIX_SWITCH_TYPE_REQ")[0].Json);
+        Assert.DoesNotContain("/UIRoot/UICharacterListControl/lockContent/lockLabel", GameHost.Screen());
+    }
+
+    /// <summary>Short of the gold, the unlock box's confirm says so ([MoneyShortage]) and sends nothing.</summary>
+    [Fact]
+    public void UnlockingWithoutTheGoldSendsNothing()
+    {
+        OpenDeploy(500, null);
+        PickType(3);
+        GameHost.Tap("/UIRoot/UICharacterListControl/lockContent/unlockButton");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Tip + "\"Not enough gold.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSID_MATRIX_UNLOCK_REQ"));
+        Assert.False(MonoSingleton<DeployStateManager>.GetInstance().GetDeployState(3).isUnlock);
+    }
+
+    /// <summary>Closing on a locked type switches back to the type the screen opened with ([DeploySaveError1]); the yes closes the screen.</summary>
+    [Fact]
+    public void ClosingOnALockedTypeSwitchesBack()
+    {
+        OpenDeploy();
+        PickType(3);
+        GameServer.Server.SetReply("CSID_MATRIX_SWITCH_TYPE_REQ", SwitchYes);
+        GameHost.Tap("/UIRoot/UICharacterListControl/closeButton");
+        Assert.Contains("\"iMatrixType\":1", GameServer.Server.RequestsOf("CSID_MATRIX_SWITCH_TYPE_REQ")[0].Json);
+        Assert.Contains(Tip + "\"This formation is locked; switching back to the formation you had.\"", GameHost.Screen());
+        Assert.Equal(1u, MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true).GetDeployType());
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
     }
 
     /// <summary>The list's close button goes back to the hall; the formation opens again with its heroes.</summary>
@@ -109,6 +203,29 @@ public class HeroTests
     }
 
     private const string List = "/UIRoot/UICharacterListControl/characterList/UICharacterListItem";
+    private const string Panel = "/UIRoot/UIDeployControl/upgradePanel/";
+    private const string Box = "/UICommonManager/UIMessageBoxControl/";
+    private const string SwitchYes = "{\"stHead\":{\"dwCmd\":\"CSID_MATRIX_SWITCH_TYPE_RES\"},\"stBody\":{\"stCSMatrixSwitchTypeRes\":{\"iResult\":0}}}";
+
+    /// <summary>5 formation scrolls (a level-1 upgrade takes 2, level 2 takes 3).</summary>
+    private const string Scrolls = "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0," +
+        "\"astItemList\":[{\"dwId\":8001,\"dwNum\":5}]}}}";
+
+    /// <summary>Opens the slot's upgrade panel and confirms it; the server raises the slot to that level.</summary>
+    private static void Upgrade(int pos, int level)
+    {
+        GameHost.Tap("/UIRoot/UIDeployControl/upgradeButton[" + pos + "]");
+        GameServer.Server.SetReply("CSID_MATRIX_UPGRADE_POS_REQ", "{\"stHead\":{\"dwCmd\":\"CSID_MATRIX_UPGRADE_POS_RES\"},\"stBody\":{\"stCSMatrixUpgradePosRes\":{\"iResult\":0,\"bPos\":" + pos + ",\"bState\":1,\"dwPosLevel\":" + level + "}}}");
+        GameHost.Tap(Panel + "confirmButton");
+    }
+
+    /// <summary>Opens the type list (multiple formations open) and picks the type with that id (locked: nothing is asked).</summary>
+    private static void PickType(int id)
+    {
+        MonoSingleton<Boot>.GetInstance().hasOpenMultiDeploy = true;
+        GameHost.Tap("/UIRoot/UICharacterListControl/typeChangeButton");
+        GameHost.Tap("/UIRoot/UICharacterListControl/typeList/UINewDeployTypeItem" + (id == 1 ? "" : "#" + id));
+    }
     private const string Tip = "/UICommonManager/UIBubbleLoopTipsControl/tipsLabel ";
 
     /// <summary>Opens the type list (multiple formations open) and picks the type with that id; the server agrees.</summary>
@@ -116,7 +233,7 @@ public class HeroTests
     {
         MonoSingleton<Boot>.GetInstance().hasOpenMultiDeploy = true;
         GameHost.Tap("/UIRoot/UICharacterListControl/typeChangeButton");
-        GameServer.Server.SetReply("CSID_MATRIX_SWITCH_TYPE_REQ", "{\"stHead\":{\"dwCmd\":\"CSID_MATRIX_SWITCH_TYPE_RES\"},\"stBody\":{\"stCSMatrixSwitchTypeRes\":{\"iResult\":0}}}");
+        GameServer.Server.SetReply("CSID_MATRIX_SWITCH_TYPE_REQ", SwitchYes);
         GameHost.Tap("/UIRoot/UICharacterListControl/typeList/UINewDeployTypeItem" + (id == 1 ? "" : "#" + id));
     }
 }
