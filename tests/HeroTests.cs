@@ -80,6 +80,7 @@ public class HeroTests
     public void TheTypeButtonSaysComingSoonWhileMultiDeployIsClosed()
     {
         OpenDeploy();
+        MonoSingleton<Boot>.GetInstance().hasOpenMultiDeploy = false;
         GameHost.Tap("/UIRoot/UICharacterListControl/typeChangeButton");
         Assert.Contains(Tip + "\"Coming soon.\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CSID_MATRIX_SWITCH_TYPE_REQ"));
@@ -95,19 +96,18 @@ public class HeroTests
         Assert.Contains("\"iMatrixType\":2", GameServer.Server.RequestsOf("CSID_MATRIX_SWITCH_TYPE_REQ")[0].Json);
     }
 
-    /// <summary>With no upgrade level above the slot's, its upgrade button shows [DeployUpgradeMaxLevel] and opens no panel.</summary>
+    /// <summary>Once the slot has its last upgrade level, the panel closes and its upgrade button shows [DeployUpgradeMaxLevel] and opens no panel.</summary>
     [Fact]
     public void UpgradingASlotAtItsTopLevelSaysSo()
     {
         OpenDeploy(5000, Scrolls);
         Upgrade(0, 1);
-        Upgrade(0, 2);
         Assert.DoesNotContain(Panel, GameHost.Screen());
         GameHost.Tap("/UIRoot/UIDeployControl/upgradeButton[0]");
         string screen = GameHost.Screen();
         Assert.Contains(Tip + "\"This position is at its highest level.\"", screen);
         Assert.DoesNotContain("confirmButton", screen);
-        Assert.Equal(2, GameServer.Server.RequestsOf("CSID_MATRIX_UPGRADE_POS_REQ").Count);
+        Assert.Single(GameServer.Server.RequestsOf("CSID_MATRIX_UPGRADE_POS_REQ"));
     }
 
     /// <summary>The upgrade panel shows the slot, its levels, the chance and the scrolls; its confirm asks the server, and the yes raises the slot, spends the scrolls and tells the bonus.</summary>
@@ -119,7 +119,7 @@ public class HeroTests
         string screen = GameHost.Screen();
         Assert.Contains(Panel + "positionLabel \"Position 3\"", screen);
         Assert.Contains(Panel + "nextLevel \"Lv.1\"", screen);
-        Assert.Contains(Panel + "probabilityLabel \"Success chance 100%\"", screen);
+        Assert.Contains(Panel + "probabilityLabel \"Success chance 80%\"", screen);
         Assert.Contains(Panel + "itemList/item0/numLabel \"x2\"", screen);
         Assert.Contains(Panel + "currencyLabel \"500\"", screen);
         Upgrade(2, 1);
@@ -207,7 +207,7 @@ public class HeroTests
     private const string Box = "/UICommonManager/UIMessageBoxControl/";
     private const string SwitchYes = "{\"stHead\":{\"dwCmd\":\"CSID_MATRIX_SWITCH_TYPE_RES\"},\"stBody\":{\"stCSMatrixSwitchTypeRes\":{\"iResult\":0}}}";
 
-    /// <summary>5 formation scrolls (a level-1 upgrade takes 2, level 2 takes 3).</summary>
+    /// <summary>5 formation scrolls (an upgrade takes 2).</summary>
     private const string Scrolls = "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0," +
         "\"astItemList\":[{\"dwId\":8001,\"dwNum\":5}]}}}";
 
@@ -219,19 +219,17 @@ public class HeroTests
         GameHost.Tap(Panel + "confirmButton");
     }
 
-    /// <summary>Opens the type list (multiple formations open) and picks the type with that id (locked: nothing is asked).</summary>
+    /// <summary>Opens the type list and picks the type with that id (locked: nothing is asked).</summary>
     private static void PickType(int id)
     {
-        MonoSingleton<Boot>.GetInstance().hasOpenMultiDeploy = true;
         GameHost.Tap("/UIRoot/UICharacterListControl/typeChangeButton");
         GameHost.Tap("/UIRoot/UICharacterListControl/typeList/UINewDeployTypeItem" + (id == 1 ? "" : "#" + id));
     }
     private const string Tip = "/UICommonManager/UIBubbleLoopTipsControl/tipsLabel ";
 
-    /// <summary>Opens the type list (multiple formations open) and picks the type with that id; the server agrees.</summary>
+    /// <summary>Opens the type list and picks the type with that id; the server agrees.</summary>
     private static void SwitchType(int id)
     {
-        MonoSingleton<Boot>.GetInstance().hasOpenMultiDeploy = true;
         GameHost.Tap("/UIRoot/UICharacterListControl/typeChangeButton");
         GameServer.Server.SetReply("CSID_MATRIX_SWITCH_TYPE_REQ", SwitchYes);
         GameHost.Tap("/UIRoot/UICharacterListControl/typeList/UINewDeployTypeItem" + (id == 1 ? "" : "#" + id));
