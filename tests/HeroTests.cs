@@ -133,6 +133,19 @@ public class HeroTests
         Assert.Contains("/contentLabel \"Position 3 reached level 1: Max HP 200\"", screen);
     }
 
+    /// <summary>With the charm ticked, the upgrade takes the charm in place of the scrolls.</summary>
+    [Fact]
+    public void TheTickedCharmIsSpentInPlaceOfTheScrolls()
+    {
+        OpenDeploy(5000, "{\"stHead\":{\"dwCmd\":\"CSCMD_BACKPACK_SYNC_RES\"},\"stBody\":{\"stCSBackpackSyncRes\":{\"iResult\":0,\"astItemList\":[{\"dwId\":8002,\"dwNum\":1}]}}}");
+        GameHost.Tap("/UIRoot/UIDeployControl/upgradeButton[0]");
+        GameHost.Tap(Panel + "toggle");
+        Upgrade(0, 1);
+        Assert.Contains("\"bUseSpecialItem\":1", GameServer.Server.RequestsOf("CSID_MATRIX_UPGRADE_POS_REQ")[0].Json);
+        Assert.Equal(0u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8002));
+        Assert.Equal(1u, MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true).GetPosLevel(0));
+    }
+
     /// <summary>Without the scrolls the level needs, confirming says so and sends nothing.</summary>
     [Fact]
     public void UpgradingWithoutScrollsSaysTheyAreShort()
