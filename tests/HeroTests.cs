@@ -15,7 +15,7 @@ public class HeroTests
         OpenDeploy(0, null);
     }
 
-    /// <summary>As OpenDeploy, Alice having that gold and the bag the server gives (null: none).</summary>
+    /// <summary>As OpenDeploy, Alice having that gold, 300 diamonds and the bag the server gives (null: none).</summary>
     private static void OpenDeploy(int gold, string bag)
     {
         GameHost.Start(GameHost.OneServer);
@@ -26,7 +26,7 @@ public class HeroTests
         GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
-        GameServer.Server.SetReply("CSCMDC106", LoginWithHeroes.Replace("\"dwLevel\":12}", "\"dwLevel\":12,\"dwMoney\":" + gold + "}"));
+        GameServer.Server.SetReply("CSCMDC106", LoginWithHeroes.Replace("\"dwLevel\":12}", "\"dwLevel\":12,\"dwMoney\":" + gold + ",\"dwDiamond\":300}"));
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
         GameHost.Tap("/UIRoot/UIHallMainControl/deployButton");
     }
@@ -187,6 +187,23 @@ public class HeroTests
         Assert.Contains(Tip + "\"Not enough gold.\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CSID_MATRIX_UNLOCK_REQ"));
         Assert.False(MonoSingleton<DeployStateManager>.GetInstance().GetDeployState(3).isUnlock);
+    }
+
+    /// <summary>A type bought with diamonds shows its price in diamonds; when the server refuses the unlock ([DungeonDeny]) the type stays locked.</summary>
+    [Fact]
+    public void AnUnlockTheServerRefusesLeavesTheTypeLocked()
+    {
+        OpenDeploy(0, null);
+        PickType(4);
+        Assert.Contains("/UIRoot/UICharacterListControl/lockContent/lockLabel \"Unlock for 200 diamonds.\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UICharacterListControl/lockContent/unlockButton");
+        Assert.Contains(Box + "content \"Spend 200 diamonds to unlock Arrow?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSID_MATRIX_UNLOCK_REQ", "{\"stHead\":{\"dwCmd\":\"CSID_MATRIX_UNLOCK_RES\"},\"stBody\":{\"stCSMatrixUnlockRes\":{\"iResult\":10900,\"iMatrixType\":4}}}");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"iMatrixType\":4", GameServer.Server.RequestsOf("CSID_MATRIX_UNLOCK_REQ")[0].Json);
+        Assert.Contains(Tip + "\"The request failed. Try again later.\"", GameHost.Screen());
+        Assert.False(MonoSingleton<DeployStateManager>.GetInstance().GetDeployState(4).isUnlock);
+        Assert.Empty(GameServer.Server.RequestsOf("CSID_MATRIX_SWITCH_TYPE_REQ"));
     }
 
     /// <summary>Closing on a locked type switches back to the type the screen opened with ([DeploySaveError1]); the yes closes the screen.</summary>
