@@ -75,7 +75,7 @@ public class HeroTests
         Assert.Equal(-1, deploy.GetRolePos(502));
     }
 
-    /// <summary>Without multiple formations open on the server, the type button only says it is coming soon.</summary>
+    /// <summary>With several formations turned off (Boot.hasOpenMultiDeploy), the type button only says it is coming soon.</summary>
     [Fact]
     public void TheTypeButtonSaysComingSoonWhileMultiDeployIsClosed()
     {
