@@ -86,8 +86,8 @@ namespace Deploy
         }
 
         /// <summary>
-        /// Readies the logged-in role's formations (a first, default one when it has none yet) and
-        /// goes into the hall.
+        /// Readies the logged-in role's formations (a first, default one when it has none yet, with
+        /// the leader, who never leaves a formation, at its first position) and goes into the hall.
         /// </summary>
         public void LoadData()
         {
@@ -96,6 +96,11 @@ namespace Deploy
                 // The first formation type, as the type list takes when there is no formation.
                 Deploy first = new Deploy();
                 first.mDeployType = 1;
+                Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
+                if (leader != null)
+                {
+                    first.SetRoleID(0, leader.code);
+                }
                 mDeploys.Add(first);
             }
             mCurrentIndex = 0;

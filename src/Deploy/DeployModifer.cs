@@ -37,7 +37,10 @@ namespace Deploy
             }
         }
 
-        /// <summary>A tap on a position's place (its collider) goes to OnClickPos, with the unlock tip.</summary>
+        /// <summary>
+        /// A tap on a position's place (its collider) goes to OnClickPos, with the unlock tip; each
+        /// role of the current formation is shown at its place.
+        /// </summary>
         void Start()
         {
             for (int i = 0; i < mPosTran.Length; i++)
@@ -49,6 +52,32 @@ namespace Deploy
                     {
                         OnClickPos(pos, true);
                     };
+                }
+            }
+            RefreshModals();
+        }
+
+        /// <summary>Shows at each place the model of the role at that position of the current formation (none where it is empty).</summary>
+        private void RefreshModals()
+        {
+            Deploy deploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
+            for (int pos = 0; pos < mPosTran.Length; pos++)
+            {
+                if (mPosTran[pos] == null)
+                {
+                    continue;
+                }
+                while (mPosTran[pos].childCount > 0)
+                {
+                    Transform old = mPosTran[pos].GetChild(0);
+                    old.parent = null;
+                    Object.Destroy(old.gameObject);
+                }
+                Character character = deploy == null ? null : deploy.GetPosCharacter((uint)pos);
+                if (character != null)
+                {
+                    MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(character, mPosTran[pos], character.Quality, "Idle",
+                        Vector3.zero, Vector3.zero, 1f, -1, true, true, true, null, true, true, null, true);
                 }
             }
         }
