@@ -18,8 +18,8 @@ public class ChooseRoleTests
         EnterServer(GameHost.OneRole);
         Assert.Equal("ChooseRoleState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
         string screen = GameHost.Screen();
-        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/nameLabel \"Alice\"", screen);
-        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/lvLabel \"12\"", screen);
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/unemptyGameObject/nameLabel \"Alice\"", screen);
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/unemptyGameObject/lvLabel \"12\"", screen);
 
         GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
@@ -79,8 +79,8 @@ public class ChooseRoleTests
     {
         EnterServer(GameHost.OneRole.Replace("}]}}}", "},{\"ullRoleID\":44,\"szRoleName\":\"Bea\",\"wLevel\":3,\"dwResJobID\":1002}]}}}"));
         string screen = GameHost.Screen();
-        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/nameLabel \"Alice\"", screen);
-        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2/nameLabel \"Bea\"", screen);
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem/unemptyGameObject/nameLabel \"Alice\"", screen);
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2/unemptyGameObject/nameLabel \"Bea\"", screen);
 
         GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#3");
         GameHost.Tap("/UIRoot/CreateRoleControl/nextStepButton");
@@ -91,5 +91,63 @@ public class ChooseRoleTests
         Assert.Contains("\"That name is already taken.\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CMD_ROLE_LOGIN_REQ"));
         Assert.Equal("ChooseRoleState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+    }
+
+    private const string TwoRoles = "{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"astRoleList\":[" +
+        "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"wLevel\":12,\"dwResJobID\":1001},{\"ullRoleID\":44,\"szRoleName\":\"Bea\",\"wLevel\":3,\"dwResJobID\":1002}]}}}";
+
+    private const string Slot = "/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem";
+
+    [Fact]
+    public void TheSecondOfTwoRolesIsPickedAndLogsIn()
+    {
+        EnterServer(TwoRoles);
+        GameHost.Tap(Slot + "#2");
+        Assert.Contains("/UIRoot/ChooseRoleControl/nameLabel \"Bea\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        Assert.Contains("\"ullHeroID\":44", GameServer.Server.RequestsOf("CSCMDC106")[0].Json);
+        Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+    }
+
+    [Fact]
+    public void BackFromTheLookAndTheClassGoesToTheRoleListAsItWas()
+    {
+        EnterServer(TwoRoles);
+        GameHost.Tap(Slot + "#3");
+        GameHost.Tap("/UIRoot/CreateRoleControl/nextStepButton");
+        GameHost.Tap("/UIRoot/RoleCustomControl/closeButton");
+        Assert.Contains("/UIRoot/CreateRoleControl/nextStepButton [tap]", GameHost.Screen());
+        GameHost.Tap("/UIRoot/CreateRoleControl/backButton");
+
+        string screen = GameHost.Screen();
+        Assert.Contains(Slot + "#2/unemptyGameObject/nameLabel \"Bea\"", screen);
+        // The empty slots show no role, though their pooled items showed Alice and Bea before.
+        Assert.DoesNotContain(Slot + "#3/unemptyGameObject", screen);
+        Assert.DoesNotContain(Slot + "#4/unemptyGameObject", screen);
+        Assert.Empty(GameServer.Server.RequestsOf("CMD_CREATETROLE_REQ"));
+    }
+
+    [Fact]
+    public void WithNoRoleTheListOpensCreationAndConfirmSaysThereIsNone()
+    {
+        EnterServer("{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"astRoleList\":[]}}}");
+        Assert.Contains("/UIRoot/CreateRoleControl/nextStepButton [tap]", GameHost.Screen());
+        GameHost.Tap("/UIRoot/CreateRoleControl/backButton");
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        Assert.Contains("/UICommonManager/UIBubbleLoopTipsControl/tipsLabel \"" + Localization.instance.Get("ChooseNoRole") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMDC106"));
+    }
+
+    [Fact]
+    public void TheConfirmButtonRestsForFiveSecondsAfterATap()
+    {
+        EnterServer(TwoRoles);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        BoxCollider button = GameObject.Find("ChooseRoleControl").GetComponent<UIChooseRoleControl>().confirmButton.GetComponent<BoxCollider>();
+        Assert.False(button.enabled);
+        Engine.Run(5.1f);
+        Assert.True(button.enabled);
+        Assert.Single(GameServer.Server.RequestsOf("CSCMDC106"));
     }
 }
