@@ -71,7 +71,7 @@ public static class ConfTable
         if (type.IsArray)
         {
             Type element = type.GetElementType();
-            bool isRow = element.IsClass && element != typeof(string);
+            bool isRow = element.IsClass && element != typeof(string) && element != typeof(byte[]);
             string[] parts = text.Length == 0 ? new string[0] : text.Split(isRow ? ';' : ',');
             Array array = Array.CreateInstance(element, parts.Length);
             for (int i = 0; i < parts.Length; i++)

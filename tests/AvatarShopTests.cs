@@ -45,7 +45,7 @@ public class AvatarShopTests
     }
 
     [Fact]
-    public void AnItemIsTriedOnWithItsBonusAndTheTabsSwitchLists()
+    public void AnItemAndAColourAreTriedOnWithTheBonusAndTheTabsSwitchLists()
     {
         OpenShop(200);
         string screen = GameHost.Screen();
@@ -57,6 +57,9 @@ public class AvatarShopTests
         screen = GameHost.Screen();
         Assert.Contains(Panel + "m_propertyAddList/ActorPropSingleAddItem/title \"Max HP\"", screen);
         Assert.Contains(Panel + "m_propertyAddList/ActorPropSingleAddItem#2/value \"15\"", screen);
+
+        GameHost.Tap(Panel + "colorContent/colorList/UIChooseRoleCustomListColorlItem#3");
+        Assert.Equal(2, Deploy.DeployModifer.Instance.GetLeaderAvatar().GetConfig()[(int)AvatarPartType.AVATARPARTTYPE_HAIR].colorIdx);
 
         GameHost.Tap(Panel + "tabBar/UIChooseRoleCustomTabBarItem#2");
         screen = GameHost.Screen();
