@@ -113,6 +113,21 @@ public class AvatarShopTests
     }
 
     [Fact]
+    public void ARefusedPurchaseKeepsTheDiamondsAndTheItemUnowned()
+    {
+        OpenShop(200);
+        GameServer.Server.SetReply("CSCMDID_ROLE_PUR_AVAT_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_ROLE_PUR_AVAT_RES\"},\"stBody\":{\"stCSRolePurchaseAvatarRes\":{\"iResult\":10900}}}");
+        GameHost.Tap(Item + "#2");
+        GameHost.Tap(Panel + "singleBuyButton");
+        GameHost.Tap(Cart + "BuyAvatarEvent");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Box + "content \"" + Localization.instance.Get("DungeonDeny") + "\"", GameHost.Screen());
+        Assert.Equal(200, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+        Assert.False(Singleton<AvatarDataManager>.GetInstance().GetAvatarItemDataByID(12).own);
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_ROLE_MODIFY_AVAT_REQ"));
+    }
+
+    [Fact]
     public void AnEmptyCartOrTooFewDiamondsBuysNothing()
     {
         OpenShop(200);

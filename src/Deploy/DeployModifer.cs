@@ -57,28 +57,37 @@ namespace Deploy
             RefreshModals();
         }
 
-        /// <summary>Shows at each place the model of the role at that position of the current formation (none where it is empty).</summary>
+        /// <summary>Shows at each place the model of the role at that position of the current formation.</summary>
         private void RefreshModals()
         {
-            Deploy deploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
             for (int pos = 0; pos < mPosTran.Length; pos++)
             {
-                if (mPosTran[pos] == null)
-                {
-                    continue;
-                }
-                while (mPosTran[pos].childCount > 0)
-                {
-                    Transform old = mPosTran[pos].GetChild(0);
-                    old.parent = null;
-                    Object.Destroy(old.gameObject);
-                }
-                Character character = deploy == null ? null : deploy.GetPosCharacter((uint)pos);
-                if (character != null)
-                {
-                    MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(character, mPosTran[pos], character.Quality, "Idle",
-                        Vector3.zero, Vector3.zero, 1f, -1, true, true, true, null, true, true, null, true);
-                }
+                RefreshModal((uint)pos);
+            }
+        }
+
+        /// <summary>
+        /// Shows at the place of a position the model of the role now there, in place of the old
+        /// one (none when the position is empty).
+        /// </summary>
+        private void RefreshModal(uint pos)
+        {
+            if (pos >= mPosTran.Length || mPosTran[pos] == null)
+            {
+                return;
+            }
+            while (mPosTran[pos].childCount > 0)
+            {
+                Transform old = mPosTran[pos].GetChild(0);
+                old.parent = null;
+                Object.Destroy(old.gameObject);
+            }
+            Deploy deploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
+            Character character = deploy == null ? null : deploy.GetPosCharacter(pos);
+            if (character != null)
+            {
+                MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(character, mPosTran[pos], character.Quality, "Idle",
+                    Vector3.zero, Vector3.zero, 1f, -1, true, true, true, null, true, true, null, true);
             }
         }
 
@@ -149,6 +158,7 @@ namespace Deploy
                 return;
             }
             deploy.SetRoleID(pos, 0uL);
+            RefreshModal(pos);
             NotifyPosPropChange(pos);
             NotifyOffDeployRoleChange();
         }
@@ -214,6 +224,7 @@ namespace Deploy
                 }
                 deploy.SetRoleID(pos, mSelOffRoleID);
                 ClearSelection();
+                RefreshModal(pos);
                 NotifyPosPropChange(pos);
                 NotifyOffDeployRoleChange();
                 NotifyChangeComplete();
@@ -231,6 +242,8 @@ namespace Deploy
                 deploy.GetRoleID(selPos, out selRoleID);
                 deploy.SetRoleID(pos, selRoleID);
                 deploy.SetRoleID(selPos, roleID);
+                RefreshModal(selPos);
+                RefreshModal(pos);
                 NotifyPosPropChange(selPos);
                 NotifyPosPropChange(pos);
                 NotifyChangeComplete();
@@ -307,6 +320,7 @@ namespace Deploy
                 return;
             }
             ClearSelection();
+            RefreshModals();
             ChangeDeployType();
             RefreshPosProperty();
             NotifyOffDeployRoleChange();
