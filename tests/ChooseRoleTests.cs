@@ -150,4 +150,25 @@ public class ChooseRoleTests
         Assert.True(button.enabled);
         Assert.Single(GameServer.Server.RequestsOf("CSCMDC106"));
     }
+
+    [Fact]
+    public void AFifthRoleIsOnTheSecondPage()
+    {
+        string roles = "";
+        for (int i = 1; i <= 5; i++)
+        {
+            roles += (i > 1 ? "," : "") + "{\"ullRoleID\":" + (60 + i) + ",\"szRoleName\":\"Role" + i + "\",\"wLevel\":" + i + ",\"dwResJobID\":1001}";
+        }
+        EnterServer("{\"stHead\":{\"dwCmd\":\"CSCMDC105\"},\"stBody\":{\"stCSPlayerRoleListRes\":{\"astRoleList\":[" + roles + "]}}}");
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/scrollPageLabel \"1/2\"", GameHost.Screen());
+        Assert.DoesNotContain("\"Role5\"", GameHost.Screen());
+
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/scrollNextButton");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/ChooseRoleControl/chooseRolePanel/scrollPageLabel \"2/2\"", screen);
+        Assert.Contains(Slot + "/unemptyGameObject/nameLabel \"Role5\"", screen);
+
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/scrollPreButton");
+        Assert.Contains(Slot + "#4/unemptyGameObject/nameLabel \"Role4\"", GameHost.Screen());
+    }
 }
