@@ -39,7 +39,10 @@ public class BlockManager : Singleton<BlockManager>
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_BLOCK_REMOVE_REQ);
         msg.stBody.stCSBlockRemoveReq.szOpenID = StringHelper.StringToUTF8Bytes(openID);
         msg.stBody.stCSBlockRemoveReq.ullRoleID = code;
-        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnBlockRemoveRes);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            OnBlockRemoveRes(result, res, openID, code);
+        });
     }
 
     private void OnBlockListRes(CSMsgResult result, CSPKG msg)
@@ -88,7 +91,8 @@ public class BlockManager : Singleton<BlockManager>
         NotifyChanged();
     }
 
-    private void OnBlockRemoveRes(CSMsgResult result, CSPKG msg)
+    /// <summary>On success the player unblocked leaves the list.</summary>
+    private void OnBlockRemoveRes(CSMsgResult result, CSPKG msg, string openID, ulong code)
     {
         if (result != CSMsgResult.Success || null == msg || null == msg.stBody.stCSBlockRemoveRes)
         {
@@ -101,7 +105,7 @@ public class BlockManager : Singleton<BlockManager>
             ssLogger.LogError(string.Format("Unblock request failed, code:{0}", res.iResult));
             return;
         }
-        RemoveFromList(StringHelper.BytesToString(res.szOpenID), res.ullRoleID);
+        RemoveFromList(openID, code);
         NotifyChanged();
         if (null != mRemoveDone)
         {

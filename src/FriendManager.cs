@@ -296,7 +296,10 @@ public class FriendManager : Singleton<FriendManager>
         StringHelper.strcpy(ref req.szOpenID, ref invite.openID);
         req.ullRoleID = invite.code;
         req.bAgree = agree ? (byte)1 : (byte)0;
-        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, OnReplyFriendInviteRes);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
+        {
+            OnReplyFriendInviteRes(result, res, invite, agree);
+        });
     }
 
     public void RequestAddFriend(RecommendFriend friend)
@@ -349,7 +352,8 @@ public class FriendManager : Singleton<FriendManager>
         NotifyFriendMsgChanged();
     }
 
-    private void OnReplyFriendInviteRes(CSMsgResult result, CSPKG msg)
+    /// <summary>On success the request answered leaves the list; accepted, it makes a new friend.</summary>
+    private void OnReplyFriendInviteRes(CSMsgResult result, CSPKG msg, FriendInvite invite, bool agree)
     {
         if (result != CSMsgResult.Success || null == msg || null == msg.stBody.stCSFriendReplyInviteRes)
         {
@@ -362,9 +366,9 @@ public class FriendManager : Singleton<FriendManager>
             ssLogger.LogError(string.Format("Friend request answer failed, code:{0}", res.iResult));
             return;
         }
-        FriendInviteDictRemove(res.ullRoleID);
+        FriendInviteDictRemove(invite.code);
         NotifyInviteChanged();
-        if (res.bAgree != 0)
+        if (agree)
         {
             mNewFriendMsgCnt++;
             NotifyFriendListChanged();

@@ -1414,6 +1414,14 @@ public class UIHallManager : UIManager<UIHallManager>
         if (mCurrentScreen != null && mCurrentScreen != screen)
         {
             SwitchControl(mCurrentScreen, false);
+            // The friend screen's tabs are screens beside it: they close with it.
+            if (mCurrentScreen == mFriendMgrControl)
+            {
+                SwitchControl(mFriendListControl, false);
+                SwitchControl(mAddFriendControl, false);
+                SwitchControl(mFriendInviteControl, false);
+                SwitchControl(mBlockListControl, false);
+            }
         }
         mCurrentScreen = screen;
         if (screen != null)

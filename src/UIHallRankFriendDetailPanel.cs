@@ -19,6 +19,7 @@ public class UIHallRankFriendDetailPanel : UIBaseControl
     public delegate void DetailEnableDelegate(bool enable);
 
     private RankFriendDetail mDetail;
+    private ulong mRoleID;
     private DetailEnableDelegate mOnDetailEnable;
 
     protected override void OnInitialize()
@@ -47,6 +48,7 @@ public class UIHallRankFriendDetailPanel : UIBaseControl
                 roleID = detail.roleAtttrPile.GetAttr64((byte)RoleAttr.RA_MEMBERID);
             }
         }
+        mRoleID = roleID;
         Show(detail.gameName, detail.socialName, roleID, level, detail.fightPower);
 
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_QUERY_ROLE_BRIEF_BY_ID_REQ);
@@ -90,8 +92,8 @@ public class UIHallRankFriendDetailPanel : UIBaseControl
             return;
         }
         CSQueryRoleBriefByIDRes res = msg.stBody.stCSQueryRoleBriefByIDRes;
-        // A late reply for a player no longer shown is dropped.
-        if (res.iResult != 0 || null == mDetail || !controlEnabled)
+        // A late reply for a player no longer shown, or about another role, is dropped.
+        if (res.iResult != 0 || null == mDetail || !controlEnabled || res.ullRoleID != mRoleID)
         {
             return;
         }

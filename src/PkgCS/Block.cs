@@ -50,7 +50,5 @@ namespace PkgCS
     public class CSBlockRemoveRes
     {
         public int iResult;
-        public byte[] szOpenID;
-        public ulong ullRoleID;
     }
 }

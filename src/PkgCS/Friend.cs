@@ -52,9 +52,6 @@ namespace PkgCS
     public class CSFriendReplyInviteRes
     {
         public int iResult;
-        public byte[] szOpenID;
-        public ulong ullRoleID;
-        public byte bAgree;
     }
 
     /// <summary>CSCMD_FRIEND_ADD_REQ: send a friend request to the player.</summary>
