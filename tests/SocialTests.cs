@@ -260,7 +260,7 @@ public class SocialTests
     {
         OpenAchievements();
         GameServer.Server.SetReply("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CS_GET_ACHIEVEMENT_AWARD_RES\"},\"stBody\":{\"stCSGetAchievementAwardRes\":{\"iResult\":0,\"wAchievementID\":1}}}");
-        GameHost.Tap("/UIRoot/UIHallAchievementControl/achievementList/UIHallAchievementInfoItem/awardButton");
+        GameHost.Tap("/UIRoot/UIHallAchievementControl/achievementList/UIHallAchievementInfoItem/completeState/awardButton");
         Assert.Contains("\"wAchievementID\":1", GameServer.Server.RequestsOf("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ")[0].Json);
         Assert.True(Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().awardShowControl.gameObject.activeInHierarchy);
         Assert.Equal(BaseTaskItem.State.Completed, Assets.Scripts.Common.MonoSingleton<AchievementManager>.GetInstance().GetBaseTaskItem(1).state);
@@ -271,7 +271,7 @@ public class SocialTests
     {
         OpenAchievements();
         GameServer.Server.SetReply("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_CS_GET_ACHIEVEMENT_AWARD_RES\"},\"stBody\":{\"stCSGetAchievementAwardRes\":{\"iResult\":1,\"wAchievementID\":1}}}");
-        GameHost.Tap("/UIRoot/UIHallAchievementControl/achievementList/UIHallAchievementInfoItem/awardButton");
+        GameHost.Tap("/UIRoot/UIHallAchievementControl/achievementList/UIHallAchievementInfoItem/completeState/awardButton");
         Assert.Contains("The award could not be claimed.", GameHost.Screen());
     }
 
