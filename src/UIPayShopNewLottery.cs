@@ -388,7 +388,7 @@ public class UIPayShopNewLottery : MonoBehaviour
             }
             else if (items != null && items.Count != 0)
             {
-                Singleton<UIHallManagerRegister>.GetInstance().payShopControl.PostChangeViewType(UIPayShopNotificationConst.PayShopViewType.Duplicate);
+                Singleton<UIHallManagerRegister>.GetInstance().payShopControl.PostChangeViewType(UIPayShopNotificationConst.PayShopViewType.DuplicateAward);
                 Singleton<UIHallManagerRegister>.GetInstance().payShopControl.duplicateAward.StartFlyItem();
             }
             else
@@ -782,7 +782,7 @@ public class UIPayShopNewLottery : MonoBehaviour
         {
             if (items != null && items.Count != 0)
             {
-                Singleton<UIHallManagerRegister>.GetInstance().payShopControl.PostChangeViewType(UIPayShopNotificationConst.PayShopViewType.Duplicate);
+                Singleton<UIHallManagerRegister>.GetInstance().payShopControl.PostChangeViewType(UIPayShopNotificationConst.PayShopViewType.DuplicateAward);
                 Singleton<UIHallManagerRegister>.instance.payShopControl.duplicateAward.StartFlyItem();
             }
             else

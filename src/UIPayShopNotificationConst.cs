@@ -17,7 +17,6 @@ public class UIPayShopNotificationConst
     {
         None,
         Normal,
-        Duplicate,
         Award,
         DuplicateAward,
         LotteryLeft,

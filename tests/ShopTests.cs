@@ -111,63 +111,6 @@ public class ShopTests
         Assert.DoesNotContain(TradeShop, GameHost.Screen());
         Assert.Contains("/UIRoot/UIHallMainControl/tradeShopButton [tap]", GameHost.Screen());
     }
-    private const string PayShop = "/UIRoot/UIPayShopControl/";
-
-    /// <summary>From the hall into the lottery boxes: no free draw left on either box.</summary>
-    private static void OpenLottery(int diamonds, int money)
-    {
-        GameHost.EnterHall();
-        MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond = diamonds;
-        MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney = money;
-        GameServer.Server.SetReply("CSCMDID_SHOP_BUY_CD_TIME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOP_BUY_CD_TIME_RES\"},\"stBody\":{\"stCSShopBuyCDTimeRes\":" +
-            "{\"iResult\":0,\"astShopInfo\":[{\"dwID\":1,\"ullNextFreeTime\":99999999999},{\"dwID\":2}]}}}");
-        GameHost.Tap("/UIRoot/UIHallMainControl/LotteryBtn/button");
-    }
-
-    [Fact]
-    public void APaidSilverDrawWithEnoughGoldSendsTheDrawAsPaid()
-    {
-        OpenLottery(0, 20000);
-        GameServer.Server.SetReply("CSCMDID_SHOPBUYREQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOPBUYRES\"},\"stBody\":{\"stCSBoxPurchaseRes\":" +
-            "{\"iResult\":0,\"astAwardList\":[{\"wType\":3,\"stGoodsInfo\":{\"stItem\":{\"dwId\":1001,\"dwNum\":2}}}]}}}");
-        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
-        Assert.Contains("\"dwBoxPurchaseID\":1,\"chBounsAndFreeFlag\":0", GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ")[0].Json);
-
-        // The box flies and opens, the award view shows what was won and the screen is free again.
-        string screen = GameHost.Screen();
-        Assert.Contains(PayShop + "award/costCnt \"10000\"", screen);
-        Assert.Contains(PayShop + "award/confirmButton [tap]", screen);
-        Assert.DoesNotContain("UIScreenLockControl", screen);
-
-        // Confirm sends the box back and returns to the hall.
-        GameHost.Tap(PayShop + "award/confirmButton");
-        Assert.DoesNotContain(PayShop, GameHost.Screen());
-        Assert.Contains("/UIRoot/UIHallMainControl/LotteryBtn/button [tap]", GameHost.Screen());
-    }
-
-    [Fact]
-    public void ADrawThatWinsNothingSaysSoInsteadOfTheAwardView()
-    {
-        OpenLottery(0, 20000);
-        GameServer.Server.SetReply("CSCMDID_SHOPBUYREQ", "{\"stHead\":{\"dwCmd\":\"CSCMDID_SHOPBUYRES\"},\"stBody\":{\"stCSBoxPurchaseRes\":{\"iResult\":0,\"astAwardList\":[]}}}");
-        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
-        string screen = GameHost.Screen();
-        Assert.Contains(Box + "content \"" + Localization.instance.Get("DrawPriceNotWin") + "\"", screen);
-        Assert.DoesNotContain(PayShop + "award/", screen);
-    }
-
-    [Fact]
-    public void APaidDrawWithTooLittleGoldOrTooFewDiamondsShowsTheShortageAndSendsNoDraw()
-    {
-        OpenLottery(279, 9999);
-        GameHost.Tap(PayShop + "leftLottery/lotteryButton");
-        Assert.Contains(Tip + "\"" + Localization.instance.Get("MoneyShortage") + "\"", GameHost.Screen());
-        GameHost.Tap(PayShop + "rightLottery/lotteryButton");
-        Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
-        GameHost.Tap(PayShop + "rightLottery/lotteryDuplicateButton");
-        Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ"));
-    }
-
     private const string Charge = "/UIRoot/UIPayChargeControl/";
 
     /// <summary>

@@ -1,6 +1,7 @@
 // Not part of NGUI: the stand-in's screen reader, for the start program and the tests. Describe
 // lists what the screen shows (one line per active object that shows text, an input, a toggle or
-// can be tapped); Tap and Type give input the way NGUI's camera would.
+// can be tapped); Tap and Type give input the way NGUI's camera would; a scene object with a
+// collider is tapped by touching the screen over it, as a finger would.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -26,6 +27,11 @@ public static class UIScreenReader
     public static bool Tap(string path)
     {
         GameObject go = Engine.FindByPath(path);
+        if (go != null && !CanTap(go) && CanTouch(go))
+        {
+            Touch(go);
+            return true;
+        }
         if (go == null || !CanTap(go))
         {
             return false;
@@ -96,7 +102,7 @@ public static class UIScreenReader
         {
             sb.Append(" [sprite ").Append(sprite.spriteName).Append("]");
         }
-        if (tappable)
+        if (tappable || CanTouch(go))
         {
             sb.Append(" [tap]");
         }
@@ -142,6 +148,36 @@ public static class UIScreenReader
             }
         }
         return false;
+    }
+
+    /// <summary>A scene object (no script on it, nothing of the UI above it) with an enabled box
+    /// collider, seen by a main camera: the game picks it by a ray from where a finger touches the
+    /// screen.</summary>
+    private static bool CanTouch(GameObject go)
+    {
+        BoxCollider collider = go.GetComponent<BoxCollider>();
+        if (!go.activeInHierarchy || collider == null || !collider.enabled || Camera.main == null || go.GetComponents<MonoBehaviour>().Length != 0)
+        {
+            return false;
+        }
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponent<UIPanel>() != null || t.GetComponent<UIWidget>() != null)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>A finger goes down on the object's place on the screen for a frame and is lifted.</summary>
+    private static void Touch(GameObject go)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(go.transform.position);
+        Input.SetPointer(point, true);
+        Engine.Step(Engine.FrameTime);
+        Input.SetPointer(point, false);
+        Engine.Step(Engine.FrameTime);
     }
 
     private static bool HasOnClick(MonoBehaviour mb)
