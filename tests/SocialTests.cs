@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using Xunit;
 
 /// <summary>Friends (JOBS.md §9) and the task hub (§10), reached by the hall's friend and task buttons.</summary>
@@ -47,15 +48,100 @@ public class SocialTests
         Assert.Contains("You have no friends to remove.", GameHost.Screen());
     }
 
+    private const string CarolOnly = "{\"stHead\":{\"dwCmd\":\"CSCMD_GAME_FRIEND_RANK_RES\"},\"stBody\":{\"stCSGameFriendRankRes\":{\"wPage\":0,\"wPageNum\":1,\"dwTotalNum\":1,\"astFriend\":[" +
+        "{\"szOpenID\":\"carol-open\",\"ullRoleID\":8,\"szRoleName\":\"Carol\",\"dwLevel\":15,\"dwFightValue\":700}]}}}";
+
     [Fact]
-    public void RemovingAFriendAsksFirstThenTellsTheServer()
+    public void RemovingAFriendAsksFirstThenTellsTheServerAndShowsTheListAnew()
     {
         OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CSCMD_FRIEND_REMOVE_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_FRIEND_REMOVE_RES\"},\"stBody\":{\"stCSFriendRemoveRes\":{\"iResult\":0}}}");
         GameHost.Tap("/UIRoot/UIFriendListControl/deleteBtn");
         GameHost.Tap(FriendList + "UIFriendListItem/removeBtn");
         Assert.Contains("Remove this friend?", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_GAME_FRIEND_RANK_REQ", CarolOnly);
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.Contains("\"ullRoleID\":7", GameServer.Server.RequestsOf("CSCMD_FRIEND_REMOVE_REQ")[0].Json);
+        // The game asks for the list again and shows what the server now holds.
+        Assert.Equal(2, GameServer.Server.RequestsOf("CSCMD_GAME_FRIEND_RANK_REQ").Count);
+        Assert.DoesNotContain("\"Bob\"", GameHost.Screen());
+        Assert.Contains(FriendList + "UIFriendListItem/roleNameLbl \"Carol\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void SendAllHeartsSendsOneToEveryFriendAndShowsTheirWaits()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CSCMD_BATCH_SEND_HEART_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_BATCH_SEND_HEART_RES\"},\"stBody\":{\"stCSBatchSendHeartRes\":{\"iResult\":0," +
+            "\"astResult\":[{\"ullRoleID\":7,\"dwSendTicketCDTime\":3600},{\"ullRoleID\":8,\"dwSendTicketCDTime\":3600}]}}}");
+        GameHost.Tap("/UIRoot/UIFriendListControl/batchSendHeartBtn");
+        string sent = GameServer.Server.RequestsOf("CSCMD_BATCH_SEND_HEART_REQ")[0].Json;
+        Assert.Contains("\"ullRoleID\":7", sent);
+        Assert.Contains("\"ullRoleID\":8", sent);
+        Assert.Contains(FriendList + "UIFriendListItem/heartButton/disableLabel \"01:00:00\"", GameHost.Screen());
+        Assert.Contains(FriendList + "UIFriendListItem#2/heartButton/disableLabel \"01:00:00\"", GameHost.Screen());
+    }
+
+    private const string Detail = "/UICommonManager/UIHallRankFriendDetailPanel/";
+
+    private static string Brief(ulong roleID, string name, uint level)
+    {
+        return "{\"stHead\":{\"dwCmd\":\"CS_QUERY_ROLE_BRIEF_BY_ID_RES\"},\"stBody\":{\"stCSQueryRoleBriefByIDRes\":{\"iResult\":0," +
+            "\"ullRoleID\":" + roleID + ",\"szRoleName\":\"" + name + "\",\"dwLevel\":" + level + ",\"dwFightValue\":900}}}";
+    }
+
+    [Fact]
+    public void AFriendsDetailsShowTheRowThenTheServersFreshBrief()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CS_QUERY_ROLE_BRIEF_BY_ID_REQ", Brief(7, "Bob", 21));
+        GameHost.Tap(FriendList + "UIFriendListItem/showDetailBtn");
+        Assert.Contains("\"ullRoleID\":7", GameServer.Server.RequestsOf("CS_QUERY_ROLE_BRIEF_BY_ID_REQ")[0].Json);
+        Assert.Contains(Detail + "gameNameLbl \"Bob\"", GameHost.Screen());
+        Assert.Contains(Detail + "levelLbl \"21\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ABriefAboutAnotherRoleLeavesTheDetailsAsTheyAre()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CS_QUERY_ROLE_BRIEF_BY_ID_REQ", Brief(99, "Dave", 30));
+        GameHost.Tap(FriendList + "UIFriendListItem/showDetailBtn");
+        Assert.Contains(Detail + "gameNameLbl \"Bob\"", GameHost.Screen());
+        Assert.Contains(Detail + "roleIdLbl \"7\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ChatOpensAConversationWithTheFriendOverTheHall()
+    {
+        OpenFriends(TwoFriends);
+        GameHost.Tap(FriendList + "UIFriendListItem#2/chatBtn");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UICommonManager/UIChatRoomControl/titleLabel \"Carol\"", screen);
+        Assert.DoesNotContain("/UIRoot/UIFriendListControl", screen);
+        Assert.Equal(8ul, MonoSingleton<UICommonManager>.GetInstance().chatRoomControl.currentTab.roleId);
+    }
+
+    [Fact]
+    public void ADuelIsAskedForAndFoughtInTheDungeonTheServerNames()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CSCMD_ARENA_QIECUO_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_ARENA_QIECUO_RES\"},\"stBody\":{\"stCSArenaQieCuoRes\":{\"iResult\":0,\"wDungeonID\":9001}}}");
+        GameHost.Tap(FriendList + "UIFriendListItem/qiecuoBtn");
+        Assert.Contains("\"ullRoleID\":7", GameServer.Server.RequestsOf("CSCMD_ARENA_QIECUO_REQ")[0].Json);
+        Assert.Equal(9001, MonoSingleton<DungeonMgr>.GetInstance().enterDungeonID);
+        Assert.NotEqual("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
+    }
+
+    [Fact]
+    public void BackClosesTheFriendScreenWithItsTab()
+    {
+        OpenFriends(TwoFriends);
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/backButton");
+        string screen = GameHost.Screen();
+        Assert.DoesNotContain("/UIRoot/UIFriendMgrControl", screen);
+        Assert.DoesNotContain("/UIRoot/UIFriendListControl", screen);
+        Assert.Contains("/UIRoot/UIHallMainControl/friendButton [tap]", screen);
     }
 
     [Theory]
@@ -130,6 +216,7 @@ public class SocialTests
     {
         OpenFriends(TwoFriends);
         GameServer.Server.SetReply("CSCMD_FRIEND_INVITE_LIST_REQ", Players("CSCMD_FRIEND_INVITE_LIST_RES", "stCSFriendInviteListRes"));
+        GameServer.Server.SetReply("CSCMD_FRIEND_REPLY_INVITE_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_FRIEND_REPLY_INVITE_RES\"},\"stBody\":{\"stCSFriendReplyInviteRes\":{\"iResult\":0}}}");
         GameHost.Tap("/UIRoot/UIFriendMgrControl/tabBar/list[2]");
         Assert.Contains("\"Erin\"", GameHost.Screen());
     }
@@ -142,6 +229,8 @@ public class SocialTests
         string sent = GameServer.Server.RequestsOf("CSCMD_FRIEND_REPLY_INVITE_REQ")[0].Json;
         Assert.Contains("\"ullRoleID\":11", sent);
         Assert.Contains("\"bAgree\":1", sent);
+        Assert.DoesNotContain("\"Erin\"", GameHost.Screen());
+        Assert.Contains("/UIRoot/UIFriendMgrControl/newFriendMsgTip/count \"1\"", GameHost.Screen());
     }
 
     [Fact]
@@ -153,6 +242,8 @@ public class SocialTests
         Assert.Empty(GameServer.Server.RequestsOf("CSCMD_FRIEND_REPLY_INVITE_REQ"));
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.Contains("\"bAgree\":0", GameServer.Server.RequestsOf("CSCMD_FRIEND_REPLY_INVITE_REQ")[0].Json);
+        Assert.DoesNotContain("\"Erin\"", GameHost.Screen());
+        Assert.DoesNotContain("newFriendMsgTip", GameHost.Screen());
     }
 
     [Fact]
@@ -179,6 +270,20 @@ public class SocialTests
     }
 
     [Fact]
+    public void ABlockedFriendLeavesTheListTheServerSendsAnew()
+    {
+        OpenFriends(TwoFriends);
+        GameServer.Server.SetReply("CSCMD_BLOCK_ADD_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_BLOCK_ADD_RES\"},\"stBody\":{\"stCSBlockAddRes\":{\"iResult\":0," +
+            "\"stBlock\":{\"szOpenID\":\"bob-open\",\"ullRoleID\":7,\"szRoleName\":\"Bob\"}}}}");
+        GameHost.Tap("/UIRoot/UIFriendListControl/deleteBtn");
+        GameHost.Tap(FriendList + "UIFriendListItem/blockBtn");
+        GameServer.Server.SetReply("CSCMD_GAME_FRIEND_RANK_REQ", CarolOnly);
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Equal(2, GameServer.Server.RequestsOf("CSCMD_GAME_FRIEND_RANK_REQ").Count);
+        Assert.DoesNotContain("\"Bob\"", GameHost.Screen());
+    }
+
+    [Fact]
     public void TheBlockListShowsTheBlockedAndUnblocksAfterAsking()
     {
         OpenFriends(TwoFriends);
@@ -187,8 +292,11 @@ public class SocialTests
         Assert.Contains("\"Erin\"", GameHost.Screen());
         GameHost.Tap("/UIRoot/UIBlockListControl/blockList/UIBlockListItem/removeBtn");
         Assert.Contains("Remove this player from your block list?", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_BLOCK_REMOVE_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_BLOCK_REMOVE_RES\"},\"stBody\":{\"stCSBlockRemoveRes\":{\"iResult\":0}}}");
         GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
         Assert.Contains("\"ullRoleID\":11", GameServer.Server.RequestsOf("CSCMD_BLOCK_REMOVE_REQ")[0].Json);
+        Assert.DoesNotContain("\"Erin\"", GameHost.Screen());
+        Assert.Contains("/UIRoot/UIBlockListControl/blockNumLbl \"0/50\"", GameHost.Screen());
     }
 
     /// <summary>From the start to the hall, then the task button.</summary>
@@ -264,6 +372,19 @@ public class SocialTests
         Assert.Contains("\"wAchievementID\":1", GameServer.Server.RequestsOf("CMD_CS_GET_ACHIEVEMENT_AWARD_REQ")[0].Json);
         Assert.True(Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().awardShowControl.gameObject.activeInHierarchy);
         Assert.Equal(BaseTaskItem.State.Completed, Assets.Scripts.Common.MonoSingleton<AchievementManager>.GetInstance().GetBaseTaskItem(1).state);
+    }
+
+    [Fact]
+    public void AnAchievementNotReachedHasNoClaimButton()
+    {
+        OpenTaskHub();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CSCMD_ACHIEVEMENT_INFO_RES\"},\"stBody\":{\"stCSAchievementInfoRes\":{\"iResult\":0," +
+            "\"astAchievement\":[{\"wAchievementID\":1,\"bState\":0,\"dwProgress\":4}]}}}");
+        GameHost.Settle();
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[2]");
+        string screen = GameHost.Screen();
+        Assert.Contains("UIHallAchievementInfoItem/progressLabel \"4/10\"", screen);
+        Assert.DoesNotContain("UIHallAchievementInfoItem/completeState/awardButton", screen);
     }
 
     [Fact]
