@@ -88,6 +88,8 @@ public class LotteryTests
         GameHost.Tap(PayShop + "rightLottery/freeLotteryButton");
         Assert.Contains("\"dwBoxPurchaseID\":2,\"chBounsAndFreeFlag\":2", GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ")[0].Json);
         Assert.Contains(PayShop + "award/item/nameLabel \"Iron Sword Fragment\"", GameHost.Screen());
+        // The diamond box offers its own draw-again button.
+        Assert.Contains(PayShop + "award/onceMoreDiamondButton [tap]", GameHost.Screen());
     }
 
     [Fact]
