@@ -1,6 +1,7 @@
 // Not part of NGUI: the stand-in's screen reader, for the start program and the tests. Describe
 // lists what the screen shows (one line per active object that shows text, an input, a toggle or
-// can be tapped); Tap and Type give input the way NGUI's camera would. As NGUI's camera sends a
+// can be tapped); Tap and Type give input the way NGUI's camera would; a scene object with a
+// collider is tapped by touching the screen over it, as a finger would. As NGUI's camera sends a
 // tap to what is in front, an object cannot be tapped while a cover is in front of it: an active,
 // enabled BoxCollider as large as the screen (ScreenWidth x ScreenHeight) under a panel of higher
 // depth (an object's depth is that of its nearest UIPanel, 0 without one).
@@ -37,6 +38,11 @@ public static class UIScreenReader
     {
         GameObject go = Engine.FindByPath(path);
         FindCovers();
+        if (go != null && !CanTap(go) && CanTouch(go))
+        {
+            Touch(go);
+            return true;
+        }
         if (go == null || !CanTap(go))
         {
             return false;
@@ -107,7 +113,7 @@ public static class UIScreenReader
         {
             sb.Append(" [sprite ").Append(sprite.spriteName).Append("]");
         }
-        if (tappable)
+        if (tappable || CanTouch(go))
         {
             sb.Append(" [tap]");
         }
@@ -153,6 +159,36 @@ public static class UIScreenReader
             }
         }
         return false;
+    }
+
+    /// <summary>A scene object (no script on it, nothing of the UI above it) with an enabled box
+    /// collider, seen by a main camera: the game picks it by a ray from where a finger touches the
+    /// screen.</summary>
+    private static bool CanTouch(GameObject go)
+    {
+        BoxCollider collider = go.GetComponent<BoxCollider>();
+        if (!go.activeInHierarchy || collider == null || !collider.enabled || Camera.main == null || go.GetComponents<MonoBehaviour>().Length != 0)
+        {
+            return false;
+        }
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponent<UIPanel>() != null || t.GetComponent<UIWidget>() != null)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>A finger goes down on the object's place on the screen for a frame and is lifted.</summary>
+    private static void Touch(GameObject go)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(go.transform.position);
+        Input.SetPointer(point, true);
+        Engine.Step(Engine.FrameTime);
+        Input.SetPointer(point, false);
+        Engine.Step(Engine.FrameTime);
     }
 
     private static bool HasOnClick(MonoBehaviour mb)
