@@ -1438,6 +1438,12 @@ public class UIHallManager : UIManager<UIHallManager>
                 SwitchControl(mFriendInviteControl, false);
                 SwitchControl(mBlockListControl, false);
             }
+            // So are the task hub's sign-in and quest tabs (its own close turns off the others).
+            if (mCurrentScreen == mTaskInfoTabControl)
+            {
+                SwitchControl(mMonthSignInControl, false);
+                SwitchControl(mTaskControl, false);
+            }
         }
         mCurrentScreen = screen;
         if (screen != null)
