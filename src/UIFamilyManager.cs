@@ -644,7 +644,10 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
                 SwitchControl(mFamilyBuildingTopBarControl, false);
                 break;
             case UIFamilyManagerViewType.FAMILY_RESTROOM:
+                // The rest room is opened from the building list (which closed itself then) and,
+                // unlike the library, store and factory, does not reopen it on close: back to it here.
                 SwitchControl(mFamilyRestRoomControl, false);
+                buildingManangeControl.controlEnabled = true;
                 break;
             case UIFamilyManagerViewType.FAMILY_LIBRARY:
                 SwitchControl(mFamilyLibraryControl, false);
