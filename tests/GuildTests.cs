@@ -130,6 +130,7 @@ public class GuildTests
     }
 
     private const string Mine = "/UIRoot/UIMyFamilyTabControl/";
+    private const string Box = "/UICommonManager/UIMessageBoxControl/";
 
     [Fact]
     public void MyGuildShowsItsOverviewAndAnEmptyNoticeSendsNothing()
@@ -146,5 +147,202 @@ public class GuildTests
         GameHost.Tap(Mine + "overviewPanel/inputBox/okBtn");
         Assert.DoesNotContain(Mine + "overviewPanel/inputBox/", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_ADD_NOTICE_REQ"));
+    }
+
+    private static string Reply(string res, string body, string json)
+    {
+        return "{\"stHead\":{\"dwCmd\":\"" + res + "\"},\"stBody\":{\"" + body + "\":" + json + "}}";
+    }
+
+    private const string Tabs = Mine + "FamilyDetailCommonTabBar/grid/UICommonTabBarItem";
+    private const string Members = Mine + "memberPanel/";
+
+    /// <summary>
+    /// Alice (role 42) at My guild; leader says whether she leads the guild Oaks (else Bob does).
+    /// Bob (77) is an officer; the guild seats one vice leader, two elders and four officers.
+    /// </summary>
+    private static void OpenMyGuild(bool leader = true, int money = 5000)
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", Reply("CS_CMD_FAMILY_BELONG_INFO_RES", "stCSFamilyBelongInfoRes",
+            "{\"bStatus\":2,\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"ullOwnerRoleID\":" + (leader ? 42 : 77) + "}"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BRIEF_INFO_REQ", Reply("CS_CMD_FAMILY_BRIEF_INFO_RES", "stCSFamilyBriefInfoRes",
+            "{\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"dwLevel\":2,\"iMoney\":" + money + ",\"dwConstructPower\":500,\"dwCurMemberNum\":2,\"dwMaxMemberNum\":20,\"dwRights\":" + (leader ? 65535 : 0) + "," +
+            "\"astPositionNum\":[{\"position\":1,\"curNum\":1,\"maxNum\":1},{\"position\":2,\"curNum\":0,\"maxNum\":1},{\"position\":3,\"curNum\":0,\"maxNum\":2},{\"position\":4,\"curNum\":1,\"maxNum\":4}]}"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_MEMBER_LIST_REQ", Reply("CS_CMD_FAMILY_MEMBER_LIST_RES", "stCSFamilyMemberListRes",
+            "{\"astMember\":[{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"dwLevel\":12,\"bPosition\":" + (leader ? 1 : 5) + ",\"bOnline\":1,\"dwJoinTime\":1690000000}," +
+            "{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"dwLevel\":30,\"bPosition\":4,\"dwJoinTime\":1690000000,\"dwLastLoginTime\":1714000000}]}"));
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameHost.Tap("/UIRoot/UIFamilyControl/myFamily");
+    }
+
+    [Fact]
+    public void TheMembersTabListsTheMembersAndMutingOneConfirmsSendsAndFlipsTheButton()
+    {
+        OpenMyGuild();
+        GameHost.Tap(Tabs + "#2");
+        string screen = GameHost.Screen();
+        Assert.Contains(Members + "memberList/FamilyMemberListItem/name \"Alice\"", screen);
+        Assert.Contains(Members + "memberList/FamilyMemberListItem/online \"Online\"", screen);
+        Assert.Contains(Members + "memberList/FamilyMemberListItem#2/name \"Bob\"", screen);
+        Assert.Contains(Members + "memberList/FamilyMemberListItem#2/positon \"Officer\"", screen);
+        Assert.Contains(Members + "memberList/FamilyMemberListItem#2/online \"2024.04.24\"", screen);
+
+        GameHost.Tap(Members + "memberList/FamilyMemberListItem#2");
+        GameHost.Tap(Members + "memberInfo/forbiddenBtn");
+        Assert.Contains(Box + "content \"Mute Bob in the guild chat?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_MANAGE_MEMBER_REQ", Reply("CS_CMD_FAMILY_MANAGE_MEMBER_RES", "stCSFamilyManageMemberRes", "{\"iResult\":0}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"bOper\":" + (int)PkgCS.MANAGE_FAMILY_MEMBER_OPER.MFM_SHUTUP + ",\"ullRoleID\":77,\"ullFamilyGUID\":7",
+            GameServer.Server.RequestsOf("CS_CMD_FAMILY_MANAGE_MEMBER_REQ")[0].Json);
+        Assert.Contains(Members + "memberInfo/shutUpOperLabel \"Unmute\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ManagingAMemberRefusesSelfRemovalAnOfficerAsLeaderAndARankNotChosen()
+    {
+        OpenMyGuild();
+        GameHost.Tap(Tabs + "#2");
+        GameHost.Tap(Members + "memberList/FamilyMemberListItem");
+        GameHost.Tap(Members + "memberInfo/removeMemberBtn");
+        Assert.Contains(Tip + "\"You cannot do this to yourself.\"", GameHost.Screen());
+        UnityEngine.Engine.Run(5f);
+
+        GameHost.Tap(Members + "memberList/FamilyMemberListItem#2");
+        GameHost.Tap(Members + "memberInfo/bossTransformBtn");
+        Assert.Contains(Tip + "\"Leadership can only be handed to a vice president or senior statesman.\"", GameHost.Screen());
+        Assert.DoesNotContain(Box + "content", GameHost.Screen());
+        UnityEngine.Engine.Run(5f);
+
+        GameHost.Tap(Members + "memberInfo/positionManageBtn");
+        string screen = GameHost.Screen();
+        Assert.Contains(Members + "memberInfo/setPositionBox/title \"Rank for Bob\"", screen);
+        Assert.Contains(Members + "memberInfo/setPositionBox/positionItems[2]/countLabel \"1/4\"", screen);
+        GameHost.Tap(Members + "memberInfo/setPositionBox/okBtn");
+        Assert.Contains(Tip + "\"Choose a rank first.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_POSITION_REQ"));
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_MANAGE_MEMBER_REQ"));
+    }
+
+    [Fact]
+    public void TheApplicantsTabListsApplicantsAndAcceptingOneSendsTheApproval()
+    {
+        OpenMyGuild();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_APPLYER_LIST_REQ", Reply("CS_CMD_FAMILY_APPLYER_LIST_RES", "stCSFamilyApplyerListRes",
+            "{\"astApplyer\":[{\"ullRoleID\":91,\"szRoleName\":\"Carol\",\"dwLevel\":18,\"dwProfession\":1},{\"ullRoleID\":92,\"szRoleName\":\"Dave\",\"dwLevel\":25,\"dwProfession\":4}]}"));
+        GameHost.Tap(Tabs + "#3");
+        string list = Mine + "mApplyManageControl/applyerList/FamilyApplyerListItem";
+        string screen = GameHost.Screen();
+        Assert.Contains(list + "/name \"Carol\"", screen);
+        Assert.Contains(list + "/job \"Warrior\"", screen);
+        Assert.Contains(list + "#2/name \"Dave\"", screen);
+        Assert.Contains(list + "#2/job \"Mage\"", screen);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_APPROVE_JOIN_REQ", Reply("CS_CMD_FAMILY_APPROVE_JOIN_RES", "stCSFamilyApproveJoinRes", "{\"iResult\":0}"));
+        GameHost.Tap(list + "#2/passBtn");
+        Assert.Contains("\"ullRoleID\":92", GameServer.Server.RequestsOf("CS_CMD_FAMILY_APPROVE_JOIN_REQ")[0].Json);
+        Assert.DoesNotContain("\"Dave\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void AMemberWithoutTheRightSeesNoApproveButtons()
+    {
+        OpenMyGuild(false);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_APPLYER_LIST_REQ", Reply("CS_CMD_FAMILY_APPLYER_LIST_RES", "stCSFamilyApplyerListRes",
+            "{\"astApplyer\":[{\"ullRoleID\":91,\"szRoleName\":\"Carol\",\"dwLevel\":18,\"dwProfession\":1}]}"));
+        GameHost.Tap(Tabs + "#3");
+        string screen = GameHost.Screen();
+        Assert.Contains("FamilyApplyerListItem/name \"Carol\"", screen);
+        Assert.DoesNotContain("passBtn", screen);
+        Assert.DoesNotContain("refuseBtn", screen);
+    }
+
+    [Fact]
+    public void TheFormerMembersTabListsWhoLeftAndWhen()
+    {
+        OpenMyGuild();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_HISTORY_MEMBER_LIST_REQ", Reply("CS_CMD_FAMILY_HISTORY_MEMBER_LIST_RES", "stCSFamilyHistoryMemberListRes",
+            "{\"astMember\":[{\"ullRoleID\":81,\"szRoleName\":\"Erin\",\"dwLevel\":20,\"dwContribute\":300,\"dwLeaveTime\":1700000000,\"bLeaveStatus\":1}," +
+            "{\"ullRoleID\":82,\"szRoleName\":\"Frank\",\"dwLevel\":22,\"dwContribute\":150,\"dwLeaveTime\":1710000000,\"bLeaveStatus\":1}]}"));
+        GameHost.Tap(Tabs + "#4");
+        string list = Mine + "mHistoryMemberControl/historyMemberList/FamilyHistoryMemberListItem";
+        string screen = GameHost.Screen();
+        Assert.Contains(list + "/name \"Erin\"", screen);
+        Assert.Contains(list + "/leaveTime \"2023.11.14\"", screen);
+        Assert.Contains(list + "#2/name \"Frank\"", screen);
+        Assert.Contains(list + "#2/hisoryContribute \"150\"", screen);
+    }
+
+    [Fact]
+    public void AutoAcceptShowsTheServersRulesSummarisesTheEditAndSendsIt()
+    {
+        OpenMyGuild();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_GET_AUTO_JOIN_REQ", Reply("CS_CMD_FAMILY_GET_AUTO_JOIN_RES", "stCSFamilyGetAutoJoinRes", "{\"iResult\":0,\"adwCondition\":[20,5000,0,0]}"));
+        GameHost.Tap(Mine + "settingAutoJoinBtn");
+        string rules = Mine + "mSettingAutoJoinObj/";
+        Assert.Contains(rules + "levelItem/mInputNum [input] \"20\"", GameHost.Screen());
+        Assert.Contains(rules + "powerItem/mInputNum [input] \"5000\"", GameHost.Screen());
+        GameHost.Tap(rules + "levelItem/mAddNumEvent");
+        GameHost.Tap(rules + "powerItem/mIsSelectToggle");
+        GameHost.Tap(rules + "confirmSettingBtn");
+        Assert.Contains(Mine + "mSettingAutoJoinConfirmObj/mSettingAutoJoinConfirmContent \"Players are accepted at once when they have:\\nlevel 21 or more\\n\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SET_AUTO_JOIN_REQ", Reply("CS_CMD_FAMILY_SET_AUTO_JOIN_RES", "stCSFamilySetAutoJoinRes", "{\"iResult\":0}"));
+        GameHost.Tap(Mine + "mSettingAutoJoinConfirmObj/confirmSettingResultBtn");
+        Assert.Contains("[21,0,0,0]", GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_AUTO_JOIN_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void UpgradingTheGuildConfirmsTheCostAndSendsTheNextLevelUnlessMoneyIsShort()
+    {
+        OpenMyGuild();
+        GameHost.Tap(Mine + "upgradefamilyBtn");
+        Assert.Contains(Box + "content \"Upgrade the guild for 300 build power and 3000 guild money?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_UPGRADE_REQ", Reply("CS_CMD_FAMILY_UPGRADE_RES", "stCSFamilyUpgradeRes", "{\"iResult\":0}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"dwLevel\":3", GameServer.Server.RequestsOf("CS_CMD_FAMILY_UPGRADE_REQ")[0].Json);
+        Assert.Contains(Tip + "\"The guild rose to level 3.\"", GameHost.Screen());
+
+        OpenMyGuild(true, 2000);
+        GameHost.Tap(Mine + "upgradefamilyBtn");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains(Tip + "\"" + Localization.instance.Get("FAMILY_UPGRADE_BE_SHORT_Of_FAMILY_MONEY") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_UPGRADE_REQ"));
+    }
+
+    [Fact]
+    public void AMemberLeavesTheGuildAfterConfirmingAndTheHallShowsTheGuildScreen()
+    {
+        OpenMyGuild(false);
+        Assert.DoesNotContain(Mine + "upgradefamilyBtn", GameHost.Screen());
+        GameHost.Tap(Mine + "leaveFamilyBtn");
+        Assert.Contains(Box + "content \"Leave the guild?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LEAVE_REQ", Reply("CS_CMD_FAMILY_LEAVE_RES", "stCSFamilyLeaveRes", "{\"iResult\":0}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_LEAVE_REQ"));
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIFamilyControl/createFamily", screen);
+        Assert.DoesNotContain(Mine, screen);
+    }
+
+    [Fact]
+    public void SigningUpForAGuildBeingFoundedConfirmsAndMarksItSigned()
+    {
+        OpenGuildList();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATING_LIST_REQ", Creating);
+        GameHost.Tap(List + "tabBar/list[1]");
+        string row = List + "mPrepareListControl/ListContainer/CreatingFamilyListItem";
+        GameHost.Tap(row + "#2/OkButton");
+        Assert.Contains(Box + "content \"Sign up for Firs, founded by Erin?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SIGN_CREATING_REQ", Reply("CS_CMD_FAMILY_SIGN_CREATING_RES", "stCSFamilySignCreatingRes", "{\"iResult\":0,\"ullFamilyGUID\":12}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"ullFamilyGUID\":12", GameServer.Server.RequestsOf("CS_CMD_FAMILY_SIGN_CREATING_REQ")[0].Json);
+        string screen = GameHost.Screen();
+        Assert.Contains(row + "#2/signStatus \"Applied\"", screen);
+        Assert.Contains(row + "#2/memberCountAndMax \"5/5\"", screen);
+        Assert.DoesNotContain(row + "#2/OkButton", screen);
     }
 }
