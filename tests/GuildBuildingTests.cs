@@ -28,7 +28,8 @@ public class GuildBuildingTests
             GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", Reply("CS_CMD_FAMILY_BELONG_INFO_RES", "stCSFamilyBelongInfoRes",
                 "{\"bStatus\":2,\"ullFamilyGUID\":7,\"dwContribution\":500,\"ullOwnerRoleID\":" + (leader ? 42 : 77) + "}"));
             GameServer.Server.SetReply("CS_CMD_FAMILY_BRIEF_INFO_REQ", Reply("CS_CMD_FAMILY_BRIEF_INFO_RES", "stCSFamilyBriefInfoRes",
-                "{\"ullFamilyGUID\":7,\"dwLevel\":" + guildLevel + ",\"iMoney\":" + money + ",\"dwCurMemberNum\":2,\"dwMinPopularity\":50,\"dwPopularity\":" + popularity + ",\"dwConstructPower\":500}"));
+                "{\"ullFamilyGUID\":7,\"dwLevel\":" + guildLevel + ",\"iMoney\":" + money + ",\"dwCurMemberNum\":2,\"dwMinPopularity\":50,\"dwPopularity\":" + popularity + ",\"dwConstructPower\":500,\"dwRights\":" + (leader ? 65535 : 0) + "," +
+                "\"astPositionNum\":[{\"position\":2,\"curNum\":0,\"maxNum\":1}]}"));
             GameServer.Server.SetReply("CS_CMD_GET_FAMILY_BUILD_BASE_INFO_REQ", Reply("CS_CMD_GET_FAMILY_BUILD_BASE_INFO_RES", "stCSGetFamilyBuildBaseInfoRes",
                 "{\"bBuildNum\":3,\"astBuildBase\":[{\"bType\":1,\"bLevel\":0,\"bTmpLevel\":0},{\"bType\":2,\"bLevel\":2,\"bTmpLevel\":2},{\"bType\":3,\"bLevel\":1,\"bTmpLevel\":1}]}"));
             GameServer.Server.SetReply("CMD_GET_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_GET_DIAMOND_RES\"},\"stBody\":{\"stCSGetDiamondRes\":{\"iResult\":0,\"iDiamond\":250}}}");
@@ -288,5 +289,200 @@ public class GuildBuildingTests
         Assert.Contains(Store + "recordsPanel/recordScrollView/UIFamilyStoreRecordItem/recordDesLabel \"Bob received on 11/14: Small Chest x1\"", screen);
         Assert.Contains(Store + "recordsPanel/recordScrollView/UIFamilyStoreRecordItem#2/recordDesLabel \"Alice received on 3/9: Leader EXP Potion x2\"", screen);
         Assert.DoesNotContain(Manage, screen);
+    }
+
+    /// <summary>The building list with the library at level 2 and the factory at level 1.</summary>
+    private static void OpenBuildingsWithLibraryAndFactory(bool leader = true)
+    {
+        EnterMap(leader);
+        PlayerPrefs.SetInt("FamilyLibraryLevel", 2);
+        PlayerPrefs.SetInt("FamilyProcessingFactoryLevel", 1);
+        GameServer.Server.SetReply("CS_CMD_GET_FAMILY_BUILD_BASE_INFO_REQ", Reply("CS_CMD_GET_FAMILY_BUILD_BASE_INFO_RES", "stCSGetFamilyBuildBaseInfoRes",
+            "{\"bBuildNum\":4,\"astBuildBase\":[{\"bType\":1,\"bLevel\":2,\"bTmpLevel\":2},{\"bType\":2,\"bLevel\":2,\"bTmpLevel\":2},{\"bType\":3,\"bLevel\":1,\"bTmpLevel\":1},{\"bType\":5,\"bLevel\":1,\"bTmpLevel\":1}]}"));
+        OpenBuildings();
+    }
+
+    private const string Rest = "/UIRoot/UIRestRoomControl/";
+
+    [Fact]
+    public void TheRestRoomShowsItsCapacityAndTheMembersBedsByPageAndClosesBackToTheList()
+    {
+        EnterMap();
+        OpenBuildings();
+        GameHost.Tap(List + "buildings[1]/buildingManage");
+        string screen = GameHost.Screen();
+        Assert.Contains(Rest + "buildBaseInfoPanel/containNum \"2/30\"", screen);
+        Assert.Contains(Rest + "buildBaseInfoPanel/levelLabel \"2\"", screen);
+        Assert.Contains(Rest + "bedRoom/beds[0]/_name3 \"[ffa800]Leader[-]\\nAlice\"", screen);
+        Assert.Contains(Rest + "bedRoom/beds[1]/_name1 \"Bob\"", screen);
+        Assert.Contains(Rest + "bedRoom/pageLabel \"1/4\"", screen);
+        Assert.DoesNotContain(Rest + "bedRoom/leftPageBtn", screen);
+        GameHost.Tap(Rest + "bedRoom/rightPageBtn");
+        Assert.Contains(Rest + "bedRoom/pageLabel \"2/4\"", GameHost.Screen());
+        Assert.DoesNotContain("\"Bob\"", GameHost.Screen());
+
+        GameHost.Tap(Rest + "closeBtn");
+        Assert.DoesNotContain(Rest, GameHost.Screen());
+        Assert.Contains(List + "buildings[1]/buildingManage", GameHost.Screen());
+    }
+
+    private const string Lib = "/UIRoot/UILibraryControl/";
+
+    [Fact]
+    public void TheLibraryListsItsSkillsAndLearningOneConfirmsTheCostsAndSendsIt()
+    {
+        OpenBuildingsWithLibraryAndFactory();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LIBRARY_INFO_REQ", Reply("CS_CMD_FAMILY_LIBRARY_INFO_RES", "stCSFamilyLibraryInfoRes",
+            "{\"iResult\":0,\"astSkill\":[{\"bSkillId\":1,\"bSkillLevel\":1,\"bSkillTmpLevel\":1},{\"bSkillId\":2,\"bSkillLevel\":0,\"bSkillTmpLevel\":0}]}"));
+        GameHost.Tap(List + "buildings[0]/buildingManage");
+        string screen = GameHost.Screen();
+        Assert.Contains(Lib + "libraryBaseInfoPanel/levelLabel \"2\"", screen);
+        Assert.Contains(Lib + "skillList/Items/UISkillItem1/LV \"Lv1\"", screen);
+        Assert.Contains(Lib + "skillList/Items/UISkillItem2/LV \"Not learned\"", screen);
+
+        GameHost.Tap(Lib + "skillList/Items/UISkillItem2");
+        Assert.Contains(Lib + "skillBaseInfoPanel/skillName \"Iron Skin\"", GameHost.Screen());
+        Assert.Contains(Lib + "skillBaseInfoPanel/upgradeBtn \"Learn\" [tap]", GameHost.Screen());
+        GameHost.Tap(Lib + "skillBaseInfoPanel/upgradeBtn");
+        Assert.Contains(Box + "content \"Build it for 150 build power,1 h,1500 guild money\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LIBRARY_SKILL_OPER_REQ", Reply("CS_CMD_FAMILY_LIBRARY_SKILL_OPER_RES", "stCSFamilyLibrarySkillOperRes", "{\"iResult\":0,\"dwSkillID\":2,\"bOpType\":1}"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LIBRARY_INFO_REQ", Reply("CS_CMD_FAMILY_LIBRARY_INFO_RES", "stCSFamilyLibraryInfoRes",
+            "{\"iResult\":0,\"astSkill\":[{\"bSkillId\":1,\"bSkillLevel\":1,\"bSkillTmpLevel\":1},{\"bSkillId\":2,\"bSkillLevel\":0,\"bSkillTmpLevel\":0,\"tStartUpgradeTime\":4000000000}]}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"dwSkillID\":2,\"bOpType\":1,\"bOpTimes\":1", GameServer.Server.RequestsOf("CS_CMD_FAMILY_LIBRARY_SKILL_OPER_REQ")[0].Json);
+        Assert.Equal(2, GameServer.Server.RequestsOf("CS_CMD_FAMILY_LIBRARY_INFO_REQ").Count);
+        Assert.Contains(Lib + "skillList/Items/UISkillItem2/LV \"" + Localization.instance.Get("FAMILY_LEARNING") + "\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void LearningASkillIsRefusedForANonLeaderAndAboveTheLibrarysLevel()
+    {
+        OpenBuildingsWithLibraryAndFactory(false);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LIBRARY_INFO_REQ", Reply("CS_CMD_FAMILY_LIBRARY_INFO_RES", "stCSFamilyLibraryInfoRes", "{\"iResult\":0}"));
+        GameHost.Tap(List + "buildings[0]/buildingManage");
+        GameHost.Tap(Lib + "skillList/Items/UISkillItem2");
+        GameHost.Tap(Lib + "skillBaseInfoPanel/upgradeBtn");
+        Assert.Contains("tipsLabel \"Only the guild leader can do that.\"", GameHost.Screen());
+
+        OpenBuildingsWithLibraryAndFactory();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LIBRARY_INFO_REQ", Reply("CS_CMD_FAMILY_LIBRARY_INFO_RES", "stCSFamilyLibraryInfoRes",
+            "{\"iResult\":0,\"astSkill\":[{\"bSkillId\":1,\"bSkillLevel\":2,\"bSkillTmpLevel\":2},{\"bSkillId\":2,\"bSkillLevel\":1,\"bSkillTmpLevel\":1}]}"));
+        GameHost.Tap(List + "buildings[0]/buildingManage");
+        GameHost.Tap(Lib + "skillList/Items/UISkillItem2");
+        GameHost.Tap(Lib + "skillBaseInfoPanel/upgradeBtn");
+        Assert.Contains("tipsLabel \"Raise the library's level first.\"", GameHost.Screen());
+        Assert.DoesNotContain(Box + "content", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_LIBRARY_SKILL_OPER_REQ"));
+    }
+
+    private const string Fusion = "/UIRoot/UIFamilyProcessingFactoryControl/juexingFusion/";
+
+    /// <summary>The factory with three fusions left today; Alice holds five Fusion Stones (two a fusion).</summary>
+    private static void OpenFactory()
+    {
+        OpenBuildingsWithLibraryAndFactory();
+        MonoSingleton<BackpackManager>.GetInstance().AddBaseItem(BaseGoodsUtil.CreateBaseItem(4001, 5));
+        MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney = 5000;
+        GameServer.Server.SetReply("CS_CMD_FAMILY_EXCHANGE_INFO_REQ", Reply("CS_CMD_FAMILY_EXCHANGE_INFO_RES", "stCSExchangeInfoRsp", "{\"iResult\":0,\"wLeftTimes\":3}"));
+        GameHost.Tap(List + "buildings[4]/buildingManage");
+    }
+
+    [Fact]
+    public void TheFactoryFusesTheChosenCountAndShowsWhatIsLeft()
+    {
+        OpenFactory();
+        string screen = GameHost.Screen();
+        Assert.Contains(Fusion + "inputFusionItemArr[0]/nameLabel \"Fusion Stone\"", screen);
+        Assert.Contains(Fusion + "outputFusionItem/nameLabel \"Royal Chest\"", screen);
+        GameHost.Tap(Fusion + "commonExchangePanel/addButton");
+        GameHost.Tap(Fusion + "commonExchangePanel/addButton");
+        screen = GameHost.Screen();
+        Assert.Contains(Fusion + "inputFusionItemArr[0]/leftNumLabel \"4/5\"", screen);
+        Assert.Contains(Fusion + "fusionLeftCntLabel \"2/3\"", screen);
+        Assert.Contains(Fusion + "contributionCostValLabel \"40/500\"", screen);
+        Assert.Contains(Fusion + "moneyCostValLabel \"1000\"", screen);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_EXCHANGE_ITEM_REQ", Reply("CS_CMD_FAMILY_EXCHANGE_ITEM_RES", "stCSExchangeItemRsp",
+            "{\"iResult\":0,\"wNum\":2,\"wLeftTimes\":1,\"dwContribution\":460,\"dwMoney\":4000}"));
+        GameHost.Tap(Fusion + "commonExchangePanel/confirmButton");
+        Assert.Contains("\"wNum\":2", GameServer.Server.RequestsOf("CS_CMD_FAMILY_EXCHANGE_ITEM_REQ")[0].Json);
+        Assert.Equal(1u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(4001));
+        screen = GameHost.Screen();
+        Assert.Contains(Fusion + "fusionLeftCntLabel \"0/1\"", screen);
+        Assert.Contains(Fusion + "contributionCostValLabel \"0/460\"", screen);
+    }
+
+    [Fact]
+    public void FusingMoreThanTheStonesAllowIsRefusedWithItsTip()
+    {
+        OpenFactory();
+        GameHost.Tap(Fusion + "commonExchangePanel/addButton");
+        GameHost.Tap(Fusion + "commonExchangePanel/addButton");
+        GameHost.Tap(Fusion + "commonExchangePanel/addButton");
+        Assert.Contains(Fusion + "inputFusionItemArr[0]/leftNumLabel \"[ff0000]6[-]/5\"", GameHost.Screen());
+        GameHost.Tap(Fusion + "commonExchangePanel/confirmButton");
+        Assert.Contains("\"" + Localization.instance.Get("JuexingFusionNotEnoughItem") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_EXCHANGE_ITEM_REQ"));
+    }
+
+    private const string Steward = "/UIRoot/UIInteralNPCControl/";
+
+    /// <summary>Talks to the guild-affairs steward as the leader and goes on to its buttons.</summary>
+    private static void OpenSteward()
+    {
+        EnterMap();
+        GameHost.Tap("/FamilyMapContent/interNPC");
+        GameHost.Tap(Steward + "talkPanel/switchTalkState");
+    }
+
+    [Fact]
+    public void TheStewardShowsTheVolunteerAndTheLeaderRejectsThem()
+    {
+        OpenSteward();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_ZIJIAN_INFO_REQ", Reply("CS_CMD_FAMILY_ZIJIAN_INFO_RES", "stCSFamilyZijianInfoRes",
+            "{\"iResult\":0,\"szZijianName\":\"Bob\",\"szOwnerName\":\"Alice\",\"ullTime\":0}"));
+        GameHost.Tap(Steward + "funcpanel/btnGrid/RejectLeaderVolunteer");
+        Assert.Contains(Steward + "rejectLeaderBox/label \"Bob wants to lead the guild. Alice, unless you reject within 0 hours, Bob becomes the leader.\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_REJECT_ZIJIAN_REQ", Reply("CS_CMD_FAMILY_REJECT_ZIJIAN_RES", "stCSFamilyRejectZijianRes", "{\"iResult\":0}"));
+        GameHost.Tap(Steward + "rejectLeaderBox/confirmButton");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_REJECT_ZIJIAN_REQ"));
+        Assert.Contains("tipsLabel \"You turned the volunteer down; you stay the guild leader.\"", GameHost.Screen());
+        Assert.DoesNotContain(Steward + "rejectLeaderBox", GameHost.Screen());
+    }
+
+    [Fact]
+    public void AskingToLeadShowsTheCostAndSendsTheRequest()
+    {
+        OpenSteward();
+        GameHost.Tap(Steward + "funcpanel/btnGrid/wantBeLeader");
+        Assert.Contains(Steward + "wantBeLeaderBox/content \"Ask to become the guild leader for 200 diamonds?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_ZIJIAN_OWNER_REQ", Reply("CS_CMD_FAMILY_ZIJIAN_OWNER_RES", "stCSFamilyZijianOwnerRes", "{\"iResult\":0}"));
+        GameHost.Tap(Steward + "wantBeLeaderBox/confirmButton");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_ZIJIAN_OWNER_REQ"));
+    }
+
+    [Fact]
+    public void DisbandingWaitsForTheTenSecondCountdown()
+    {
+        OpenSteward();
+        GameHost.Tap(Steward + "funcpanel/btnGrid/dismissFamily");
+        Assert.Contains(Steward + "dismissBox/count \"10s\"", GameHost.Screen());
+        Assert.DoesNotContain(Steward + "dismissBox/confirmButton", GameHost.Screen());
+        Engine.Run(11f);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_DISMISS_REQ", Reply("CS_CMD_FAMILY_DISMISS_RES", "stCSFamilyDismissRes", "{\"iResult\":0}"));
+        GameHost.Tap(Steward + "dismissBox/confirmButton");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_DISMISS_REQ"));
+        Assert.False(Singleton<FamilyManager>.GetInstance().HasFamily());
+    }
+
+    [Fact]
+    public void AMemberOnlySeesWhoWantsToLead()
+    {
+        EnterMap(false);
+        GameHost.Tap("/FamilyMapContent/interNPC");
+        GameHost.Tap(Steward + "talkPanel/switchTalkState");
+        string screen = GameHost.Screen();
+        Assert.Contains(Steward + "funcpanel/btnGrid/watchWantBeLeader \"Who wants to lead\" [tap]", screen);
+        Assert.DoesNotContain("dismissFamily", screen);
+        Assert.DoesNotContain("RejectLeaderVolunteer", screen);
     }
 }
