@@ -629,10 +629,14 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
                 SwitchControl(mFamilyTaskNPCControl, false);
                 break;
             case UIFamilyManagerViewType.VT_MY_FAMILY:
+                // My guild and the guild list are opened from the map's main screen, which hid
+                // itself then; their back buttons only close them, so the main screen comes back here.
                 SwitchControl(mMyFamilyTabControl, false);
+                SwitchMainControlEnable(true);
                 break;
             case UIFamilyManagerViewType.FAMILY_AREA_CONTAINER:
                 SwitchControl(mFamilyListTabControl, false);
+                SwitchMainControlEnable(true);
                 break;
             case UIFamilyManagerViewType.Npc:
                 SwitchControl(mInteralNPCControl, false);

@@ -151,4 +151,45 @@ public class MapTests
         GameHost.Tap(Main + "topBar/familyContribute/addButton");
         Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"Earn contribution by donating to the guild and finishing guild quests.\"", GameHost.Screen());
     }
+
+    /// <summary>On the map, the guild's member list holding Bob (77), who the server then shows standing nearby.</summary>
+    private static OtherPlayerMovement EnterMapWithBob()
+    {
+        EnterMap();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_MEMBER_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_MEMBER_LIST_RES\"},\"stBody\":{\"stCSFamilyMemberListRes\":{\"astMember\":[" +
+            "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"bPosition\":1},{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"bPosition\":4,\"szOpenID\":\"bob\"}]}}}");
+        Singleton<FamilyManager>.GetInstance().RequestMemberList();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_ENTERVIEW_NTF\"},\"stBody\":{\"stCSEnterviewNtf\":{\"bPlayer_arrlen\":1,\"astPlayerList\":[" +
+            "{\"stBaseRoleInfo\":{\"ullCurRoleID\":77,\"szRoleName\":\"Bob\",\"stBriefAttrInfo\":{\"astInfo\":[{\"ullPileID\":1,\"dwNum\":1,\"astInfo\":[{\"dwResID\":1001,\"dwLevel\":5}]}]}}," +
+            "\"stExtAttrInfo\":{\"stExtData\":{\"stFamily\":{\"ullFamilyID\":7}}},\"stPos\":{\"x\":3000,\"z\":4000}}]}}}");
+        GameHost.Settle();
+        return Object.FindObjectOfType<OtherPlayerMovement>();
+    }
+
+    [Fact]
+    public void TappingAnotherMemberOpensTheirPanelAndBlockingThemAsksFirst()
+    {
+        OtherPlayerMovement bob = EnterMapWithBob();
+        bob.SendMessage("OnClick");
+        GameHost.Settle();
+        Assert.Contains(Main + "clickShowPanel/nameLabel \"Bob\"", GameHost.Screen());
+        GameHost.Tap(Main + "clickShowPanel/blackListBtn");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("IsBlockFriend") + "\"", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("bob", GameServer.Server.RequestsOf("CSCMD_BLOCK_ADD_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void TheMapsMyGuildButtonOpensMyGuildWithoutItsEnterButton()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "myFamilyBtn");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIMyFamilyTabControl/FamilyDetailCommonTabBar/grid/UICommonTabBarItem/label \"Overview\"", screen);
+        Assert.DoesNotContain("enterFamilyMapBtn", screen);
+        Assert.DoesNotContain(Main + "danceBtn", screen);
+        GameHost.Tap("/UIRoot/UIMyFamilyTabControl/FamilyDetailCommonTabBar/backButton");
+        Assert.DoesNotContain("/UIRoot/UIMyFamilyTabControl", GameHost.Screen());
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
 }
