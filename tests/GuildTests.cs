@@ -345,4 +345,31 @@ public class GuildTests
         Assert.Contains(row + "#2/memberCountAndMax \"5/5\"", screen);
         Assert.DoesNotContain(row + "#2/OkButton", screen);
     }
+
+    [Fact]
+    public void TheFounderCancelsTheGuildBeingFoundedAndCanCreateAgain()
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", Reply("CS_CMD_FAMILY_BELONG_INFO_RES", "stCSFamilyBelongInfoRes",
+            "{\"bStatus\":1,\"bMemberState\":2,\"ullFamilyGUID\":9,\"szFamilyName\":\"Willows\",\"ullOwnerRoleID\":42,\"dwSignCount\":2,\"dwNeedSignCount\":5}"));
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        string status = "/UIRoot/UIFamilyControl/creatingStatus/";
+        Assert.Contains(status + "familyName \"Willows\"", GameHost.Screen());
+        Assert.Contains(status + "signNum \"2/5\"", GameHost.Screen());
+        Assert.DoesNotContain("/UIRoot/UIFamilyControl/createFamily", GameHost.Screen());
+
+        GameHost.Tap(status + "cancelCreatBtn");
+        Assert.Contains(Box + "content \"Stop founding this guild?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CANCEL_CREATING_REQ", Reply("CS_CMD_FAMILY_CANCEL_CREATING_RES", "stCSFamilyCancelCreatingRes", "{\"iResult\":0,\"bStatus\":0}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"ullFamilyGUID\":9", GameServer.Server.RequestsOf("CS_CMD_FAMILY_CANCEL_CREATING_REQ")[0].Json);
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIFamilyControl/createFamily \"Create guild\" [tap]", screen);
+        Assert.DoesNotContain(status, screen);
+    }
 }
