@@ -192,4 +192,29 @@ public class MapTests
         Assert.DoesNotContain("/UIRoot/UIMyFamilyTabControl", GameHost.Screen());
         Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
     }
+
+    [Fact]
+    public void TheMapsGuildListShowsTheGuildsAndClosesBackToTheMap()
+    {
+        EnterMap();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_CREATED_LIST_RES\"},\"stBody\":{\"stCSFamilyCreatedListRes\":{\"astFamilyList\":[" +
+            "{\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"dwLevel\":3},{\"ullFamilyGUID\":8,\"szFamilyName\":\"Elms\",\"dwLevel\":5}]}}}");
+        GameHost.Tap(Main + "familyListBtn");
+        string rows = "/UIRoot/UIFamilyListTabControl/mFamilyListControl/ListContainer/CreatedFamilyListItem";
+        Assert.Contains(rows + "/familyName \"Elms\"", GameHost.Screen());
+        Assert.Contains(rows + "#2/familyName \"Oaks\"", GameHost.Screen());
+        Assert.DoesNotContain(Main + "danceBtn", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UIFamilyListTabControl/closeButton");
+        Assert.DoesNotContain("/UIRoot/UIFamilyListTabControl", GameHost.Screen());
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheAwardButtonWithNoGuildQuestsSaysSo()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "awardBtn");
+        Assert.Contains("tipsLabel \"" + Localization.instance.Get("NEW_TASK_NO_TASK_FOR_SHOW") + "\"", GameHost.Screen());
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
 }
