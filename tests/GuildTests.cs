@@ -372,4 +372,32 @@ public class GuildTests
         Assert.Contains("/UIRoot/UIFamilyControl/createFamily \"Create guild\" [tap]", screen);
         Assert.DoesNotContain(status, screen);
     }
+
+    [Fact]
+    public void TheLeaderPostsANoticeDeletesOneAndRewritesTheManifesto()
+    {
+        EnterHallAsLeader();
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameHost.Tap("/UIRoot/UIFamilyControl/myFamily");
+        string overview = Mine + "overviewPanel/";
+        GameHost.Tap(overview + "editNoticeBtn");
+        Assert.True(UIScreenReader.Type(overview + "inputBox/input", "Dance at eight"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_ADD_NOTICE_REQ", Reply("CS_CMD_FAMILY_ADD_NOTICE_RES", "stCSFamilyAddNoticeRes",
+            "{\"iResult\":0,\"stNotice\":{\"szContent\":\"Dance at eight\",\"dwTime\":3}}"));
+        GameHost.Tap(overview + "inputBox/okBtn");
+        Assert.Contains("\"szContent\":\"Dance at eight\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_ADD_NOTICE_REQ")[0].Json);
+        Assert.Contains(overview + "notice/FamilyNoticeListItem/content \"Dance at eight\"", GameHost.Screen());
+
+        GameServer.Server.SetReply("CS_CMD_FAMILY_DEL_NOTICE_REQ", Reply("CS_CMD_FAMILY_DEL_NOTICE_RES", "stCSFamilyDelNoticeRes", "{\"iResult\":0}"));
+        GameHost.Tap(overview + "notice/FamilyNoticeListItem#2/delButton");
+        Assert.Contains("\"szContent\":\"Be kind\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_DEL_NOTICE_REQ")[0].Json);
+        Assert.DoesNotContain("\"Be kind\"", GameHost.Screen());
+
+        GameHost.Tap(overview + "editXuanyanBtn");
+        Assert.True(UIScreenReader.Type(overview + "inputBox/input", "Stronger together"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SET_MANIFESTO_REQ", Reply("CS_CMD_FAMILY_SET_MANIFESTO_RES", "stCSFamilySetManifestoRes", "{\"iResult\":0}"));
+        GameHost.Tap(overview + "inputBox/okBtn");
+        Assert.Contains("\"szManifesto\":\"Stronger together\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_MANIFESTO_REQ")[0].Json);
+        Assert.Contains(overview + "mainifesto \"Stronger together\"", GameHost.Screen());
+    }
 }
