@@ -204,7 +204,7 @@ public class GuildTests
     }
 
     [Fact]
-    public void ManagingAMemberRefusesSelfRemovalAnOfficerAsLeaderAndARankNotChosen()
+    public void ManagingAMemberRefusesSelfRemovalAnOfficerAsLeaderAndNoRankChosen()
     {
         OpenMyGuild();
         GameHost.Tap(Tabs + "#2");
@@ -219,10 +219,9 @@ public class GuildTests
         Assert.DoesNotContain(Box + "content", GameHost.Screen());
         UnityEngine.Engine.Run(5f);
 
+        GameHost.Tap(Members + "memberList/FamilyMemberListItem");
         GameHost.Tap(Members + "memberInfo/positionManageBtn");
-        string screen = GameHost.Screen();
-        Assert.Contains(Members + "memberInfo/setPositionBox/title \"Rank for Bob\"", screen);
-        Assert.Contains(Members + "memberInfo/setPositionBox/positionItems[2]/countLabel \"1/4\"", screen);
+        Assert.Contains(Members + "memberInfo/setPositionBox/title \"Rank for Alice\"", GameHost.Screen());
         GameHost.Tap(Members + "memberInfo/setPositionBox/okBtn");
         Assert.Contains(Tip + "\"Choose a rank first.\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_POSITION_REQ"));
@@ -399,5 +398,37 @@ public class GuildTests
         GameHost.Tap(overview + "inputBox/okBtn");
         Assert.Contains("\"szManifesto\":\"Stronger together\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_MANIFESTO_REQ")[0].Json);
         Assert.Contains(overview + "mainifesto \"Stronger together\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void SettingARankShowsTheSeatsAndSendsTheChosenRankUnlessItIsFull()
+    {
+        OpenMyGuild();
+        GameHost.Tap(Tabs + "#2");
+        GameHost.Tap(Members + "memberList/FamilyMemberListItem#2");
+        GameHost.Tap(Members + "memberInfo/positionManageBtn");
+        string box = Members + "memberInfo/setPositionBox/";
+        string screen = GameHost.Screen();
+        Assert.Contains(box + "title \"Rank for Bob\"", screen);
+        Assert.Contains(box + "positionItems[1]/countLabel \"0/2\"", screen);
+        Assert.Contains(box + "positionItems[2]/countLabel \"1/4\"", screen);
+        Assert.Contains(box + "positionItems[2]/toggle [toggle on]", screen);
+        GameHost.Tap(box + "positionItems[1]/toggle");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SET_POSITION_REQ", Reply("CS_CMD_FAMILY_SET_POSITION_RES", "stCSFamilySetPositionRes", "{\"iResult\":0,\"ullRoleID\":77,\"bPosition\":3}"));
+        GameHost.Tap(box + "okBtn");
+        Assert.Contains("\"ullRoleID\":77,\"bPosition\":3", GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_POSITION_REQ")[0].Json);
+        Assert.DoesNotContain(box, GameHost.Screen());
+        Assert.Contains(Members + "memberList/FamilyMemberListItem#2/positon \"Elder\"", GameHost.Screen());
+
+        GameHost.Tap(Members + "memberInfo/positionManageBtn");
+        GameHost.Tap(box + "positionItems[0]/toggle");
+        Singleton<FamilyManager>.GetInstance().GetPositionNum(2).curNum = 1;
+        GameHost.Tap(Members + "memberInfo/setPositionBox/noBtn");
+        GameHost.Tap(Members + "memberInfo/positionManageBtn");
+        Assert.Contains(box + "positionItems[0]/countLabel \"1/1\"", GameHost.Screen());
+        GameHost.Tap(box + "positionItems[0]/toggle");
+        GameHost.Tap(box + "okBtn");
+        Assert.Contains(Tip + "\"No seat of this rank is free.\"", GameHost.Screen());
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_POSITION_REQ"));
     }
 }

@@ -2,15 +2,32 @@
 // widgets and tweens run when their value changes or they finish.
 using System.Collections.Generic;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
+    /// <summary>A script and the name of its public method to run, as a prefab sets them up
+    /// (copied with the prefab, so an instance calls its own script).</summary>
+    public UnityEngine.MonoBehaviour target;
+
+    public string methodName;
+
     private Callback mCallback;
+
+    public EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback call)
     {
         mCallback = call;
+    }
+
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
     }
 
     public void Execute()
@@ -18,6 +35,14 @@ public class EventDelegate
         if (mCallback != null)
         {
             mCallback();
+        }
+        else if (target != null && !string.IsNullOrEmpty(methodName))
+        {
+            System.Reflection.MethodInfo method = target.GetType().GetMethod(methodName, System.Type.EmptyTypes);
+            if (method != null)
+            {
+                method.Invoke(target, null);
+            }
         }
     }
 
@@ -57,7 +82,7 @@ public class EventDelegate
         }
         if (mCallback == null || other.mCallback == null)
         {
-            return ReferenceEquals(this, other);
+            return ReferenceEquals(this, other) || (mCallback == null && other.mCallback == null && target != null && target == other.target && methodName == other.methodName);
         }
         return mCallback.Equals(other.mCallback);
     }
