@@ -431,4 +431,17 @@ public class GuildTests
         Assert.Contains(Tip + "\"No seat of this rank is free.\"", GameHost.Screen());
         Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_SET_POSITION_REQ"));
     }
+
+    [Fact]
+    public void TheDetailsButtonShowsTheGuildsDetailsUntilClosed()
+    {
+        OpenGuildList();
+        GameHost.Tap(Rows + "#2/CheckButton");
+        string details = "/UICommonManager/UIFamilyDetailComplaintControl/";
+        Assert.Contains(details + "nameLabel \"Oaks\"", GameHost.Screen());
+        Assert.Contains(details + "ownerLabel \"Bob\"", GameHost.Screen());
+        Assert.Contains(details + "memberLabel \"5/20\"", GameHost.Screen());
+        GameHost.Tap(details + "closeButton");
+        Assert.DoesNotContain(details, GameHost.Screen());
+    }
 }
