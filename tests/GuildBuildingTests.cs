@@ -485,4 +485,17 @@ public class GuildBuildingTests
         Assert.DoesNotContain("dismissFamily", screen);
         Assert.DoesNotContain("RejectLeaderVolunteer", screen);
     }
+
+    [Fact]
+    public void TheStewardsUpgradeAsksTheGuildLevelsCostAndItsInfoIsNotOpen()
+    {
+        OpenSteward();
+        GameHost.Tap(Steward + "funcpanel/btnGrid/interInfo");
+        Assert.Contains("\"" + Localization.instance.Get("TASK_SYSTEM_NOT_OPEN") + "\"", GameHost.Screen());
+        GameHost.Tap(Steward + "funcpanel/btnGrid/building");
+        Assert.Contains(Box + "content \"Upgrade the guild for 300 build power and 3000 guild money?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_UPGRADE_REQ", Reply("CS_CMD_FAMILY_UPGRADE_RES", "stCSFamilyUpgradeRes", "{\"iResult\":0}"));
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"dwLevel\":3", GameServer.Server.RequestsOf("CS_CMD_FAMILY_UPGRADE_REQ")[0].Json);
+    }
 }
