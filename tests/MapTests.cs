@@ -16,12 +16,13 @@ public class MapTests
     /// Alice (a warrior, character 1001) of the guild Oaks logs in and enters the guild map. The guild
     /// hub's "My guild → Enter map" button (UIMyFamilyTabControl) calls the map manager the same way.
     /// </summary>
-    private static void EnterMap()
+    private static void EnterMap(int coinPurchasesLeft = 0)
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", BelongReply);
+        GameServer.Server.SetReply("CSCMD_DIAMOND_CONSUME_INFO_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DIAMOND_CONSUME_INFO_RES\"},\"stBody\":{\"stCSDiamondConsumeInfoRes\":{\"iResult\":0,\"dwBuyCoinLeftTimes\":" + coinPurchasesLeft + "}}}");
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
@@ -216,5 +217,19 @@ public class MapTests
         GameHost.Tap(Main + "awardBtn");
         Assert.Contains("tipsLabel \"" + Localization.instance.Get("NEW_TASK_NO_TASK_FOR_SHOW") + "\"", GameHost.Screen());
         Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheTopBarsGoldButtonBuysGoldWithDiamondsOnlyWhilePurchasesAreLeft()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "topBar/money/addButton");
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_DIAMOND_CONSUME_REQ"));
+
+        EnterMap(2);
+        GameServer.Server.SetReply("CSCMD_DIAMOND_CONSUME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DIAMOND_CONSUME_RES\"},\"stBody\":{\"stCSDiamondConsumeRes\":{\"iResult\":0,\"dwBuyCoinLeftTimes\":1}}}");
+        GameHost.Tap(Main + "topBar/money/addButton");
+        Assert.Contains("\"bType\":" + (int)PkgCS.DiamondConsumeType.CT_BUY_COINS, GameServer.Server.RequestsOf("CSCMD_DIAMOND_CONSUME_REQ")[0].Json);
+        Assert.True(Engine.FindByPath(Main + "joyStick").activeSelf, "the joystick stays off after buying");
     }
 }
