@@ -16,12 +16,13 @@ public class MapTests
     /// Alice (a warrior, character 1001) of the guild Oaks logs in and enters the guild map. The guild
     /// hub's "My guild → Enter map" button (UIMyFamilyTabControl) calls the map manager the same way.
     /// </summary>
-    private static void EnterMap()
+    private static void EnterMap(int coinPurchasesLeft = 0)
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", BelongReply);
+        GameServer.Server.SetReply("CSCMD_DIAMOND_CONSUME_INFO_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DIAMOND_CONSUME_INFO_RES\"},\"stBody\":{\"stCSDiamondConsumeInfoRes\":{\"iResult\":0,\"dwBuyCoinLeftTimes\":" + coinPurchasesLeft + "}}}");
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
@@ -150,5 +151,85 @@ public class MapTests
         Assert.Contains(Main + "topBar/diamond/valueLabel \"250\"", GameHost.Screen());
         GameHost.Tap(Main + "topBar/familyContribute/addButton");
         Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"Earn contribution by donating to the guild and finishing guild quests.\"", GameHost.Screen());
+    }
+
+    /// <summary>On the map, the guild's member list holding Bob (77), who the server then shows standing nearby.</summary>
+    private static OtherPlayerMovement EnterMapWithBob()
+    {
+        EnterMap();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_MEMBER_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_MEMBER_LIST_RES\"},\"stBody\":{\"stCSFamilyMemberListRes\":{\"astMember\":[" +
+            "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"bPosition\":1},{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"bPosition\":4,\"szOpenID\":\"bob\"}]}}}");
+        Singleton<FamilyManager>.GetInstance().RequestMemberList();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_ENTERVIEW_NTF\"},\"stBody\":{\"stCSEnterviewNtf\":{\"bPlayer_arrlen\":1,\"astPlayerList\":[" +
+            "{\"stBaseRoleInfo\":{\"ullCurRoleID\":77,\"szRoleName\":\"Bob\",\"stBriefAttrInfo\":{\"astInfo\":[{\"ullPileID\":1,\"dwNum\":1,\"astInfo\":[{\"dwResID\":1001,\"dwLevel\":5}]}]}}," +
+            "\"stExtAttrInfo\":{\"stExtData\":{\"stFamily\":{\"ullFamilyID\":7}}},\"stPos\":{\"x\":3000,\"z\":4000}}]}}}");
+        GameHost.Settle();
+        return Object.FindObjectOfType<OtherPlayerMovement>();
+    }
+
+    [Fact]
+    public void TappingAnotherMemberOpensTheirPanelAndBlockingThemAsksFirst()
+    {
+        OtherPlayerMovement bob = EnterMapWithBob();
+        bob.SendMessage("OnClick");
+        GameHost.Settle();
+        Assert.Contains(Main + "clickShowPanel/nameLabel \"Bob\"", GameHost.Screen());
+        GameHost.Tap(Main + "clickShowPanel/blackListBtn");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("IsBlockFriend") + "\"", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("bob", GameServer.Server.RequestsOf("CSCMD_BLOCK_ADD_REQ")[0].Json);
+    }
+
+    [Fact]
+    public void TheMapsMyGuildButtonOpensMyGuildWithoutItsEnterButton()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "myFamilyBtn");
+        string screen = GameHost.Screen();
+        Assert.Contains("/UIRoot/UIMyFamilyTabControl/FamilyDetailCommonTabBar/grid/UICommonTabBarItem/label \"Overview\"", screen);
+        Assert.DoesNotContain("enterFamilyMapBtn", screen);
+        Assert.DoesNotContain(Main + "danceBtn", screen);
+        GameHost.Tap("/UIRoot/UIMyFamilyTabControl/FamilyDetailCommonTabBar/backButton");
+        Assert.DoesNotContain("/UIRoot/UIMyFamilyTabControl", GameHost.Screen());
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheMapsGuildListShowsTheGuildsAndClosesBackToTheMap()
+    {
+        EnterMap();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_CREATED_LIST_RES\"},\"stBody\":{\"stCSFamilyCreatedListRes\":{\"astFamilyList\":[" +
+            "{\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"dwLevel\":3},{\"ullFamilyGUID\":8,\"szFamilyName\":\"Elms\",\"dwLevel\":5}]}}}");
+        GameHost.Tap(Main + "familyListBtn");
+        string rows = "/UIRoot/UIFamilyListTabControl/mFamilyListControl/ListContainer/CreatedFamilyListItem";
+        Assert.Contains(rows + "/familyName \"Elms\"", GameHost.Screen());
+        Assert.Contains(rows + "#2/familyName \"Oaks\"", GameHost.Screen());
+        Assert.DoesNotContain(Main + "danceBtn", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UIFamilyListTabControl/closeButton");
+        Assert.DoesNotContain("/UIRoot/UIFamilyListTabControl", GameHost.Screen());
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheAwardButtonWithNoGuildQuestsSaysSo()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "awardBtn");
+        Assert.Contains("tipsLabel \"" + Localization.instance.Get("NEW_TASK_NO_TASK_FOR_SHOW") + "\"", GameHost.Screen());
+        Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
+    }
+
+    [Fact]
+    public void TheTopBarsGoldButtonBuysGoldWithDiamondsOnlyWhilePurchasesAreLeft()
+    {
+        EnterMap();
+        GameHost.Tap(Main + "topBar/money/addButton");
+        Assert.Empty(GameServer.Server.RequestsOf("CSCMD_DIAMOND_CONSUME_REQ"));
+
+        EnterMap(2);
+        GameServer.Server.SetReply("CSCMD_DIAMOND_CONSUME_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DIAMOND_CONSUME_RES\"},\"stBody\":{\"stCSDiamondConsumeRes\":{\"iResult\":0,\"dwBuyCoinLeftTimes\":1}}}");
+        GameHost.Tap(Main + "topBar/money/addButton");
+        Assert.Contains("\"bType\":" + (int)PkgCS.DiamondConsumeType.CT_BUY_COINS, GameServer.Server.RequestsOf("CSCMD_DIAMOND_CONSUME_REQ")[0].Json);
+        Assert.True(Engine.FindByPath(Main + "joyStick").activeSelf, "the joystick stays off after buying");
     }
 }
