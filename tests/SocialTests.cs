@@ -397,11 +397,13 @@ public class SocialTests
     }
 
     [Fact]
-    public void TheSignInTabShowsTheMonth()
+    public void TheSignInTabShowsTheMonthAndClosesWithTheHub()
     {
         OpenTaskHub();
         GameHost.Tap("/UIRoot/UITaskInfoTabControl/tabBar/list[1]");
         Assert.Contains("/UIRoot/UIMonthSignInControl/mEvtDescBtn \"Rules\" [tap]", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/closeButton");
+        Assert.DoesNotContain("/UIRoot/UIMonthSignInControl/", GameHost.Screen());
     }
 
     [Fact]
