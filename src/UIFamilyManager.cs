@@ -619,7 +619,8 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
     }
 
     /// <summary>
-    /// Hides the window of a view; a window never loaded has nothing to hide.
+    /// Hides the window of a view; a window never loaded has nothing to hide. The task NPC, shop,
+    /// gift and wing windows are closed back to the map, so the main screen comes back with them.
     /// </summary>
     public void CloseControl(UIFamilyManagerViewType viewType)
     {
@@ -627,6 +628,7 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
         {
             case UIFamilyManagerViewType.MAIN_PANEL_TYPE:
                 SwitchControl(mFamilyTaskNPCControl, false);
+                SwitchMainControlEnable(true);
                 break;
             case UIFamilyManagerViewType.VT_MY_FAMILY:
                 SwitchControl(mMyFamilyTabControl, false);
@@ -660,6 +662,7 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
                 break;
             case UIFamilyManagerViewType.FamilyShop:
                 SwitchControl(mMyFamilyShopControl, false);
+                SwitchMainControlEnable(true);
                 break;
             case UIFamilyManagerViewType.UIFamilyTask:
                 SwitchControl(mFamilyTaskControl, false);
@@ -669,6 +672,7 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
                 break;
             case UIFamilyManagerViewType.Gift:
                 SwitchControl(mFamilyGiftListTabControl, false);
+                SwitchMainControlEnable(true);
                 break;
             case UIFamilyManagerViewType.GiftServerPackFrmPanel:
                 SwitchControl(mFamilyGiftSelectMemberControl, false);
@@ -682,6 +686,7 @@ public class UIFamilyManager : UIManager<UIFamilyManager>
                 break;
             case UIFamilyManagerViewType.WING:
                 SwitchControl(mFamilyWingUpgradeControl, false);
+                SwitchMainControlEnable(true);
                 break;
             default:
                 break;

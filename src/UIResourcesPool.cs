@@ -9,7 +9,9 @@ using UnityEngine;
 public class UIResourcesPool : MonoSingleton<UIResourcesPool>
 {
     private List<string> mPrefabPaths = new List<string>();
-    private Dictionary<int, Stack<GameObject>> mFreeInstances = new Dictionary<int, Stack<GameObject>>();
+    // Freed instances come back in the order they were freed, so a list rebuilt from the pool gets
+    // each row's instance (and the state it keeps, e.g. an open group) back in its place.
+    private Dictionary<int, Queue<GameObject>> mFreeInstances = new Dictionary<int, Queue<GameObject>>();
     private Dictionary<GameObject, int> mInstancePrefabs = new Dictionary<GameObject, int>();
 
     public int AddPrefab(string path)
@@ -37,10 +39,10 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
     public int AddPrefab(string path, uint preloadCount)
     {
         int id = AddPrefab(path);
-        Stack<GameObject> free;
+        Queue<GameObject> free;
         if (!mFreeInstances.TryGetValue(id, out free))
         {
-            free = new Stack<GameObject>();
+            free = new Queue<GameObject>();
             mFreeInstances[id] = free;
         }
         GameObject prefab = Resources.Load(mPrefabPaths[id]) as GameObject;
@@ -50,7 +52,7 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
             go.name = prefab.name;
             go.SetActive(false);
             mInstancePrefabs[go] = id;
-            free.Push(go);
+            free.Enqueue(go);
         }
         return id;
     }
@@ -88,14 +90,14 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
     /// </summary>
     public void Clear(int id)
     {
-        Stack<GameObject> free;
+        Queue<GameObject> free;
         if (!mFreeInstances.TryGetValue(id, out free))
         {
             return;
         }
         while (free.Count > 0)
         {
-            GameObject go = free.Pop();
+            GameObject go = free.Dequeue();
             mInstancePrefabs.Remove(go);
             Object.Destroy(go);
         }
@@ -103,10 +105,10 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
 
     public GameObject GetPrefabInstance(int id, Transform parent)
     {
-        Stack<GameObject> free;
+        Queue<GameObject> free;
         if (mFreeInstances.TryGetValue(id, out free) && free.Count > 0)
         {
-            GameObject reused = free.Pop();
+            GameObject reused = free.Dequeue();
             reused.transform.SetParent(parent, false);
             reused.SetActive(true);
             return reused;
@@ -134,15 +136,15 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
             Object.Destroy(go);
             return;
         }
-        Stack<GameObject> free;
+        Queue<GameObject> free;
         if (!mFreeInstances.TryGetValue(id, out free))
         {
-            free = new Stack<GameObject>();
+            free = new Queue<GameObject>();
             mFreeInstances[id] = free;
         }
         go.SetActive(false);
         go.transform.SetParent(transform, false);
-        free.Push(go);
+        free.Enqueue(go);
     }
 
     /// <summary>The icon of a status (buff) by its id: Resources/UITexture/Status/&lt;id&gt;.</summary>
