@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A row of tabs. Setting currentIndex, or tapping a tab, selects it and raises
-/// StateChangeEvent; -1 means no tab is selected.
+/// StateChangeEvent when the tab changes; -1 means no tab is selected.
 /// </summary>
 public class UITabBar : MonoBehaviour
 {
@@ -27,6 +27,11 @@ public class UITabBar : MonoBehaviour
         get { return mCurrentIndex; }
         set
         {
+            // Only a real change is raised, so a handler may set the tab it is told of again.
+            if (mCurrentIndex == value)
+            {
+                return;
+            }
             mCurrentIndex = value;
             if (StateChangeEvent != null)
             {
