@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A row of tabs. Setting currentIndex, or tapping a tab, selects it and raises
-/// StateChangeEvent when the tab changes; -1 means no tab is selected.
+/// StateChangeEvent; -1 means no tab is selected.
 /// </summary>
 public class UITabBar : MonoBehaviour
 {
@@ -22,20 +22,31 @@ public class UITabBar : MonoBehaviour
 
     private int mCurrentIndex = -1;
 
+    private bool mRaising;
+
     public int currentIndex
     {
         get { return mCurrentIndex; }
         set
         {
-            // Only a real change is raised, so a handler may set the tab it is told of again.
-            if (mCurrentIndex == value)
+            // A handler that sets again the tab it is being told of raises no second event.
+            if (mRaising && mCurrentIndex == value)
             {
                 return;
             }
             mCurrentIndex = value;
             if (StateChangeEvent != null)
             {
-                StateChangeEvent();
+                bool raising = mRaising;
+                mRaising = true;
+                try
+                {
+                    StateChangeEvent();
+                }
+                finally
+                {
+                    mRaising = raising;
+                }
             }
         }
     }
