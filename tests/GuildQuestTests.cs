@@ -83,4 +83,66 @@ public class GuildQuestTests
         Assert.Contains("\"dwTaskID\":101,\"dwVersion\":1", GameServer.Server.RequestsOf("CSCMD_TASK_COMMIT_REQ")[0].Json);
         Assert.Equal(taskState.TASK_STATE_GOT_SUBMIT, MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(101, 1).curState);
     }
+
+    private const string HandIn = "/UIRoot/SubmitFamilyTaskControl/";
+
+    [Fact]
+    public void HandingInAnItemSendsItAndCountsTheContribution()
+    {
+        OpenGuildTasks(Task(101, 1), Task(102, 1));
+        GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", GuildShopTests.Reply("CSCMD_BACKPACK_SYNC_RES", "stCSBackpackSyncRes", "{\"iResult\":0,\"astEquipList\":[{\"dwId\":4001,\"dwNum\":1}]}"));
+        MonoSingleton<BackpackManager>.GetInstance().SyncBackpack();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_TASK_ITEM_INFO_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_TASK_ITEM_INFO_RES", "stCSFamilyTaskItemInfoRes",
+            "{\"iResult\":0,\"astItem\":[{\"dwItemID\":4001,\"dwExchangLowLimit\":1,\"dwExchangUpLimit\":100,\"dwHelpGong\":3,\"dwBuildPower\":4},{\"dwItemID\":2001,\"dwExchangLowLimit\":1,\"dwExchangUpLimit\":100,\"dwHelpGong\":5,\"dwFamilyMoney\":10}]}"));
+        GameHost.Tap(Npc + "sumbmitTask");
+        Assert.Contains(HandIn + "listTransform/FamilyShopListItem/numLabel \"1\"", GameHost.Screen());
+        Assert.Contains(HandIn + "listTransform/FamilyShopListItem#2/numLabel \"0\"", GameHost.Screen());
+        GameHost.Tap(HandIn + "listTransform/FamilyShopListItem");
+        GameHost.Tap(HandIn + "confirmPanel/confirmButton");
+        Assert.Contains("content \"Hand in Fusion Stone x1? You get 3 contribution and the guild 4 build power.\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_RES", "stCSFamilyTaskObjExchangeRes", "{\"iResult\":0,\"dwHelpGong\":503,\"dwPutOnNum\":1}"));
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        Assert.Contains("\"dwItemID\":4001,\"dwNum\":1", GameServer.Server.RequestsOf("CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_REQ")[0].Json);
+        Assert.Contains("tipsLabel \"Handed in: 3 contribution gained.\"", GameHost.Screen());
+        Assert.Contains(HandIn + "helpGongLabel \"503\"", GameHost.Screen());
+        Assert.Contains(HandIn + "listTransform/FamilyShopListItem/numLabel \"0\"", GameHost.Screen());
+    }
+
+    private const string Log = "/UIRoot/UITaskInfoTabControl/";
+
+    /// <summary>Closes the task NPC and opens the quest log with the map's award button.</summary>
+    private static void OpenQuestLog()
+    {
+        GameHost.Tap(Npc + "backBtn2");
+        GameHost.Tap("/UIRoot/UIFamilyMapMainControl/awardBtn");
+    }
+
+    [Fact]
+    public void TheQuestLogListsAnAcceptedQuestAndGivesItUp()
+    {
+        OpenGuildTasks(Task(101, 2), Task(102, 1));
+        OpenQuestLog();
+        Assert.Contains(Log + "taskList/FamilyTaskListChildrenItem/title \"Firewood for the Hall\"", GameHost.Screen());
+        Assert.DoesNotContain("\"Patrol the Courtyard\"", GameHost.Screen());
+        GameServer.Server.SetReply("CSCMD_TASK_GIVEUP_REQ", OperateReply("CSCMD_TASK_GIVEUP_RES", 101, 1));
+        GameHost.Tap(Log + "mBtnGiveUpTask");
+        Assert.Contains("\"dwTaskID\":101,\"dwVersion\":1", GameServer.Server.RequestsOf("CSCMD_TASK_GIVEUP_REQ")[0].Json);
+        Assert.DoesNotContain("FamilyTaskListChildrenItem", GameHost.Screen());
+        Assert.Equal(taskState.TASK_STATE_CAN_ACCEPT, MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(101, 1).curState);
+    }
+
+    [Fact]
+    public void TheQuestLogFoldsGroupsAndOnlyTheGuildTabIsOpen()
+    {
+        OpenGuildTasks(Task(101, 2), Task(102, 1));
+        OpenQuestLog();
+        GameHost.Tap(Log + "taskList/FamilyTaskListRootItem#2/closeEventListener");
+        Assert.DoesNotContain("FamilyTaskListChildrenItem", GameHost.Screen());
+        GameHost.Tap(Log + "taskList/FamilyTaskListRootItem#2/openEventListener");
+        Assert.Contains(Log + "taskList/FamilyTaskListChildrenItem/title \"Firewood for the Hall\"", GameHost.Screen());
+        GameHost.Tap(Log + "mBtnMaster");
+        Assert.Contains("tipsLabel \"" + Localization.instance.Get("TASK_SYSTEM_NOT_OPEN") + "\"", GameHost.Screen());
+        GameHost.Tap(Log + "mBackBtn");
+        Assert.Contains("/UIRoot/UIFamilyMapMainControl/awardBtn", GameHost.Screen());
+    }
 }
