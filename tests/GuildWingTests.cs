@@ -1,0 +1,100 @@
+using Assets.Scripts.Common;
+using UnityEngine;
+using Xunit;
+
+public class GuildWingTests
+{
+    private const string Wing = "/UIRoot/UIFamilyWingUpgradeControl/";
+    private const string Tip = "/UICommonManager/UIBubbleLoopTipsControl/tipsLabel ";
+
+    private static string Reply(string res, string body, string json)
+    {
+        return GuildShopTests.Reply(res, body, json);
+    }
+
+    /// <summary>
+    /// From the start to the guild map with Alice at level 30 holding the given gold and ten
+    /// Feathers, her wing at that level, experience and quality; then the map's wing button.
+    /// </summary>
+    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10)
+    {
+        GuildShopTests.EnterGuildMap(1000, delegate
+        {
+            GameServer.Server.SetReply("CSCMDC106", Reply("CSCMDC107", "stCSPlayerRoleLoginRes",
+                "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":30,\"dwMoney\":" + money + ",\"dwDiamond\":500}]}}"));
+            GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", Reply("CSCMD_BACKPACK_SYNC_RES", "stCSBackpackSyncRes",
+                "{\"iResult\":0,\"astItemList\":[{\"dwId\":8101,\"dwNum\":" + feathers + "},{\"dwId\":8102,\"dwNum\":1}]}"));
+        });
+        GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", Reply("CS_CMD_WINGS_BASE_INFO_RES", "stCSWingsBaseInfoRsp",
+            "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":" + level + ",\"dwWingsExp\":50,\"wWingsRank\":" + quality + ",\"bDisp\":1,\"dwCanUseBalance\":100}}"));
+        GameHost.Tap("/UIRoot/UIFamilyMapMainControl/FwingUpgradeBtn");
+    }
+
+    [Fact]
+    public void LevellingUpWithGoldSendsTheGoldWayAndShowsTheNextStar()
+    {
+        OpenWings(2, 1);
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 2-star\"", GameHost.Screen());
+        Assert.Contains(Wing + "costItemGrids/grid/FWingCostItem/amountLabel \"10/3\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_WINGS_UPGRADE_REQ", Reply("CS_CMD_WINGS_UPGRADE_RES", "stCSUpgradeWingsRsp",
+            "{\"nRetCode\":0,\"dwType\":1,\"wWingsLvl\":3,\"dwWingsExp\":0,\"wWingsRank\":1,\"dwCanUseBalance\":100}"));
+        GameHost.Tap(Wing + "upgradeMoneyBtn");
+        Assert.Contains("\"dwType\":" + (int)PkgCS.WingsUpType.WINGS_UPTYPE_MONEY, GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ")[0].Json);
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 3-star\"", GameHost.Screen());
+        Assert.Contains(Wing + "upgradeQualityBtn", GameHost.Screen());
+    }
+
+    [Fact]
+    public void LevellingUpIsRefusedWithTheReasonWhenGoldOrMaterialsAreShort()
+    {
+        OpenWings(2, 1, 500);
+        GameHost.Tap(Wing + "upgradeMoneyBtn");
+        Assert.Contains(Tip + "\"Not enough gold.\"", GameHost.Screen());
+
+        OpenWings(2, 1, 50000, 1);
+        GameHost.Tap(Wing + "upgradeMoneyBtn");
+        Assert.Contains(Tip + "\"Not enough materials.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ"));
+    }
+
+    [Fact]
+    public void RaisingTheQualityAtFullStarsSendsItAndShowsTheNewWing()
+    {
+        OpenWings(3, 1);
+        GameHost.Tap(Wing + "upgradeQualityBtn");
+        Assert.Contains(Wing + "doUpgradeQualityPanel/rightLabel \"Silver Wings\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_WINGS_UPRANK_REQ", Reply("CS_CMD_WINGS_UPRANK_RES", "stCSUpRankWingsRsp", "{\"nRetCode\":0,\"wWingsLvl\":4,\"dwWingsExp\":0,\"wWingsRank\":2}"));
+        GameHost.Tap(Wing + "doUpgradeQualityPanel/doUpgradeQualityBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_WINGS_UPRANK_REQ"));
+        Assert.Contains(Tip + "\"The wing quality went up!\"", GameHost.Screen());
+        Engine.Run(6f);
+        GameHost.Settle();
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Silver Wings】[ff9900]2-grade, 1-star\"", GameHost.Screen());
+        Assert.Equal(0u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8102));
+    }
+
+    [Fact]
+    public void TheStatTotalsRulesAndShowToggleWork()
+    {
+        OpenWings(2, 1);
+        GameHost.Tap(Wing + "tab2DetailPropBtn");
+        Assert.Contains(Wing + "propPanel/mMainProps[0]/mLabelPreProp \"+800\"", GameHost.Screen());
+        GameHost.Tap(Wing + "propPanel/mBtnClose");
+        GameHost.Tap(Wing + "tab1HelpBtn");
+        Assert.Contains("/UIRoot/UICommonRuleControl/contentLabel \"" + Localization.instance.Get("FWING_RULE_1") + "\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UICommonRuleControl/closeButton");
+        GameServer.Server.SetReply("CS_CMD_WINGS_DISP_REQ", Reply("CS_CMD_WINGS_DISP_RES", "stCSWingsDispRsp", "{\"nRetCode\":0,\"bDisp\":0}"));
+        GameHost.Tap(Wing + "showWingToggle");
+        Assert.Contains("\"bDisp\":0", GameServer.Server.RequestsOf("CS_CMD_WINGS_DISP_REQ")[0].Json);
+        Assert.False(MonoSingleton<FamilyWingMgr>.GetInstance().GetLeaderWingInfo().IsDisp);
+    }
+
+    [Fact]
+    public void BackClosesTheWingScreenToTheMap()
+    {
+        OpenWings(2, 1);
+        GameHost.Tap(Wing + "backBtn");
+        Assert.DoesNotContain(Wing, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIFamilyMapMainControl/FwingUpgradeBtn", GameHost.Screen());
+    }
+}
