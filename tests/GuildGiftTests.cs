@@ -63,4 +63,57 @@ public class GuildGiftTests
         GameHost.Tap(Gifts + "SendAmountBtn");
         Assert.Contains(Gifts + "mFamilyGetGiftControl/ListContainer/FamilyGiftGetListItem/sendAmountLabel \"8 members\"", GameHost.Screen());
     }
+
+    private const string Picker = "/UIRoot/UIFamilyGiftSelectMemberControl/";
+
+    /// <summary>
+    /// Opens the gifts as OpenGifts does, Alice (role 42, level 12, 500 diamonds) being in the
+    /// guild with Bob and Carol, with or without the right to send red packets, and shows the send tab.
+    /// </summary>
+    private static void OpenSendTab(bool maySend)
+    {
+        GuildShopTests.EnterGuildMap(1000, delegate
+        {
+            GameServer.Server.SetReply("CSCMDC106", GuildShopTests.Reply("CSCMDC107", "stCSPlayerRoleLoginRes",
+                "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":12,\"dwDiamond\":500}]}}"));
+            GameServer.Server.SetReply("CS_CMD_FAMILY_MEMBER_LIST_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_MEMBER_LIST_RES", "stCSFamilyMemberListRes",
+                "{\"astMember\":[{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"dwLevel\":12,\"bPosition\":1,\"dwJoinTime\":1}," +
+                "{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"dwLevel\":30,\"bPosition\":4,\"dwJoinTime\":1},{\"ullRoleID\":78,\"szRoleName\":\"Carol\",\"dwLevel\":25,\"bPosition\":4,\"dwJoinTime\":1}]}"));
+            GameServer.Server.SetReply("CS_CMD_FAMILY_BRIEF_INFO_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_BRIEF_INFO_RES", "stCSFamilyBriefInfoRes",
+                "{\"ullFamilyGUID\":7,\"dwLevel\":2,\"iMoney\":1000,\"dwCurMemberNum\":3,\"dwRights\":" + (maySend ? 1u << (int)FamilyRightType.FAMILY_RIGHT_SEND_RED_PACKET : 0u) + "}"));
+        });
+        Singleton<FamilyManager>.GetInstance().RequestMemberList();
+        GameServer.Server.SetReply("CS_CMD_FAMILY_GIFT_DATA_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_GIFT_DATA_RES", "stCSFamilyRedPacketDataRes", Config(0)));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_RED_PACKET_LIST_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_RED_PACKET_LIST_RES", "stCSFamilyRedPacketListRes", Packets));
+        MonoSingleton<UIFamilyManager>.GetInstance().ChangeViewType(UIFamilyManagerViewType.Gift);
+        GameHost.Settle();
+        GameHost.Tap(Gifts + "tabBar/list[0]");
+    }
+
+    [Fact]
+    public void SendingAPacketToEveryMemberSendsThePriceForEachAndTheMembers()
+    {
+        OpenSendTab(true);
+        GameHost.Tap(Gifts + "mFamilySendGiftControl/ListContainer/FamilyGiftSendListItem/sendBtn");
+        Assert.Contains(Picker + "mFamilyGiftRangePanel/allTitle \"Send \"Lucky Packet\" to every member\"", GameHost.Screen());
+        GameHost.Tap(Picker + "mFamilyGiftRangePanel/confirmBtn");
+        Assert.Contains(Picker + "mFamilyGiftComfirmPanel/titleLabel \"Send \"Lucky Packet\"?\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SEND_RED_PACKET_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_SEND_RED_PACKET_RES", "stCSFamilySendRedPacketRes", "{\"iResult\":0,\"dwRedPacketID\":3}"));
+        GameHost.Tap(Picker + "mFamilyGiftComfirmPanel/NextBtn");
+        string sent = GameServer.Server.RequestsOf("CS_CMD_FAMILY_SEND_RED_PACKET_REQ")[0].Json;
+        Assert.Contains("\"wRedPacketID\":3,\"dwDiamondCost\":300,\"bIsAllTarget\":1,\"wTargetCount\":3", sent);
+        Assert.Contains("42,77,78", sent);
+        Assert.Contains("tipsLabel \"You sent \"Lucky Packet\" to your guild.\"", GameHost.Screen());
+        Assert.DoesNotContain(Picker, GameHost.Screen());
+    }
+
+    [Fact]
+    public void SendingWithoutTheRightSaysSo()
+    {
+        OpenSendTab(false);
+        GameHost.Tap(Gifts + "mFamilySendGiftControl/ListContainer/FamilyGiftSendListItem/sendBtn");
+        Assert.Contains("tipsLabel \"You may not send guild gifts.\"", GameHost.Screen());
+        Assert.DoesNotContain(Picker, GameHost.Screen());
+    }
+
 }
