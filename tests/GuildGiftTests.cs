@@ -98,7 +98,7 @@ public class GuildGiftTests
         Assert.Contains(Picker + "mFamilyGiftRangePanel/allTitle \"Send \"Lucky Packet\" to every member\"", GameHost.Screen());
         GameHost.Tap(Picker + "mFamilyGiftRangePanel/confirmBtn");
         Assert.Contains(Picker + "mFamilyGiftComfirmPanel/titleLabel \"Send \"Lucky Packet\"?\"", GameHost.Screen());
-        GameServer.Server.SetReply("CS_CMD_FAMILY_SEND_RED_PACKET_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_SEND_RED_PACKET_RES", "stCSFamilySendRedPacketRes", "{\"iResult\":0,\"dwRedPacketID\":3}"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SEND_RED_PACKET_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_SEND_RED_PACKET_RES", "stCSFamilySendRedPacketRes", "{\"iResult\":0,\"wRedPacketID\":3}"));
         GameHost.Tap(Picker + "mFamilyGiftComfirmPanel/NextBtn");
         string sent = GameServer.Server.RequestsOf("CS_CMD_FAMILY_SEND_RED_PACKET_REQ")[0].Json;
         Assert.Contains("\"wRedPacketID\":3,\"dwDiamondCost\":300,\"bIsAllTarget\":1,\"wTargetCount\":3", sent);
