@@ -97,4 +97,92 @@ public class GuildWingTests
         Assert.DoesNotContain(Wing, GameHost.Screen());
         Assert.Contains("/UIRoot/UIFamilyMapMainControl/FwingUpgradeBtn", GameHost.Screen());
     }
+
+    private const string Fusion = "/UIRoot/UIFWingItemFusionControl/";
+
+    /// <summary>
+    /// From the start to the guild map (contribution 500, ten Feathers, the wing hall at level 1,
+    /// three base fusions left), then the building NPC's list and the wing hall's manage button.
+    /// </summary>
+    private static void OpenWingHall(int contribution = 500, int feathers = 10)
+    {
+        GuildShopTests.EnterGuildMap(1000, delegate
+        {
+            GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", Reply("CS_CMD_FAMILY_BELONG_INFO_RES", "stCSFamilyBelongInfoRes",
+                "{\"bStatus\":2,\"ullFamilyGUID\":7,\"dwContribution\":" + contribution + "}"));
+            GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", Reply("CSCMD_BACKPACK_SYNC_RES", "stCSBackpackSyncRes", "{\"iResult\":0,\"astItemList\":[{\"dwId\":8101,\"dwNum\":" + feathers + "}]}"));
+            GameServer.Server.SetReply("CS_CMD_GET_FAMILY_BUILD_BASE_INFO_REQ", Reply("CS_CMD_GET_FAMILY_BUILD_BASE_INFO_RES", "stCSGetFamilyBuildBaseInfoRes",
+                "{\"bBuildNum\":1,\"astBuildBase\":[{\"bType\":4,\"bLevel\":1,\"bTmpLevel\":1}]}"));
+            PlayerPrefs.SetInt("FamilyWinghallLevel", 1);
+        });
+        GameServer.Server.SetReply("CS_CMD_FAMILY_GET_WING_FUSION_INFO", Reply("CS_CMD_FAMILY_GET_WING_FUSION_INFO_RSP", "stCSFusionWingsInfoRsp", "{\"nRetCode\":0,\"wALeftTimes\":3,\"wBLeftTimes\":1}"));
+        GameHost.Tap("/FamilyMapContent/buildingNPC");
+        GameHost.Tap("/UIRoot/CommonNPCTalk/clickBtn");
+        GameHost.Tap("/UIRoot/UIBuildingManageControl/buildings[3]/buildingManage");
+        // A second after it wakes, the hall's upgrade panel asks for the buildings again once
+        // (which drops a fusion being prepared); the announcements' tips pass meanwhile.
+        Pass(6f);
+    }
+
+    private static void Pass(float seconds)
+    {
+        Engine.Run(seconds);
+        GameHost.Settle();
+    }
+
+    [Fact]
+    public void FusingFeathersWaitsForTheBarThenSendsTheCountAndFillsTheBag()
+    {
+        OpenWingHall();
+        Assert.Contains(Fusion + "fromFusionItem/leftNumLabel \"10\"", GameHost.Screen());
+        GameHost.Tap(Fusion + "addCntBtn");
+        GameHost.Tap(Fusion + "addCntBtn");
+        Assert.Contains(Fusion + "prepareFusionLabel \"2\"", GameHost.Screen());
+        GameHost.Tap(Fusion + "startFusionBtn");
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_FUSION_ITEM"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_FUSION_ITEM", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_FUSION_ITEM_RSP\"},\"stBody\":{\"stCSFusionWingsItemRsp\":" +
+            "{\"nRetCode\":0,\"bFusionType\":1,\"bFusionTimes\":2,\"wLeftTimes\":1,\"dwItemCount\":1,\"astItemList\":[{\"wType\":1,\"stGoodsInfo\":{\"stItem\":{\"dwId\":8102,\"dwNum\":2}}}]}}}");
+        Pass(4f);
+        Assert.Contains("\"bFusionType\":1,\"bFusionTimes\":2", GameServer.Server.RequestsOf("CS_CMD_FAMILY_FUSION_ITEM")[0].Json);
+        Assert.Contains(Tip + "\"Fusion succeeded!\"", GameHost.Screen());
+        Assert.Equal(4u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8101));
+        Assert.Equal(2u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8102));
+    }
+
+    [Fact]
+    public void FusingNothingOrWithoutTheContributionIsRefused()
+    {
+        OpenWingHall();
+        GameHost.Tap(Fusion + "startFusionBtn");
+        Assert.Contains(Tip + "\"Choose how many to fuse first.\"", GameHost.Screen());
+
+        OpenWingHall(5);
+        GameHost.Tap(Fusion + "addCntBtn");
+        Pass(3f);
+        GameHost.Tap(Fusion + "startFusionBtn");
+        Assert.Contains(Tip + "\"Not enough contribution to fuse.\"", GameHost.Screen());
+        Pass(4f);
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_FUSION_ITEM"));
+    }
+
+    [Fact]
+    public void AddingBeyondTheFusionsLeftOrTheFeathersHeldIsRefused()
+    {
+        OpenWingHall();
+        for (int i = 0; i < 3; i++)
+        {
+            GameHost.Tap(Fusion + "addCntBtn");
+        }
+        Pass(3f);
+        GameHost.Tap(Fusion + "addCntBtn");
+        Assert.Contains(Fusion + "prepareFusionLabel \"3\"", GameHost.Screen());
+        Assert.Contains(Tip + "\"No more fusions can be added today.\"", GameHost.Screen());
+
+        OpenWingHall(500, 4);
+        GameHost.Tap(Fusion + "addCntBtn");
+        Pass(3f);
+        GameHost.Tap(Fusion + "addCntBtn");
+        Assert.Contains(Fusion + "prepareFusionLabel \"1\"", GameHost.Screen());
+        Assert.Contains(Tip + "\"You have no more of that material.\"", GameHost.Screen());
+    }
 }
