@@ -372,6 +372,7 @@ public class UIFamilyWingUpgradeControl : UIBaseControl
 
         goodsInfoCloseBtn.onClick = CloseGoodsInfo;
         
+        diamondBuyBtn.onClick = DiamondBuyItem;
         contributionBuyBtn.onClick = ContrilButionBuyItem;
         fusionItemFusionBtn.onClick = CloseAllAndShowBuilding;
 

@@ -34,7 +34,8 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
     }
 
     /// <summary>
-    /// Registers the path and makes sure preloadCount hidden instances wait in the pool.
+    /// Registers the path and makes hidden instances until preloadCount of the prefab exist (a
+    /// list that registers again each time it fills gets no extra ones).
     /// </summary>
     public int AddPrefab(string path, uint preloadCount)
     {
@@ -45,9 +46,18 @@ public class UIResourcesPool : MonoSingleton<UIResourcesPool>
             free = new Queue<GameObject>();
             mFreeInstances[id] = free;
         }
-        GameObject prefab = Resources.Load(mPrefabPaths[id]) as GameObject;
-        while (prefab != null && free.Count < preloadCount)
+        int made = 0;
+        foreach (int madeId in mInstancePrefabs.Values)
         {
+            if (madeId == id)
+            {
+                made++;
+            }
+        }
+        GameObject prefab = Resources.Load(mPrefabPaths[id]) as GameObject;
+        while (prefab != null && made < preloadCount)
+        {
+            made++;
             GameObject go = Object.Instantiate(prefab, transform) as GameObject;
             go.name = prefab.name;
             go.SetActive(false);

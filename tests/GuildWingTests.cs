@@ -14,16 +14,17 @@ public class GuildWingTests
 
     /// <summary>
     /// From the start to the guild map with Alice at level 30 holding the given gold and ten
-    /// Feathers, her wing at that level, experience and quality; then the map's wing button.
+    /// Feathers and a Bright Feather (or the counts given), her wing at that level, experience and
+    /// quality; then the map's wing button.
     /// </summary>
-    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10)
+    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10, int brightFeathers = 1)
     {
         GuildShopTests.EnterGuildMap(1000, delegate
         {
             GameServer.Server.SetReply("CSCMDC106", Reply("CSCMDC107", "stCSPlayerRoleLoginRes",
                 "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":30,\"dwMoney\":" + money + ",\"dwDiamond\":500}]}}"));
             GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", Reply("CSCMD_BACKPACK_SYNC_RES", "stCSBackpackSyncRes",
-                "{\"iResult\":0,\"astItemList\":[{\"dwId\":8101,\"dwNum\":" + feathers + "},{\"dwId\":8102,\"dwNum\":1}]}"));
+                "{\"iResult\":0,\"astItemList\":[{\"dwId\":8101,\"dwNum\":" + feathers + "},{\"dwId\":8102,\"dwNum\":" + brightFeathers + "}]}"));
         });
         GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", Reply("CS_CMD_WINGS_BASE_INFO_RES", "stCSWingsBaseInfoRsp",
             "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":" + level + ",\"dwWingsExp\":50,\"wWingsRank\":" + quality + ",\"bDisp\":1,\"dwCanUseBalance\":100}}"));
@@ -71,6 +72,24 @@ public class GuildWingTests
         GameHost.Settle();
         Assert.Contains(Wing + "titleLabel \"[a33131]【Silver Wings】[ff9900]2-grade, 1-star\"", GameHost.Screen());
         Assert.Equal(0u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8102));
+    }
+
+    [Fact]
+    public void BuyingAMissingMaterialWithDiamondsSendsItAndFillsTheCost()
+    {
+        OpenWings(3, 1, 50000, 10, 0);
+        Assert.Contains(Wing + "costItemGrids/grid/FWingCostItem/amountLabel \"0/1\"", GameHost.Screen());
+        GameHost.Tap(Wing + "costItemGrids/grid/FWingCostItem");
+        GameHost.Tap(Wing + "diamondBuyBtn");
+        GameHost.Tap(Wing + "UIFamilyWingBuyItemPanel(Clone)/addNumBtn");
+        Assert.Contains(Wing + "UIFamilyWingBuyItemPanel(Clone)/diamondCostLabel \"50\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_WINGS_BUY_ITEM_REQ", Reply("CS_CMD_WINGS_BUY_ITEM_RES", "stCSWingsBuyItemRsp",
+            "{\"nRetCode\":0,\"bMoneyType\":1,\"astItem\":[{\"bType\":0,\"dwID\":8102,\"dwCount\":1}],\"dwCanUseBalance\":50}"));
+        GameHost.Tap(Wing + "UIFamilyWingBuyItemPanel(Clone)/diamondConfirmBtn");
+        Assert.Contains("\"bMoneyType\":" + (int)PkgCS.BuyWingsItemMoneyType.WBIMT_DIAMOND + ",\"bItemNum\":1,\"astItem\":[{\"bType\":0,\"dwID\":8102,\"dwCount\":1}]",
+            GameServer.Server.RequestsOf("CS_CMD_WINGS_BUY_ITEM_REQ")[0].Json);
+        Assert.Contains(Wing + "costItemGrids/grid/FWingCostItem/amountLabel \"1/1\"", GameHost.Screen());
+        Assert.Equal(1u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8102));
     }
 
     [Fact]
@@ -145,7 +164,7 @@ public class GuildWingTests
         Pass(4f);
         Assert.Contains("\"bFusionType\":1,\"bFusionTimes\":2", GameServer.Server.RequestsOf("CS_CMD_FAMILY_FUSION_ITEM")[0].Json);
         Assert.Contains(Tip + "\"Fusion succeeded!\"", GameHost.Screen());
-        Assert.Equal(4u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8101));
+        Assert.Equal(6u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8101));
         Assert.Equal(2u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8102));
     }
 
@@ -178,7 +197,7 @@ public class GuildWingTests
         Assert.Contains(Fusion + "prepareFusionLabel \"3\"", GameHost.Screen());
         Assert.Contains(Tip + "\"No more fusions can be added today.\"", GameHost.Screen());
 
-        OpenWingHall(500, 4);
+        OpenWingHall(500, 2);
         GameHost.Tap(Fusion + "addCntBtn");
         Pass(3f);
         GameHost.Tap(Fusion + "addCntBtn");
