@@ -17,17 +17,17 @@ public class GuildWingTests
     /// Feathers and a Bright Feather (or the counts given), her wing at that level, experience and
     /// quality; then the map's wing button.
     /// </summary>
-    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10, int brightFeathers = 1)
+    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10, int brightFeathers = 1, int diamonds = 500)
     {
         GuildShopTests.EnterGuildMap(1000, delegate
         {
             GameServer.Server.SetReply("CSCMDC106", Reply("CSCMDC107", "stCSPlayerRoleLoginRes",
-                "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":30,\"dwMoney\":" + money + ",\"dwDiamond\":500}]}}"));
+                "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":30,\"dwMoney\":" + money + ",\"dwDiamond\":" + diamonds + "}]}}"));
             GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", Reply("CSCMD_BACKPACK_SYNC_RES", "stCSBackpackSyncRes",
                 "{\"iResult\":0,\"astItemList\":[{\"dwId\":8101,\"dwNum\":" + feathers + "},{\"dwId\":8102,\"dwNum\":" + brightFeathers + "}]}"));
         });
         GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", Reply("CS_CMD_WINGS_BASE_INFO_RES", "stCSWingsBaseInfoRsp",
-            "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":" + level + ",\"dwWingsExp\":50,\"wWingsRank\":" + quality + ",\"bDisp\":1,\"dwCanUseBalance\":100}}"));
+            "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":" + level + ",\"dwWingsExp\":50,\"wWingsRank\":" + quality + ",\"bDisp\":1,\"dwNowCost\":30,\"dwCanUseBalance\":100}}"));
         GameHost.Tap("/UIRoot/UIFamilyMapMainControl/FwingUpgradeBtn");
     }
 
@@ -56,6 +56,33 @@ public class GuildWingTests
         GameHost.Tap(Wing + "upgradeMoneyBtn");
         Assert.Contains(Tip + "\"Not enough materials.\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ"));
+    }
+
+    [Fact]
+    public void LevellingUpWithDiamondsSendsTheDiamondWay()
+    {
+        OpenWings(2, 1);
+        Assert.Contains(Wing + "upgradeDiamondCostLabel \"30\"", GameHost.Screen());
+        GameServer.Server.SetReply("CS_CMD_WINGS_UPGRADE_REQ", Reply("CS_CMD_WINGS_UPGRADE_RES", "stCSUpgradeWingsRsp",
+            "{\"nRetCode\":0,\"dwType\":2,\"wWingsLvl\":3,\"dwWingsExp\":0,\"wWingsRank\":1,\"dwNowCost\":40,\"dwCanUseBalance\":70}"));
+        GameHost.Tap(Wing + "upgradeDiamondBtn");
+        Assert.Contains("\"dwType\":" + (int)PkgCS.WingsUpType.WINGS_UPTYPE_DIAMOND, GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ")[0].Json);
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 3-star\"", GameHost.Screen());
+        Assert.Equal(10u, MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(8101));
+    }
+
+    [Fact]
+    public void ShortDiamondsAskToTopUpAndAFailedLevelUpSaysSo()
+    {
+        OpenWings(2, 1, 50000, 10, 1, 10);
+        GameHost.Tap(Wing + "upgradeDiamondBtn");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ"));
+
+        GameServer.Server.SetReply("CS_CMD_WINGS_UPGRADE_REQ", Reply("CS_CMD_WINGS_UPGRADE_RES", "stCSUpgradeWingsRsp", "{\"nRetCode\":9}"));
+        GameHost.Tap(Wing + "upgradeMoneyBtn");
+        Assert.Contains(Tip + "\"The wing upgrade failed.\"", GameHost.Screen());
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 2-star\"", GameHost.Screen());
     }
 
     [Fact]
