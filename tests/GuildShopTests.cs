@@ -140,4 +140,49 @@ public class GuildShopTests
         Assert.Contains(Shop + "listTransform/FamilyBackPatShopListItem#2/backPatLabelNum \"1\"", GameHost.Screen());
         Assert.Contains(Shop + "helpGongLabel \"265\"", GameHost.Screen());
     }
+
+    [Fact]
+    public void BiddingWhileTheGuildIsInDebtIsRefused()
+    {
+        EnterGuildMap(-1);
+        OpenShop();
+        GameHost.Tap(Shop + "switchTalk");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BACKPAT_DATA_REQ", Reply("CS_CMD_FAMILY_BACKPAT_DATA_RES", "stCSFamilyBackpatDataRes", Lots));
+        GameHost.Tap(Shop + "tabbar/FamilyShopTabbarItem#2");
+        GameHost.Tap(Shop + "listTransform/FamilyBackPatShopListItem");
+        Assert.True(UIScreenReader.Type(Shop + "backpatPanel/myGivePrice", "70"));
+        GameHost.Tap(Shop + "backpatPanel/confirmButton");
+        Assert.Contains("tipsLabel \"The guild is in debt; bidding is closed until its money is back above zero.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_BACKPAT_REQ"));
+    }
+
+    [Fact]
+    public void RestockingWithoutThePointsSaysHowManyAreNeeded()
+    {
+        EnterGuildMap(1000);
+        OpenShop(1, 20);
+        GameHost.Tap(Shop + "switchTalk");
+        GameHost.Tap(Shop + "refreshButton");
+        Assert.Contains("\"You need 50 contribution.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_SHOP_REFRESH_REQ"));
+    }
+
+    [Fact]
+    public void TheRulesFollowTheTabAndClosingGoesBackToTheMap()
+    {
+        EnterGuildMap(1000);
+        OpenShop();
+        GameHost.Tap(Shop + "switchTalk");
+        GameHost.Tap(Shop + "btnDetail");
+        Assert.Contains("UICommonRuleControl/contentLabel \"" + Localization.instance.Get("FAMILY_SHOP_DETAIL") + "\"", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UICommonRuleControl/closeButton");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_BACKPAT_DATA_REQ", Reply("CS_CMD_FAMILY_BACKPAT_DATA_RES", "stCSFamilyBackpatDataRes", Lots));
+        GameHost.Tap(Shop + "tabbar/FamilyShopTabbarItem#2");
+        GameHost.Tap(Shop + "btnDetail");
+        Assert.Contains("UICommonRuleControl/contentLabel \"" + Localization.instance.Get("FAMILY_ACUTION_DETAIL") + "\"", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UICommonRuleControl/closeButton");
+        GameHost.Tap(Shop + "closeButton");
+        Assert.DoesNotContain(Shop, GameHost.Screen());
+        Assert.Contains("/UIRoot/UIFamilyMapMainControl/backpatBtn", GameHost.Screen());
+    }
 }
