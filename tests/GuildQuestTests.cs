@@ -1,4 +1,5 @@
 using Assets.Scripts.Common;
+using UnityEngine;
 using Xunit;
 
 public class GuildQuestTests
@@ -144,5 +145,26 @@ public class GuildQuestTests
         Assert.Contains("tipsLabel \"" + Localization.instance.Get("TASK_SYSTEM_NOT_OPEN") + "\"", GameHost.Screen());
         GameHost.Tap(Log + "mBackBtn");
         Assert.Contains("/UIRoot/UIFamilyMapMainControl/awardBtn", GameHost.Screen());
+    }
+
+    [Fact]
+    public void HandingInNoneOfAnItemIsRefusedAndTheRulesExplainTheNpc()
+    {
+        OpenGuildTasks(Task(101, 1), Task(102, 1));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_TASK_ITEM_INFO_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_TASK_ITEM_INFO_RES", "stCSFamilyTaskItemInfoRes",
+            "{\"iResult\":0,\"astItem\":[{\"dwItemID\":2001,\"dwExchangLowLimit\":1,\"dwExchangUpLimit\":100,\"dwHelpGong\":5,\"dwFamilyMoney\":10}]}"));
+        GameHost.Tap(Npc + "sumbmitTask");
+        GameHost.Tap(HandIn + "listTransform/FamilyShopListItem");
+        // With none held, + sets the amount to the 0 held.
+        GameHost.Tap(HandIn + "confirmPanel/addBtn");
+        Engine.Run(3f);
+        GameHost.Settle();
+        GameHost.Tap(HandIn + "confirmPanel/confirmButton");
+        Assert.Contains("tipsLabel \"Choose how many to hand in.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_TASK_OBJ_EXCHANGE_REQ"));
+
+        GameHost.Tap(HandIn + "closeButton");
+        GameHost.Tap(Npc + "btnDetail");
+        Assert.Contains("UICommonRuleControl/contentLabel \"" + Localization.instance.Get("FAMILY_NPC_TASK_DETAIL") + "\"", GameHost.Screen());
     }
 }
