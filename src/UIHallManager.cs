@@ -1356,6 +1356,14 @@ public class UIHallManager : UIManager<UIHallManager>
     {
         SwitchControl(topControl, true);
         ChangeViewType(ViewType.Default);
+        // The role's first login of the day opens the task hub on its sign-in, where the newbie
+        // guide is checked (AUTO_CHECK_NEWBIE_GUIDE: its close goes back to the main view).
+        if (Singleton<ActivityStoreManager>.GetInstance().isFirstTimeLoginToday)
+        {
+            Singleton<ActivityStoreManager>.GetInstance().isFirstTimeLoginToday = false;
+            ChangeViewType(ViewType.TaskInfo);
+            taskInfoTabControl.SendNotification("AUTO_CHECK_NEWBIE_GUIDE");
+        }
         if (hallScene != null)
         {
             hallScene.ChallengeTargetInfoEvent += ChallengeTargetInfoHandler;
@@ -1376,10 +1384,18 @@ public class UIHallManager : UIManager<UIHallManager>
         (payChargeControl as UIPayChargeControl).Show(UIPayShopNotificationConst.Type.Diamond);
     }
 
-    /// <summary>The fusion button of the "where to get it" window opens the fusion collection over it.</summary>
+    /// <summary>
+    /// The fusion button of the "where to get it" window opens the fusion collection over it, on
+    /// the window's item as the target to make.
+    /// </summary>
     private void TeammateItemDungeonFusionClickHandler(GameObject go)
     {
         fusionCollectionCommonControl.controlEnabled = true;
+        BaseItem target = mTeammateItemDungeonControl.item as BaseItem;
+        if (target != null)
+        {
+            fusionCollectionCommonControl.SendNotification("RefreshPanelByFusionItem", new object[] { target });
+        }
     }
 
     /// <summary>A chosen arena player's info is shown; its start button challenges that player.</summary>
@@ -1414,6 +1430,14 @@ public class UIHallManager : UIManager<UIHallManager>
         if (mCurrentScreen != null && mCurrentScreen != screen)
         {
             SwitchControl(mCurrentScreen, false);
+            // The friend screen's tabs are screens beside it: they close with it.
+            if (mCurrentScreen == mFriendMgrControl)
+            {
+                SwitchControl(mFriendListControl, false);
+                SwitchControl(mAddFriendControl, false);
+                SwitchControl(mFriendInviteControl, false);
+                SwitchControl(mBlockListControl, false);
+            }
         }
         mCurrentScreen = screen;
         if (screen != null)

@@ -37,7 +37,10 @@ namespace Deploy
             }
         }
 
-        /// <summary>A tap on a position's place (its collider) goes to OnClickPos, with the unlock tip.</summary>
+        /// <summary>
+        /// A tap on a position's place (its collider) goes to OnClickPos, with the unlock tip; each
+        /// role of the current formation is shown at its place.
+        /// </summary>
         void Start()
         {
             for (int i = 0; i < mPosTran.Length; i++)
@@ -50,6 +53,41 @@ namespace Deploy
                         OnClickPos(pos, true);
                     };
                 }
+            }
+            RefreshModals();
+        }
+
+        /// <summary>Shows at each place the model of the role at that position of the current formation.</summary>
+        private void RefreshModals()
+        {
+            for (int pos = 0; pos < mPosTran.Length; pos++)
+            {
+                RefreshModal((uint)pos);
+            }
+        }
+
+        /// <summary>
+        /// Shows at the place of a position the model of the role now there, in place of the old
+        /// one (none when the position is empty).
+        /// </summary>
+        private void RefreshModal(uint pos)
+        {
+            if (pos >= mPosTran.Length || mPosTran[pos] == null)
+            {
+                return;
+            }
+            while (mPosTran[pos].childCount > 0)
+            {
+                Transform old = mPosTran[pos].GetChild(0);
+                old.parent = null;
+                Object.Destroy(old.gameObject);
+            }
+            Deploy deploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
+            Character character = deploy == null ? null : deploy.GetPosCharacter(pos);
+            if (character != null)
+            {
+                MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(character, mPosTran[pos], character.Quality, "Idle",
+                    Vector3.zero, Vector3.zero, 1f, -1, true, true, true, null, true, true, null, true);
             }
         }
 
@@ -120,6 +158,7 @@ namespace Deploy
                 return;
             }
             deploy.SetRoleID(pos, 0uL);
+            RefreshModal(pos);
             NotifyPosPropChange(pos);
             NotifyOffDeployRoleChange();
         }
@@ -185,6 +224,7 @@ namespace Deploy
                 }
                 deploy.SetRoleID(pos, mSelOffRoleID);
                 ClearSelection();
+                RefreshModal(pos);
                 NotifyPosPropChange(pos);
                 NotifyOffDeployRoleChange();
                 NotifyChangeComplete();
@@ -202,6 +242,8 @@ namespace Deploy
                 deploy.GetRoleID(selPos, out selRoleID);
                 deploy.SetRoleID(pos, selRoleID);
                 deploy.SetRoleID(selPos, roleID);
+                RefreshModal(selPos);
+                RefreshModal(pos);
                 NotifyPosPropChange(selPos);
                 NotifyPosPropChange(pos);
                 NotifyChangeComplete();
@@ -278,6 +320,7 @@ namespace Deploy
                 return;
             }
             ClearSelection();
+            RefreshModals();
             ChangeDeployType();
             RefreshPosProperty();
             NotifyOffDeployRoleChange();
