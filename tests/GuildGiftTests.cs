@@ -107,6 +107,28 @@ public class GuildGiftTests
         Assert.DoesNotContain(Picker, GameHost.Screen());
     }
 
+    private const string Members = Picker + "mFamilyGiftMembersPanel/";
+
+    [Fact]
+    public void SendingToChosenMembersNeedsEnoughOfThemAndSendsTheirIds()
+    {
+        OpenSendTab(true);
+        GameHost.Tap(Gifts + "mFamilySendGiftControl/ListContainer/FamilyGiftSendListItem/sendBtn");
+        GameHost.Tap(Picker + "mFamilyGiftRangePanel/toggleOnlySelect");
+        GameHost.Tap(Picker + "mFamilyGiftRangePanel/confirmBtn");
+        GameHost.Tap(Members + "memberList/FamilyGiftMemberListItem#2/selectBtn");
+        GameHost.Tap(Members + "confirmBtn");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"Choose more members.\"", GameHost.Screen());
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
+        GameHost.Tap(Members + "memberList/FamilyGiftMemberListItem#3/selectBtn");
+        Assert.Contains(Members + "memberNumbLbl \"2/2\"", GameHost.Screen());
+        GameHost.Tap(Members + "confirmBtn");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_SEND_RED_PACKET_REQ", GuildShopTests.Reply("CS_CMD_FAMILY_SEND_RED_PACKET_RES", "stCSFamilySendRedPacketRes", "{\"iResult\":0,\"wRedPacketID\":3}"));
+        GameHost.Tap(Picker + "mFamilyGiftComfirmPanel/NextBtn");
+        string sent = GameServer.Server.RequestsOf("CS_CMD_FAMILY_SEND_RED_PACKET_REQ")[0].Json;
+        Assert.Contains("\"dwDiamondCost\":200,\"bIsAllTarget\":0,\"wTargetCount\":2", sent);
+    }
+
     [Fact]
     public void SendingWithoutTheRightSaysSo()
     {

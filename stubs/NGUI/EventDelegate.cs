@@ -8,9 +8,19 @@ public class EventDelegate
 
     private Callback mCallback;
 
+    /// <summary>A callback set in a prefab: the method of that name (no parameters) on target.</summary>
+    public UnityEngine.MonoBehaviour target;
+    public string methodName;
+
     public EventDelegate(Callback call)
     {
         mCallback = call;
+    }
+
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
     }
 
     public void Execute()
@@ -18,6 +28,15 @@ public class EventDelegate
         if (mCallback != null)
         {
             mCallback();
+        }
+        else if (target != null && !string.IsNullOrEmpty(methodName))
+        {
+            System.Reflection.MethodInfo method = target.GetType().GetMethod(methodName,
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+            if (method != null)
+            {
+                method.Invoke(target, null);
+            }
         }
     }
 

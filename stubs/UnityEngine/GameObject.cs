@@ -529,6 +529,12 @@ namespace UnityEngine
         private static object Mapped(object v, Dictionary<object, object> map)
         {
             object mapped;
+            EventDelegate callback = v as EventDelegate;
+            if (callback != null && callback.target != null)
+            {
+                // A prefab's callback runs on the copy of its target.
+                return new EventDelegate((MonoBehaviour)Mapped(callback.target, map), callback.methodName);
+            }
             if (v != null && !(v is Object) && Resources.PlainSerializable(v.GetType()))
             {
                 return CopyPlain(v, map);
