@@ -136,6 +136,24 @@ public class GuildWingTests
     }
 
     [Fact]
+    public void TheHallsWingButtonOpensTheWingsAndBackGoesToTheTradeShop()
+    {
+        GameHost.Start(GameHost.OneServer);
+        GameHost.SignIn();
+        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameServer.Server.SetReply("CSCMDC106", Reply("CSCMDC107", "stCSPlayerRoleLoginRes",
+            "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":30,\"dwMoney\":50000}]}}"));
+        GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", Reply("CS_CMD_WINGS_BASE_INFO_RES", "stCSWingsBaseInfoRsp",
+            "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":2,\"dwWingsExp\":50,\"wWingsRank\":1,\"bDisp\":1}}"));
+        GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        GameHost.Tap("/UIRoot/UIHallMainControl/WingBtn");
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 2-star\"", GameHost.Screen());
+        GameHost.Tap(Wing + "backBtn");
+        Assert.Equal(UIHallManager.ViewType.TOP_TRADE_SHOP, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+    }
+
+    [Fact]
     public void BackClosesTheWingScreenToTheMap()
     {
         OpenWings(2, 1);
