@@ -22,15 +22,31 @@ public class UITabBar : MonoBehaviour
 
     private int mCurrentIndex = -1;
 
+    private bool mRaising;
+
     public int currentIndex
     {
         get { return mCurrentIndex; }
         set
         {
+            // A handler that sets again the tab it is being told of raises no second event.
+            if (mRaising && mCurrentIndex == value)
+            {
+                return;
+            }
             mCurrentIndex = value;
             if (StateChangeEvent != null)
             {
-                StateChangeEvent();
+                bool raising = mRaising;
+                mRaising = true;
+                try
+                {
+                    StateChangeEvent();
+                }
+                finally
+                {
+                    mRaising = raising;
+                }
             }
         }
     }
