@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Assets.Scripts.Common;
 using PkgData;
 using UnityEngine;
@@ -75,6 +76,43 @@ public class NewbieGuideTests
         GameHost.Settle();
         Assert.True(step.isCompleted);
         Assert.False(Modal.controlEnabled);
+    }
+
+    [Fact]
+    public void AStepWhoseTargetIsMissingReportsItsErrorAndTheGuideIsGivenUpAfterTheTimeOut()
+    {
+        GameHost.EnterHall();
+        NewbieGuideManager guides = MonoSingleton<NewbieGuideManager>.GetInstance();
+        NewbieGuideScriptControl control = guides.GetComponentInChildren<NewbieGuideScriptControl>();
+        NewbieGuideConf guide = new NewbieGuideConf();
+        guide.dwID = 2;
+        guide.ScriptIds = new uint[] { 102, 104 };
+        control.StartGuide(guide);
+        GameHost.Settle();
+        TextWriter stderr = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            GameHost.Tap("/UIRoot/UIHallMainControl/friendButton");
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        Assert.Contains("Error: [NewbieGuide 104 NewbieGuideClickDailyTaskAward]", log.ToString());
+        Assert.False(control.currentScript.initialized);
+        Assert.True(guides.isNewbieGuiding);
+        Assert.False(Modal.controlEnabled);
+
+        Engine.Run(10.5f);
+        Assert.False(guides.isNewbieGuiding);
+        Assert.Null(control.currentScript);
+        Assert.True(guides.IsScriptComplete(102));
+        Assert.False(guides.IsScriptComplete(104));
+        Assert.False(guides.IsGuideComplete(2));
+        GameHost.Tap("/UIRoot/UIFriendMgrControl/backButton");
+        Assert.Equal(UIHallManager.ViewType.Social, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
     }
 
     [Fact]
