@@ -88,8 +88,16 @@ public class HallScene : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>A tap on a hall NPC goes to ProcessObjClick.</summary>
     private void Start()
     {
+        for (int i = 0; i < npcs.Length; i++)
+        {
+            if (npcs[i] != null)
+            {
+                UIEventListener.Get(npcs[i]).onClick = ProcessObjClick;
+            }
+        }
         UpdateLeaderAvt();
     }
 
@@ -288,12 +296,29 @@ public class HallScene : MonoBehaviour
         }
     }
 
-    /// <summary>A tap on a hall object: its NPC opens the screen it stands for.</summary>
+    /// <summary>
+    /// A tap on a hall object: its NPC opens the screen it stands for (the "summon" NPC the summon
+    /// beasts, on the player's current beast and its properties tab); another object gets the tap
+    /// as its own click.
+    /// </summary>
     public void ProcessObjClick(GameObject go)
     {
-        if (go != null)
+        if (go == null)
         {
-            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            return;
         }
+        if (Array.IndexOf(npcs, go) >= 0)
+        {
+            if (go.name == "summon")
+            {
+                UIHallManager hall = MonoSingleton<UIHallManager>.GetInstance();
+                hall.ChangeViewType(UIHallManager.ViewType.SummonBeast);
+                SummonBeast current = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeast();
+                hall.summonBeastInfoTabControl.SendNotification("infoTabControlChoseSummonBeast", current);
+                hall.summonBeastInfoCommonControl.SendNotification("infoCommonControlSetTabIndex", current);
+            }
+            return;
+        }
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 }

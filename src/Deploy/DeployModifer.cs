@@ -38,8 +38,9 @@ namespace Deploy
         }
 
         /// <summary>
-        /// A tap on a position's place (its collider) goes to OnClickPos, with the unlock tip; each
-        /// role of the current formation is shown at its place.
+        /// A tap on a position's place (its collider) goes, in the formation view, to OnClickPos, with
+        /// the unlock tip; in the hall's main view it opens the info of the role there
+        /// (HallScene.CheckActorClick). Each role of the current formation is shown at its place.
         /// </summary>
         void Start()
         {
@@ -50,7 +51,15 @@ namespace Deploy
                     uint pos = (uint)i;
                     UIEventListener.Get(mPosTran[i].gameObject).onClick = delegate(GameObject go)
                     {
-                        OnClickPos(pos, true);
+                        UIHallManager hall = MonoSingleton<UIHallManager>.GetInstance();
+                        if (hall.currentViewType == UIHallManager.ViewType.Deploy)
+                        {
+                            OnClickPos(pos, true);
+                        }
+                        else if (hall.currentViewType == UIHallManager.ViewType.Default && hall.hallScene != null)
+                        {
+                            hall.hallScene.CheckActorClick(go, UILeaderInfoTabControl.ViewType.Detail);
+                        }
                     };
                 }
             }
