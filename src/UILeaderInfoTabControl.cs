@@ -1,8 +1,10 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 
 /// <summary>
 /// The leader (or teammate) info window: one view per ViewType (detail, equipment, skills,
-/// awakening), the character's equipment slots, the awaken and close buttons, and the info of the
+/// awakening, whose panel opens the awakening upgrade), the character's equipment slots, the awaken
+/// and close buttons, and the info of the
 /// equipment in the focused slot. EquipmentChange puts an equipment into a slot and raises
 /// EquipCompleteEvent.
 /// </summary>
@@ -31,6 +33,9 @@ public class UILeaderInfoTabControl : UIBaseTabBarControl
     public GameObject awakeButton;
 
     public GameObject closeButton;
+
+    /// <summary>On the awakening (JUEXING) view: opens the character's awakening upgrade screen.</summary>
+    public GameObject juexingUpgradeButton;
 
     /// <summary>The equipment in the focused slot and its strengthen button.</summary>
     public UILeaderEquipmentInfo equipmentInfo;
@@ -64,6 +69,10 @@ public class UILeaderInfoTabControl : UIBaseTabBarControl
         if (awakeButton != null)
         {
             UIEventListener.Get(awakeButton).onClick = AwakeClickHandler;
+        }
+        if (juexingUpgradeButton != null)
+        {
+            UIEventListener.Get(juexingUpgradeButton).onClick = JuexingUpgradeClickHandler;
         }
     }
 
@@ -205,6 +214,18 @@ public class UILeaderInfoTabControl : UIBaseTabBarControl
     private void AwakeClickHandler(GameObject go)
     {
         ChangeViewType(ViewType.JUEXING);
+    }
+
+    /// <summary>
+    /// The awakening upgrade screen takes the window's place, on its character; its back button
+    /// brings the window back on this view (UIJuexingUpgradeControl.DisablePanel).
+    /// </summary>
+    private void JuexingUpgradeClickHandler(GameObject go)
+    {
+        UIBaseControl upgrade = MonoSingleton<UIHallManager>.GetInstance().juexingUpgradeControl;
+        controlEnabled = false;
+        upgrade.controlEnabled = true;
+        ((UIJuexingUpgradeControl)upgrade).Refresh(character);
     }
 
     private void CloseClickHandler(GameObject go)
