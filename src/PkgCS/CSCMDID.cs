@@ -107,6 +107,8 @@ namespace PkgCS
         CS_CMD_ITEM_MELT_RES = 1089,
         CS_CMD_LEAVEVIEW_NTF = 1090,
         CS_CMD_ROB_SUMMON_BEAST_CHIP_INFO_REQ = 1091,
+        // Its reply (UISummonBeastGrabInfo checks the number).
+        CS_CMD_ROB_SUMMON_BEAST_CHIP_INFO_RES = 1418,
         CS_CMD_STOP_DANCE_NTF = 1092,
         CS_CMD_STOP_DANCE_REQ = 1093,
         CS_CMD_STOP_DANCE_RES = 1094,
