@@ -142,12 +142,20 @@ public class AwakeningTests
         Assert.Contains(Upgrade + "upgradeMoneyBtn", GameHost.Screen());
     }
 
-    /// <summary>The help button shows the awakening rules.</summary>
+    /// <summary>The help button shows the awakening rules; holding a tier's icon lists the bonuses at that tier's top.</summary>
     [Fact]
-    public void TheHelpButtonShowsTheRules()
+    public void TheHelpButtonShowsTheRulesAndHoldingATierShowsItsBonuses()
     {
         OpenUpgrade();
         GameHost.Tap(Upgrade + "helpBtn");
         Assert.Contains("contentLabel \"" + Localization.instance.Get("JuexingHelp") + "\"", GameHost.Screen());
+
+        UIEventListener copper = ((UIJuexingUpgradeControl)MonoSingleton<UIHallManager>.GetInstance().juexingUpgradeControl).copperTabIcon.GetComponent<UIEventListener>();
+        copper.ForcePress(true);
+        UnityEngine.Engine.Run(1f);
+        Assert.Contains("UIPressTipControl/tipLabel \"Copper tier bonuses:\\n\\n    Attack:300\\n    Max HP:1500\"", GameHost.Screen());
+        copper.ForcePress(false);
+        GameHost.Settle();
+        Assert.DoesNotContain("Copper tier bonuses:", GameHost.Screen());
     }
 }
