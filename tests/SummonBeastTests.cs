@@ -123,7 +123,8 @@ public class SummonBeastTests
 
     /// <summary>
     /// With fragments missing, the diamond button buys them (the beast, the missing fragment and
-    /// how many) and raises the beast; with none missing it says so.
+    /// how many) and raises the beast; with none missing it says so, and with the day's diamond
+    /// strengthenings used up it tells the VIP level that gives more.
     /// </summary>
     [Fact]
     public void DiamondsBuyTheMissingFragmentsAndRaiseTheBeastUnlessNoneIsMissing()
@@ -140,6 +141,11 @@ public class SummonBeastTests
         OpenSummon();
         GameHost.Tap(Strengthen + "materialList/equipButton");
         Assert.Contains(Tip + "\"You already have enough fragments.\"", GameHost.Screen());
+
+        OpenSummon(12, 1000, 1, "{\"dwSummonBeastID\":1,\"dwLevel\":2},{\"dwSummonBeastID\":2,\"dwLevel\":1,\"dwDiamondStrengthTime\":3}", 4, 1);
+        GameHost.Tap(Tabs + "rightBtn");
+        GameHost.Tap(Strengthen + "materialList/equipButton");
+        Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"VIP level 1 gives up to 5. Top up diamonds to raise your VIP level?\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CSCMD_DIAMOND_CONSUME_REQ"));
     }
 
@@ -156,7 +162,10 @@ public class SummonBeastTests
         Assert.Equal(2u, MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeastId());
     }
 
-    /// <summary>The raid tab asks for and shows the raid counters; its question button shows the rules.</summary>
+    /// <summary>
+    /// The raid tab asks for and shows the raid counters (not again when it is opened again soon
+    /// after); its question button shows the rules.
+    /// </summary>
     [Fact]
     public void TheRaidTabShowsTheCountersAndTheRules()
     {
@@ -164,6 +173,10 @@ public class SummonBeastTests
         Assert.Single(GameServer.Server.RequestsOf("CS_CMD_ROB_SUMMON_BEAST_CHIP_INFO_REQ"));
         Assert.Contains(Strengthen + "summonGrabInfo/grabOtherLable \"3/5\"", GameHost.Screen());
         Assert.Contains(Strengthen + "summonGrabInfo/grabByOtherLable \"1/4\"", GameHost.Screen());
+        GameHost.Tap(Tabs + "UICommonTabBar(Clone)/grid/UICommonTabBarItem");
+        GameHost.Tap(Tabs + "UICommonTabBar(Clone)/grid/UICommonTabBarItem#2");
+        Assert.Single(GameServer.Server.RequestsOf("CS_CMD_ROB_SUMMON_BEAST_CHIP_INFO_REQ"));
+        Assert.Contains(Strengthen + "summonGrabInfo/grabOtherLable \"3/5\"", GameHost.Screen());
         GameHost.Tap(Strengthen + "summonGrabInfo/questionBtn");
         Assert.Contains("contentLabel \"" + Localization.instance.Get("SUMMONBEAST_GRAB_RULE") + "\"", GameHost.Screen());
     }
