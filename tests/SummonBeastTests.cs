@@ -183,7 +183,8 @@ public class SummonBeastTests
 
     /// <summary>
     /// A fragment's raid button lists the players holding it; raiding one sends the player and the
-    /// fragment, and the outcome counts the raid. A refused raid says why.
+    /// fragment, and the outcome counts the raid. A refused raid says why. Closing the list goes back
+    /// to the raid tab.
     /// </summary>
     [Fact]
     public void RaidingAListedPlayerSendsThePlayerAndFragmentAndCountsTheRaid()
@@ -210,5 +211,9 @@ public class SummonBeastTests
         Assert.Contains("\"bRobType\":1", sent);
         Assert.Contains(GrabPanel + "grabOtherLable \"4/5\"", GameHost.Screen());
         Assert.Equal(4, MonoSingleton<SummonBeastManager>.GetInstance().curGrabTimes);
+
+        GameHost.Tap(GrabPanel + "closeBtn");
+        Assert.DoesNotContain(GrabPanel, GameHost.Screen());
+        Assert.Contains(Strengthen + "summonGrabInfo/grabOtherLable \"4/5\"", GameHost.Screen());
     }
 }
