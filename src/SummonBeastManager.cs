@@ -196,6 +196,9 @@ public class SummonBeastManager : MonoSingleton<SummonBeastManager>
     /// </summary>
     public void GetGrabPalyerList(CSGetPlayerListDelegate callback, bool newbieGuide, bool useKept)
     {
+        // From now on a raid's reply plays the raid's intro (until UnRegisterROBSUMMONBEASTNotification).
+        MonoSingleton<SSNetwork>.GetInstance().UnRegisterServerNotification(CSCMDID.kCSDoRobSummonBeastChipRes, OnDoRobRes);
+        MonoSingleton<SSNetwork>.GetInstance().RegisterServerNotification(CSCMDID.kCSDoRobSummonBeastChipRes, OnDoRobRes);
         if (useKept && mGrabPlayerList != null)
         {
             if (callback != null)
@@ -234,9 +237,22 @@ public class SummonBeastManager : MonoSingleton<SummonBeastManager>
         }
     }
 
-    /// <summary>Drops what the raid screens asked for: the kept player list, a list still awaited, and the last raid's outcome.</summary>
+    /// <summary>A raid that took place (result 0) plays the intro on the raided player's character; its end shows the outcome.</summary>
+    private void OnDoRobRes(CSMsgResult result, CSPKG msg)
+    {
+        if (result == CSMsgResult.Success && msg != null && msg.stBody.stCSDoRobSummonBeastChipRes != null && msg.stBody.stCSDoRobSummonBeastChipRes.iResult == 0)
+        {
+            Singleton<UIHallManagerRegister>.GetInstance().summonBeastGrabStartControl.SendNotification("infoGrabStartPlay", characterResId);
+        }
+    }
+
+    /// <summary>
+    /// Drops what the raid screens asked for: the kept player list, a list still awaited, the last
+    /// raid's outcome, and the intro on a raid's reply.
+    /// </summary>
     public void UnRegisterROBSUMMONBEASTNotification()
     {
+        MonoSingleton<SSNetwork>.GetInstance().UnRegisterServerNotification(CSCMDID.kCSDoRobSummonBeastChipRes, OnDoRobRes);
         mGrabPlayerList = null;
         mGetPlayerListCallback = null;
         grabRes = null;

@@ -649,7 +649,7 @@ public class UIHallManager : UIManager<UIHallManager>
         {
             if (mSunmmonBeastGrabStartControl == null)
             {
-                RegisterControl(ref mSunmmonBeastGrabStartControl, "UIPrefabs/Hall/UISummonBeastGrabStart");
+                RegisterControl("UISummonBeastGrabStart", ref mSunmmonBeastGrabStartControl, "UIPrefabs/Hall/UISummonBeastGrabStart", false);
             }
             return mSunmmonBeastGrabStartControl;
         }

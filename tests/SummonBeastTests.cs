@@ -102,7 +102,7 @@ public class SummonBeastTests
     [Fact]
     public void StrengtheningIsRefusedAtTheTopLevelAboveTwiceTheRoleLevelOrShortOfFragmentsOrGold()
     {
-        OpenSummon(12, 1000, 1, "{\"dwSummonBeastID\":1,\"dwLevel\":3}", 4, 1);
+        OpenSummon(12, 1000, 1, "{\"dwSummonBeastID\":1,\"dwLevel\":5}", 4, 1);
         GameHost.Tap(Confirm);
         Assert.Contains(Tip + "\"It is at its top level.\"", GameHost.Screen());
 
@@ -215,5 +215,60 @@ public class SummonBeastTests
         GameHost.Tap(GrabPanel + "closeBtn");
         Assert.DoesNotContain(GrabPanel, GameHost.Screen());
         Assert.Contains(Strengthen + "summonGrabInfo/grabOtherLable \"4/5\"", GameHost.Screen());
+    }
+
+    /// <summary>
+    /// Summoning a beast Alice does not own asks for its level 1, plays the fragments' fly and
+    /// gives her the beast at level 1 for its fragments; every 5th level plays the fly too.
+    /// </summary>
+    [Fact]
+    public void SummoningANewBeastAndEveryFifthLevelPlayTheFlyAndGiveTheLevel()
+    {
+        OpenSummon(12, 1000, 1, "{\"dwSummonBeastID\":1,\"dwLevel\":4}", 6, 2);
+        GameHost.Tap(Tabs + "rightBtn");
+        GameHost.Tap(Confirm);
+        Assert.Contains("\"dwSummonBeastLevel\":1", GameServer.Server.RequestsOf("CSCMD_SUMMON_BEAST_MIX_REQ")[0].Json);
+        Assert.Equal(1u, MonoSingleton<SummonBeastManager>.GetInstance().GetSummonBeast(2).Level);
+        Assert.Contains(Strengthen + "materialList/itemList[0]/numLabel \"0/3\"", GameHost.Screen());
+        Assert.Contains(Level + "\"Lv.1\"", GameHost.Screen());
+
+        GameHost.Tap(Tabs + "leftBtn");
+        GameHost.Tap(Confirm);
+        Assert.Contains("\"dwSummonBeastLevel\":5", GameServer.Server.RequestsOf("CSCMD_SUMMON_BEAST_MIX_REQ")[1].Json);
+        Assert.Equal(5u, MonoSingleton<SummonBeastManager>.GetInstance().GetSummonBeast(1).Level);
+        Assert.Contains(Level + "\"Lv.5\"", GameHost.Screen());
+    }
+
+    /// <summary>From the raid tab to Bruno, the only player listed, raided with that reply; then the raid's intro to its end.</summary>
+    private static void Raid(string reply)
+    {
+        OpenRaidTab();
+        GameServer.Server.SetReply("kCSGetRobSummonBeastChipPlayerListReq", "{\"stHead\":{\"dwCmd\":\"kCSGetRobSummonBeastChipPlayerListRes\"},\"stBody\":{\"stCSGetRobSummonBeastChipPlayerListRes\":{\"iResult\":0,\"stPlayerList\":{\"astRoleInfoList\":[" +
+            "{\"ullRoleID\":77,\"szRoleName\":\"Bruno\",\"dwFightValue\":12340,\"chRobType\":3,\"wRoleNum\":1,\"astRoleList\":[{\"dwResID\":1002,\"bRoleType\":1,\"dwLevel\":15}]}]}}}}");
+        GameHost.Tap(Strengthen + "summonGrabInfo/gridList/SunmmonBeastStrengthGrabItem/grab");
+        GameServer.Server.SetReply("kCSDoRobSummonBeastChipReq", "{\"stHead\":{\"dwCmd\":\"kCSDoRobSummonBeastChipRes\"},\"stBody\":{\"stCSDoRobSummonBeastChipRes\":" + reply + "}}");
+        GameHost.Tap(GrabPanel + "gridList/SummonGrabItem/grabBtn");
+        Assert.Contains("/UIRoot/UISummonBeastGrabStart/rightNameLabel \"Bruno\"", GameHost.Screen());
+        UnityEngine.Engine.Run(4f);
+        GameHost.Settle();
+        Assert.DoesNotContain(GrabPanel, GameHost.Screen());
+        Assert.DoesNotContain("/UIRoot/UISummonBeastGrabStart/", GameHost.Screen());
+    }
+
+    /// <summary>
+    /// A raid's reply plays the intro (Alice against Bruno), whose end shows the outcome: a won raid
+    /// the fragment taken, a lost one the fail panel.
+    /// </summary>
+    [Fact]
+    public void ARaidsReplyPlaysTheIntroThenShowsTheOutcome()
+    {
+        Raid("{\"iResult\":0,\"iRobResult\":0,\"dwSummonChipItemID\":9101,\"stRobSummonBeastChipInfo\":{\"iDoRobTimes\":4,\"iDoRobMaxTimes\":5}}");
+        Assert.Contains("/UIRoot/UISummonBeastGrabResult/successPanel/title \"You beat [FF0000]Bruno[-] and took Fire Fox Fragment!\"", GameHost.Screen());
+        Assert.DoesNotContain("/UIRoot/UISummonBeastGrabResult/failPanel", GameHost.Screen());
+
+        Raid("{\"iResult\":0,\"iRobResult\":2,\"dwSummonChipItemID\":9101,\"iFailAwardMoney\":50,\"stRobSummonBeastChipInfo\":{\"iDoRobTimes\":4,\"iDoRobMaxTimes\":5}," +
+            "\"stOpponent\":{\"ullRoleID\":77,\"szRoleName\":\"Bruno\",\"dwFightValue\":12340}}");
+        Assert.Contains("/UIRoot/UISummonBeastGrabResult/failPanel/describe \"Bruno beat you and sent you 50 gold.\"", GameHost.Screen());
+        Assert.DoesNotContain("/UIRoot/UISummonBeastGrabResult/successPanel", GameHost.Screen());
     }
 }

@@ -276,6 +276,11 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool value)
         {
+            Animator animator = b as Animator;
+            if (animator != null && value && s_Building == 0 && animator.gameObject != null && animator.gameObject.activeInHierarchy)
+            {
+                animator.Play();
+            }
             MonoBehaviour mb = b as MonoBehaviour;
             if (s_Building > 0 || mb == null || mb.gameObject == null || !mb.gameObject.activeInHierarchy)
             {
