@@ -298,8 +298,8 @@ public class HallScene : MonoBehaviour
 
     /// <summary>
     /// A tap on a hall object: its NPC opens the screen it stands for (the "summon" NPC the summon
-    /// beasts, on the player's current beast and its properties tab); another object gets the tap
-    /// as its own click.
+    /// beasts, on the player's current beast and its properties tab; the "smithy" NPC the smithy,
+    /// whose smith it plays); another object gets the tap as its own click.
     /// </summary>
     public void ProcessObjClick(GameObject go)
     {
@@ -316,6 +316,12 @@ public class HallScene : MonoBehaviour
                 SummonBeast current = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeast();
                 hall.summonBeastInfoTabControl.SendNotification("infoTabControlChoseSummonBeast", current);
                 hall.summonBeastInfoCommonControl.SendNotification("infoCommonControlSetTabIndex", current);
+            }
+            else if (go.name == "smithy")
+            {
+                UIHallManager hall = MonoSingleton<UIHallManager>.GetInstance();
+                hall.ChangeViewType(UIHallManager.ViewType.Smithy);
+                hall.smithyTabControl.SendNotification("tabControlSetNpcGameObject", go);
             }
             return;
         }

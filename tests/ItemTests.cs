@@ -278,6 +278,22 @@ public class ItemTests
     }
 
     [Fact]
+    public void TheHallsSmithOpensTheSmithyAndPlaysAtItsForgeUntilLeft()
+    {
+        EnterHallWithBag();
+        GameHost.Tap("/HallScene/smithy");
+        Assert.Equal(UIHallManager.ViewType.Smithy, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Contains("UISmithyCollectionBagItem/nameLabel \"Iron Sword\"", GameHost.Screen());
+        HallNpcAnimationChange smith = Singleton<UIHallManagerRegister>.GetInstance().smithyTabControl.npcAction;
+        Assert.Equal("smithy", smith.transform.parent.name);
+        Assert.Equal(HallNpcAnimationChange.Action_Type.SMITHY, smith.currentType);
+
+        GameHost.Tap("/UIRoot/UISmithyCollectionControl/tabBar/backButton");
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Equal(HallNpcAnimationChange.Action_Type.BASE, smith.currentType);
+    }
+
+    [Fact]
     public void LeavingTheSmithyListGoesBackToTheTasks()
     {
         OpenSmithy();
