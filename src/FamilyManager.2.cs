@@ -79,15 +79,7 @@ public partial class FamilyManager
             {
                 return;
             }
-            status = FAMILY_STATUS_TYPE.FAMILY_STATUS_REVOCABLE;
-            belongInfo = new FamilyBelongInfo();
-            myfamilyBriefInfo = null;
-            mRights = 0;
-            mMemberList.Clear();
-            if (familyResetMemberListEvent != null)
-            {
-                familyResetMemberListEvent();
-            }
+            ClearBelonging();
             if (MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() is HallState)
             {
                 MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Family);

@@ -702,17 +702,23 @@ public partial class FamilyManager : Singleton<FamilyManager>
             }
             if (CheckResult(res.stBody.stCSFamilyDismissRes.iResult))
             {
-                status = FAMILY_STATUS_TYPE.FAMILY_STATUS_REVOCABLE;
-                belongInfo = new FamilyBelongInfo();
-                myfamilyBriefInfo = null;
-                mRights = 0;
-                mMemberList.Clear();
-                if (familyResetMemberListEvent != null)
-                {
-                    familyResetMemberListEvent();
-                }
+                ClearBelonging();
             }
         });
+    }
+
+    /// <summary>The player belongs to no guild any more: its guild, rights and members are dropped.</summary>
+    private void ClearBelonging()
+    {
+        status = FAMILY_STATUS_TYPE.FAMILY_STATUS_REVOCABLE;
+        belongInfo = new FamilyBelongInfo();
+        myfamilyBriefInfo = null;
+        mRights = 0;
+        mMemberList.Clear();
+        if (familyResetMemberListEvent != null)
+        {
+            familyResetMemberListEvent();
+        }
     }
 
     /// <summary>Volunteers to become the guild leader; a failure shows its tip.</summary>

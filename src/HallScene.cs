@@ -309,9 +309,9 @@ public class HallScene : MonoBehaviour
         }
         if (Array.IndexOf(npcs, go) >= 0)
         {
+            UIHallManager hall = MonoSingleton<UIHallManager>.GetInstance();
             if (go.name == "summon")
             {
-                UIHallManager hall = MonoSingleton<UIHallManager>.GetInstance();
                 hall.ChangeViewType(UIHallManager.ViewType.SummonBeast);
                 SummonBeast current = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeast();
                 hall.summonBeastInfoTabControl.SendNotification("infoTabControlChoseSummonBeast", current);
@@ -319,7 +319,6 @@ public class HallScene : MonoBehaviour
             }
             else if (go.name == "smithy")
             {
-                UIHallManager hall = MonoSingleton<UIHallManager>.GetInstance();
                 hall.ChangeViewType(UIHallManager.ViewType.Smithy);
                 hall.smithyTabControl.SendNotification("tabControlSetNpcGameObject", go);
             }

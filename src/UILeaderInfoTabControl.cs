@@ -4,9 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The leader (or teammate) info window: one view per ViewType (detail, equipment, skills,
 /// awakening, whose panel opens the awakening upgrade), the character's equipment slots, the awaken
-/// and close buttons, and the info of the
-/// equipment in the focused slot. EquipmentChange puts an equipment into a slot and raises
-/// EquipCompleteEvent.
+/// and close buttons, and the info of the equipment in the focused slot. EquipmentChange puts an
+/// equipment into a slot and raises EquipCompleteEvent.
 /// </summary>
 public class UILeaderInfoTabControl : UIBaseTabBarControl
 {
