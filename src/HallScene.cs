@@ -63,24 +63,11 @@ public class HallScene : MonoBehaviour
 
     private HallType mCurrentHallType = HallType.NORMAL;
     private bool mCameraActionPlaying;
-    private bool mFocusLeader;
     private float mFocusScale = 1f;
 
     public HallType currentHallType
     {
         get { return mCurrentHallType; }
-    }
-
-    /// <summary>True while the camera is focused on the leader.</summary>
-    public bool isFocusLeader
-    {
-        get { return mFocusLeader; }
-    }
-
-    /// <summary>The zoom of the leader focus (1 = as set up).</summary>
-    public float focusScale
-    {
-        get { return mFocusScale; }
     }
 
     private void Awake()
@@ -140,7 +127,6 @@ public class HallScene : MonoBehaviour
 
     public void FocusLeader(bool focus, Action callback, bool tween)
     {
-        mFocusLeader = focus;
         if (!focus)
         {
             mFocusScale = 1f;

@@ -15,9 +15,10 @@ public class ImageUtil : Singleton<ImageUtil>
 
     /// <summary>
     /// Coroutine: loads url and shows it on texture once it has arrived; a failed or empty URL
-    /// leaves the texture as it was. onFinish runs after a successful load.
+    /// leaves the texture as it was. onFinish runs after a successful load. The grab failure screen
+    /// also passes null, true, true; nothing it does tells what they ask, so they are taken and not read.
     /// </summary>
-    public IEnumerator DownloadAvatar(UITexture texture, string url, DownloadAvatarCallBack onFinish = null)
+    public IEnumerator DownloadAvatar(UITexture texture, string url, DownloadAvatarCallBack onFinish = null, object arg = null, bool flag1 = false, bool flag2 = false)
     {
         if (string.IsNullOrEmpty(url))
         {

@@ -28,7 +28,6 @@ public class NewTaskManager : MonoSingleton<NewTaskManager>
     public int mCurTaskVersion;
 
     private TaskCollection mTaskCollection = new TaskCollection();
-    private TaskCollection mNewbieTaskCollection = new TaskCollection();
 
     public TaskCollection GetTaskCollection()
     {
@@ -176,19 +175,7 @@ public class NewTaskManager : MonoSingleton<NewTaskManager>
         {
             bool ok = result == CSMsgResult.Success && res != null && res.stBody.stCSNewbieTaskProgressRes != null
                 && res.stBody.stCSNewbieTaskProgressRes.iResult == 0;
-            if (ok)
-            {
-                mNewbieTaskCollection.Clear();
-                CSTaskInfo[] infos = res.stBody.stCSNewbieTaskProgressRes.astTaskInfo;
-                for (int i = 0; infos != null && i < infos.Length; i++)
-                {
-                    if (infos[i] != null)
-                    {
-                        mNewbieTaskCollection.SetTask(ToTask(infos[i]));
-                    }
-                }
-            }
-            else
+            if (!ok)
             {
                 ssLogger.LogError(string.Format("Newbie task progress failed: {0}", result));
             }
@@ -197,12 +184,6 @@ public class NewTaskManager : MonoSingleton<NewTaskManager>
                 callback(ok);
             }
         });
-    }
-
-    /// <summary>The newbie tasks as the last progress reply gave them.</summary>
-    public TaskCollection GetNewbieTaskCollection()
-    {
-        return mNewbieTaskCollection;
     }
 
     public void RequestAcceptTask(uint taskID, uint version)

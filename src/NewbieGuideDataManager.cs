@@ -34,19 +34,6 @@ public class NewbieGuideDataManager : Singleton<NewbieGuideDataManager>
         return mGuideList;
     }
 
-    /// <summary>The guide of that id, or null.</summary>
-    public NewbieGuideConf GetGuideConf(uint id)
-    {
-        for (int i = 0; i < mGuideList.Count; i++)
-        {
-            if (mGuideList[i].dwID == id)
-            {
-                return mGuideList[i];
-            }
-        }
-        return null;
-    }
-
     /// <summary>The step of that id, or null.</summary>
     public NewbieGuideScriptConf GetScriptConf(uint id)
     {

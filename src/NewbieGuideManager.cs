@@ -29,12 +29,6 @@ public class NewbieGuideManager : MonoSingleton<NewbieGuideManager>
         get { return mScriptControl != null && mScriptControl.isRunning; }
     }
 
-    /// <summary>The weak guides on, in the order they came.</summary>
-    public List<uint> weakGuides
-    {
-        get { return mWeakGuides; }
-    }
-
     /// <summary>
     /// Made ready for the role that has just logged in: a running guide ends, and what is done and
     /// the weak guides are read back.

@@ -19,12 +19,6 @@ public class NewbieGuideScriptControl : MonoBehaviour
     private NewbieGuideBaseScript mCurrentScript;
     private float mWaitTime;
 
-    /// <summary>The guide being run, or null.</summary>
-    public NewbieGuideConf guideConf
-    {
-        get { return mGuideConf; }
-    }
-
     public NewbieGuideBaseScript currentScript
     {
         get { return mCurrentScript; }

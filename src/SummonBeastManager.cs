@@ -371,12 +371,4 @@ public class SummonBeastManager : MonoSingleton<SummonBeastManager>
             }
         }
     }
-
-    /// <summary>What the owned beasts' passive buffs add to a fight property (as of the last ResetAddProperty).</summary>
-    public uint GetAddProperty(BattleEnum.FightProType type)
-    {
-        uint value;
-        mAddProperties.TryGetValue((ushort)type, out value);
-        return value;
-    }
 }

@@ -158,15 +158,6 @@ public class TeamPVEManager : Singleton<TeamPVEManager>
         }
     }
 
-    /// <summary>Tells the map to make the other members again (after a reconnect).</summary>
-    public void CreateOtherPlayers()
-    {
-        if (OnCreateOtherPlayers != null)
-        {
-            OnCreateOtherPlayers();
-        }
-    }
-
     /// <summary>Sets the countdown to the server's seconds left and starts it.</summary>
     public void SetTimeLeft(ushort seconds)
     {

@@ -28,12 +28,6 @@ public class UINewbieGuideModalControl : UIBaseControl
         get { return mClickRegion; }
     }
 
-    /// <summary>The objects lit up.</summary>
-    public List<GameObject> highLightList
-    {
-        get { return mHighLightList; }
-    }
-
     /// <summary>What the arrow points at, or null.</summary>
     public GameObject arrowTarget
     {

@@ -49,7 +49,7 @@ public class UISummonGrabFail : MonoBehaviour
         // The avatar stays hidden until the download calls OnLoadIconFinish, so a stale image
         // never shows.
         socialIcon.gameObject.SetActive(false);        
-		MonoSingleton<Boot>.GetInstance().StartCoroutine(Singleton<ImageUtil>.GetInstance().DownloadAvatar(socialIcon, iconUrl, OnLoadIconFinish));
+		MonoSingleton<Boot>.GetInstance().StartCoroutine(Singleton<ImageUtil>.GetInstance().DownloadAvatar(socialIcon, iconUrl, OnLoadIconFinish, null, true, true));
 
         if (roleList == null)
             return;

@@ -11,9 +11,6 @@ public class UnlockDataManager : Singleton<UnlockDataManager>
 {
     private const string ConfPath = "Config/UnlockConf";
 
-    /// <summary>Unlocks when the leader reaches the level Param[0].</summary>
-    public const ushort UnlockByLevel = 1;
-
     /// <summary>Unlocks when the dungeon Param[0] is cleared.</summary>
     public const ushort UnlockByDungeon = 2;
 
