@@ -54,6 +54,18 @@ public class ChooseRoleTests
     }
 
     [Fact]
+    public void TheNewRolesPreviewTurnsAfterASecondWithoutTouch()
+    {
+        EnterServer(GameHost.OneRole);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/buttonList/UIChooseRoleListANormalItem#2");
+        GameHost.Tap("/UIRoot/CreateRoleControl/m_CreateRolePanel/mRoleBtnList[1]");
+        GameObject preview = ((CreateRoleScene)Object.FindObjectOfType(typeof(CreateRoleScene))).autoRotationGameObject;
+        Assert.Equal("Create_2001(Clone)", preview.name);
+        Engine.Run(2f);
+        Assert.NotEqual(0f, preview.transform.eulerAngles.y);
+    }
+
+    [Fact]
     public void TheMageOpensOnlyOnceARoleReachesLevelTen()
     {
         EnterServer(GameHost.OneRole.Replace("\"wLevel\":12", "\"wLevel\":5"));

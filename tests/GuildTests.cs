@@ -108,6 +108,19 @@ public class GuildTests
         Assert.Contains("\"szFamilyName\":\"Willows\"", GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ")[0].Json);
     }
 
+    [Fact]
+    public void TickingAFriendCountsAndInvitesThem()
+    {
+        OpenNameStep();
+        Assert.True(UIScreenReader.Type(Create + "mFamilyCreateNamePanel/familyName", "Willows"));
+        GameServer.Server.SetReply("CS_CMD_FAMILY_FRIEND_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_FRIEND_LIST_RES\"},\"stBody\":{\"stCSFamilyFriendListRes\":{\"astFriendList\":[{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"dwLevel\":30}]}}}");
+        GameHost.Tap(Create + "mFamilyCreateNamePanel/createBtn");
+        GameHost.Tap(Create + "mFamilyCreateFriendPanel/friendList/FamilyCreateFriendListItem/toggle");
+        Assert.Contains(Create + "mFamilyCreateFriendPanel/friendNumbLbl \"1/30\"", GameHost.Screen());
+        GameHost.Tap(Create + "mFamilyCreateFriendPanel/confirmBtn");
+        Assert.Contains("\"aullInviteRoleID\":[77]", GameServer.Server.RequestsOf("CS_CMD_FAMILY_CREATE_REQ")[0].Json);
+    }
+
     private const string Belong = "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_BELONG_INFO_RES\"},\"stBody\":{\"stCSFamilyBelongInfoRes\":" +
         "{\"bStatus\":2,\"ullFamilyGUID\":7,\"szFamilyName\":\"Oaks\",\"ullOwnerRoleID\":42,\"szOwnerRoleName\":\"Alice\"}}}";
 

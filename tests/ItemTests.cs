@@ -90,6 +90,16 @@ public class ItemTests
     }
 
     [Fact]
+    public void AChestShownAfterAFragmentShowsNoStats()
+    {
+        OpenBackpack();
+        TapBagCell(1001);
+        Assert.Contains(GoodsInfo + "propertyLabels[0]/title \"Attack +\"", GameHost.Screen());
+        TapBagCell(2001);
+        Assert.DoesNotContain(GoodsInfo + "propertyLabels", GameHost.Screen());
+    }
+
+    [Fact]
     public void AChestAboveTheLeadersLevelIsNotOpened()
     {
         OpenBackpack();

@@ -13,14 +13,14 @@ public class MapTests
         "{\"bSuccess\":0,\"stPos\":{\"x\":1000,\"z\":2000},\"iEulerAngles\":90000}}}";
 
     /// <summary>
-    /// Alice (a warrior, character 1001) of the guild Oaks logs in and enters the guild map. The guild
+    /// Alice (a warrior, character 1001, unless the role list says otherwise) of the guild Oaks logs in and enters the guild map. The guild
     /// hub's "My guild → Enter map" button (UIMyFamilyTabControl) calls the map manager the same way.
     /// </summary>
-    private static void EnterMap(int coinPurchasesLeft = 0)
+    private static void EnterMap(int coinPurchasesLeft = 0, string roleList = GameHost.OneRole)
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
-        GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
+        GameServer.Server.SetReply("CSCMDC104", roleList);
         GameServer.Server.SetReply("CS_CMD_FAMILY_BELONG_INFO_REQ", BelongReply);
         GameServer.Server.SetReply("CSCMD_DIAMOND_CONSUME_INFO_REQ", "{\"stHead\":{\"dwCmd\":\"CSCMD_DIAMOND_CONSUME_INFO_RES\"},\"stBody\":{\"stCSDiamondConsumeInfoRes\":{\"iResult\":0,\"dwBuyCoinLeftTimes\":" + coinPurchasesLeft + "}}}");
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
@@ -123,10 +123,16 @@ public class MapTests
         Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
     }
 
-    [Fact]
-    public void TheBackButtonLeavesTheMapForTheHallsDungeonScreen()
+    /// <summary>For a role of each class, whose model has the head point the map needs.</summary>
+    [Theory]
+    [InlineData(1001)]
+    [InlineData(1002)]
+    [InlineData(1003)]
+    [InlineData(1004)]
+    [InlineData(1005)]
+    public void TheBackButtonLeavesTheMapForTheHallsDungeonScreen(int characterId)
     {
-        EnterMap();
+        EnterMap(0, GameHost.OneRole.Replace("1001", characterId.ToString()));
         GameHost.Tap(Main + "backButton");
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
         Assert.Equal(UIHallManager.ViewType.BattleHall, MonoSingleton<UIHallManager>.GetInstance().currentViewType);

@@ -407,12 +407,14 @@ public class SocialTests
     }
 
     [Fact]
-    public void TheSignInRulesOpenFromTheirButton()
+    public void TheSignInRulesOpenFromTheirButtonAndCloseFromTheModal()
     {
         OpenTaskHub();
+        Assert.DoesNotContain("mLabelRule1", GameHost.Screen());
         GameHost.Tap("/UIRoot/UIMonthSignInControl/mEvtDescBtn");
-        UIMonthSignInControl signIn = Assets.Scripts.Common.MonoSingleton<UIHallManager>.GetInstance().mMonthSignInControl as UIMonthSignInControl;
-        Assert.True(signIn.mDescPanel.activeSelf);
+        Assert.Contains("/UIRoot/UIMonthSignInControl/mDescPanel/mLabelRule1 \"One award a day.\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UIMonthSignInControl/mDescPanel/mEvtDescModal");
+        Assert.DoesNotContain("mLabelRule1", GameHost.Screen());
     }
 
     [Theory]

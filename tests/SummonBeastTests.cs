@@ -85,7 +85,7 @@ public class SummonBeastTests
     public void StrengtheningAsksForTheNextLevelAndRaisesTheBeast()
     {
         OpenSummon();
-        Assert.Contains(Strengthen + "summonBeastInfo/costMoneyLabel \"200\"", GameHost.Screen());
+        Assert.Contains(Strengthen + "summonBeastInfo/moneyGameObject/costMoneyLabel \"200\"", GameHost.Screen());
         GameHost.Tap(Confirm);
         string sent = GameServer.Server.RequestsOf("CSCMD_SUMMON_BEAST_MIX_REQ")[0].Json;
         Assert.Contains("\"dwSummonBeastID\":1", sent);
@@ -226,6 +226,7 @@ public class SummonBeastTests
     {
         OpenSummon(12, 1000, 1, "{\"dwSummonBeastID\":1,\"dwLevel\":4}", 6, 2);
         GameHost.Tap(Tabs + "rightBtn");
+        Assert.DoesNotContain("costMoneyLabel", GameHost.Screen());
         GameHost.Tap(Confirm);
         Assert.Contains("\"dwSummonBeastLevel\":1", GameServer.Server.RequestsOf("CSCMD_SUMMON_BEAST_MIX_REQ")[0].Json);
         Assert.Equal(1u, MonoSingleton<SummonBeastManager>.GetInstance().GetSummonBeast(2).Level);
@@ -257,13 +258,16 @@ public class SummonBeastTests
 
     /// <summary>
     /// A raid's reply plays the intro (Alice against Bruno), whose end shows the outcome: a won raid
-    /// the fragment taken, a lost one the fail panel.
+    /// the fragment taken and its reward boxes, a lost one the fail panel.
     /// </summary>
     [Fact]
     public void ARaidsReplyPlaysTheIntroThenShowsTheOutcome()
     {
-        Raid("{\"iResult\":0,\"iRobResult\":0,\"dwSummonChipItemID\":9101,\"stRobSummonBeastChipInfo\":{\"iDoRobTimes\":4,\"iDoRobMaxTimes\":5}}");
+        Raid("{\"iResult\":0,\"iRobResult\":0,\"dwSummonChipItemID\":9101,\"stRobSummonBeastChipInfo\":{\"iDoRobTimes\":4,\"iDoRobMaxTimes\":5}," +
+            "\"astAwardList\":[{\"wType\":2,\"stGoodsInfo\":{\"stItem\":{\"dwId\":9101,\"dwNum\":1}}},{\"wType\":2,\"stGoodsInfo\":{\"stItem\":{\"dwId\":4001,\"dwNum\":2}}}]}");
         Assert.Contains("/UIRoot/UISummonBeastGrabResult/successPanel/title \"You beat [FF0000]Bruno[-] and took Fire Fox Fragment!\"", GameHost.Screen());
+        GameHost.Tap("/UIRoot/UISummonBeastGrabResult/successPanel/giftList[0]/modal");
+        Assert.Contains("/UIRoot/UISummonBeastGrabResult/successPanel/giftList[1]/dropItem/nameLabel \"Fusion Stone\"", GameHost.Screen());
         Assert.DoesNotContain("/UIRoot/UISummonBeastGrabResult/failPanel", GameHost.Screen());
 
         Raid("{\"iResult\":0,\"iRobResult\":2,\"dwSummonChipItemID\":9101,\"iFailAwardMoney\":50,\"stRobSummonBeastChipInfo\":{\"iDoRobTimes\":4,\"iDoRobMaxTimes\":5}," +
