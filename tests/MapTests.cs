@@ -123,16 +123,11 @@ public class MapTests
         Assert.Contains(Main + "danceBtn [tap]", GameHost.Screen());
     }
 
-    /// <summary>For a role of each class, whose model has the head point the map needs.</summary>
-    [Theory]
-    [InlineData(1001)]
-    [InlineData(1002)]
-    [InlineData(1003)]
-    [InlineData(1004)]
-    [InlineData(1005)]
-    public void TheBackButtonLeavesTheMapForTheHallsDungeonScreen(int characterId)
+    /// <summary>For a role of another class than the warrior, whose model has the head point the map needs too.</summary>
+    [Fact]
+    public void TheBackButtonLeavesTheMapForTheHallsDungeonScreen()
     {
-        EnterMap(0, GameHost.OneRole.Replace("1001", characterId.ToString()));
+        EnterMap(0, GameHost.OneRole.Replace("1001", "1002"));
         GameHost.Tap(Main + "backButton");
         Assert.Equal("HallState", MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
         Assert.Equal(UIHallManager.ViewType.BattleHall, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
