@@ -846,7 +846,7 @@ public partial class FamilyManager : Singleton<FamilyManager>
     /// <summary>The founding of the player's guild was cancelled; carries the new status (a FAMILY_STATUS_TYPE).</summary>
     public event FamilyManagerDataEvent<byte> CancelCreatFamilyResEvent;
 
-    /// <summary>Asks for the player's guild status; the reply fills belongInfo and status and raises FamilyBelongInfoResEvent.</summary>
+    /// <summary>Asks for the player's guild status; the reply fills belongInfo, status and the player's contribution points (FamilyShopManager) and raises FamilyBelongInfoResEvent.</summary>
     public void RequestBelongInfo()
     {
         RequestBelongInfo(null);
@@ -879,6 +879,7 @@ public partial class FamilyManager : Singleton<FamilyManager>
             info.myContruibution = body.dwContribution;
             belongInfo = info;
             status = (FAMILY_STATUS_TYPE)body.bStatus;
+            Singleton<FamilyShopManager>.GetInstance().SetHelpGongNum(body.dwContribution);
             if (FamilyBelongInfoResEvent != null)
             {
                 FamilyBelongInfoResEvent();

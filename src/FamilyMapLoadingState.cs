@@ -6,7 +6,8 @@ using UnityEngine;
 /// Entering the guild map: it puts up the loading screen (UILoadingRoot, which the map takes down
 /// once the player's model is made), loads the guild map scene (whose FamilyMapContent hands its
 /// points to FamilyMapManager), shows the map's main screen through UIFamilyManager, goes on to
-/// FamilyMapState and tells FamilyManager's EnterFamilyMapFinish listeners.
+/// FamilyMapState and tells FamilyManager's EnterFamilyMapFinish listeners. On the way in it asks for
+/// the guild's members, whose panels the map opens when one is tapped.
 /// </summary>
 public class FamilyMapLoadingState : BaseState
 {
@@ -17,6 +18,7 @@ public class FamilyMapLoadingState : BaseState
     {
         GameObject loadingRoot = new GameObject(LoadingRootName);
         Object.DontDestroyOnLoad(loadingRoot);
+        Singleton<FamilyManager>.GetInstance().RequestMemberList();
         Application.LoadLevel(SceneName);
         Boot.StartGlobalCoroutine(WaitFamilyMap());
     }

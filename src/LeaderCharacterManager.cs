@@ -300,4 +300,15 @@ public class LeaderCharacterManager : MonoSingleton<LeaderCharacterManager>
     {
         mRecipeExchangeTimes[quality] = count;
     }
+
+    /// <summary>Takes the role's fusion points and today's recipe exchanges from the login reply.</summary>
+    public void OnLoginFinish(CSPlayerRoleLoginRes res)
+    {
+        mFusionPoint = res.dwFusionPoint;
+        mRecipeExchangeTimes.Clear();
+        for (uint quality = 0; quality < res.adwRecipeExchangeTimes.Length; quality++)
+        {
+            mRecipeExchangeTimes[quality] = res.adwRecipeExchangeTimes[quality];
+        }
+    }
 }

@@ -126,6 +126,8 @@ public class OnlineModule : Singleton<OnlineModule>
     {
         LoginRes = res;
         DailySignInMgr.ForgetAll();
+        MonoSingleton<VipMgr>.GetInstance().OnLoginFinish(res);
+        MonoSingleton<LeaderCharacterManager>.GetInstance().OnLoginFinish(res);
     }
 
     /// <summary>Tells the server where this client reaches it: the address of the current session.</summary>

@@ -33,6 +33,12 @@ public class VipMgr : MonoSingleton<VipMgr>
         return mCurrentVipLevel;
     }
 
+    /// <summary>Takes the role's VIP level from the login reply.</summary>
+    public void OnLoginFinish(CSPlayerRoleLoginRes res)
+    {
+        mCurrentVipLevel = res.dwVipLevel;
+    }
+
     /// <summary>The rights of a VIP level, or null when the table has no such level.</summary>
     public VipRight GetVipRight(uint level)
     {

@@ -58,14 +58,14 @@ public static class GameHost
         Tap("/LaunchScene/noticePanel/agreeNotice");
     }
 
-    /// <summary>From the start to the hall with the role Alice on Server 1.</summary>
-    public static void EnterHall()
+    /// <summary>From the start to the hall with the role Alice on Server 1 (logged in with loginReply).</summary>
+    public static void EnterHall(string loginReply = LoginReply)
     {
         Start(OneServer);
         SignIn();
         GameServer.Server.SetReply("CSCMDC104", OneRole);
         Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
-        GameServer.Server.SetReply("CSCMDC106", LoginReply);
+        GameServer.Server.SetReply("CSCMDC106", loginReply);
         Tap("/UIRoot/ChooseRoleControl/confirmButton");
         Assert.Equal("HallState", Assets.Scripts.Common.MonoSingleton<Boot>.GetInstance().RootStateMachine.TopStateName());
     }

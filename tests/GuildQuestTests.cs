@@ -109,6 +109,14 @@ public class GuildQuestTests
         Assert.Contains(HandIn + "listTransform/FamilyShopListItem/numLabel \"0\"", GameHost.Screen());
     }
 
+    [Fact]
+    public void TheHandInScreenShowsTheContributionOfTheGuildsData()
+    {
+        OpenGuildTasks(Task(101, 1), Task(102, 1));
+        GameHost.Tap(Npc + "sumbmitTask");
+        Assert.Contains(HandIn + "helpGongLabel \"500\"", GameHost.Screen());
+    }
+
     private const string Log = "/UIRoot/UITaskInfoTabControl/";
 
     /// <summary>Closes the task NPC and opens the quest log with the map's award button.</summary>

@@ -12,14 +12,14 @@ public class ItemTests
         "{\"dwId\":4001,\"dwNum\":5},{\"dwId\":5001,\"dwNum\":1},{\"dwId\":7001,\"dwNum\":4},{\"dwId\":3002,\"dwNum\":2},{\"dwId\":3003,\"dwNum\":1}]," +
         "\"astEquipList\":[{\"dwId\":101,\"dwNum\":1},{\"dwId\":102,\"dwNum\":1}]}}}";
 
-    private static void EnterHallWithBag()
+    private static void EnterHallWithBag(string loginReply = GameHost.LoginReply)
     {
         GameHost.Start(GameHost.OneServer);
         GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", Bag);
         GameHost.SignIn();
         GameServer.Server.SetReply("CSCMDC104", GameHost.OneRole);
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
-        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameServer.Server.SetReply("CSCMDC106", loginReply);
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
     }
 
@@ -382,9 +382,9 @@ public class ItemTests
     private const string Fusion = "/UIRoot/UIFusionCollectionControl/";
 
     /// <summary>Fusion, opened as its hall entry opens it.</summary>
-    private static void OpenFusion()
+    private static void OpenFusion(string loginReply = GameHost.LoginReply)
     {
-        EnterHallWithBag();
+        EnterHallWithBag(loginReply);
         MonoSingleton<UIHallManager>.GetInstance().ChangeViewType(UIHallManager.ViewType.Fusion);
         GameHost.Settle();
     }
@@ -477,6 +477,16 @@ public class ItemTests
         OpenFusion();
         GameHost.Tap(Recipe + "fusionRecipeGrid/UIFusionRecipeItem/exchangeBtn");
         Assert.Contains("\"Not enough fusion points.\"", GameHost.Screen());
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT"));
+    }
+
+    [Fact]
+    public void TheRolesStoredPointsShowAndTheDaysUsedExchangesRefuseAnother()
+    {
+        OpenFusion("{\"stHead\":{\"dwCmd\":\"CSCMDC107\"},\"stBody\":{\"stCSPlayerRoleLoginRes\":{\"bHasPassNewBieDongeoun\":1,\"dwFusionPoint\":30,\"adwRecipeExchangeTimes\":[0,5]}}}");
+        Assert.Contains(Recipe + "fusionPointItem/labelNum \"[abf115]30[-]\"", GameHost.Screen());
+        GameHost.Tap(Recipe + "fusionRecipeGrid/UIFusionRecipeItem/exchangeBtn");
+        Assert.Contains("\"" + Localization.instance.Get("FusionExchangeUseOut") + "\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT"));
     }
 

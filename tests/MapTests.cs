@@ -28,6 +28,8 @@ public class MapTests
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
         GameServer.Server.SetReply("CS_CMD_FAMILY_ENTER_SCENE_REQ", EnterReply);
         GameServer.Server.SetReply("CMD_GET_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CMD_GET_DIAMOND_RES\"},\"stBody\":{\"stCSGetDiamondRes\":{\"iResult\":0,\"iDiamond\":250}}}");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_MEMBER_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_MEMBER_LIST_RES\"},\"stBody\":{\"stCSFamilyMemberListRes\":{\"astMember\":[" +
+            "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"bPosition\":1},{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"bPosition\":4,\"szOpenID\":\"bob\"}]}}}");
         MonoSingleton<FamilyMapManager>.GetInstance().CheckMemberInfoBeforeEnterMap();
         GameHost.Settle();
     }
@@ -153,13 +155,10 @@ public class MapTests
         Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"Earn contribution by donating to the guild and finishing guild quests.\"", GameHost.Screen());
     }
 
-    /// <summary>On the map, the guild's member list holding Bob (77), who the server then shows standing nearby.</summary>
+    /// <summary>On the map, whose way in got the guild's member list holding Bob (77), the server shows Bob standing nearby.</summary>
     private static OtherPlayerMovement EnterMapWithBob()
     {
         EnterMap();
-        GameServer.Server.SetReply("CS_CMD_FAMILY_MEMBER_LIST_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_FAMILY_MEMBER_LIST_RES\"},\"stBody\":{\"stCSFamilyMemberListRes\":{\"astMember\":[" +
-            "{\"ullRoleID\":42,\"szRoleName\":\"Alice\",\"bPosition\":1},{\"ullRoleID\":77,\"szRoleName\":\"Bob\",\"bPosition\":4,\"szOpenID\":\"bob\"}]}}}");
-        Singleton<FamilyManager>.GetInstance().RequestMemberList();
         GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_ENTERVIEW_NTF\"},\"stBody\":{\"stCSEnterviewNtf\":{\"bPlayer_arrlen\":1,\"astPlayerList\":[" +
             "{\"stBaseRoleInfo\":{\"ullCurRoleID\":77,\"szRoleName\":\"Bob\",\"stBriefAttrInfo\":{\"astInfo\":[{\"ullPileID\":1,\"dwNum\":1,\"astInfo\":[{\"dwResID\":1001,\"dwLevel\":5}]}]}}," +
             "\"stExtAttrInfo\":{\"stExtData\":{\"stFamily\":{\"ullFamilyID\":7}}},\"stPos\":{\"x\":3000,\"z\":4000}}]}}}");

@@ -110,9 +110,9 @@ public class ShopTests
         "{\"bShopType\":4,\"astGoods\":[{\"ullCode\":41,\"dwGoodsID\":2001,\"dwNum\":1,\"dwCost\":60,\"bCurrencyType\":2}]}]}}}";
 
     /// <summary>The trade shop with all four shops; the black market is open for that many seconds more (0: closed).</summary>
-    private static void OpenAllShops(ulong blackMarketOpenFor)
+    private static void OpenAllShops(ulong blackMarketOpenFor, string loginReply = GameHost.LoginReply)
     {
-        GameHost.EnterHall();
+        GameHost.EnterHall(loginReply);
         ulong blackMarketEnd = blackMarketOpenFor == 0 ? 1 : HeartBeat.Instance.CurrentServerSec + blackMarketOpenFor;
         GameServer.Server.SetReply("CSCMD_TRADE_SHOP_DATA_REQ", AllShops.Replace("BLACK", blackMarketEnd.ToString()));
         GameHost.Tap("/UIRoot/UIHallMainControl/tradeShopButton");
@@ -146,6 +146,14 @@ public class ShopTests
         Assert.Contains(Tip + "\"" + Singleton<UnlockDataManager>.GetInstance().GetUnlockTip(PkgCS.UNLOCK_ID_MACRO.UNLOCK_SECRET_SHOP) + "\"", GameHost.Screen());
 
         Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"30\"", GameHost.Screen());
+    }
+
+    [Fact]
+    public void ARoleOfVipLevelThreeOpensTheVipShop()
+    {
+        OpenAllShops(0, "{\"stHead\":{\"dwCmd\":\"CSCMDC107\"},\"stBody\":{\"stCSPlayerRoleLoginRes\":{\"bHasPassNewBieDongeoun\":1,\"dwVipLevel\":3}}}");
+        GameHost.Tap(TradeShop + "tabbar/TradeShopTabbarItem#4");
+        Assert.Contains(TradeShop + "listTransform/TradeShopListItem/priceLabel \"60\"", GameHost.Screen());
     }
 
     [Fact]

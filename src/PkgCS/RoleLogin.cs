@@ -48,6 +48,10 @@ namespace PkgCS
         public ulong ullSweepstakesEndTimes;
         /// <summary>Seconds since 1970.</summary>
         public uint dwRoleCreateTime;
+        public uint dwVipLevel;
+        public uint dwFusionPoint;
+        /// <summary>Today's fusion recipe exchanges, by recipe quality (the index).</summary>
+        public uint[] adwRecipeExchangeTimes = new uint[0];
     }
 
     /// <summary>Read by IdipMgr.OnLoginFinish; its members come with that code.</summary>
