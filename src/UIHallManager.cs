@@ -1420,13 +1420,15 @@ public class UIHallManager : UIManager<UIHallManager>
 
     /// <summary>
     /// Shows the screen of that view in place of the current one (the main view for Default and
-    /// the views that only close a screen). The view left becomes the last view.
+    /// the views that only close a screen), and closes the wing panel opened beside it. The view
+    /// left becomes the last view.
     /// </summary>
     public void ChangeViewType(ViewType viewType)
     {
         mLastViewType = mCurrentViewType;
         mCurrentViewType = viewType;
         UIBaseControl screen = GetScreen(viewType);
+        SwitchControl(mFamilyWingUpgradeControl, false);
         if (mCurrentScreen != null && mCurrentScreen != screen)
         {
             SwitchControl(mCurrentScreen, false);
@@ -1596,10 +1598,14 @@ public class UIHallManager : UIManager<UIHallManager>
         MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get(key, openID));
     }
 
-    /// <summary>Goes back to the view shown before the current one.</summary>
+    /// <summary>
+    /// Goes back to the view shown before the current one; the view left is not one to go back to,
+    /// so going back again ends on the main view.
+    /// </summary>
     public void BackToLastViewType()
     {
         ChangeViewType(mLastViewType);
+        mLastViewType = ViewType.Default;
     }
 
     /// <summary>Sets the view BackToLastViewType goes back to.</summary>

@@ -136,7 +136,7 @@ public class GuildWingTests
     }
 
     [Fact]
-    public void TheHallsWingButtonOpensTheWingsAndBackGoesToTheTradeShop()
+    public void TheHallsWingButtonOpensTheWingsAndBackGoesToTheTradeShopWithoutThem()
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
@@ -151,6 +151,9 @@ public class GuildWingTests
         Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 2-star\"", GameHost.Screen());
         GameHost.Tap(Wing + "backBtn");
         Assert.Equal(UIHallManager.ViewType.TOP_TRADE_SHOP, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        GameHost.Tap("/UIRoot/UITradeShopControl/closeButton");
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.DoesNotContain(Wing, GameHost.Screen());
     }
 
     [Fact]

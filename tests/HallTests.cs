@@ -37,19 +37,13 @@ public class HallTests
     }
 
     [Fact]
-    public void ClosingTheMailShowsTheMainViewAndTheLastViewIsTheMail()
+    public void ClosingTheMailShowsTheMainView()
     {
         GameHost.EnterHall();
         GameHost.Tap("/UIRoot/UIHallMainControl/mailButton");
         GameHost.Tap("/UIRoot/UIHallMailTabControl/closeButton");
         Assert.True(Hall.mainControl.controlEnabled);
         Assert.False(Hall.hallMailTabControl.controlEnabled);
-
-        Hall.BackToLastViewType();
-        GameHost.Settle();
-        Assert.Equal(UIHallManager.ViewType.Mail, Hall.currentViewType);
-        Assert.True(Hall.hallMailTabControl.controlEnabled);
-        Assert.False(Hall.mainControl.controlEnabled);
     }
 
     [Fact]

@@ -294,7 +294,7 @@ public class ItemTests
     }
 
     [Fact]
-    public void LeavingTheSmithyListGoesBackToTheTasks()
+    public void LeavingTheSmithyListGoesBackToTheTasksWhoseCloseEndsOnTheMainView()
     {
         OpenSmithy();
         GameHost.Tap("/UIRoot/UISmithyCollectionControl/tabBar/backButton");
@@ -302,6 +302,9 @@ public class ItemTests
         string screen = GameHost.Screen();
         Assert.DoesNotContain("/UIRoot/UISmithy", screen);
         Assert.Contains("/UIRoot/UITaskInfoTabControl/tabBar/list[0]/label \"Daily tasks\"", screen);
+        GameHost.Tap("/UIRoot/UITaskInfoTabControl/closeButton");
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.Contains("/UIRoot/UIHallMainControl/taskButton [tap]", GameHost.Screen());
     }
 
     [Fact]
