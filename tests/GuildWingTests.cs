@@ -78,6 +78,7 @@ public class GuildWingTests
         GameHost.Tap(Wing + "upgradeDiamondBtn");
         Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ"));
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
 
         GameServer.Server.SetReply("CS_CMD_WINGS_UPGRADE_REQ", Reply("CS_CMD_WINGS_UPGRADE_RES", "stCSUpgradeWingsRsp", "{\"nRetCode\":9}"));
         GameHost.Tap(Wing + "upgradeMoneyBtn");

@@ -142,6 +142,7 @@ public class LotteryTests
         GameHost.Tap("/shopscale/" + Gold);
         GameHost.Tap(PayShop + "rightLottery/lotteryButton");
         Assert.Contains(Box + "content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
+        GameHost.Tap(Box + "confirmButton");
         GameHost.Tap(PayShop + "rightLottery/lotteryDuplicateButton");
         Assert.Empty(GameServer.Server.RequestsOf("CSCMDID_SHOPBUYREQ"));
     }

@@ -63,7 +63,13 @@ public class ShopTests
         OpenTradeShop(100, 0);
         GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
         GameHost.Tap(TradeShop + "confirmPanel/confirmButton");
-        GameHost.Tap(TradeShop + "listTransform/TradeShopListItem");
+        // While the box waits, the server's next package tells a time past the shop's renewal: the
+        // shop fetches its new goods, which drops the choice.
+        ulong renewal = Singleton<TradeShopDataManager>.GetInstance().GetNextRefreshTime(PkgCS.SHOP_TYPE_MACRO.SHOP_TYPE_NORMAL) - HeartBeat.Instance.CurrentServerLocalSec;
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CSCMD_DAILY_TASK_INFO_RES\",\"ullServerTime\":" + (HeartBeat.Instance.CurrentServerSec + renewal + 1) +
+            "},\"stBody\":{\"stCSDailyTaskInfoRes\":{\"iResult\":0,\"astTask\":[],\"awAwardID\":[]}}}");
+        UnityEngine.Engine.Run(1f);
+        GameHost.Settle();
         GameHost.Tap(Box + "confirmButton");
         Assert.Contains(Tip + "\"" + Localization.instance.Get("BuyItemError") + "\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CSCMD_TRADE_SHOP_BUY_REQ"));
@@ -269,6 +275,20 @@ public class ShopTests
         Assert.Contains(Box + "content \"" + Localization.instance.Get("BuySuccess") + "\"", screen);
         Assert.Contains(Charge + "list/UIPayChargeItem/nameLabel \"Goldx10000，剩余次数8\"", screen);
         Assert.Equal(80, MonoSingleton<LeaderCharacterManager>.GetInstance().mDiamond);
+    }
+
+    [Fact]
+    public void TheConfirmBoxCoversTheTopBarAndTheTopUpSoItsOkBuysTheGoldChosenNotDiamonds()
+    {
+        OpenTopUp("money", 100);
+        GameHost.Tap(Charge + "list/UIPayChargeItem/confirmButton");
+        Assert.False(UIScreenReader.Tap("/UIRoot/UIHallTopControl/diamond/addButton"));
+        Assert.False(UIScreenReader.Tap(Charge + "closeButton"));
+        GameServer.Server.SetReply("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ", "{\"stHead\":{\"dwCmd\":\"CS_CMD_BUY_ITEM_BY_DIAMOND_RES\"},\"stBody\":{\"stCSBuyItemByDiamondRes\":{\"iResult\":0,\"iDiamond\":80}}}");
+        GameHost.Tap(Box + "confirmButton");
+        Assert.Contains("\"dwBuyID\":3,\"dwBuyType\":2", GameServer.Server.RequestsOf("CS_CMD_BUY_ITEM_BY_DIAMOND_REQ")[0].Json);
+        Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_BUY_DIAMOND_REQ"));
+        Assert.Empty(Billing.BillingService.requests);
     }
 
     [Fact]
