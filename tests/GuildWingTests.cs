@@ -78,6 +78,7 @@ public class GuildWingTests
         GameHost.Tap(Wing + "upgradeDiamondBtn");
         Assert.Contains("/UICommonManager/UIMessageBoxControl/content \"" + Localization.instance.Get("DiamondShortageIsBuy") + "\"", GameHost.Screen());
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ"));
+        GameHost.Tap("/UICommonManager/UIMessageBoxControl/confirmButton");
 
         GameServer.Server.SetReply("CS_CMD_WINGS_UPGRADE_REQ", Reply("CS_CMD_WINGS_UPGRADE_RES", "stCSUpgradeWingsRsp", "{\"nRetCode\":9}"));
         GameHost.Tap(Wing + "upgradeMoneyBtn");
@@ -136,7 +137,7 @@ public class GuildWingTests
     }
 
     [Fact]
-    public void TheHallsWingButtonOpensTheWingsAndBackGoesToTheTradeShop()
+    public void TheHallsWingButtonOpensTheWingsAndBackGoesToTheTradeShopWithoutThem()
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
@@ -151,6 +152,9 @@ public class GuildWingTests
         Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 2-star\"", GameHost.Screen());
         GameHost.Tap(Wing + "backBtn");
         Assert.Equal(UIHallManager.ViewType.TOP_TRADE_SHOP, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        GameHost.Tap("/UIRoot/UITradeShopControl/closeButton");
+        Assert.Equal(UIHallManager.ViewType.Default, MonoSingleton<UIHallManager>.GetInstance().currentViewType);
+        Assert.DoesNotContain(Wing, GameHost.Screen());
     }
 
     [Fact]
