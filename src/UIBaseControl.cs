@@ -101,10 +101,15 @@ public class UIBaseControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Unity's message when the control's object is destroyed; controls release what they hold.
+    /// Unity's message when the control's object is destroyed (also with its scene): an initialised
+    /// control is disposed, so nothing it subscribed calls it any more; controls release what they hold.
     /// </summary>
     public virtual void OnDestroy()
     {
+        if (mInitialized)
+        {
+            Dispose();
+        }
     }
 
     /// <summary>Shows a panel of this control and initialises it for the show.</summary>

@@ -13,7 +13,7 @@ public class GuildShopTests
     /// guild money given). The hall's guild screens have no prefab on this branch yet, so the map is
     /// entered with the call their enter button makes (CheckMemberInfoBeforeEnterMap).
     /// </summary>
-    internal static void EnterGuildMap(int guildMoney, System.Action setReplies = null)
+    internal static void EnterGuildMap(int guildMoney, System.Action setReplies = null, System.Action inHall = null)
     {
         GameHost.Start(GameHost.OneServer);
         GameHost.SignIn();
@@ -28,6 +28,10 @@ public class GuildShopTests
         }
         GameHost.Tap("/UIRoot/UILoginSvrControl/enterGameBtn");
         GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        if (inHall != null)
+        {
+            inHall();
+        }
         MonoSingleton<FamilyMapManager>.GetInstance().CheckMemberInfoBeforeEnterMap();
         GameHost.Settle();
     }

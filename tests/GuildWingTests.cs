@@ -17,7 +17,7 @@ public class GuildWingTests
     /// Feathers and a Bright Feather (or the counts given), her wing at that level, experience and
     /// quality; then the map's wing button.
     /// </summary>
-    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10, int brightFeathers = 1, int diamonds = 500)
+    private static void OpenWings(int level, int quality, int money = 50000, int feathers = 10, int brightFeathers = 1, int diamonds = 500, System.Action inHall = null)
     {
         GuildShopTests.EnterGuildMap(1000, delegate
         {
@@ -25,9 +25,9 @@ public class GuildWingTests
                 "{\"bHasPassNewBieDongeoun\":1,\"stRoleInfo\":{\"astInfo\":[{\"ullRoleID\":42,\"dwLevel\":30,\"dwMoney\":" + money + ",\"dwDiamond\":" + diamonds + "}]}}"));
             GameServer.Server.SetReply("CSCMD_BACKPACK_SYNC_REQ", Reply("CSCMD_BACKPACK_SYNC_RES", "stCSBackpackSyncRes",
                 "{\"iResult\":0,\"astItemList\":[{\"dwId\":8101,\"dwNum\":" + feathers + "},{\"dwId\":8102,\"dwNum\":" + brightFeathers + "}]}"));
-        });
-        GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", Reply("CS_CMD_WINGS_BASE_INFO_RES", "stCSWingsBaseInfoRsp",
-            "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":" + level + ",\"dwWingsExp\":50,\"wWingsRank\":" + quality + ",\"bDisp\":1,\"dwNowCost\":30,\"dwCanUseBalance\":100}}"));
+            GameServer.Server.SetReply("CS_CMD_WINGS_BASE_INFO_REQ", Reply("CS_CMD_WINGS_BASE_INFO_RES", "stCSWingsBaseInfoRsp",
+                "{\"nRetCode\":0,\"stInfo\":{\"wWingsLvl\":" + level + ",\"dwWingsExp\":50,\"wWingsRank\":" + quality + ",\"bDisp\":1,\"dwNowCost\":30,\"dwCanUseBalance\":100}}"));
+        }, inHall);
         GameHost.Tap("/UIRoot/UIFamilyMapMainControl/FwingUpgradeBtn");
     }
 
@@ -43,6 +43,22 @@ public class GuildWingTests
         Assert.Contains("\"dwType\":" + (int)PkgCS.WingsUpType.WINGS_UPTYPE_MONEY, GameServer.Server.RequestsOf("CS_CMD_WINGS_UPGRADE_REQ")[0].Json);
         Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 3-star\"", GameHost.Screen());
         Assert.Contains(Wing + "upgradeQualityBtn", GameHost.Screen());
+    }
+
+    /// <summary>The hall's wing screen, opened and left before the map, is gone with the hall and hears no reply.</summary>
+    [Fact]
+    public void AWingScreenLeftInTheHallLeavesTheMapsLevelUpToTheMapsScreen()
+    {
+        OpenWings(2, 1, inHall: delegate
+        {
+            GameHost.Tap("/UIRoot/UIHallMainControl/WingBtn");
+            GameHost.Tap(Wing + "backBtn");
+            GameHost.Tap("/UIRoot/UITradeShopControl/closeButton");
+        });
+        GameServer.Server.SetReply("CS_CMD_WINGS_UPGRADE_REQ", Reply("CS_CMD_WINGS_UPGRADE_RES", "stCSUpgradeWingsRsp",
+            "{\"nRetCode\":0,\"dwType\":1,\"wWingsLvl\":3,\"dwWingsExp\":0,\"wWingsRank\":1,\"dwCanUseBalance\":100}"));
+        GameHost.Tap(Wing + "upgradeMoneyBtn");
+        Assert.Contains(Wing + "titleLabel \"[a33131]【Fledgling Wings】[ff9900]1-grade, 3-star\"", GameHost.Screen());
     }
 
     [Fact]
