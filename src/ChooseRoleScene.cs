@@ -126,6 +126,11 @@ public class ChooseRoleScene : MonoBehaviour
 
     private void OnDestroy()
     {
+        if (null != Singleton<FingerInputManager>.GetInstance().Gesture)
+        {
+            Singleton<FingerInputManager>.GetInstance().Gesture.OnFingersUpdated -= new FingerGesture.FingersUpdatedEventDelegate(this.FingersUpdatedHandler);
+        }
+        FingerInputManager.OnPinchMove -= new FingerInputManager.PinchMoveEventHandler(this.PinchMove);
         if (this.m_CreateRoleScene != null)
         {
             UnityEngine.Object.Destroy(this.m_CreateRoleScene.gameObject);
