@@ -43,12 +43,13 @@ public class CommonNPCTalk : UIBaseControl
     public void Refresh(string name, string talk, uint id, CommonVoidEvent clickEvent)
     {
         // The callback is stored so the same delegate can be removed on close.
+        commonVoidEvent -= mClickEvent;
         mClickEvent = clickEvent;
         labelNPCName.text = name;
         labelNPCTalk.text = talk;
         texNPCTalk.mainTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetCutSceneHeadTexture(id);
-        // Each Refresh adds the callback again, so it stays subscribed until the dialog closes or
-        // is clicked.
+        // Each Refresh replaces the earlier callback, so only the latest stays subscribed until the
+        // dialog closes or is clicked.
         commonVoidEvent += mClickEvent;
     }
 
