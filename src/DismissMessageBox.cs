@@ -52,6 +52,10 @@ public class DismissMessageBox : MonoBehaviour
         // Each showing restarts the countdown from 10 through OnEnable.
         CountTime = CONST_COUNT_TIME;
 
+        confirmButton.SetActive(false);
+        countDownButton.SetActive(true);
+        grid.Reposition();
+
         if(count != null)
         {
             count.text = Localization.instance.Get("FAMILY_UPGRADE_COUNT_DOWN_SECOND", CountTime);
@@ -131,8 +135,8 @@ public class DismissMessageBox : MonoBehaviour
                 {
                     startCount = false;
 
-                    // Refresh does not hide confirm again or show countDownButton again, so a
-                    // second opening starts with those buttons as they were left.
+                    // Refresh hides confirm again and shows countDownButton again, so each
+                    // opening starts with the countdown.
                     confirmButton.SetActive(true);
                     countDownButton.SetActive(false);
 
