@@ -636,7 +636,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
                     yield break;//无数据返回
 
                 //排队生成
-                if (info.isSelect && !PlayerMovementListContainsKey(info.character.code))
+                if (info.isSelect && mInMapPlayerDic.ContainsKey(info.character.code) && !PlayerMovementListContainsKey(info.character.code))
                 {
                     InitOnePlayer(info);
                     yield return new WaitForSeconds(0.5f);
