@@ -38,7 +38,8 @@ public class FamilyStoreRecord
             System.DateTime dt = new System.DateTime(1970, 1, 1).AddSeconds(mDisTime);
             // mTargetMemberInfo stays null when the receiver is no longer in the member list, so
             // roleName is read only for a matched member.
-            return string.Format(Localization.instance.Get("FAMILY_STORE_RECORD_DESC"), mTargetMemberInfo.roleName, dt.Month, dt.Day, mTargetItem.BindGoods.name, mTargetNum);
+            string roleName = mTargetMemberInfo != null ? mTargetMemberInfo.roleName : string.Empty;
+            return string.Format(Localization.instance.Get("FAMILY_STORE_RECORD_DESC"), roleName, dt.Month, dt.Day, mTargetItem.BindGoods.name, mTargetNum);
         } 
     }
 }
