@@ -7,14 +7,17 @@ using Assets.Scripts.Common;
 /// </summary>
 public class NewbieGuideClickGankTargetScript : NewbieGuideBaseScript
 {
+    private GameObject mGankTarget;
+
 	protected override void Initialize()
 	{
         GameObject go = MonoSingleton<BattleManager>.GetInstance().GetNewbieGuideGankGameObject((uint)currentConf.Param[0]);
+        mGankTarget = go;
 
         if (null != go)
         {
             // The target's capsule collider is switched off while the guide runs and switched back
-            // on in ClickHandler.
+            // on in ClickHandler or ForceClear.
             CapsuleCollider capsule = go.GetComponentInChildren<CapsuleCollider>();
             if(null != capsule)
             {
@@ -85,6 +88,14 @@ public class NewbieGuideClickGankTargetScript : NewbieGuideBaseScript
     protected override void ForceClear()
     {
         ChangePlayerBoxColliderEnable(true);
+        if (null != mGankTarget)
+        {
+            CapsuleCollider capsule = mGankTarget.GetComponentInChildren<CapsuleCollider>();
+            if (null != capsule)
+            {
+                capsule.enabled = true;
+            }
+        }
     }
 
     protected override void ClickHandler(GameObject go)
