@@ -163,7 +163,7 @@ public class RejectLeaderMessageBox : MonoBehaviour
                 timer = 0;
                 if (ullLimitTime > HeartBeat.Instance.CurrentServerLocalSec)
                 {
-                    endTime.text = StringHelper.GetFormatEndTime(ullLimitTime, false);
+                    endTime.text = Localization.instance.Get("FAMILI_ZIJIAN_INFO_TIME", StringHelper.GetFormatEndTime(ullLimitTime, false));
                 }
                 else
                 {
