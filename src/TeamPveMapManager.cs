@@ -357,7 +357,10 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
     public void secondEnter()
     {
        
-        hasPrepareAssetBundle = false;
+        if (TeamPVEManager.GetInstance().isNormalEnterOrRelogin)
+        {
+            hasPrepareAssetBundle = false;
+        }
         InitEnemyAndShuijing();
         TeamPVEManager.GetInstance().RequestExitSmallDungeon();
         isEnterFinish = true;
