@@ -177,13 +177,17 @@ public class UIAutoSettingItem : MonoBehaviour
 		else
 		{
 			// The master toggle is cleared only once all four class toggles are off; after that
-			// the mask is no longer written.
+			// the stored condition is 0.
 			this.SetSelectToggle();
 			this.mCurSelectJob &= ~(uint)Math.Pow(2.0, 1.0);
 		}
 		if (this.mIsSelectToggle.value)
 		{
 			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = this.mCurSelectJob;
+		}
+		else
+		{
+			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = 0u;
 		}
 	}
 	private void IsSelectFa(GameObject go)
@@ -203,6 +207,10 @@ public class UIAutoSettingItem : MonoBehaviour
 		{
 			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = this.mCurSelectJob;
 		}
+		else
+		{
+			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = 0u;
+		}
 	}
 	private void IsSelectJi(GameObject go)
 	{
@@ -221,6 +229,10 @@ public class UIAutoSettingItem : MonoBehaviour
 		{
 			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = this.mCurSelectJob;
 		}
+		else
+		{
+			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = 0u;
+		}
 	}
 	private void IsSelectYou(GameObject go)
 	{
@@ -238,6 +250,10 @@ public class UIAutoSettingItem : MonoBehaviour
 		if (this.mIsSelectToggle.value)
 		{
 			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = this.mCurSelectJob;
+		}
+		else
+		{
+			Singleton<FamilyManager>.GetInstance().autoJoinCondition[(int)this.joinCondition] = 0u;
 		}
 	}
 	private void SetSelectToggle()
