@@ -175,8 +175,8 @@ public class UIAvatarShopCart : MonoBehaviour
         confirmButton.GetComponent<UIBaseButton>().SetEnable(true, false);
 
         mSelectedCount = list.Count;
-        // Keeps the whole list, not just the ticked rows; set-discount checks run against this
-        // list.
+        // Keeps the whole list, not just the ticked rows; set-discount checks run against the
+        // ticked rows instead.
         selectList = list;
 
         RefreshTitle();
@@ -293,7 +293,17 @@ public class UIAvatarShopCart : MonoBehaviour
     /// </summary>
     private void CheckMoney()
     {
-        CalculateSuitDiscount(selectList);
+        ListView<AvatarItemData> tickedList = new ListView<AvatarItemData>();
+        Transform parent = grid.transform;
+        for (int i = 0; i < parent.childCount; ++i)
+        {
+            UIAvatarShopCartItem item = parent.GetChild(i).GetComponent<UIAvatarShopCartItem>();
+            if (item != null && item.selected)
+            {
+                tickedList.Add(item.data);
+            }
+        }
+        CalculateSuitDiscount(tickedList);
         ClearSuitValueList();
         uint suitDiscountTotal = 0;
         for (int i = 0; i < suitDiscountValueList.Count; ++i)
