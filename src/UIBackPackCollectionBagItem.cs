@@ -42,6 +42,7 @@ public class UIBackPackCollectionBagItem : UIBaseBagItem
                 {
                     icon.mainTexture = equipment.GetIconTextrue();
                     lvLabel.text = equipment.num.ToString();
+                    lvLabel.gameObject.SetActive(true);
                 }
             }
             else if (baseGoods.goodsType == BaseGoods.GoodsType.ITEM)
