@@ -429,9 +429,9 @@ public class UICharacterListControl : UIBaseControl
     {
         if (this.FightValLabel != null)
         {
-            // This label shows the raw total from CharacterManager, without the divide-by-10 used
+            // This label shows the total from CharacterManager, with the divide-by-10 used
             // elsewhere.
-            this.FightValLabel.text = MonoSingleton<CharacterManager>.GetInstance().GetTotalFightVal(true).ToString();
+            this.FightValLabel.text = (MonoSingleton<CharacterManager>.GetInstance().GetTotalFightVal(true) / 10u).ToString();
         }
     }
 
