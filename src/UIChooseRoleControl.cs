@@ -159,7 +159,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
         CSPKG msg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMDC106);
         CSPlayerRoleLoginReq req = msg.stBody.stCSPlayerRoleLoginReq;
         // An index past the end of the list sends role ID 0 instead of throwing.
-        req.ullHeroID = (CurrentRoleIndex < m_AllRoles.Count) ? m_AllRoles[CurrentRoleIndex].Code : 0;
+        req.ullHeroID = ((m_CurrentPage - 1) * rolesMaxPerPage + CurrentRoleIndex < m_AllRoles.Count) ? m_AllRoles[(m_CurrentPage - 1) * rolesMaxPerPage + CurrentRoleIndex].Code : 0;
         Singleton<OnlineModule>.GetInstance().ConstuctBattleInfo(ref req.stBattleSvrInfo);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, RoleLoginbySrv, true);
         //角色登陆要锁屏，需等到服务器返回再解锁
@@ -232,7 +232,7 @@ public class UIChooseRoleControl : UIRoleGroupControl
             Singleton<ActivityFundManager>.GetInstance().ReqActivityFundConf();
 
             // 要设置为当前选中
-            MonoSingleton<LeaderCharacterManager>.GetInstance().SetCurrentLeader(CurrentRoleIndex);
+            MonoSingleton<LeaderCharacterManager>.GetInstance().SetCurrentLeader((m_CurrentPage - 1) * rolesMaxPerPage + CurrentRoleIndex);
             Character leaderCharacter = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter;
             //登录时从服务器获取头像URL
 
