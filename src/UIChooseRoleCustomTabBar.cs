@@ -67,11 +67,15 @@ public class UIChooseRoleCustomTabBar : UITabBar
         }
 
         // Runs backwards so removing entries does not shift ones not yet visited. Tabs were
-        // filtered by range as well as by sale, so tab order and list order can still differ.
+        // filtered by range as well as by sale, so both filters are applied here to keep the
+        // orders aligned.
         for (i = dataList.Count - 1; i >= 0; i--)
         {
             PkgData.AvatarPartDefData data = dataList[i];
-            if (!Singleton<AvatarDataManager>.GetInstance().isHaveItemSell((AvatarPartType)data.bPartType))
+            if ((data.bPartType > (int)AvatarPartType.AVATAR_PART_ILLUSION
+              && data.bPartType < (int)AvatarPartType.AVATAR_PART_DIYBEGIN
+              && data.bPartType != (int)AvatarPartType.AVATAR_PART_RIDE)
+              || !Singleton<AvatarDataManager>.GetInstance().isHaveItemSell((AvatarPartType)data.bPartType))
             {
                 dataList.Remove(data);
             }
