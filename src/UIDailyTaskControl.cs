@@ -111,9 +111,17 @@ public class UIDailyTaskControl : UIBaseControl
             DailyTaskItem n = b as DailyTaskItem;
 
             // Entries that are not DailyTaskItem are pushed toward the front.
-            if (m == null || n == null)
+            if (m == null && n == null)
+            {
+                return 0;
+            }
+            if (m == null)
             {
                 return -1;
+            }
+            if (n == null)
+            {
+                return 1;
             }
 
             if (m.isUnlock == false && n.isUnlock == true)
@@ -154,9 +162,13 @@ public class UIDailyTaskControl : UIBaseControl
                     {
                         return -1;
                     }
-                    else
+                    else if (m.data != null && n.data != null && m.data.ACParam[0] > n.data.ACParam[0])
                     {
                         return 1;
+                    }
+                    else
+                    {
+                        return 0;
                     }
                 }
             }
@@ -167,9 +179,13 @@ public class UIDailyTaskControl : UIBaseControl
                 {
                     return -1;
                 }
-                else
+                else if (a.id > b.id)
                 {
                     return 1;
+                }
+                else
+                {
+                    return 0;
                 }
             }
         });
