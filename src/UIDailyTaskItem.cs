@@ -43,9 +43,9 @@ public class UIDailyTaskItem : MonoBehaviour
         progressLabel.text = currentValue + "/" + totalValue;
         if (isLock == false)
         {
-            // A task counts as complete only when current exactly equals total. A value above
-            // total shows as uncompleted.
-            bool complete = currentValue == totalValue ? true : false;
+            // A task counts as complete when current reaches or exceeds total. A value above
+            // total also shows as completed.
+            bool complete = currentValue >= totalValue ? true : false;
             completeState.SetActive(complete);
             uncompleteState.SetActive(!complete);
             lockState.SetActive(false);
