@@ -68,6 +68,7 @@ public class UIFWingCostItem : MonoBehaviour
 				this.hasNum = Singleton<FamilyShopManager>.GetInstance().mHelpGongNum;
 				this.icon.mainTexture = baseGoods.GetIconTextrue();
 				this.amountLabel.text = NeedAmount.ToString();
+				this.amountLabel.gameObject.SetActive(true);
 			}
 			else if (baseGoods.goodsType == BaseGoods.GoodsType.EQUIPMENT)
 			{
@@ -77,6 +78,7 @@ public class UIFWingCostItem : MonoBehaviour
 				{
 					this.icon.mainTexture = equipment.GetIconTextrue();
 					this.amountLabel.text = equipment.num.ToString() + "/" + NeedAmount;
+					this.amountLabel.gameObject.SetActive(true);
 				}
 			}
 			else if (baseGoods.goodsType == BaseGoods.GoodsType.ITEM)
