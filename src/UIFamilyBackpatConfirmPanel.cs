@@ -179,11 +179,12 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
     /// </summary>
     void ConfirmBackpatItem(UIMessageBox mb)
     {
-        if(myGivePrice.value != null)
+        uint price;
+        if(myGivePrice.value != null && uint.TryParse(myGivePrice.value, out price))
         {
-            // uint.Parse throws on non-numeric, negative or too-large input such as "-5" or
-            // "5000000000".
-            Singleton<FamilyShopManager>.GetInstance().RequestBackPat(shopItem.code, shopItem.baseShopGoods.num, uint.Parse(myGivePrice.value));
+            // Non-numeric, negative or too-large input such as "-5" or "5000000000" sends no
+            // request.
+            Singleton<FamilyShopManager>.GetInstance().RequestBackPat(shopItem.code, shopItem.baseShopGoods.num, price);
         }
     }
 
