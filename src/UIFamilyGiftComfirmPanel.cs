@@ -43,6 +43,7 @@ public class UIFamilyGiftComfirmPanel : MonoBehaviour
 		uint maxCount = data.dwPriceCount;
 		uint hasSendCount = MonoSingleton<FamilyMapManager>.GetInstance().GetGiftSendCount((ushort)data.dwID);
 		uint price = 0;
+		toatalPrice = 0;
 		if (hasSendCount >= 0 && hasSendCount < maxCount)
 		{
 			price = data.Price[(int)hasSendCount];
