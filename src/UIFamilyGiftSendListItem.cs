@@ -159,7 +159,7 @@ public class UIFamilyGiftSendListItem : ScrollViewAdapterItemBase
     }
 
     /// <summary>
-    /// Items with at most SHOW_GOOD_LENGTH goods drop their own scroll view, clip panel and
+    /// Items with at most SHOW_GOOD_LENGTH goods switch off their own scroll view, clip panel and
     /// UIPanel, so their rewards drag the parent list instead; larger sets keep a nested scroll
     /// view clipped against the parent panel.
     /// </summary>
@@ -180,14 +180,17 @@ public class UIFamilyGiftSendListItem : ScrollViewAdapterItemBase
         mScrollView = awardList.GetComponent<UIScrollView>();
         if (data.dwGoodsCount <= SHOW_GOOD_LENGTH)
         {
-            GameObject.Destroy(mScrollView);
+            mScrollView.enabled = false;
             mScrollView = null;
-            GameObject.Destroy(awardListDoubleClip);
+            awardListDoubleClip.enabled = false;
             awardListDoubleClip = null;
-            GameObject.Destroy(awardListPanel);
+            awardListPanel.enabled = false;
         }
         else
         {
+            awardListPanel.enabled = true;
+            mScrollView.enabled = true;
+            awardListDoubleClip.enabled = true;
             awardListDoubleClip.Init(parentPanel);
             awardListPanel.EnableScrollStrategy();
         }
