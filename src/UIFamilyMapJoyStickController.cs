@@ -73,7 +73,7 @@ public class UIFamilyMapJoyStickController : MonoBehaviour
 
             if (joyPositionY != 0 || joyPositionX != 0)
             {
-                if (fixFamilyMapCameraTransform != null)
+                if (fixFamilyMapCameraTransform != null && (Boot.GetInstance().RootStateMachine.TopState() as FamilyMapState) != null)
                 {
                     Vector3 direction = ComputeDirectionBaseOnCamera(joyPositionX, joyPositionY);
                     if (reciveMoveInput != null)
