@@ -655,7 +655,7 @@ public class UIFamilyMapMainControl : UIBaseControl
             familyListBtn.gameObject.SetActive(true);
             backButton.gameObject.SetActive(true);
             FwingUpgradeBtn.gameObject.SetActive(true);
-            familyBossBtn.gameObject.SetActive(true);
+            familyBossBtn.gameObject.SetActive(Singleton<FamilyManager>.GetInstance().status != FAMILY_STATUS_TYPE.FAMILY_TEMPORARY_MEMBER);
         }
         btnList.Reposition();
     }
