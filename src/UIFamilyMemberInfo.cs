@@ -158,6 +158,10 @@ public class UIFamilyMemberInfo : MonoBehaviour {
     void onShutUpClick(GameObject obj)
     {
         string tip = string.Empty;
+        if (mInfo == null)
+        {
+            return;
+        }
         // The prompt wording is chosen from the current mute state. Other values show no dialog.
         if (mInfo.isShutup == 0)
         {
@@ -198,6 +202,10 @@ public class UIFamilyMemberInfo : MonoBehaviour {
 
     void onBossTransformBtnClick(GameObject obj)
     {
+        if (mInfo == null)
+        {
+            return;
+        }
         //自己
         if (mInfo.roleId == Singleton<FamilyManager>.GetInstance().belongInfo.ownerRoleID)
         {
@@ -235,6 +243,10 @@ public class UIFamilyMemberInfo : MonoBehaviour {
 
     void onRemoveMemberBtnClick(GameObject obj)
     {
+        if (mInfo == null)
+        {
+            return;
+        }
         // Removing oneself is rejected, and so is removing the leader.
         ulong myRoleId = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.code;
         if (mInfo.roleId == myRoleId)
