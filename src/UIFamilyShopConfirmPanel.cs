@@ -319,13 +319,17 @@ public class UIFamilyShopConfirmPanel : MonoBehaviour
             uint inputNum;
             try
             {
-                // Negative or too-large numbers throw OverflowException, which this catch does not
-                // handle. Only FormatException falls back to 1.
+                // Negative numbers fall back to 1 and too-large numbers to the maximum. A
+                // FormatException also falls back to 1.
                 inputNum = System.Convert.ToUInt32(buyNumInput.value);
             }
             catch (System.FormatException e)
             {
                 inputNum = 1;
+            }
+            catch (System.OverflowException e)
+            {
+                inputNum = buyNumInput.value.TrimStart().StartsWith("-") ? 1u : uint.MaxValue;
             }
             // 0 and 1 both end up as 1. A value of 1 is written back, which raises onChange again,
             // and that second call stops at this point.
