@@ -157,8 +157,8 @@ public class UIFamilyStoreMainPanel : MonoBehaviour {
 
 
     /// <summary>
-    /// Rebuilds the current page. The flag is cleared only when the grid finishes, so calls made in
-    /// between are dropped.
+    /// Rebuilds the current page. The flag is cleared when the grid finishes (at once when there are
+    /// no slots), so calls made in between are dropped.
     /// </summary>
     public void RefreshStoreItems()
     {
@@ -178,10 +178,10 @@ public class UIFamilyStoreMainPanel : MonoBehaviour {
             UIResourcesPool.GetInstance().FreePrefab(itemsGrid.transform.GetChild(0).gameObject);
         }
 
-        // With no slots the flag stays set and the grid is not repositioned, so this panel will
-        // not refresh again until the grid completes.
+        // With no slots the grid is not repositioned, so the flag is cleared here.
         if (storeMgr.CurSlotNum <=0 )
         {
+            isRefreshing = false;
             return;
         }
 
@@ -245,6 +245,7 @@ public class UIFamilyStoreMainPanel : MonoBehaviour {
                 UIFamilyStoreItem item = go.GetComponent<UIFamilyStoreItem>();
                 if(item != null)
                 {
+                    item.longPressEvent -= OnUIStoreItemLongPress;
                     if (i < bindedNum)
                     {
                         item.BindedItem = range[i];
