@@ -26,8 +26,8 @@ public class UIFamilyTaskInfoItem : MonoBehaviour
     /// </summary>
     public UIToggle taskToggle;
     /// <summary>
-    /// Static, so one value is shared by every list item: a click flips it from whatever the last
-    /// clicked item left, not from this item's own toggle.
+    /// Static, so one value is shared by every list item; each click first loads it from this
+    /// item's own task flag before flipping it.
     /// </summary>
     private static bool toggleValue = true;
 
@@ -175,8 +175,9 @@ public class UIFamilyTaskInfoItem : MonoBehaviour
         if(go.GetComponentInParent<UIFamilyTaskInfoItem>() != null)
         temp = go.GetComponentInParent<UIFamilyTaskInfoItem>().task;
 
-        // The next state comes from the shared static flag, and the task manager, the toggle and
-        // the task's own flag are all set to match it.
+        // The next state is the opposite of this task's own flag, and the task manager, the toggle
+        // and the task's own flag are all set to match it.
+        toggleValue = task.m_isShowInPanel;
         if (!toggleValue)
         {
             if (temp != null)
