@@ -105,14 +105,20 @@ public class UIFamilyUpgradeCommonPanel : MonoBehaviour
             // At max level the upgrade button is still shown, so a click reaches the max-level tip
             // in OnUpgradeBtnClick.
             upgradeGroup.SetActive(false);            
-            upgradeBtn.gameObject.SetActive(true);
+            if (upgradeBtn != null)
+            {
+                upgradeBtn.gameObject.SetActive(true);
+            }
             return;
         }
 
         // A non-zero start time marks an upgrade in progress; zero means idle.
         if (_buildingBaseInfo.startUpgradeTime != 0)
         {
-            upgradeBtn.gameObject.SetActive(false);
+            if (upgradeBtn != null)
+            {
+                upgradeBtn.gameObject.SetActive(false);
+            }
             upgradeGroup.SetActive(true);   
 
             if (LeftLevelLabel != null)
@@ -140,7 +146,10 @@ public class UIFamilyUpgradeCommonPanel : MonoBehaviour
         else
         {
             upgradeGroup.SetActive(false);
-            upgradeBtn.gameObject.SetActive(true);
+            if (upgradeBtn != null)
+            {
+                upgradeBtn.gameObject.SetActive(true);
+            }
         }
     }   
 
