@@ -310,8 +310,8 @@ public class UIFamilyWingBuyItemPanel : MonoBehaviour
         if (this.costType == BuyWingsItemMoneyType.WBIMT_DIAMOND)
         {
             UInt32 diamondNum = MonoSingleton<FamilyWingMgr>.GetInstance().GetCurrentDiamondLeftBalance();
-            // Strictly greater, so a balance exactly equal to the cost counts as not enough.
-            if (diamondNum > cost)
+            // A balance equal to the cost counts as enough.
+            if (diamondNum >= cost)
             {
                 //足够，判断元宝
                 if (UITools.CheckDiamond((int)cost))
