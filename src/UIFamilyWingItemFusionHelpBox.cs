@@ -48,12 +48,14 @@ public class UIFamilyWingItemFusionHelpBox : MonoBehaviour {
             string buildingMaintenanceCost = string.Empty;
             if (listAllBaseBuild != null)
             {
-                // Indexes with i, not j, so each hall level takes the upkeep of the upgrade entry
-                // at the same position, and the upgrade list must hold at least as many entries as
-                // the hall array.
+                // Each hall level takes the upkeep of the upgrade entry at the same position;
+                // hall levels beyond the end of the upgrade list keep empty upkeep.
                 for (int j = 0; j < listAllBaseBuild.Count; j++)
                 {
-                    buildingMaintenanceCost = listAllBaseBuild[i].dwMaintainMoney.ToString();
+                    if (j == i)
+                    {
+                        buildingMaintenanceCost = listAllBaseBuild[j].dwMaintainMoney.ToString();
+                    }
                 }
             }
             
