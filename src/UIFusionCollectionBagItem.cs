@@ -89,6 +89,10 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 		{
 			BaseGoods baseGoods = itemData.baseGoods;
 			selectCount = itemData.selectCount;
+			if(icon != null)
+			{
+				icon.gameObject.SetActive(true);
+			}
 			if(baseGoods != null)
 			{
 				//icon
@@ -124,8 +128,11 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 								{
 									icon.gameObject.SetActive(false);
 								}
-								// Returning here skips the border and baseData update, so they
-								// keep the values from the previous content.
+								// With no config there is no count to show; the border and
+								// baseData are still updated before returning.
+								numLabel.gameObject.SetActive(false);
+								baseGoodsBorder.Formart(isGray, baseGoods.GetQuality());
+								baseData = baseGoods;
 								return;
 							}
 							Equipment equip = new Equipment((uint)pair.wID, 1);
