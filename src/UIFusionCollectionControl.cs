@@ -762,6 +762,7 @@ public class UIFusionCollectionControl : UIBaseCollection
     private void OnRequestFusionRes(CSMsgResult result, CSPKG msg)
     {
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+        isFusioning = false;
         if (CSMsgResult.Success == result && msg != null && msg.stHead.dwCmd == (uint)CSCMDID.CS_CMD_ITEM_MELT_RES)
         {
             CSMeltGoodsRes body = msg.stBody.stCSMeltGoodsRes;
