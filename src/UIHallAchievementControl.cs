@@ -164,7 +164,7 @@ public class UIHallAchievementControl : UIBaseControl
                     {
                         return -1;
                     }
-                    else
+                    else if ((a as AchievementItem).completeTime < (b as AchievementItem).completeTime)
                     {
 				     return 1;
                     }
@@ -174,10 +174,11 @@ public class UIHallAchievementControl : UIBaseControl
                  {
                       return -1;
                  }
-                 else
+                 else if (a.id > b.id)
                  {
                       return 1;
                  }
+                 return 0;
 			});
 	}
 	
