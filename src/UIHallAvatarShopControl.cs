@@ -179,6 +179,7 @@ public class UIHallAvatarShopControl : UIBaseControl
         {
             MonoSingleton<UIHallManager>.GetInstance().hallScene.UpdateLeaderAvt();
             ShowAvt();
+            mShowAvt = false;
             character.showAvt = true;
         }
 
