@@ -597,6 +597,17 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 				juexingFinishNotice.SetActive(true);
 			}
 		}
+		else
+		{
+			if (null != upgradeBtnMoney)
+			{
+				upgradeBtnMoney.gameObject.SetActive(true);
+			}
+			if (null != juexingFinishNotice)
+			{
+				juexingFinishNotice.SetActive(false);
+			}
+		}
 	}
 
 	private void RefreshUpgradeInfo()
@@ -832,7 +843,7 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 			if (null != mesh)
 			{
 				MonoSingleton<UIHallManager>.GetInstance().leaderInfoCommonControl.RefreshModel(null);
-				// This lock is released in onPlayActionEnd.
+				// This lock is released in onPlayActionEnd, or at once when no action was created.
 				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT, string.Empty);
 				mesh.animation.playAutomatically = false;
 				_lastAction = ActionManager.Instance.PlayAction("Actions/hallscene/Character_Juexing", true, false,
@@ -843,6 +854,11 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 				if (null != _lastAction)
 				{
 					_lastAction.SetRefParam("_Layer", mesh.gameObject.layer);//_Layer参数为作用的层级
+				}
+				else
+				{
+					MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+					gameObject.SetActive(true);
 				}
 			}
 		}
@@ -908,6 +924,8 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 		if (null == _mesh || null == _mesh2)
 		{
 			BundleMgr.UnloadBundleList(bundleList, false);
+			MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+			gameObject.SetActive(true);
 			yield break;
 		}
 		
