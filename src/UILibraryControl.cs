@@ -228,6 +228,8 @@ public class UILibraryControl : UIBaseControl
         else 
         {
             MonoSingleton<Scheduler>.GetInstance().RemoveTimer(UpgradeSkillCountDownFinished);
+            isRetry = false;
+            CheckTimerEvent();
             skillBaseInfoPanel.gameObject.SetActive(false);
             skillList.HideSelected();
             libraryBaseInfoPanel.Show();
