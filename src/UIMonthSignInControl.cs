@@ -148,8 +148,8 @@ public class UIMonthSignInControl : UIBaseControl
                 {
                     mPrefabID = UIResourcesPool.GetInstance().AddPrefab(mItemPrefabPath, 1);
                 }
-                // If the pool gives nothing, no item is added and the loop tries again, so the
-                // count only converges if instances become available.
+                // If the pool gives nothing, no item is added and the loop stops, so the list may
+                // hold fewer items than awards.
                 GameObject itemObj = UIResourcesPool.GetInstance().GetPrefabInstance(mPrefabID, mAwardList.transform) as GameObject;
                 if (null != itemObj)
                 {
@@ -162,15 +162,19 @@ public class UIMonthSignInControl : UIBaseControl
 
                     itemList.Add(itemObj.GetComponent<UICommAwardItem>());
                 }
+                else
+                {
+                    break;
+                }
             }
             changed = true;
         }
 
         UICommAwardItem signItem = null;
         UICommAwardItem lastItem = null;
-        for (int i = 0; i < awardList.Count; ++i)
+        for (int i = 0; i < awardList.Count && i < itemList.Count; ++i)
         {
-            // Assumes itemList has at least awardList.Count entries after the sizing loop.
+            // Only as many awards as there are items after the sizing loop are shown.
             UICommAwardItem awardItem = itemList[i];
 
             if (null == awardItem)
