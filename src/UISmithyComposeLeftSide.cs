@@ -93,11 +93,11 @@ public class UISmithyComposeLeftSide : UISmithyLeftBaseInfo
 				if (listCopy[i] != null)
 				{
 					BaseItem baseItem = listCopy[i] as BaseItem;
-					// Takes the count of the last matching stack only, unlike the summed check in
+					// Sums the counts of all matching stacks, like the summed check in
 					// UISmithyComposeControl.
 					if (baseItem != null && equipment != null && baseItem.id == equipment.pieceId)
 					{
-						num = baseItem.num;
+						num += baseItem.num;
 					}
 				}
 			}
