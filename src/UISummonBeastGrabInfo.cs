@@ -204,6 +204,11 @@ public class UISummonBeastGrabInfo : MonoBehaviour {
         MonoSingleton<UICommonManager>.GetInstance().commonRuleControl.Show(Localization.instance.Get("SUMMONBEAST_GRAB_RULE"), 14, null);
     }
 
+    void OnDestroy()
+    {
+        Destory();
+    }
+
     void Destory()
     {
         MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(gridList.gameObject);
