@@ -97,6 +97,13 @@ public class UISummonBeastGrabPanel : UIBaseControl
         {
             //序列值
             uint itemIndex = 0;
+            for (uint i = 0; i < itemList.Length; i++)
+            {
+                if (itemList[i] != null)
+                {
+                    itemList[i].gameObject.SetActive(false);
+                }
+            }
             // Skips null entries and entries with a role id of 0.
             foreach (PkgCS.RoleInfo4SummonChipRob chipRobInfo in palyerList.astRoleInfoList)
             {
@@ -110,7 +117,7 @@ public class UISummonBeastGrabPanel : UIBaseControl
                 AdjustPosibility(chipRobInfo);
             }
 
-            // Slots left without data keep whatever visibility they had from the last refresh.
+            // Slots left without data stay hidden, since all slots are hidden before filling.
             for (uint i = 0; i < itemList.Length; i++)
             {
                 if (itemList[i] == null)
