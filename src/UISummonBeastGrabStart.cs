@@ -192,6 +192,7 @@ public class UISummonBeastGrabStart : UIBaseControl
 
     public void NormalPlay(uint resId)
     {
+        characterResId = resId;
         Play();
     }
 
