@@ -139,8 +139,7 @@ public class UISummonBeastInfoCommonControl : UIBaseInfoCommonControl
 				break;
 			}
 		}
-		// On wrap-around the loop has no break, so the last displayed index before the current one
-		// wins, not the first.
+		// On wrap-around the first displayed index from the start wins.
 		if (!found)
 		{
 			for (int j = 0; j < this.curSunmmonBeastIndex; j++)
@@ -148,6 +147,7 @@ public class UISummonBeastInfoCommonControl : UIBaseInfoCommonControl
 				if (MonoSingleton<SummonBeastManager>.GetInstance().IsDisplay((uint)(j + 1)))
 				{
 					this.curSunmmonBeastIndex = j;
+					break;
 				}
 			}
 		}
@@ -172,13 +172,14 @@ public class UISummonBeastInfoCommonControl : UIBaseInfoCommonControl
 		}
 		if (!found)
 		{
-			// Without a break this keeps the lowest displayed index above the current one, i.e.
-			// the nearest one going backward from the end.
+			// Keeps the highest displayed index above the current one, i.e. the last one in the
+			// list.
 			for (int j = this.mSummonBeastList.Count - 1; j > this.curSunmmonBeastIndex; j--)
 			{
 				if (MonoSingleton<SummonBeastManager>.GetInstance().IsDisplay((uint)(j + 1)))
 				{
 					this.curSunmmonBeastIndex = j;
+					break;
 				}
 			}
 		}
