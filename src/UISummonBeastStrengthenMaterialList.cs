@@ -29,6 +29,7 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
             // An owned beast gets the strengthen label. An unowned one gets the summon label, and
             // its equip button is hidden.
             this.confirmButton.GetComponent<UIBaseButton>().SetText("強化");
+            this.equipButton.SetActive(true);
         }
         else
         {
