@@ -165,8 +165,9 @@ public class UISvrList : MonoBehaviour
 
         if (mSvrTabBar.list.Count != 0)
         {
-            // Selects the first entry by default, which is the last-login entry in the owned list.
-            mSvrTabBar.currentIndex = 0;
+            // Selects the first entry by default, which is the last-login entry in the owned list,
+            // or the entry after it when it is hidden.
+            mSvrTabBar.currentIndex = (mIsOwn && LastLoginItem != null && !LastLoginItem.gameObject.activeSelf && mSvrTabBar.list.Count > 1) ? 1 : 0;
         }
 
     }
