@@ -359,7 +359,7 @@ public class ChooseRoleScene : MonoBehaviour
             // The leader's showAvt is read only for existing heroes. New heroes always pass false.
             if (!isCreateRole)
             {
-                Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().GetLeader(this.roleGroupControl.CurrentRoleIndex);
+                Character leader = MonoSingleton<LeaderCharacterManager>.GetInstance().GetLeader((this.roleGroupControl.CurrentPage - 1) * this.roleGroupControl.rolesMaxPerPage + this.roleGroupControl.CurrentRoleIndex);
                 if (leader != null)
                 {
                     showCustomAvt = leader.showAvt;

@@ -88,9 +88,8 @@ public class UIRoleGroupControl : UIBaseControl
         {
             if (m_CurrentPageRoles.Count > m_CurrentRoleIndex)
             {
-                // Looks up the leader by the in-page index, not by its index in the full role
-                // list.
-                return MonoSingleton<LeaderCharacterManager>.GetInstance().GetLeader(m_CurrentRoleIndex);
+                // Converts the in-page index to the leader's index in the full role list.
+                return MonoSingleton<LeaderCharacterManager>.GetInstance().GetLeader((m_CurrentPage - 1) * rolesMaxPerPage + m_CurrentRoleIndex);
             }
 
             return null;
