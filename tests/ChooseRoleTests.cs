@@ -182,5 +182,12 @@ public class ChooseRoleTests
 
         GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/scrollPreButton");
         Assert.Contains(Slot + "#4/unemptyGameObject/nameLabel \"Role4\"", GameHost.Screen());
+
+        GameHost.Tap("/UIRoot/ChooseRoleControl/chooseRolePanel/scrollNextButton");
+        GameHost.Tap(Slot);
+        GameServer.Server.SetReply("CSCMDC106", GameHost.LoginReply);
+        GameHost.Tap("/UIRoot/ChooseRoleControl/confirmButton");
+        Assert.Contains("\"ullHeroID\":65", GameServer.Server.RequestsOf("CSCMDC106")[0].Json);
+        Assert.Equal(65ul, MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.code);
     }
 }
