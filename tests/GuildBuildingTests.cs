@@ -184,12 +184,12 @@ public class GuildBuildingTests
     private const string Items = "{\"iNum\":2,\"astStoreItem\":[{\"chItemType\":1,\"iItemID\":2001,\"iItemNum\":3},{\"chItemType\":1,\"iItemID\":3001,\"iItemNum\":5}]}";
 
     /// <summary>Opens the warehouse (level 1: 40 slots) from the building list, holding two kinds of item.</summary>
-    private static void OpenStore()
+    private static void OpenStore(int firstReceiver = 77)
     {
         GameServer.Server.SetReply("STOREINFOREQ", Reply("STOREINFORES", "stCSFamilyStoreInfoRes", "{\"iStoreLvl\":1,\"iStoreTempLvl\":1}"));
         GameServer.Server.SetReply("LISTSTOREITEMREQ", Reply("LISTSTOREITEMRES", "stCSFamilyStoreListRes", Items));
         GameServer.Server.SetReply("DISTRIBUTESTORERECORDREQ", Reply("DISTRIBUTESTORERECORDRES", "stCSDistributeStoreItemRecordRes",
-            "{\"iNum\":2,\"astDistributeStoreItemRecord\":[{\"stStoreItem\":{\"chItemType\":1,\"iItemID\":2001,\"iItemNum\":1},\"ullRecvRoleID\":77,\"dwTimestamp\":1700000000}," +
+            "{\"iNum\":2,\"astDistributeStoreItemRecord\":[{\"stStoreItem\":{\"chItemType\":1,\"iItemID\":2001,\"iItemNum\":1},\"ullRecvRoleID\":" + firstReceiver + ",\"dwTimestamp\":1700000000}," +
             "{\"stStoreItem\":{\"chItemType\":1,\"iItemID\":3001,\"iItemNum\":2},\"ullRecvRoleID\":42,\"dwTimestamp\":1710000000}]}"));
         OpenBuildings();
         GameHost.Tap(List + "buildings[2]/buildingManage");
@@ -289,6 +289,15 @@ public class GuildBuildingTests
         Assert.Contains(Store + "recordsPanel/recordScrollView/UIFamilyStoreRecordItem/recordDesLabel \"Bob received on 11/14: Small Chest x1\"", screen);
         Assert.Contains(Store + "recordsPanel/recordScrollView/UIFamilyStoreRecordItem#2/recordDesLabel \"Alice received on 3/9: Leader EXP Potion x2\"", screen);
         Assert.DoesNotContain(Manage, screen);
+    }
+
+    [Fact]
+    public void ARecordForAMemberWhoLeftStillShowsWithTheOthers()
+    {
+        EnterMap(false);
+        OpenStore(99);
+        GameHost.Tap(Main + "manageOrRecordEventListener");
+        Assert.Contains(Store + "recordsPanel/recordScrollView/UIFamilyStoreRecordItem#2/recordDesLabel \"Alice received on 3/9: Leader EXP Potion x2\"", GameHost.Screen());
     }
 
     /// <summary>The building list with the library at level 2 and the factory at level 1.</summary>
@@ -472,6 +481,18 @@ public class GuildBuildingTests
         GameHost.Tap(Steward + "dismissBox/confirmButton");
         Assert.Single(GameServer.Server.RequestsOf("CS_CMD_FAMILY_DISMISS_REQ"));
         Assert.False(Singleton<FamilyManager>.GetInstance().HasFamily());
+    }
+
+    [Fact]
+    public void ReopeningTheDisbandBoxStartsTheCountdownAgain()
+    {
+        OpenSteward();
+        GameHost.Tap(Steward + "funcpanel/btnGrid/dismissFamily");
+        Engine.Run(11f);
+        GameHost.Tap(Steward + "dismissBox/cancelButton");
+        GameHost.Tap(Steward + "funcpanel/btnGrid/dismissFamily");
+        Assert.Contains(Steward + "dismissBox/count \"10s\"", GameHost.Screen());
+        Assert.DoesNotContain(Steward + "dismissBox/confirmButton", GameHost.Screen());
     }
 
     [Fact]
