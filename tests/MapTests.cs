@@ -111,6 +111,22 @@ public class MapTests
     }
 
     [Fact]
+    public void APlayerWhoLeavesBeforeTheirTurnToAppearIsNeverMade()
+    {
+        EnterMap();
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_ENTERVIEW_NTF\"},\"stBody\":{\"stCSEnterviewNtf\":{\"bPlayer_arrlen\":2,\"astPlayerList\":[" +
+            "{\"stBaseRoleInfo\":{\"ullCurRoleID\":77,\"szRoleName\":\"Bob\",\"stBriefAttrInfo\":{\"astInfo\":[{\"ullPileID\":1,\"dwNum\":1,\"astInfo\":[{\"dwResID\":1001,\"dwLevel\":5}]}]}}," +
+            "\"stExtAttrInfo\":{\"stExtData\":{\"stFamily\":{\"ullFamilyID\":7}}},\"stPos\":{\"x\":3000,\"z\":4000}}," +
+            "{\"stBaseRoleInfo\":{\"ullCurRoleID\":78,\"szRoleName\":\"Carol\",\"stBriefAttrInfo\":{\"astInfo\":[{\"ullPileID\":1,\"dwNum\":1,\"astInfo\":[{\"dwResID\":1001,\"dwLevel\":5}]}]}}," +
+            "\"stExtAttrInfo\":{\"stExtData\":{\"stFamily\":{\"ullFamilyID\":7}}},\"stPos\":{\"x\":5000,\"z\":4000}}]}}}");
+        GameServer.Server.Push("{\"stHead\":{\"dwCmd\":\"CS_CMD_LEAVEVIEW_NTF\"},\"stBody\":{\"stCSLeaveviewNtf\":{\"bPlayer_arrlen\":1,\"PlayerList\":[78]}}}");
+        GameHost.Settle();
+        Object[] players = Object.FindObjectsOfType(typeof(OtherPlayerMovement));
+        Assert.Single(players);
+        Assert.Equal(77UL, ((OtherPlayerMovement)players[0])._roleId);
+    }
+
+    [Fact]
     public void TappingTheNoticeNpcTalksThenShowsTheNoticeBox()
     {
         EnterMap();
