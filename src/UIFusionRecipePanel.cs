@@ -46,17 +46,17 @@ public class UIFusionRecipePanel : UIBasePanel
         {
             return;
         }
-        // Grows or shrinks the grid one child at a time until it matches the recipe count; freeing
-        // always removes the first child.
+        // Grows or shrinks the grid one child at a time until it matches the recipe count, or until
+        // the pool gives nothing; freeing always removes the first child.
         while ((long)listView.Count != (long)((ulong)transform.childCount))
         {
             if ((long)listView.Count < (long)((ulong)transform.childCount))
             {
                 MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(transform.GetChild(0).gameObject);
             }
-            else
+            else if (MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(this.mPrefabID, transform, true, true, true, true) == null)
             {
-                MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(this.mPrefabID, transform, true, true, true, true);
+                break;
             }
         }
         UIScrollView component = this.fusionRecipeGrid.GetComponent<UIScrollView>();
