@@ -244,6 +244,11 @@ public class UISummonBeastGrabPanel : UIBaseControl
         MonoSingleton<UIHallManager>.GetInstance().topControl.controlEnabled = true;
     }
 
+    protected override void OnDispose()
+    {
+        MonoSingleton<SummonBeastManager>.GetInstance().curGrabChangeEvent -= OnGrabChangeHandle;
+    }
+
     private void Destory()
     {
         // Returns the pooled items under the grid and removes the event handler, so a destroyed
