@@ -66,6 +66,19 @@ public class LaunchTests
         Assert.Equal("8002", SSNetwork.ConnectedPort);
     }
 
+    /// <summary>With no last login, the owned list selects its first server, which enter goes to.</summary>
+    [Fact]
+    public void TheOwnedListWithNoLastLoginEntersItsFirstServer()
+    {
+        GameHost.Start(TwoServers);
+        GameHost.SignIn();
+        GameHost.Tap("/UIRoot/UILoginSvrControl/defaultSvrItem");
+        GameHost.Tap("/UIRoot/UISvrListControl/MySvrBtn");
+        GameHost.Tap("/UIRoot/UISvrListControl/EnterGameBtn");
+        Assert.Single(GameServer.Server.RequestsOf("CSCMDC104"));
+        Assert.Equal("8002", SSNetwork.ConnectedPort);
+    }
+
     [Fact]
     public void EnteringBeforeTheUpdateFinishedAsksFirstAndOkLetsThePlayerIn()
     {

@@ -217,6 +217,25 @@ public class SummonBeastTests
         Assert.Contains(Strengthen + "summonGrabInfo/grabOtherLable \"4/5\"", GameHost.Screen());
     }
 
+    /// <summary>The refresh button lists the players anew; a row the new list leaves empty is hidden.</summary>
+    [Fact]
+    public void RefreshingTheRaidListHidesTheRowsItLeavesEmpty()
+    {
+        OpenRaidTab();
+        GameServer.Server.SetReply("kCSGetRobSummonBeastChipPlayerListReq", "{\"stHead\":{\"dwCmd\":\"kCSGetRobSummonBeastChipPlayerListRes\"},\"stBody\":{\"stCSGetRobSummonBeastChipPlayerListRes\":{\"iResult\":0,\"stPlayerList\":{\"astRoleInfoList\":[" +
+            "{\"ullRoleID\":77,\"szRoleName\":\"Bruno\",\"dwFightValue\":12340,\"chRobType\":3,\"wRoleNum\":1,\"astRoleList\":[{\"dwResID\":1002,\"bRoleType\":1,\"dwLevel\":15}]}," +
+            "{\"ullRoleID\":78,\"szRoleName\":\"Carla\",\"dwFightValue\":23450,\"chRobType\":1,\"wRoleNum\":1,\"astRoleList\":[{\"dwResID\":1003,\"bRoleType\":1,\"dwLevel\":15}]}]}}}}");
+        GameHost.Tap(Strengthen + "summonGrabInfo/gridList/SunmmonBeastStrengthGrabItem/grab");
+        Assert.Contains(GrabPanel + "gridList/SummonGrabItem#3/nameLable \"Carla\"", GameHost.Screen());
+
+        GameServer.Server.SetReply("kCSGetRobSummonBeastChipPlayerListReq", "{\"stHead\":{\"dwCmd\":\"kCSGetRobSummonBeastChipPlayerListRes\"},\"stBody\":{\"stCSGetRobSummonBeastChipPlayerListRes\":{\"iResult\":0,\"stPlayerList\":{\"astRoleInfoList\":[" +
+            "{\"ullRoleID\":77,\"szRoleName\":\"Bruno\",\"dwFightValue\":12340,\"chRobType\":3,\"wRoleNum\":1,\"astRoleList\":[{\"dwResID\":1002,\"bRoleType\":1,\"dwLevel\":15}]}]}}}}");
+        GameHost.Tap(GrabPanel + "refreshBtn");
+        Assert.Equal(2, GameServer.Server.RequestsOf("kCSGetRobSummonBeastChipPlayerListReq").Count);
+        Assert.Contains(GrabPanel + "gridList/SummonGrabItem/nameLable \"Bruno\"", GameHost.Screen());
+        Assert.DoesNotContain("Carla", GameHost.Screen());
+    }
+
     /// <summary>
     /// Summoning a beast Alice does not own asks for its level 1, plays the fragments' fly and
     /// gives her the beast at level 1 for its fragments; every 5th level plays the fly too.
