@@ -270,14 +270,18 @@ public class UIAutoSettingItem : MonoBehaviour
 			uint num;
 			try
 			{
-				// Text that cannot be parsed gives 0 and turns the condition off. Values too big
-				// for uint raise OverflowException, which this catch does not handle.
+				// Text that cannot be parsed or is negative gives 0 and turns the condition off;
+				// values too big for uint are capped.
 				num = Convert.ToUInt32(this.mInputNum.value);
 			}
 			catch (FormatException)
 			{
 				num = 0u;
 				this.mIsSelectToggle.value = false;
+			}
+			catch (OverflowException)
+			{
+				num = this.mInputNum.value.TrimStart().StartsWith("-") ? 0u : uint.MaxValue;
 			}
 			if (num <= 0u)
 			{
