@@ -362,6 +362,8 @@ public class UIFamilyStoreManagePanel : MonoBehaviour
                 UIFamilyStoreItem item = go.GetComponent<UIFamilyStoreItem>();
                 if (item != null)
                 {
+                    item.clicked -= OnStoreItemClicked;
+                    item.longPressEvent -= OnUIStoreItemLongPress;
                     if (i < realItemNum)
                     {
                         // Only filled cells subscribe to click and long press, so empty cells
