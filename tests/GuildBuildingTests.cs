@@ -218,6 +218,32 @@ public class GuildBuildingTests
         screen = GameHost.Screen();
         Assert.Contains(Main + "pageIndexLabel \"2/2\"", screen);
         Assert.DoesNotContain("itemNumLabel \"3\"", screen);
+        // The page's slots are empty: a long press on any of them shows no tip.
+        foreach (UIFamilyStoreItem slot in Engine.FindByPath(Main + "itemsScrollView").GetComponentsInChildren<UIFamilyStoreItem>())
+        {
+            slot.itemCLickedListener.ForcePress(true);
+            Engine.Run(1f);
+            slot.itemCLickedListener.ForcePress(false);
+            GameHost.Settle();
+        }
+        Assert.DoesNotContain("/UIItemTipsControl", GameHost.Screen());
+    }
+
+    [Fact]
+    public void LongPressingAnEmptySlotOnTheHandOutPanelsNextPageShowsNoTip()
+    {
+        EnterMap();
+        OpenStore();
+        GameHost.Tap(Main + "manageOrRecordEventListener");
+        GameHost.Tap(Manage + "rightPageBtnListener");
+        foreach (UIFamilyStoreItem slot in Engine.FindByPath(Manage + "itemsScrollView").GetComponentsInChildren<UIFamilyStoreItem>())
+        {
+            slot.itemCLickedListener.ForcePress(true);
+            Engine.Run(1f);
+            slot.itemCLickedListener.ForcePress(false);
+            GameHost.Settle();
+        }
+        Assert.DoesNotContain("/UIItemTipsControl", GameHost.Screen());
     }
 
     [Fact]

@@ -78,6 +78,12 @@ public class GuildShopTests
         Assert.True(UIScreenReader.Type(Shop + "confirmPanel/buyNumInput", "9"));
         GameHost.Settle();
         Assert.Contains(Shop + "confirmPanel/buyNumInput [input] \"2\"", GameHost.Screen());
+        Assert.True(UIScreenReader.Type(Shop + "confirmPanel/buyNumInput", "-3"));
+        GameHost.Settle();
+        Assert.Contains(Shop + "confirmPanel/buyNumInput [input] \"1\"", GameHost.Screen());
+        Assert.True(UIScreenReader.Type(Shop + "confirmPanel/buyNumInput", "10000000000"));
+        GameHost.Settle();
+        Assert.Contains(Shop + "confirmPanel/buyNumInput [input] \"2\"", GameHost.Screen());
         GameHost.Tap(Shop + "confirmPanel/addBtn");
         Assert.Contains("tipsLabel \"" + Localization.instance.Get("FIRST_CLICK_LONG_PRESS_PROMPT") + "\"", GameHost.Screen());
         GameHost.Tap(Shop + "confirmPanel/confirmButton");
