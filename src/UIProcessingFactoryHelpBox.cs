@@ -51,7 +51,10 @@ public class UIProcessingFactoryHelpBox : MonoBehaviour
             {
                 for(int j=0; j<upgradeDataList.Count; j++)
                 {
-                   needMoneyStr = upgradeDataList[i].dwMaintainMoney.ToString();
+                   if(j == i)
+                   {
+                       needMoneyStr = upgradeDataList[j].dwMaintainMoney.ToString();
+                   }
                 }
             }
             GameObject go = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(helpListItemPerfabID, helpListGrid, true, true, true, true);
