@@ -946,6 +946,11 @@ public class UIJuexingUpgradeControl : UIBaseCharacterControl
 			// at once.
 			yield return new WaitForSeconds(_lastAction.length);
 		}
+		else
+		{
+			MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+			gameObject.SetActive(true);
+		}
 
 		yield return MonoSingleton<UIHallManager>.GetInstance().StartCoroutine(DeployModifer.Instance.RefreshModalCoroutine(_character.code));
 		BundleMgr.UnloadBundleList(bundleList, false);
