@@ -410,6 +410,26 @@ public class GuildBuildingTests
         Assert.Empty(GameServer.Server.RequestsOf("CS_CMD_FAMILY_LIBRARY_SKILL_OPER_REQ"));
     }
 
+    /// <summary>A skill being learned has 100 s left; looking at a skill and closing it back to the library keeps that countdown, whose end reloads the skills.</summary>
+    [Fact]
+    public void ClosingASkillsPageKeepsTheLearningCountdown()
+    {
+        OpenBuildingsWithLibraryAndFactory();
+        long start = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3500;
+        GameServer.Server.SetReply("CS_CMD_FAMILY_LIBRARY_INFO_REQ", Reply("CS_CMD_FAMILY_LIBRARY_INFO_RES", "stCSFamilyLibraryInfoRes",
+            "{\"iResult\":0,\"astSkill\":[{\"bSkillId\":1,\"bSkillLevel\":1,\"bSkillTmpLevel\":1},{\"bSkillId\":2,\"bSkillLevel\":0,\"bSkillTmpLevel\":0,\"tStartUpgradeTime\":" + start + "}]}"));
+        GameHost.Tap(List + "buildings[0]/buildingManage");
+        // The building data reloads once on opening and would set the countdown again; let it pass first.
+        Engine.Run(5f);
+        GameHost.Tap(Lib + "skillList/Items/UISkillItem2");
+        GameHost.Tap(Lib + "closeBtn");
+        Assert.Contains(Lib + "libraryBaseInfoPanel/levelLabel \"2\"", GameHost.Screen());
+        int asked = GameServer.Server.RequestsOf("CS_CMD_FAMILY_LIBRARY_INFO_REQ").Count;
+        Engine.Run(101f);
+        GameHost.Settle();
+        Assert.Equal(asked + 1, GameServer.Server.RequestsOf("CS_CMD_FAMILY_LIBRARY_INFO_REQ").Count);
+    }
+
     private const string Fusion = "/UIRoot/UIFamilyProcessingFactoryControl/juexingFusion/";
 
     /// <summary>The factory with three fusions left today; Alice holds five Fusion Stones (two a fusion).</summary>

@@ -468,6 +468,10 @@ public class ItemTests
         GameHost.Tap(Recipe + "fusionBtn");
         Assert.Contains("\"" + Localization.instance.Get("DungeonDeny") + "\"", GameHost.Screen());
         Assert.Equal(1u, MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(102, BaseGoods.GoodsType.EQUIPMENT));
+
+        GameServer.Server.SetReply("CS_CMD_ITEM_MELT", MeltReply(0, 0, "{\"bGoodsType\":0,\"dwGoodsID\":102,\"dwGoodsNum\":1}"));
+        GameHost.Tap(Recipe + "fusionBtn");
+        Assert.Equal(2, GameServer.Server.RequestsOf("CS_CMD_ITEM_MELT").Count);
     }
 
     [Fact]
