@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The avatar shop (JOBS.md §3): its hair tab lists the owned "Short crop", then "Long braid" (120
+/// The avatar shop: its hair tab lists the owned "Short crop", then "Long braid" (120
 /// diamonds, +120 Max HP +15 Attack), "Crown braid" (level 30) and "Silver plait" (300 diamonds).
 /// </summary>
 public class AvatarShopTests

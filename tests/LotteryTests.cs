@@ -1,7 +1,7 @@
 using Assets.Scripts.Common;
 using Xunit;
 
-/// <summary>The lottery boxes (JOBS.md §12), reached by the hall's lottery button and a touch on a 3D box.</summary>
+/// <summary>The lottery boxes, reached by the hall's lottery button and a touch on a 3D box.</summary>
 public class LotteryTests
 {
     private const string PayShop = "/UIRoot/UIPayShopControl/";

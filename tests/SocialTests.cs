@@ -1,7 +1,7 @@
 using Assets.Scripts.Common;
 using Xunit;
 
-/// <summary>Friends (JOBS.md §9) and the task hub (§10), reached by the hall's friend and task buttons.</summary>
+/// <summary>Friends and the task hub, reached by the hall's friend and task buttons.</summary>
 public class SocialTests
 {
     private const string FriendList = "/UIRoot/UIFriendListControl/friendList/";
