@@ -12,11 +12,11 @@ public class NewbieGuideClickNewZuanShiChouJiang : NewbieGuideBaseScript
 		if(null == MonoSingleton<UIHallManager>.GetInstance().lotteryControl) return;
 		if (null != MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_ZUANSHI))
 		{
-			GameObject chouJiangByType2 = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_ZUANSHI);
-			if (null != chouJiangByType2)
+			GameObject newZuanShiEntry = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_ZUANSHI);
+			if (null != newZuanShiEntry)
 			{
-				this.SetClickRegion(chouJiangByType2);
-				this.AddHighLightGameObject(chouJiangByType2, true);
+				this.SetClickRegion(newZuanShiEntry);
+				this.AddHighLightGameObject(newZuanShiEntry, true);
 				base.Initialize();
 			}
 		}
@@ -35,11 +35,11 @@ public class NewbieGuideClickNewZuanShiChouJiang : NewbieGuideBaseScript
 			MonoSingleton<UIHallManager>.GetInstance().lotteryControl.CompleteCloseEvent -= new UILotteryControl.ChouJiangDelegate(this.CompleteHandler);
 			return;
 		}
-		GameObject chouJiangByType = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_ZUANSHI);
-		if (null != chouJiangByType)
+		GameObject newZuanShiEntry = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_ZUANSHI);
+		if (null != newZuanShiEntry)
 		{
-			this.SetClickRegion(chouJiangByType);
-			this.AddHighLightGameObject(chouJiangByType, true);
+			this.SetClickRegion(newZuanShiEntry);
+			this.AddHighLightGameObject(newZuanShiEntry, true);
 			base.Initialize();
 		}
 		// Removed on success too, so the handler runs at most once.

@@ -41,12 +41,12 @@ public class UICommonActorPropList : MonoBehaviour
             if (shown)
             {
                 CommonActorPropDataItem item = list[i];
-                string text = Equipment.GetFightProTypeString(item.type) + ": " + FormatValue(item.type, item.baseVal);
+                string rowText = Equipment.GetFightProTypeString(item.type) + ": " + FormatValue(item.type, item.baseVal);
                 if (item.additionVal1 != 0f)
                 {
-                    text += " (+" + FormatValue(item.type, item.additionVal1) + ")";
+                    rowText += " (+" + FormatValue(item.type, item.additionVal1) + ")";
                 }
-                mRows[i].text = text;
+                mRows[i].text = rowText;
             }
         }
         UIGrid grid = GetComponent<UIGrid>();

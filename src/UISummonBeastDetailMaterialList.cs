@@ -13,10 +13,10 @@ public class UISummonBeastDetailMaterialList : UISummonBeastBaseMaterialList {
 
 		if(MonoSingleton<SummonBeastManager>.GetInstance().HasSummonBeast(summonBeast.summonBeastId))
 		{
-			bool flag = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeastId() == summonBeast.summonBeastId ? true : false;
+			bool equipped = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeastId() == summonBeast.summonBeastId;
 
-			confirmButton.SetActive(!flag);
-			cancelButton.SetActive(flag);
+			confirmButton.SetActive(!equipped);
+			cancelButton.SetActive(equipped);
 		}
 		else
 		{
