@@ -45,7 +45,7 @@ public class UIFamilyTaskPanel : UIBasePanel
         }
         NewTaskManager taskManager = MonoSingleton<NewTaskManager>.GetInstance();
         ListView<Task> list = taskManager.GetTaskCollection().GetTaskList();
-        string text = string.Empty;
+        string content = string.Empty;
         for (int i = 0; i < list.Count; i++)
         {
             Task task = list[i];
@@ -58,17 +58,17 @@ public class UIFamilyTaskPanel : UIBasePanel
             {
                 continue;
             }
-            if (text.Length != 0)
+            if (content.Length != 0)
             {
-                text += "\n";
+                content += "\n";
             }
-            text += StringHelper.BytesToString(data.szTaskTitle);
+            content += StringHelper.BytesToString(data.szTaskTitle);
             string requirement = taskManager.GetRequirementStr(task);
             if (requirement.Length != 0)
             {
-                text += "\n" + requirement;
+                content += "\n" + requirement;
             }
         }
-        contentLabel.text = text;
+        contentLabel.text = content;
     }
 }

@@ -37,17 +37,17 @@ public class UIFusionRecipeItem : UIDropCommonItem
         base.RefreshContentByBaseGood(award, showVipFlag);
         // Both counts stay 0 if the lookups do not fill them, so the label then reads "0" for both
         // values.
-        uint num = 0u;
-        uint num2 = 0u;
+        uint exchangeTimes = 0u;
+        uint exchangeTimeLimit = 0u;
         uint qua = award.GetQuality();
-        MonoSingleton<LeaderCharacterManager>.GetInstance().GetRecipeExchangeTime(qua, ref num);
-        Singleton<FusionRecipeDataManager>.GetInstance().GetRecipeExchangeTimeLimit(qua, ref num2, true);
+        MonoSingleton<LeaderCharacterManager>.GetInstance().GetRecipeExchangeTime(qua, ref exchangeTimes);
+        Singleton<FusionRecipeDataManager>.GetInstance().GetRecipeExchangeTimeLimit(qua, ref exchangeTimeLimit, true);
         if (this.times != null)
         {
             this.times.text = Localization.instance.Get("FusionRecipeTimes", new object[]
             {
-                num,
-                num2
+                exchangeTimes,
+                exchangeTimeLimit
             });
         }
     }
