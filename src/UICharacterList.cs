@@ -38,12 +38,12 @@ public class UICharacterList : MonoBehaviour
         // transform; a pool that left it parented would loop forever.
         while (base.transform.childCount != 0)
         {
-            UICharacterListItem component = base.transform.GetChild(0).gameObject.GetComponent<UICharacterListItem>();
-            if (component != null)
+            UICharacterListItem listItem = base.transform.GetChild(0).gameObject.GetComponent<UICharacterListItem>();
+            if (listItem != null)
             {
                 // Deselects before returning to the pool so a reused item does not come back
                 // highlighted.
-                component.OnSel(false);
+                listItem.OnSel(false);
             }
             MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(base.transform.GetChild(0).gameObject);
         }
@@ -62,13 +62,13 @@ public class UICharacterList : MonoBehaviour
         {
             return;
         }
-        UICharacterListItem component = prefabInstance.GetComponent<UICharacterListItem>();
-        if (component != null)
+        UICharacterListItem listItem = prefabInstance.GetComponent<UICharacterListItem>();
+        if (listItem != null)
         {
             // Each pooled item is rebound to this scroll view, since it may have come from another
             // parent.
-            component.GetComponent<UIDragScrollView>().scrollView = this.mScrollView;
-            component.RefreshContent(roleid);
+            listItem.GetComponent<UIDragScrollView>().scrollView = this.mScrollView;
+            listItem.RefreshContent(roleid);
         }
     }
 
@@ -79,14 +79,14 @@ public class UICharacterList : MonoBehaviour
         int childCount = base.transform.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            UICharacterListItem component = base.transform.GetChild(i).GetComponent<UICharacterListItem>();
-            if (!(component == null))
+            UICharacterListItem listItem = base.transform.GetChild(i).GetComponent<UICharacterListItem>();
+            if (listItem != null)
             {
-                if (component.mRoleID != 0uL)
+                if (listItem.mRoleID != 0uL)
                 {
-                    if (resId == component.resID || resId == 0u)
+                    if (resId == listItem.resID || resId == 0u)
                     {
-                        return component.gameObject;
+                        return listItem.gameObject;
                     }
                 }
             }
@@ -104,10 +104,10 @@ public class UICharacterList : MonoBehaviour
         // before the new rows are built.
         while (base.transform.childCount != 0)
         {
-            UICharacterListItem component = base.transform.GetChild(0).gameObject.GetComponent<UICharacterListItem>();
-            if (component != null)
+            UICharacterListItem listItem = base.transform.GetChild(0).gameObject.GetComponent<UICharacterListItem>();
+            if (listItem != null)
             {
-                component.OnSel(false);
+                listItem.OnSel(false);
             }
             MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(base.transform.GetChild(0).gameObject);
         }

@@ -64,10 +64,10 @@ public class UIDeployTypeList : MonoBehaviour
         // pool.
         while (base.transform.childCount != 0)
         {
-            UIDeployTypeListItem component = base.transform.GetChild(0).gameObject.GetComponent<UIDeployTypeListItem>();
-            if (component != null)
+            UIDeployTypeListItem listItem = base.transform.GetChild(0).gameObject.GetComponent<UIDeployTypeListItem>();
+            if (listItem != null)
             {
-                component.mLocked = true;
+                listItem.mLocked = true;
             }
             MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(base.transform.GetChild(0).gameObject);
         }
@@ -88,22 +88,22 @@ public class UIDeployTypeList : MonoBehaviour
         {
             return;
         }
-        UIDeployTypeListItem component = prefabInstance.GetComponent<UIDeployTypeListItem>();
-        if (component == null)
+        UIDeployTypeListItem listItem = prefabInstance.GetComponent<UIDeployTypeListItem>();
+        if (listItem == null)
         {
             return;
         }
-        component.RefreshContent(type, locked);
+        listItem.RefreshContent(type, locked);
     }
 
     public void UpdateSel(uint selType)
     {
         for (int i = 0; i < base.transform.childCount; i++)
         {
-            UIDeployTypeListItem component = base.transform.GetChild(i).gameObject.GetComponent<UIDeployTypeListItem>();
-            if (component != null)
+            UIDeployTypeListItem listItem = base.transform.GetChild(i).gameObject.GetComponent<UIDeployTypeListItem>();
+            if (listItem != null)
             {
-                component.UpdateSel(selType);
+                listItem.UpdateSel(selType);
             }
         }
     }

@@ -62,17 +62,17 @@ public class UIFamilyBuildingBaseInfo : MonoBehaviour
 		uint tmpLevel = buildingBaseInfo.tmpLevel;
 		// Current level gives the upkeep; the next level's data gives the upgrade costs. If no
 		// next level exists, the building is at max.
-		FamilyBuildUpgradeData buildUpgradeData = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((uint)buildType, tmpLevel);
-		FamilyBuildUpgradeData buildUpgradeData2 = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((uint)buildType, tmpLevel + 1);
-		if (buildUpgradeData != null)
+		FamilyBuildUpgradeData currentLevelData = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((uint)buildType, tmpLevel);
+		FamilyBuildUpgradeData nextLevelData = Singleton<FamilyConstDataManager>.GetInstance().GetBuildUpgradeData((uint)buildType, tmpLevel + 1);
+		if (currentLevelData != null)
 		{
-			maintainLabel.text = buildUpgradeData.dwMaintainMoney.ToString();
+			maintainLabel.text = currentLevelData.dwMaintainMoney.ToString();
 		}
 		if (levelLabel != null)
 		{
 			levelLabel.text = buildingBaseInfo.tmpLevel.ToString();
 		}
-		if (buildUpgradeData2 == null)
+		if (nextLevelData == null)
 		{
 			construction.text = Localization.instance.Get("FAMILY_MAX_LEVEL");
 			money.text = Localization.instance.Get("FAMILY_MAX_LEVEL");
@@ -80,9 +80,9 @@ public class UIFamilyBuildingBaseInfo : MonoBehaviour
 		}
 		else
 		{
-			construction.text = buildUpgradeData2.dwUpNeedBP.ToString();
-			money.text = buildUpgradeData2.dwUpNeedMoney.ToString();
-			if (buildUpgradeData2.dwUpNeedTime == 0)
+			construction.text = nextLevelData.dwUpNeedBP.ToString();
+			money.text = nextLevelData.dwUpNeedMoney.ToString();
+			if (nextLevelData.dwUpNeedTime == 0)
 			{
 				timeConsuming.text = "——";
 			}
@@ -90,7 +90,7 @@ public class UIFamilyBuildingBaseInfo : MonoBehaviour
 			{
 				// dwUpNeedTime is in seconds and is shown in whole hours, rounded down, e.g. 5400
 				// shows as 1.
-				timeConsuming.text = Localization.instance.Get("FAMILY_COST_TIME", buildUpgradeData2.dwUpNeedTime / 3600);
+				timeConsuming.text = Localization.instance.Get("FAMILY_COST_TIME", nextLevelData.dwUpNeedTime / 3600);
 			}
 		}
 		// The illustration button is hidden while an upgrade is running, that is when
