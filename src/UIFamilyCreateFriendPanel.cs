@@ -131,12 +131,12 @@ public class UIFamilyCreateFriendPanel : MonoBehaviour
         }
         // Always loads role friends, whatever tab is selected; the tab only picks which empty-list
         // message appears.
-        ListView<FamilyFriendInfo> friendList1 = FamilyManager.GetInstance().GetFriendList(FamilyFriendType.FamilyInvitedType_RoleFriend);
+        ListView<FamilyFriendInfo> roleFriends = FamilyManager.GetInstance().GetFriendList(FamilyFriendType.FamilyInvitedType_RoleFriend);
         if (friendList != null)
         {
-            friendList.RefreshContent(friendList1, false);
+            friendList.RefreshContent(roleFriends, false);
         }
-        if (friendList1.Count == 0)
+        if (roleFriends.Count == 0)
         {
             if (NofriendNumbLbl != null)
             {

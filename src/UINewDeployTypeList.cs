@@ -38,10 +38,10 @@ public class UINewDeployTypeList : MonoBehaviour
 
         itemPrefabID = Assets.Scripts.Common.MonoSingleton<UIResourcesPool>.GetInstance().AddPrefab(itemPrefabPath);
 
-        var array = DeployStateManager.GetInstance().GetMatrixTypeArr();
-        if (null == array) return;
+        var matrixTypes = DeployStateManager.GetInstance().GetMatrixTypeArr();
+        if (null == matrixTypes) return;
 
-        int length = array.Length;
+        int length = matrixTypes.Length;
         //获取当前阵法类型
         uint currType = 1;
         var deploy = DeployManager.GetInstance().GetCurrentDeploy(false);
@@ -52,8 +52,8 @@ public class UINewDeployTypeList : MonoBehaviour
 
         for (int i = 0; i < length; i++)
         {
-            var type = array[i];
-            RefreshContent(type, (uint)currType);
+            var type = matrixTypes[i];
+            RefreshContent(type, currType);
         }
         if (null != grid)
         {
@@ -79,11 +79,11 @@ public class UINewDeployTypeList : MonoBehaviour
             {
                 // The entry is created unselected and then marked selected only if it matches the
                 // current type.
-                bool istrue = currentType == state.id ? true : false;
+                bool isCurrent = currentType == state.id;
                 item.clickListener.onClick = ClickHandler;
                 item.RefreshContent(matrixType, state.isUnlock, false);
 
-                if (istrue)
+                if (isCurrent)
                 {
                     // The current type is announced while the list is built, so listeners learn it
                     // without a click.

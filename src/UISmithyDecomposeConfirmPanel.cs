@@ -51,15 +51,15 @@ public class UISmithyDecomposeConfirmPanel : UIBasePanel
 		if (equipment != null && equipment.data != null)
 		{
 			nameLabel.text = equipment.name;
-			int num = equipment.data.astDecompose.Length;
+			int decomposeCount = equipment.data.astDecompose.Length;
 			// Coins = base decompose money plus the total coin cost of the strengthening levels; a
 			// row is shown only if this is positive.
-			int num2 = (int)(equipment.data.iDcomposeBaseMoney + Singleton<EquipmentStrengthenDataManager>.GetInstance().GetStrengthenTotalMoney(equipment.strengthenLv, equipment.quality));
-			if (num2 > 0)
+			int money = (int)(equipment.data.iDcomposeBaseMoney + Singleton<EquipmentStrengthenDataManager>.GetInstance().GetStrengthenTotalMoney(equipment.strengthenLv, equipment.quality));
+			if (money > 0)
 			{
-				AddAwardItem(num2);
+				AddAwardItem(money);
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < decomposeCount; i++)
 			{
 				EquipDecomposeGet equipDecomposeGet = equipment.data.astDecompose[i];
 				if (equipDecomposeGet == null)
@@ -92,21 +92,21 @@ public class UISmithyDecomposeConfirmPanel : UIBasePanel
 
 	private void AddAwardItem(BaseGoods good)
 	{
-		UISmithyDecomposeAwardItem component = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mPrefabID, ((Component)awardItemGrid).transform).GetComponent<UISmithyDecomposeAwardItem>();
-		if (component != null)
+		UISmithyDecomposeAwardItem awardItem = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mPrefabID, awardItemGrid.transform).GetComponent<UISmithyDecomposeAwardItem>();
+		if (awardItem != null)
 		{
-			component.RefreshContent(good);
-			decomposeAwardIList.Add(component);
+			awardItem.RefreshContent(good);
+			decomposeAwardIList.Add(awardItem);
 		}
 	}
 
 	private void AddAwardItem(int money)
 	{
-		UISmithyDecomposeAwardItem component = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mPrefabID, ((Component)awardItemGrid).transform).GetComponent<UISmithyDecomposeAwardItem>();
-		if (component != null)
+		UISmithyDecomposeAwardItem awardItem = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mPrefabID, awardItemGrid.transform).GetComponent<UISmithyDecomposeAwardItem>();
+		if (awardItem != null)
 		{
-			component.RefreshContent(money);
-			decomposeAwardIList.Add(component);
+			awardItem.RefreshContent(money);
+			decomposeAwardIList.Add(awardItem);
 		}
 	}
 

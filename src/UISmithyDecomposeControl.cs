@@ -47,12 +47,12 @@ public class UISmithyDecomposeControl : UIBaseControl
 	private void ConfirmDecomposeHandler()
 	{
 		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, string.Empty);
-		CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_DECOMPOSE_EQIUP_REQ);
-		CSDecomposeEquipReq stCSDecomposeEquipReq = cSPKG.stBody.stCSDecomposeEquipReq;
+		CSPKG request = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_DECOMPOSE_EQIUP_REQ);
+		CSDecomposeEquipReq stCSDecomposeEquipReq = request.stBody.stCSDecomposeEquipReq;
 		if (stCSDecomposeEquipReq != null)
 		{
 			stCSDecomposeEquipReq.dwEquipID = mEquipment.id;
-			MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG, ResponseDecompose);
+			MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref request, ResponseDecompose);
 		}
 	}
 
@@ -104,9 +104,9 @@ public class UISmithyDecomposeControl : UIBaseControl
 		}
 		if (mAwards != null)
 		{
-			int num = mAwards.Length;
-			string text = "恭喜你获得:\n金币x" + mAwardMoney + "\n";
-			for (int i = 0; i < num; i++)
+			int awardCount = mAwards.Length;
+			string awardMessage = "恭喜你获得:\n金币x" + mAwardMoney + "\n";
+			for (int i = 0; i < awardCount; i++)
 			{
 				EquipDecomposeAwards equipDecomposeAwards = mAwards[i];
 				if (equipDecomposeAwards == null)
@@ -128,14 +128,14 @@ public class UISmithyDecomposeControl : UIBaseControl
 					}
 					if (baseGoods != null)
 					{
-						text = text + baseGoods.name + "x" + baseGoods.num + "\n";
+						awardMessage = awardMessage + baseGoods.name + "x" + baseGoods.num + "\n";
 					}
 				}
 			}
-			if (text != null)
+			if (awardMessage != null)
 			{
 				// Drops the trailing newline from the award message.
-				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text.Substring(0, text.Length - 1));
+				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(awardMessage.Substring(0, awardMessage.Length - 1));
 			}
 			mAwards = null;
 		}
