@@ -61,9 +61,9 @@ public class UISmithyStrengthenControl : UIBaseControl
 			}
 			return false;
 		}
-		int mMoney2 = MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney;
+		int money = MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney;
 		uint cost = Singleton<EquipmentStrengthenDataManager>.GetInstance ().GetStrengthenMoney (strengthenEquipment.strengthenLv, strengthenEquipment.quality);
-		if (mMoney2 < cost)
+		if (money < cost)
 		{
 			MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("GoldShortage"), null, 1.5f);
 			if (isAutoStrengthen)
@@ -184,7 +184,7 @@ public class UISmithyStrengthenControl : UIBaseControl
 				&& mEquipment.data.MainPropEffect[i] != 0)
 			{
 				BattleEnum.FightProType fightProType = Equipment.GetProTypeByDataId(mEquipment.data.MainProp[i]);
-				string text = Equipment.GetFightProTypeString(fightProType);
+				string tipText = Equipment.GetFightProTypeString(fightProType);
 				float counntValue = (float)System.Math.Round(mEquipment.GetPro(fightProType),1);
 				if (null != targetEquipment)
 				{
@@ -195,8 +195,8 @@ public class UISmithyStrengthenControl : UIBaseControl
 					differenceValue =(float)System.Math.Round(differenceValue,1);
 					if (differenceValue > 0)
 					{
-                            text =  text + "+" + differenceValue;
-                            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips( text, BubbleTipsPos);
+                            tipText =  tipText + "+" + differenceValue;
+                            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips( tipText, BubbleTipsPos);
 					}
 				}
 				++column;
@@ -213,9 +213,9 @@ public class UISmithyStrengthenControl : UIBaseControl
 			if (mEquipment.data.SlaveProp[i] != 0)
 			{
 				BattleEnum.FightProType fightProType = Equipment.GetProTypeByDataId(mEquipment.data.SlaveProp[i]);
-				string text = Equipment.GetFightProTypeString(fightProType);
+				string tipText = Equipment.GetFightProTypeString(fightProType);
 				float counntValue = (float)System.Math.Round(mEquipment.GetPro(fightProType),1);
-                bool v = Character.IsPrecentage(fightProType);
+                bool isPercentage = Character.IsPrecentage(fightProType);
                 if (null != targetEquipment)
 				{
 					float targetValue = (float)System.Math.Round(targetEquipment.GetPro(fightProType),1);
@@ -223,19 +223,19 @@ public class UISmithyStrengthenControl : UIBaseControl
                     
 					if (differenceValue > 0)
 					{
-                        if (v)
+                        if (isPercentage)
                         {
                             // Percentage stats are stored as hundredths of a percent. For example,
                             // a difference of 150 shows as +1.5%.
                             differenceValue = (float)System.Math.Round(differenceValue / 100,2);
-                            text = text + "+" + differenceValue + "%";
-                            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text, BubbleTipsPos, null, false);
+                            tipText = tipText + "+" + differenceValue + "%";
+                            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tipText, BubbleTipsPos, null, false);
                         }
                         else
                         {
                             differenceValue =(float)System.Math.Round(differenceValue,1);
-                            text = text + "+" + differenceValue;
-                            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text, BubbleTipsPos, null, false);
+                            tipText = tipText + "+" + differenceValue;
+                            MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tipText, BubbleTipsPos, null, false);
                         }
 					}
 				}
