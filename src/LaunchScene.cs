@@ -136,22 +136,22 @@ public class LaunchScene : MonoBehaviour
     /// </summary>
     private bool IsHaveAgreeNotice()
     {
-        string text = Application.persistentDataPath + "/NoticeMD5.txt";
+        string noticeMD5Path = Application.persistentDataPath + "/NoticeMD5.txt";
         // The hash is worked out before the file check, so an empty notice (download failed or
         // still running) hashes the empty string and can only match if that hash was once stored.
-        string text2 = this.ToMD5(this.noticeContent.text);
-        if (!File.Exists(text))
+        string noticeMD5 = this.ToMD5(this.noticeContent.text);
+        if (!File.Exists(noticeMD5Path))
         {
             return false;
         }
-        string[] array = File.ReadAllLines(text);
-        if (array.Length == 0)
+        string[] acceptedMD5s = File.ReadAllLines(noticeMD5Path);
+        if (acceptedMD5s.Length == 0)
         {
             return false;
         }
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < acceptedMD5s.Length; i++)
         {
-            if (array[i].Equals(text2))
+            if (acceptedMD5s[i].Equals(noticeMD5))
             {
                 return true;
             }
@@ -185,10 +185,10 @@ public class LaunchScene : MonoBehaviour
             this.noticeCdnUrl = "https://cdn.game.example/images/Provision.txt";
         }
         this.noticeContent.text = string.Empty;
-        ImageUtil instance = Singleton<ImageUtil>.GetInstance();
-        string url = this.noticeCdnUrl;
-        ImageUtil.DownLoadCallBack call = new ImageUtil.DownLoadCallBack(this.DownloadFinished);
-        MonoSingleton<UIResourcesPool>.GetInstance().StartCoroutine(instance.DownloadTxtFile(url, call));
+        ImageUtil noticeLoader = Singleton<ImageUtil>.GetInstance();
+        string noticeUrl = this.noticeCdnUrl;
+        ImageUtil.DownLoadCallBack noticeCallback = new ImageUtil.DownLoadCallBack(this.DownloadFinished);
+        MonoSingleton<UIResourcesPool>.GetInstance().StartCoroutine(noticeLoader.DownloadTxtFile(noticeUrl, noticeCallback));
         if (currentServerType != null && currentServerType.type == 1)
         {
             this.anouncementUrl = "https://cdn.game.example/images/Anouncement_stg.txt";
@@ -198,10 +198,10 @@ public class LaunchScene : MonoBehaviour
             this.anouncementUrl = "https://cdn.game.example/images/Anouncement.txt";
         }
         this.anouncementContent = string.Empty;
-        ImageUtil instance2 = Singleton<ImageUtil>.GetInstance();
-        string url2 = this.anouncementUrl;
-        ImageUtil.DownLoadCallBack call2 = new ImageUtil.DownLoadCallBack(this.DownloadAnouncementFinished);
-        MonoSingleton<UIResourcesPool>.GetInstance().StartCoroutine(instance2.DownloadTxtFile(url2, call2));
+        ImageUtil announceLoader = Singleton<ImageUtil>.GetInstance();
+        string announceUrl = this.anouncementUrl;
+        ImageUtil.DownLoadCallBack announceCallback = new ImageUtil.DownLoadCallBack(this.DownloadAnouncementFinished);
+        MonoSingleton<UIResourcesPool>.GetInstance().StartCoroutine(announceLoader.DownloadTxtFile(announceUrl, announceCallback));
         this.agreeNotice.onClick = new UIEventListener.VoidDelegate(this.AgreeNoticeClick);
         this.refuseNotice.onClick = new UIEventListener.VoidDelegate(this.RefuseNoticeClice);
         this.startEvent.onClick = new UIEventListener.VoidDelegate(this.TabStartClick);
@@ -214,8 +214,8 @@ public class LaunchScene : MonoBehaviour
         UIEventListener.Get(this.uiCancelBtn).onClick = new UIEventListener.VoidDelegate(this.ClickCancelBtn);
         // The toast shows only when the device reports a positive free memory at or below Boot's
         // warning threshold. A reading of 0 or less is ignored.
-        long num = WGPlugin.WGGetAvaMemory();
-        if (num > 0L && MonoSingleton<Boot>.GetInstance().memWarningValue >= num)
+        long availableMemory = WGPlugin.WGGetAvaMemory();
+        if (availableMemory > 0L && MonoSingleton<Boot>.GetInstance().memWarningValue >= availableMemory)
         {
             WGPlugin.ToastMessage(Localization.instance.Get("MemoryWarningMsg"));
         }
@@ -223,8 +223,6 @@ public class LaunchScene : MonoBehaviour
         this.CheckServerType();
         this.RefreshVersionText();
         this.CheckNetWork();
-        string text = null;
-        string text2 = null;
         Singleton<FMODSoundManager>.GetInstance().InitializeBankListAndDataBin();
         Singleton<FMODSoundManager>.GetInstance().LoadBank("music_bgm_hall.strings.bank");
         Singleton<FMODSoundManager>.GetInstance().LoadBank("music_bgm_hall.bank");
@@ -257,13 +255,13 @@ public class LaunchScene : MonoBehaviour
     /// Download callback. The first string holds the downloaded text, not the URL. On failure the
     /// notice stays empty and the start panel is not shown from here.
     /// </summary>
-    private void DownloadFinished(string url, bool suc)
+    private void DownloadFinished(string downloadedText, bool suc)
     {
         if (!suc)
         {
             return;
         }
-        this.noticeContent.text = url;
+        this.noticeContent.text = downloadedText;
         this.noticeTitle.text = Localization.instance.Get("Notice_Rule_Title");
         // The tap-to-start panel is shown only when this exact text has not been accepted. If it
         // has been accepted, the panel stays in whatever state the scene set up.
@@ -277,13 +275,13 @@ public class LaunchScene : MonoBehaviour
     /// Keeps the announcement only if the download succeeded. An empty value means no announcement
     /// box is shown before the update starts.
     /// </summary>
-    private void DownloadAnouncementFinished(string url, bool suc)
+    private void DownloadAnouncementFinished(string downloadedText, bool suc)
     {
         if (!suc)
         {
             return;
         }
-        this.anouncementContent = url;
+        this.anouncementContent = downloadedText;
     }
 
     /// <summary>
@@ -293,16 +291,16 @@ public class LaunchScene : MonoBehaviour
     /// </summary>
     private string ToMD5(string str)
     {
-        MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
-        byte[] array = mD5CryptoServiceProvider.ComputeHash(Encoding.UTF8.GetBytes(str));
-        if (array != null)
+        MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+        byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(str));
+        if (hash != null)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
                 // "X2" pads each byte to two uppercase digits, so a byte of 10 becomes "0A".
                 // Changing the case or padding would make every stored hash stop matching.
-                stringBuilder.Append(array[i].ToString("X2"));
+                stringBuilder.Append(hash[i].ToString("X2"));
             }
             return stringBuilder.ToString();
         }
@@ -331,9 +329,7 @@ public class LaunchScene : MonoBehaviour
             {
                 if (this.serverType.checkUpdate == 1)
                 {
-                    string text = null;
-                    string text2 = null;
-                    Singleton<OnlineModule>.GetInstance().Login(text, text2);
+                    Singleton<OnlineModule>.GetInstance().Login(null, null);
                     MonoSingleton<UICommonManager>.GetInstance().gameUpdateControl.label.gameObject.SetActive(false);
                     MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
                 }
@@ -348,12 +344,12 @@ public class LaunchScene : MonoBehaviour
         this.TabToStartPanel.SetActive(false);
         // One uppercase hex MD5 line is appended per acceptance and old lines are never removed,
         // so every accepted version stays accepted and the file grows by one line on each click.
-        string text3 = Application.persistentDataPath + "/NoticeMD5.txt";
-        string str = this.ToMD5(this.noticeContent.text);
+        string noticeMD5Path = Application.persistentDataPath + "/NoticeMD5.txt";
+        string noticeMD5 = this.ToMD5(this.noticeContent.text);
         // This runs after the announcement box or the update has been started, so a failure to
         // write here happens after the game has already moved on.
-        File.AppendAllText(text3, str);
-        File.AppendAllText(text3, "\n");
+        File.AppendAllText(noticeMD5Path, noticeMD5);
+        File.AppendAllText(noticeMD5Path, "\n");
     }
 
     /// <summary>
@@ -368,9 +364,7 @@ public class LaunchScene : MonoBehaviour
         {
             if (this.serverType.checkUpdate == 1)
             {
-                string text = null;
-                string text2 = null;
-                Singleton<OnlineModule>.GetInstance().Login(text, text2);
+                Singleton<OnlineModule>.GetInstance().Login(null, null);
                 MonoSingleton<UICommonManager>.GetInstance().gameUpdateControl.label.gameObject.SetActive(false);
                 MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
             }
@@ -394,9 +388,7 @@ public class LaunchScene : MonoBehaviour
         {
             if (this.serverType.checkUpdate == 1)
             {
-                string text = null;
-                string text2 = null;
-                Singleton<OnlineModule>.GetInstance().Login(text, text2);
+                Singleton<OnlineModule>.GetInstance().Login(null, null);
                 MonoSingleton<UICommonManager>.GetInstance().gameUpdateControl.label.gameObject.SetActive(false);
                 MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
             }
@@ -433,9 +425,7 @@ public class LaunchScene : MonoBehaviour
             // to the checkUpdate 1 branch below.
             if (!MonoSingleton<Boot>.GetInstance().m_isFirstTimeEnterGame)
             {
-                string text = null;
-                string text2 = null;
-                Singleton<OnlineModule>.GetInstance().Login(text, text2);
+                Singleton<OnlineModule>.GetInstance().Login(null, null);
             }
             if (!this.IsHaveGameAnnouncement())
             {
@@ -447,9 +437,7 @@ public class LaunchScene : MonoBehaviour
                 {
                     if (this.serverType.checkUpdate == 1)
                     {
-                        string text3 = null;
-                        string text4 = null;
-                        Singleton<OnlineModule>.GetInstance().Login(text3, text4);
+                        Singleton<OnlineModule>.GetInstance().Login(null, null);
                         MonoSingleton<UICommonManager>.GetInstance().gameUpdateControl.label.gameObject.SetActive(false);
                         MonoSingleton<Boot>.GetInstance().IsUpdateSuccess = true;
                     }
@@ -519,10 +507,10 @@ public class LaunchScene : MonoBehaviour
         }
         // The StartScene object is destroyed in both branches, after the update or login
         // preparation has been started.
-        GameObject gameObject = GameObject.Find("StartScene");
-        if (gameObject != null)
+        GameObject startScene = GameObject.Find("StartScene");
+        if (startScene != null)
         {
-            UnityEngine.Object.Destroy(gameObject);
+            UnityEngine.Object.Destroy(startScene);
         }
     }
 
@@ -541,9 +529,9 @@ public class LaunchScene : MonoBehaviour
 
     private void ClickLoginBtn(GameObject go)
     {
-        string value = (!this.uiUin.gameObject.activeSelf) ? this.list.value : this.uiUin.value;
-        string value2 = this.uiPWD.value;
-        if (value == string.Empty || value2 == string.Empty)
+        string uin = (!this.uiUin.gameObject.activeSelf) ? this.list.value : this.uiUin.value;
+        string pwd = this.uiPWD.value;
+        if (uin == string.Empty || pwd == string.Empty)
         {
             MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("LaunchQQNotNULL"));
             return;
@@ -638,12 +626,12 @@ public class LaunchScene : MonoBehaviour
         // it. One frame is yielded so the re-enabled panel children are active before entering.
         if (PlayerPrefs.GetInt("MSDK_AUTH") != 0 && this.serverType.autoLogin == 1)
         {
-            GameObject go = GameObject.Find("LaunchPanel");
-            if (go != null)
+            GameObject launchPanel = GameObject.Find("LaunchPanel");
+            if (launchPanel != null)
             {
-                for (int i = 0; i < go.transform.childCount; i++)
+                for (int i = 0; i < launchPanel.transform.childCount; i++)
                 {
-                    go.transform.GetChild(i).gameObject.SetActive(true);
+                    launchPanel.transform.GetChild(i).gameObject.SetActive(true);
                 }
             }
             if (this.BattleSimulate != null)
@@ -660,12 +648,12 @@ public class LaunchScene : MonoBehaviour
         else
         {
             this.SetBtnState(true);
-            GameObject go2 = GameObject.Find("LaunchPanel");
-            if (go2 != null)
+            GameObject launchPanel = GameObject.Find("LaunchPanel");
+            if (launchPanel != null)
             {
-                for (int j = 0; j < go2.transform.childCount; j++)
+                for (int j = 0; j < launchPanel.transform.childCount; j++)
                 {
-                    go2.transform.GetChild(j).gameObject.SetActive(true);
+                    launchPanel.transform.GetChild(j).gameObject.SetActive(true);
                 }
             }
             if (this.BattleSimulate != null)
@@ -798,8 +786,6 @@ public class LaunchScene : MonoBehaviour
     /// </summary>
     private void ClickEnterGame()
     {
-        string text = null;
-        string text2 = null;
         Boot.timeflag = Time.realtimeSinceStartup;
         if (this.serverType != null && this.serverType.autoLogin == 0 && this.serverType.recordLoginServer == 1)
         {
@@ -878,25 +864,25 @@ public class LaunchScene : MonoBehaviour
             RealTimeLog.LogError("Init IIPS!");
         }
         MonoSingleton<UpdateStrtegy>.GetInstance().InitData(new UpdateStrtegy.UpdateCallback(this.PrepareToLogin));
-        string @string = PlayerPrefs.GetString("AppVersion");
-        Debug.Log("appVersion----------" + @string);
+        string storedAppVersion = PlayerPrefs.GetString("AppVersion");
+        Debug.Log("appVersion----------" + storedAppVersion);
         // The update is needed when no app version is stored or the app or build version has
         // changed, unless the update config already matches this version.
-        bool flag = string.IsNullOrEmpty(@string) || MonoSingleton<Boot>.GetInstance().AppVersion != @string || MonoSingleton<Boot>.GetInstance().BuildVersion != PlayerPrefs.GetString("ApkBuildVersion", "Unknown");
-        if (flag && MonoSingleton<UpdateStrtegy>.GetInstance().TestUpdateCfgEqualsWithVersion())
+        bool needUpdate = string.IsNullOrEmpty(storedAppVersion) || MonoSingleton<Boot>.GetInstance().AppVersion != storedAppVersion || MonoSingleton<Boot>.GetInstance().BuildVersion != PlayerPrefs.GetString("ApkBuildVersion", "Unknown");
+        if (needUpdate && MonoSingleton<UpdateStrtegy>.GetInstance().TestUpdateCfgEqualsWithVersion())
         {
-            flag = false;
+            needUpdate = false;
         }
-        if (flag || !MonoSingleton<UpdateStrtegy>.GetInstance().TestUpdateCfgXmlExist())
+        if (needUpdate || !MonoSingleton<UpdateStrtegy>.GetInstance().TestUpdateCfgXmlExist())
         {
             // If the first.png package is present, it is extracted first. When this path is
             // reached only because the update config is missing, the package is marked as broken
             // so a full extract runs.
-            bool flag2 = MonoSingleton<UpdateStrtegy>.GetInstance().TestFirstExtractPath(this.s_firstifs);
-            Debug.Log("GetFirstExtractPath----------" + flag2);
-            if (flag2)
+            bool hasFirstPackage = MonoSingleton<UpdateStrtegy>.GetInstance().TestFirstExtractPath(this.s_firstifs);
+            Debug.Log("GetFirstExtractPath----------" + hasFirstPackage);
+            if (hasFirstPackage)
             {
-                if (!flag)
+                if (!needUpdate)
                 {
                     MonoSingleton<UpdateStrtegy>.GetInstance().SetBrokenFlag(true);
                 }
