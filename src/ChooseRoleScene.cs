@@ -86,41 +86,41 @@ public class ChooseRoleScene : MonoBehaviour
         this.m_OriginalCameraPos = Camera.main.transform.position;
         this.m_OriginalCameraRotation = Camera.main.transform.rotation;
         this.m_OriginChooseRoleSceneBackGroundObject = base.gameObject;
-        string empty = string.Empty;
+        string lodSuffix = string.Empty;
         // LOD 0 keeps the base asset name, 1 adds "_lod1", and 2 or 3 add "_lod2". Any other value
         // falls back to the base name.
         if (QualityMgr.SceneLOD == 0)
         {
-            empty = string.Empty;
+            lodSuffix = string.Empty;
         }
         else if (QualityMgr.SceneLOD == 1)
         {
-            empty = "_lod1";
+            lodSuffix = "_lod1";
         }
         else if (QualityMgr.SceneLOD == 2 || QualityMgr.SceneLOD == 3)
         {
-            empty = "_lod2";
+            lodSuffix = "_lod2";
         }
-        string path = string.Format("ChooseRoleScene/ChooseRoleScene_1/ChooseRoleScene_1{0}", empty);
+        string path = string.Format("ChooseRoleScene/ChooseRoleScene_1/ChooseRoleScene_1{0}", lodSuffix);
         GameObject original = MonoSingleton<ResourceLoader>.GetInstance().LoadObject(path) as GameObject;
-        GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-        if (null != gameObject)
+        GameObject backdrop = UnityEngine.Object.Instantiate(original) as GameObject;
+        if (null != backdrop)
         {
             // Keeps the prefab's own local pose. Assigning a parent keeps world space, so the
             // local values are saved and put back after parenting.
-            Vector3 localPosition = gameObject.transform.localPosition;
-            Vector3 localScale = gameObject.transform.localScale;
-            Quaternion localRotation = gameObject.transform.localRotation;
-            gameObject.transform.parent = base.transform;
-            gameObject.transform.localPosition = localPosition;
-            gameObject.transform.localRotation = localRotation;
-            gameObject.transform.localScale = localScale;
+            Vector3 localPosition = backdrop.transform.localPosition;
+            Vector3 localScale = backdrop.transform.localScale;
+            Quaternion localRotation = backdrop.transform.localRotation;
+            backdrop.transform.parent = base.transform;
+            backdrop.transform.localPosition = localPosition;
+            backdrop.transform.localRotation = localRotation;
+            backdrop.transform.localScale = localScale;
         }
         Texture2D[] lightMapTextures = new Texture2D[1];
-        string path2 = string.Format("ChooseRoleScene/ChooseRoleScene_1/ChooseRoleScene_1{0}-0", empty);
+        string lightMapPath = string.Format("ChooseRoleScene/ChooseRoleScene_1/ChooseRoleScene_1{0}-0", lodSuffix);
         // The lightmap is loaded with the same LOD suffix so that it matches the backdrop mesh
         // that was just loaded.
-        lightMapTextures[0] = (MonoSingleton<ResourceLoader>.GetInstance().LoadObject(path2) as Texture2D);
+        lightMapTextures[0] = (MonoSingleton<ResourceLoader>.GetInstance().LoadObject(lightMapPath) as Texture2D);
         MonoSingleton<Boot>.GetInstance().ChangeLightMap(lightMapTextures, false);
     }
 
@@ -155,10 +155,10 @@ public class ChooseRoleScene : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        GameObject gameObject = GameObject.Find("CreateRoleScene");
-        if (null != gameObject)
+        GameObject createRoleSceneObject = GameObject.Find("CreateRoleScene");
+        if (null != createRoleSceneObject)
         {
-            this.m_CreateRoleScene = gameObject.GetComponent<CreateRoleScene>();
+            this.m_CreateRoleScene = createRoleSceneObject.GetComponent<CreateRoleScene>();
         }
         if (null != this.m_CreateRoleScene)
         {
@@ -254,14 +254,14 @@ public class ChooseRoleScene : MonoBehaviour
             return;
         }
         Vector3 localPosition = this.mCameraFarestTran.localPosition;
-        Vector3 vector = localPosition - this.mCameraNearestTran.localPosition;
-        float[] array = new float[]
+        Vector3 range = localPosition - this.mCameraNearestTran.localPosition;
+        float[] rangeAxes = new float[]
         {
-            vector.x,
-            vector.y,
-            vector.z
+            range.x,
+            range.y,
+            range.z
         };
-        float[] array2 = new float[]
+        float[] offsetAxes = new float[]
         {
             this.mCameraAdd.x,
             this.mCameraAdd.y,
@@ -271,29 +271,29 @@ public class ChooseRoleScene : MonoBehaviour
         {
             // Negative range: for example, with range -5, an offset of 2 becomes 0 and an offset
             // of -7 becomes -5.
-            if (array[i] < 0f)
+            if (rangeAxes[i] < 0f)
             {
-                if (array2[i] > 0f)
+                if (offsetAxes[i] > 0f)
                 {
-                    array2[i] = 0f;
+                    offsetAxes[i] = 0f;
                 }
-                else if (array2[i] < array[i])
+                else if (offsetAxes[i] < rangeAxes[i])
                 {
-                    array2[i] = array[i];
+                    offsetAxes[i] = rangeAxes[i];
                 }
             }
-            else if (array2[i] < 0f)
+            else if (offsetAxes[i] < 0f)
             {
-                array2[i] = 0f;
+                offsetAxes[i] = 0f;
             }
-            else if (array2[i] > array[i])
+            else if (offsetAxes[i] > rangeAxes[i])
             {
-                array2[i] = array[i];
+                offsetAxes[i] = rangeAxes[i];
             }
         }
-        this.mCameraAdd.x = array2[0];
-        this.mCameraAdd.y = array2[1];
-        this.mCameraAdd.z = array2[2];
+        this.mCameraAdd.x = offsetAxes[0];
+        this.mCameraAdd.y = offsetAxes[1];
+        this.mCameraAdd.z = offsetAxes[2];
         Camera.main.transform.localPosition = this.mCameraNearestTran.localPosition + this.mCameraAdd;
         if (this.CameraChangeEvent != null)
         {
@@ -478,10 +478,10 @@ public class ChooseRoleScene : MonoBehaviour
                                             yield break;
                                         }
                                         selectedRole.SetActive(true);
-                                        Collider componentInChildren = selectedRole.GetComponentInChildren<Collider>();
-                                        if (null != componentInChildren)
+                                        Collider roleCollider = selectedRole.GetComponentInChildren<Collider>();
+                                        if (null != roleCollider)
                                         {
-                                            this.m_CreateRoleScene.autoRotationGameObject = componentInChildren.gameObject;
+                                            this.m_CreateRoleScene.autoRotationGameObject = roleCollider.gameObject;
                                         }
                                         this.m_CreateRoleSceneBackGroundObject.SetActive(true);
                                         break;
@@ -533,14 +533,14 @@ public class ChooseRoleScene : MonoBehaviour
                 {
                     if (null != Camera.main)
                     {
-                        CameraTweenHelper component = Camera.main.GetComponent<CameraTweenHelper>();
-                        if (component != null)
+                        CameraTweenHelper tweenHelper = Camera.main.GetComponent<CameraTweenHelper>();
+                        if (tweenHelper != null)
                         {
                             // Any old tween helper is removed first so that a new one starts from
                             // fresh parameters and two tweens never run at once.
-                            UnityEngine.Object.Destroy(component);
+                            UnityEngine.Object.Destroy(tweenHelper);
                         }
-                        component = Camera.main.gameObject.AddComponent<CameraTweenHelper>();
+                        tweenHelper = Camera.main.gameObject.AddComponent<CameraTweenHelper>();
                         // createSceneCameraParam must hold at least 14 ';'-separated floats: start
                         // position x,y,z, start rotation x,y,z,w, end position x,y,z, and end
                         // rotation x,y,z,w. Fewer parts throw, and non-numeric parts fail
@@ -549,23 +549,23 @@ public class ChooseRoleScene : MonoBehaviour
                         {
                             ';'
                         });
-                        if (paramArray != null && null != component)
+                        if (paramArray != null && null != tweenHelper)
                         {
-                            component.StartPosition.x = float.Parse(paramArray[0]);
-                            component.StartPosition.y = float.Parse(paramArray[1]);
-                            component.StartPosition.z = float.Parse(paramArray[2]);
-                            component.StartRotation.x = float.Parse(paramArray[3]);
-                            component.StartRotation.y = float.Parse(paramArray[4]);
-                            component.StartRotation.z = float.Parse(paramArray[5]);
-                            component.StartRotation.w = float.Parse(paramArray[6]);
-                            component.EndPosition.x = float.Parse(paramArray[7]);
-                            component.EndPosition.y = float.Parse(paramArray[8]);
-                            component.EndPosition.z = float.Parse(paramArray[9]);
-                            component.EndRotation.x = float.Parse(paramArray[10]);
-                            component.EndRotation.y = float.Parse(paramArray[11]);
-                            component.EndRotation.z = float.Parse(paramArray[12]);
-                            component.EndRotation.w = float.Parse(paramArray[13]);
-                            component.ChangeCamera();
+                            tweenHelper.StartPosition.x = float.Parse(paramArray[0]);
+                            tweenHelper.StartPosition.y = float.Parse(paramArray[1]);
+                            tweenHelper.StartPosition.z = float.Parse(paramArray[2]);
+                            tweenHelper.StartRotation.x = float.Parse(paramArray[3]);
+                            tweenHelper.StartRotation.y = float.Parse(paramArray[4]);
+                            tweenHelper.StartRotation.z = float.Parse(paramArray[5]);
+                            tweenHelper.StartRotation.w = float.Parse(paramArray[6]);
+                            tweenHelper.EndPosition.x = float.Parse(paramArray[7]);
+                            tweenHelper.EndPosition.y = float.Parse(paramArray[8]);
+                            tweenHelper.EndPosition.z = float.Parse(paramArray[9]);
+                            tweenHelper.EndRotation.x = float.Parse(paramArray[10]);
+                            tweenHelper.EndRotation.y = float.Parse(paramArray[11]);
+                            tweenHelper.EndRotation.z = float.Parse(paramArray[12]);
+                            tweenHelper.EndRotation.w = float.Parse(paramArray[13]);
+                            tweenHelper.ChangeCamera();
                         }
                     }
                 }
@@ -573,10 +573,10 @@ public class ChooseRoleScene : MonoBehaviour
                 {
                     if (null != Camera.main)
                     {
-                        CameraTweenHelper component = Camera.main.GetComponent<CameraTweenHelper>();
-                        if (component != null)
+                        CameraTweenHelper tweenHelper = Camera.main.GetComponent<CameraTweenHelper>();
+                        if (tweenHelper != null)
                         {
-                            UnityEngine.Object.Destroy(component);
+                            UnityEngine.Object.Destroy(tweenHelper);
                         }
                     }
                     this.ResetCameraTransform();
@@ -619,12 +619,12 @@ public class ChooseRoleScene : MonoBehaviour
 
     private void ChangeAvatarSuit(ushort index)
     {
-        Avatar componentInChildren = this.m_SelectedRole.GetComponentInChildren<Avatar>();
-        if (null == componentInChildren)
+        Avatar avatar = this.m_SelectedRole.GetComponentInChildren<Avatar>();
+        if (null == avatar)
         {
             return;
         }
-        componentInChildren.ChnageSuit(index);
+        avatar.ChnageSuit(index);
     }
 
     /// <summary>
@@ -633,8 +633,8 @@ public class ChooseRoleScene : MonoBehaviour
     /// </summary>
     private void UpdateRoleSerializeInfo()
     {
-        Avatar componentInChildren = this.m_SelectedRole.GetComponentInChildren<Avatar>();
-        if (null == componentInChildren)
+        Avatar avatar = this.m_SelectedRole.GetComponentInChildren<Avatar>();
+        if (null == avatar)
         {
             return;
         }
@@ -645,7 +645,7 @@ public class ChooseRoleScene : MonoBehaviour
                 if (this.roleGroupControl.CurrentRole.avtInfo.Config != null)
                 {
                     Avatar.AvatarPartInfo avatarPartInfo = this.roleGroupControl.CurrentRole.avtInfo.Config[7];
-                    this.roleGroupControl.CurrentRole.avtInfo.Config = componentInChildren.GetConfig();
+                    this.roleGroupControl.CurrentRole.avtInfo.Config = avatar.GetConfig();
                     this.roleGroupControl.CurrentRole.avtInfo.Config[7] = avatarPartInfo;
                 }
             }
@@ -680,10 +680,10 @@ public class ChooseRoleScene : MonoBehaviour
     /// </summary>
     private void PinchMove(Vector2 fingerPos1, Vector2 fingerPos2, float delta)
     {
-        Vector3 zero = new Vector3();
-        if (null != this.mTrackSampler && this.mTrackSampler.GetSampleValue(delta, ref zero))
+        Vector3 sample = new Vector3();
+        if (null != this.mTrackSampler && this.mTrackSampler.GetSampleValue(delta, ref sample))
         {
-            this.mCameraAdd += zero;
+            this.mCameraAdd += sample;
         }
     }
 
@@ -702,15 +702,15 @@ public class ChooseRoleScene : MonoBehaviour
             RaycastHit raycastHit;
             if (Physics.Raycast(ray, out raycastHit, 20f, this.roleLayer))
             {
-                Animation component = raycastHit.collider.GetComponentInChildren<Animation>();
-                if (component)
+                Animation roleAnimation = raycastHit.collider.GetComponentInChildren<Animation>();
+                if (roleAnimation)
                 {
-                    GameObject gameObject = raycastHit.collider.gameObject;
+                    GameObject hitObject = raycastHit.collider.gameObject;
                     ray = this.m_ChooseRoleManager.uiCamera.ScreenPointToRay(finger.Position);
                     if (!Physics.Raycast(ray, out raycastHit, 20f, this.uiLayer))
                     {
-                        this.m_MouseClickedObject = gameObject;
-                        this.mCurrentAnimation = component;
+                        this.m_MouseClickedObject = hitObject;
+                        this.mCurrentAnimation = roleAnimation;
                         finger.OnUp += new Finger.FingerEventDelegate(this.MouseUpHandler);
                     }
                 }
@@ -725,10 +725,10 @@ public class ChooseRoleScene : MonoBehaviour
         {
             if (null != this.mTrackSampler)
             {
-                Vector3 zero = new Vector3();
-                if (this.mTrackSampler.GetSampleValue(finger.DeltaPosition.y, ref zero))
+                Vector3 sample = new Vector3();
+                if (this.mTrackSampler.GetSampleValue(finger.DeltaPosition.y, ref sample))
                 {
-                    this.mCameraAdd += zero;
+                    this.mCameraAdd += sample;
                 }
             }
         }
