@@ -380,10 +380,10 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
             if (synPos != null)
             {
                 PlayerBriefInfo playerInfo = synPos.stPlayerBriefInfo.stBriefInfo;
-                bool ifP = synPos.stPlayerBriefInfo.bIsLeader == 1 ? true : false;
+                bool isLeader = synPos.stPlayerBriefInfo.bIsLeader == 1;
                 if (playerInfo != null)
                 {
-                    TeamPveInMapMemberInfo newPlayer = InitCharacter(synPos.stPlayerBriefInfo.stBriefInfo, ConvertMove(playerInfo.stBaseRoleInfo.ullCurRoleID,playerInfo.stScenePos, playerInfo.iEulerAngles), playerInfo.stScenePos,ifP);
+                    TeamPveInMapMemberInfo newPlayer = InitCharacter(synPos.stPlayerBriefInfo.stBriefInfo, ConvertMove(playerInfo.stBaseRoleInfo.ullCurRoleID,playerInfo.stScenePos, playerInfo.iEulerAngles), playerInfo.stScenePos,isLeader);
                 }
             }
         }
@@ -407,19 +407,19 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
                 for (int i = 0; i < selfInfo.bNum; i++)
                 {
                     PlayerBriefInfo playerInfo = selfInfo.astOtherPlayerList[i].stBriefInfo;
-                    TeamPvePlayerInfo playerInfo1 = selfInfo.astOtherPlayerList[i];
+                    TeamPvePlayerInfo teamPlayer = selfInfo.astOtherPlayerList[i];
                     // The local player's own entry only updates its status name and never creates
                     // a teammate.
                     if (playerInfo.stBaseRoleInfo.ullCurRoleID == MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.code)
                     {
-                        TeamPVEManager.GetInstance().SetSelfStatusName(playerInfo1);
+                        TeamPVEManager.GetInstance().SetSelfStatusName(teamPlayer);
                         continue;
                     }
-                    string statusName = TeamPVEManager.GetInstance().GetStatusNameByID((int)playerInfo1.dwStatusGroupID);
-                    bool ifP = playerInfo1.bIsLeader == 1 ? true : false;
+                    string statusName = TeamPVEManager.GetInstance().GetStatusNameByID((int)teamPlayer.dwStatusGroupID);
+                    bool isLeader = teamPlayer.bIsLeader == 1;
                     if (playerInfo != null)
                     {
-                        TeamPveInMapMemberInfo newPlayer = InitCharacter(playerInfo, ConvertMove(playerInfo.stBaseRoleInfo.ullCurRoleID,playerInfo.stScenePos, playerInfo.iEulerAngles), playerInfo.stScenePos, ifP, statusName);
+                        TeamPveInMapMemberInfo newPlayer = InitCharacter(playerInfo, ConvertMove(playerInfo.stBaseRoleInfo.ullCurRoleID,playerInfo.stScenePos, playerInfo.iEulerAngles), playerInfo.stScenePos, isLeader, statusName);
                     }
                 }
                 //地图信息
@@ -470,11 +470,11 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
                 for (int i = 0; i < synPos.bNum; i++)
                 {
                     PlayerBriefInfo playerinfo = synPos.astOtherPlayerList[i].stBriefInfo;
-                    TeamPvePlayerInfo playerInfo1 = synPos.astOtherPlayerList[i];
-                    bool ifP = playerInfo1.bIsLeader == 1 ? true : false;
+                    TeamPvePlayerInfo teamPlayer = synPos.astOtherPlayerList[i];
+                    bool isLeader = teamPlayer.bIsLeader == 1;
                     if (playerinfo != null)
                     {
-                        TeamPveInMapMemberInfo newPlayer = InitCharacter(playerinfo, ConvertMove(playerinfo.stBaseRoleInfo.ullCurRoleID, playerinfo.stScenePos, playerinfo.iEulerAngles), playerinfo.stScenePos,ifP);
+                        TeamPveInMapMemberInfo newPlayer = InitCharacter(playerinfo, ConvertMove(playerinfo.stBaseRoleInfo.ullCurRoleID, playerinfo.stScenePos, playerinfo.iEulerAngles), playerinfo.stScenePos,isLeader);
                     }
                   
                 }
@@ -487,21 +487,21 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
     {
         if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (int)CSCMDID.CSCMD_TEAM_PVE_ERASE_PLAYER_NTF)
         {
-            CSTeamPveBattleErasePlayerNtf cSTeamPveBattleErasePlayerNtf = msg.stBody.stCSTeamPveBattleErasePlayerNtf;
+            CSTeamPveBattleErasePlayerNtf eraseNtf = msg.stBody.stCSTeamPveBattleErasePlayerNtf;
             TeamPveInMapMemberInfo info = null;
             if (TeamPVEManager.GetInstance().mPlayerDic != null)
             {
-                if (TeamPVEManager.GetInstance().mPlayerDic.ContainsKey(cSTeamPveBattleErasePlayerNtf.ullRoleID))
+                if (TeamPVEManager.GetInstance().mPlayerDic.ContainsKey(eraseNtf.ullRoleID))
                 {
                     // The lookup happens before DestoryOnePlayer, because the tip needs the
                     // character name that is removed there.
-                    TeamPVEManager.GetInstance().mPlayerDic.TryGetValue(cSTeamPveBattleErasePlayerNtf.ullRoleID, out info);
+                    TeamPVEManager.GetInstance().mPlayerDic.TryGetValue(eraseNtf.ullRoleID, out info);
                 }
 
             }
             for (int i = 0; i < TeamPVEManager.GetInstance().m_TeamPveMemberStatus.Count; i++)
             {
-                if(TeamPVEManager.GetInstance().m_TeamPveMemberStatus[i].RoleID == cSTeamPveBattleErasePlayerNtf.ullRoleID)
+                if(TeamPVEManager.GetInstance().m_TeamPveMemberStatus[i].RoleID == eraseNtf.ullRoleID)
                 {
                     TeamPVEManager.GetInstance().m_TeamPveMemberStatus[i].isOffline = true;
                     TeamPVEManager.GetInstance().RefreshMemberStatu();
@@ -511,7 +511,7 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
             {
                 MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("Team_PVE_SomeoneOffLine", info.character.name), null);
             }
-            DestoryOnePlayer(cSTeamPveBattleErasePlayerNtf.ullRoleID);
+            DestoryOnePlayer(eraseNtf.ullRoleID);
         }
     }
     //销毁成员
@@ -1094,24 +1094,24 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
         enemy_name = null;
         Character chara = Assets.Scripts.Common.MonoSingleton<CharacterManager>.GetInstance().CreateCharacter((uint)monsterid);
         string sPath = chara.PrefabPath;
-        UnityEngine.Object obj = null;
+        UnityEngine.Object prefab = null;
         if (QualityMgr.CharacterLOD > 0)
         {
-            obj = Assets.Scripts.Common.MonoSingleton<BundleMgr>.GetInstance().LoadObject(String.Format("{0}_lod{1}", chara.BundlePrefabName, QualityMgr.CharacterLOD), EBundleType.Prefab, StringHelper.BytesToString(chara.data.szAssetBundle));
+            prefab = Assets.Scripts.Common.MonoSingleton<BundleMgr>.GetInstance().LoadObject(String.Format("{0}_lod{1}", chara.BundlePrefabName, QualityMgr.CharacterLOD), EBundleType.Prefab, StringHelper.BytesToString(chara.data.szAssetBundle));
         }
-        if (null == obj && QualityMgr.CharacterLOD == (int)EActorLodPrefabType.VeryHigh)
+        if (null == prefab && QualityMgr.CharacterLOD == (int)EActorLodPrefabType.VeryHigh)
         {
-            obj = Assets.Scripts.Common.MonoSingleton<BundleMgr>.GetInstance().LoadObject(String.Format("{0}_lod1", chara.BundlePrefabName), EBundleType.Prefab, StringHelper.BytesToString(chara.data.szAssetBundle));
-        }
-
-        if (null == obj)
-        {
-            obj = Assets.Scripts.Common.MonoSingleton<BundleMgr>.GetInstance().LoadObject(chara.BundlePrefabName, EBundleType.Prefab, StringHelper.BytesToString(chara.data.szAssetBundle));
+            prefab = Assets.Scripts.Common.MonoSingleton<BundleMgr>.GetInstance().LoadObject(String.Format("{0}_lod1", chara.BundlePrefabName), EBundleType.Prefab, StringHelper.BytesToString(chara.data.szAssetBundle));
         }
 
-        if (null != obj)
+        if (null == prefab)
         {
-            m_actorGameObject = Instantiate(obj) as GameObject;
+            prefab = Assets.Scripts.Common.MonoSingleton<BundleMgr>.GetInstance().LoadObject(chara.BundlePrefabName, EBundleType.Prefab, StringHelper.BytesToString(chara.data.szAssetBundle));
+        }
+
+        if (null != prefab)
+        {
+            m_actorGameObject = Instantiate(prefab) as GameObject;
         }
         if (m_actorGameObject != null)
         {
@@ -1411,20 +1411,20 @@ public class TeamPveMapManager : MonoSingleton<TeamPveMapManager>
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
         if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == (int)CSCMDID.CSCMD_TEAM_PVE_WETHER_CAN_START_MATRIX_RAS)
         {
-            CSTeamPveWetherCanStartMatrixRes cSTeamPveWetherCanStartMatrixRes = msg.stBody.stCSTeamPveWetherCanStartMatrixRes;
+            CSTeamPveWetherCanStartMatrixRes startRes = msg.stBody.stCSTeamPveWetherCanStartMatrixRes;
             // 0 opens the team detail panel and hides the joystick. 13 and 11 each show their own
             // tip. Any other result only unlocks the screen.
-            if (cSTeamPveWetherCanStartMatrixRes.bResult == 0)
+            if (startRes.bResult == 0)
             {
                 MonoSingleton<UITeamPveManager>.GetInstance().teamPVEActivityTeamDetail.controlEnabled = true;
                 MonoSingleton<UITeamPveManager>.GetInstance().teamPVEActivityTeamDetail.RefreshContent();
                 MonoSingleton<UITeamPveManager>.GetInstance().teamPveMapMainControl.joystick.SetActive(false);
             }
-            else if (cSTeamPveWetherCanStartMatrixRes.bResult == 13)
+            else if (startRes.bResult == 13)
             {
                 MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("Team_PVE_Cannot_Open"), null);
             }
-            else if (cSTeamPveWetherCanStartMatrixRes.bResult == 11)
+            else if (startRes.bResult == 11)
             {
                 MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("TEAM_PVE_SOMEONE_IN_FIGHTING"), null);
             }
