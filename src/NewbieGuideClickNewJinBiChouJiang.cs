@@ -12,11 +12,11 @@ public class NewbieGuideClickNewJinBiChouJiang : NewbieGuideBaseScript
 		if(null == MonoSingleton<UIHallManager>.GetInstance().lotteryControl) return;	
 		if (null != MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_JING_BI))
 		{
-			GameObject chouJiangByType2 = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_JING_BI);
-			if (null != chouJiangByType2)
+			GameObject chouJiangEntry = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_JING_BI);
+			if (null != chouJiangEntry)
 			{
-				this.SetClickRegion(chouJiangByType2);
-				this.AddHighLightGameObject(chouJiangByType2, true);
+				this.SetClickRegion(chouJiangEntry);
+				this.AddHighLightGameObject(chouJiangEntry, true);
 				base.Initialize();
 			}
 		}
@@ -35,11 +35,11 @@ public class NewbieGuideClickNewJinBiChouJiang : NewbieGuideBaseScript
 			MonoSingleton<UIHallManager>.GetInstance().lotteryControl.CompleteCloseEvent -= new UILotteryControl.ChouJiangDelegate(this.MyCompleteHandler);
 			return;
 		}
-		GameObject chouJiangByType = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_JING_BI);
-		if (null != chouJiangByType)
+		GameObject chouJiangEntry = MonoSingleton<UIHallManager>.GetInstance().lotteryControl.GetChouJiangByType(UILotteryData.DisplayType.NEW_JING_BI);
+		if (null != chouJiangEntry)
 		{
-			this.SetClickRegion(chouJiangByType);
-			this.AddHighLightGameObject(chouJiangByType, true);
+			this.SetClickRegion(chouJiangEntry);
+			this.AddHighLightGameObject(chouJiangEntry, true);
 			base.Initialize();
 		}
 		// One-shot handler, so it is removed after a successful setup as well.

@@ -29,8 +29,8 @@ public class PlayerTalkControlManager : MonoSingleton<PlayerTalkControlManager>
 	/// </summary>
 	public GameObject GetCurCanUseGameObj()
 	{
-		float num = 0f;
-		int result = 0;
+		float longestTime = 0f;
+		int longestIndex = 0;
 		for (int i = 0; i < MAX_TALK_NUM_IN_FAMILY && i < itemList.Count; i++)
 		{
 			if (itemList[i] != null && itemList[i].playerTalkTips != null)
@@ -39,14 +39,14 @@ public class PlayerTalkControlManager : MonoSingleton<PlayerTalkControlManager>
 				{
 					return itemList[i].gameObject;
 				}
-				if (itemList[i].mCurrentTime > num)
+				if (itemList[i].mCurrentTime > longestTime)
 				{
-					num = itemList[i].mCurrentTime;
-					result = i;
+					longestTime = itemList[i].mCurrentTime;
+					longestIndex = i;
 				}
 			}
 		}
-		return itemList[result].gameObject;
+		return itemList[longestIndex].gameObject;
 	}
 
 	/// <summary>
