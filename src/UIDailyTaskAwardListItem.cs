@@ -20,7 +20,7 @@ public class UIDailyTaskAwardListItem : MonoBehaviour
 
     public void Refresh(BaseGoods baseGoods)
     {
-        var flag = false;
+        var pieced = false;
         if (null != baseGoods)
         {
             icon.mainTexture = baseGoods.GetIconTextrue();
@@ -28,9 +28,9 @@ public class UIDailyTaskAwardListItem : MonoBehaviour
             if (baseGoods.goodsType == BaseGoods.GoodsType.ITEM)
             {
                 // Only ITEM goods carry the pieced flag; other goods keep a whole border.
-                flag = (baseGoods as BaseItem).isPieced;
+                pieced = (baseGoods as BaseItem).isPieced;
             }
-            baseGoodsBorder.Formart(flag, baseGoods.GetQuality());
+            baseGoodsBorder.Formart(pieced, baseGoods.GetQuality());
             nameLabel.text = baseGoods.name;
         }
         else

@@ -58,14 +58,14 @@ public class UIFamilyShopListItem : MonoBehaviour
         sellIcon.SetActive(familyShopItem.isSell);
 
         // Only the item goods type can be pieced, and it is cast to BaseItem to read that flag.
-        bool mTmppieced = false;
+        bool pieced = false;
         if (this.data.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
         {
-            mTmppieced = (this.data.baseShopGoods as BaseItem).isPieced;
+            pieced = (this.data.baseShopGoods as BaseItem).isPieced;
         }
         if (null != baseGoodsBorder)
         {
-            baseGoodsBorder.Formart(mTmppieced, familyShopItem.baseShopGoods.GetQuality());
+            baseGoodsBorder.Formart(pieced, familyShopItem.baseShopGoods.GetQuality());
         }
     }
 
@@ -94,11 +94,11 @@ public class UIFamilyShopListItem : MonoBehaviour
     bool IsCurrencyEnough(FamilyShopItem item)
     {
 
-        uint num = item.cost;
+        uint cost = item.cost;
 
-        uint mtmpNum = FamilyShopManager.Instance.GetHelpGongNum();
+        uint helpGongNum = FamilyShopManager.Instance.GetHelpGongNum();
 
-        if (mtmpNum >= num)
+        if (helpGongNum >= cost)
             return true;
 
         return false;

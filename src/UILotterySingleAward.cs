@@ -16,7 +16,7 @@ public class UILotterySingleAward : MonoBehaviour
         {
             return;
         }
-        string text = string.Empty;
+        string awardsText = string.Empty;
         for (int i = 0; i < awards.Length; i++)
         {
             if (awards[i] == null || awards[i].stGoodsInfo == null)
@@ -26,8 +26,8 @@ public class UILotterySingleAward : MonoBehaviour
             CSGoodsInfo goods = awards[i].stGoodsInfo;
             Item item = goods.stItem != null ? goods.stItem : goods.stEquip;
             string line = item != null ? item.dwId + " x" + item.dwNum : goods.dwMoney.ToString();
-            text += (text.Length > 0 ? "\n" : string.Empty) + line;
+            awardsText += (awardsText.Length > 0 ? "\n" : string.Empty) + line;
         }
-        awardLabel.text = text;
+        awardLabel.text = awardsText;
     }
 }

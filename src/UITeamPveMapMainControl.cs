@@ -52,17 +52,17 @@ public class UITeamPveMapMainControl : UIBaseControl
         {
             return;
         }
-        string text = selfStatusName;
+        string statusText = selfStatusName;
         for (int i = 0; i < members.Count; i++)
         {
             TeamPveMemberStatus member = members[i];
-            if (text.Length != 0)
+            if (statusText.Length != 0)
             {
-                text += "\n";
+                statusText += "\n";
             }
-            text += member.name + " " + (member.isOffline ? Localization.instance.Get("Team_PVE_Offline") : member.statusName);
+            statusText += member.name + " " + (member.isOffline ? Localization.instance.Get("Team_PVE_Offline") : member.statusName);
         }
-        memberStatusLabel.text = text;
+        memberStatusLabel.text = statusText;
     }
 
     /// <summary>Shows how many crystals of a type are opened.</summary>
