@@ -52,10 +52,10 @@ public class UIFamilySkillList : MonoBehaviour
         var index = 0;
         foreach (var skillId in data.Keys)
         {
-            var num = index + 1;
+            var itemNumber = index + 1;
             // Each data key needs a matching numbered child; a missing child makes FindChild
             // return null, and .gameObject would then throw.
-            _skillItems[index] = transform.FindChild("Items/UISkillItem" + num).gameObject.GetComponent<UIEventListener>();
+            _skillItems[index] = transform.FindChild("Items/UISkillItem" + itemNumber).gameObject.GetComponent<UIEventListener>();
             if (_skillItems[index] != null)
             {
                 _skillItems[index].onClick = SkillItemClickHandler;
@@ -174,8 +174,8 @@ public class UIFamilySkillList : MonoBehaviour
     {
         // Index from the object name after the 11-char "UISkillItem" prefix. Example:
         // "UISkillItem3" gives index 2. Renaming the children breaks this.
-        var num = int.Parse(go.name.Substring(11));
-        var index = num - 1;
+        var itemNumber = int.Parse(go.name.Substring(11));
+        var index = itemNumber - 1;
         var tempLimit = false;
         for (var i = 0; i < _skillItems.Length; i++)
         {

@@ -84,51 +84,51 @@ public class UISmithyComposeLeftSide : UISmithyLeftBaseInfo
 			equipmentIcon.mainTexture = equipment.GetIconTextrue();
 		}
 		equipmentIcon.color = Color.white;
-		uint num = 0u;
-		ListView<BaseGoods> listCopy = MonoSingleton<BackpackManager>.GetInstance().GetListCopy(BaseGoods.GoodsType.ITEM);
-		if (listCopy != null)
+		uint heldPieces = 0u;
+		ListView<BaseGoods> backpackItems = MonoSingleton<BackpackManager>.GetInstance().GetListCopy(BaseGoods.GoodsType.ITEM);
+		if (backpackItems != null)
 		{
-			for (int i = 0; i < listCopy.Count; i++)
+			for (int i = 0; i < backpackItems.Count; i++)
 			{
-				if (listCopy[i] != null)
+				if (backpackItems[i] != null)
 				{
-					BaseItem baseItem = listCopy[i] as BaseItem;
+					BaseItem baseItem = backpackItems[i] as BaseItem;
 					// Sums the counts of all matching stacks, like the summed check in
 					// UISmithyComposeControl.
 					if (baseItem != null && equipment != null && baseItem.id == equipment.pieceId)
 					{
-						num += baseItem.num;
+						heldPieces += baseItem.num;
 					}
 				}
 			}
 		}
-		curPiecesLabel.text = num.ToString();
+		curPiecesLabel.text = heldPieces.ToString();
 		if (equipment != null)
 		{
 			upgradePiecesLabel.text = equipment.pieceNum.ToString();
 		}
 		if (equipment == null || equipment.pieceId <= 0)
 		{
-			((Component)pieceIcon).gameObject.SetActive(false);
+			pieceIcon.gameObject.SetActive(false);
 		}
 		else
 		{
-			BaseItem baseItem2 = new BaseItem((uint)equipment.pieceId);
-			if (baseItem2 != null)
+			BaseItem pieceItem = new BaseItem((uint)equipment.pieceId);
+			if (pieceItem != null)
 			{
-				pieceIcon.mainTexture = baseItem2.GetIconTextrue();
+				pieceIcon.mainTexture = pieceItem.GetIconTextrue();
 				pieceIcon.color = Color.white;
 			}
 		}
 		if (equipment != null)
 		{
-			descLabel.text = num + "/" + equipment.pieceNum;
+			descLabel.text = heldPieces + "/" + equipment.pieceNum;
 			// Ratio of held to needed fragments; e.g. 3 of 6 fills half the bar.
-			descProgress.fillAmount = (float)num / (float)equipment.pieceNum;
+			descProgress.fillAmount = (float)heldPieces / equipment.pieceNum;
 		}
 		desc.gameObject.SetActive(true);
 		// The button is enabled only when the cost is positive and enough fragments are held.
-		if (equipment == null || equipment.pieceNum <= 0 || num < equipment.pieceNum)
+		if (equipment == null || equipment.pieceNum <= 0 || heldPieces < equipment.pieceNum)
 		{
 			composeButton.GetComponent<UIBaseButton>().SetEnable(false);
 		}
