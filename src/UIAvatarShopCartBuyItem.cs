@@ -57,8 +57,8 @@ public class UIAvatarShopCartBuyItem : MonoBehaviour
         string iconUrl = AvatarDataManager.GetInstance().GetIconString(avatarItemData, character);
         if (iconUrl != null)
         {
-            Texture2D temp = MonoSingleton<UIResourcesPool>.GetInstance().GetAvatorIconTexture(iconUrl);
-            icon.mainTexture = temp;
+            Texture2D iconTexture = MonoSingleton<UIResourcesPool>.GetInstance().GetAvatorIconTexture(iconUrl);
+            icon.mainTexture = iconTexture;
         }
         else
         {
@@ -78,17 +78,17 @@ public class UIAvatarShopCartBuyItem : MonoBehaviour
         }
         // The 7-day and 30-day options are built, then hidden; only the forever option is shown,
         // and it starts selected.
-        UIAvatarBuyItemType itemType = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
-        itemType.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_7"), data.costValue7Days, false, m_avatarShoppingCart, data, m_IsBeSelect, 0, this);
-        itemType.gameObject.SetActive(false);
+        UIAvatarBuyItemType sevenDaysOption = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
+        sevenDaysOption.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_7"), data.costValue7Days, false, m_avatarShoppingCart, data, m_IsBeSelect, 0, this);
+        sevenDaysOption.gameObject.SetActive(false);
 
-        UIAvatarBuyItemType itemType1 = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
-        itemType1.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_30"), data.costValue30Days, false, m_avatarShoppingCart, data, m_IsBeSelect, 1, this);
-        itemType1.gameObject.SetActive(false);
+        UIAvatarBuyItemType thirtyDaysOption = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
+        thirtyDaysOption.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_30"), data.costValue30Days, false, m_avatarShoppingCart, data, m_IsBeSelect, 1, this);
+        thirtyDaysOption.gameObject.SetActive(false);
 
-        UIAvatarBuyItemType itemType2 = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
-        itemType2.Refresh(Localization.instance.Get("FOREVER"), data.costValueForever, false, m_avatarShoppingCart, data, m_IsBeSelect, 2, this);
-        itemType2.SetSelectItem(true);
+        UIAvatarBuyItemType foreverOption = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
+        foreverOption.Refresh(Localization.instance.Get("FOREVER"), data.costValueForever, false, m_avatarShoppingCart, data, m_IsBeSelect, 2, this);
+        foreverOption.SetSelectItem(true);
 
         mBuyTypeList.GetComponent<UIGridExtended>().Reposition();
     }
@@ -104,16 +104,16 @@ public class UIAvatarShopCartBuyItem : MonoBehaviour
         {
             MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(mBuyTypeList.GetChild(0).gameObject);
         }
-        UIAvatarBuyItemType itemType = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
-        itemType.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_7"), data.costValue7Days, m_IsBeSelect[0], m_avatarShoppingCart, data, m_IsBeSelect, 0, this);
-        itemType.gameObject.SetActive(false);
+        UIAvatarBuyItemType sevenDaysOption = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
+        sevenDaysOption.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_7"), data.costValue7Days, m_IsBeSelect[0], m_avatarShoppingCart, data, m_IsBeSelect, 0, this);
+        sevenDaysOption.gameObject.SetActive(false);
 
-        UIAvatarBuyItemType itemType1 = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
-        itemType1.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_30"), data.costValue30Days, m_IsBeSelect[1], m_avatarShoppingCart, data, m_IsBeSelect, 1, this);
-        itemType1.gameObject.SetActive(false);
+        UIAvatarBuyItemType thirtyDaysOption = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
+        thirtyDaysOption.Refresh(Localization.instance.Get("AVATAR_BUY_DAYS_30"), data.costValue30Days, m_IsBeSelect[1], m_avatarShoppingCart, data, m_IsBeSelect, 1, this);
+        thirtyDaysOption.gameObject.SetActive(false);
 
-        UIAvatarBuyItemType itemType2 = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
-        itemType2.Refresh(Localization.instance.Get("FOREVER"), data.costValueForever, m_IsBeSelect[2], m_avatarShoppingCart, data, m_IsBeSelect, 2, this);
+        UIAvatarBuyItemType foreverOption = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mBuyTypeItemID, mBuyTypeList, true, true, true, true).GetComponent<UIAvatarBuyItemType>();
+        foreverOption.Refresh(Localization.instance.Get("FOREVER"), data.costValueForever, m_IsBeSelect[2], m_avatarShoppingCart, data, m_IsBeSelect, 2, this);
 
         // Reads the running total back from the label text, so that label must always hold a plain
         // unsigned number, or Parse throws.
