@@ -74,23 +74,23 @@ public class UICharacterListItem : MonoBehaviour
         {
             return;
         }
-        string text = string.Empty;
-        List<BattleEnum.FightProType> list = new List<BattleEnum.FightProType>();
-        list.Add(BattleEnum.FightProType.FP_ATTACK);
-        list.Add(BattleEnum.FightProType.FP_ELEATTACK);
-        list.Add(BattleEnum.FightProType.FP_CRIATTACK);
-        list.Add(BattleEnum.FightProType.FP_DEFENCE);
-        list.Add(BattleEnum.FightProType.FP_TOUGH);
-        list.Add(BattleEnum.FightProType.FP_MAXHP);
-        for (int i = 0; i < list.Count; i++)
+        string tipText = string.Empty;
+        List<BattleEnum.FightProType> fightProTypes = new List<BattleEnum.FightProType>();
+        fightProTypes.Add(BattleEnum.FightProType.FP_ATTACK);
+        fightProTypes.Add(BattleEnum.FightProType.FP_ELEATTACK);
+        fightProTypes.Add(BattleEnum.FightProType.FP_CRIATTACK);
+        fightProTypes.Add(BattleEnum.FightProType.FP_DEFENCE);
+        fightProTypes.Add(BattleEnum.FightProType.FP_TOUGH);
+        fightProTypes.Add(BattleEnum.FightProType.FP_MAXHP);
+        for (int i = 0; i < fightProTypes.Count; i++)
         {
-            BattleEnum.FightProType fightProType = list[i];
+            BattleEnum.FightProType fightProType = fightProTypes[i];
             // Joins the six stat lines with newlines, with no leading newline before the first.
-            if (string.Empty != text)
+            if (string.Empty != tipText)
             {
-                text += "\n";
+                tipText += "\n";
             }
-            text += Localization.instance.Get("HallDeployRoleProp", new object[]
+            tipText += Localization.instance.Get("HallDeployRoleProp", new object[]
 			{
 				Equipment.GetFightProTypeString(fightProType),
 				mCharacter.GetShowPropertyString(fightProType, CharacterPropFilt.BASE_AND_GROW, false, string.Empty, string.Empty),
@@ -107,7 +107,7 @@ public class UICharacterListItem : MonoBehaviour
             {
                 pos.x = -1f;
             }
-            MonoSingleton<UICommonManager>.GetInstance().pressTipControl.ShowTip(text, pos, this.tipsOffsetV, UIWidget.Pivot.Bottom, this.tipsFontSize, this.tipsSpace, this.tipsColor);
+            MonoSingleton<UICommonManager>.GetInstance().pressTipControl.ShowTip(tipText, pos, this.tipsOffsetV, UIWidget.Pivot.Bottom, this.tipsFontSize, this.tipsSpace, this.tipsColor);
         }
         else
         {
@@ -117,13 +117,13 @@ public class UICharacterListItem : MonoBehaviour
 
     /// <summary>
     /// roleid 0 or an unknown ID clears the slot; stars still run so every star is hidden, since
-    /// num stays 0.
+    /// starCount stays 0.
     /// </summary>
     public void RefreshContent(ulong roleid)
     {
         // Star count; it is the quality value cast to int, so quality 3 lights the first three
         // star children.
-        int num = 0;
+        int starCount = 0;
         Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(roleid, false);
         this.mCharacter = character;
         if (character != null && character.data != null)
@@ -132,7 +132,7 @@ public class UICharacterListItem : MonoBehaviour
             this.professionIcon.spriteName = character.ProfessionIcon;
             this.professionGameObject.SetActive(true);
             this.levelLbl.text = "Lv." + character.Level.ToString();
-            num = (int)character.QualityType;
+            starCount = (int)character.QualityType;
             this.resID = character.data.wID;
             if (null != this.headBorder)
             {
@@ -196,7 +196,7 @@ public class UICharacterListItem : MonoBehaviour
         }
         for (int count = this.star.childCount, i = 0; i < count; i++)
         {
-            if (i < num)
+            if (i < starCount)
             {
                 this.star.GetChild(i).gameObject.SetActive(true);
             }
