@@ -118,20 +118,20 @@ public class UIDeployUpgradePanel : MonoBehaviour
         for (int j = 0; j < length; j++)
         {
             uint id = 0;
-            uint num = 0;
+            uint needCount = 0;
             if (j < data.astMatrixUpgradeItem.Length)
             {
                 id = data.astMatrixUpgradeItem[j].dwID;
-                num = data.astMatrixUpgradeItem[j].dwNum;
+                needCount = data.astMatrixUpgradeItem[j].dwNum;
             }
             else
             {
                 id = data.dwSpecialItemID;
-                num = data.dwSpecialItemNum;
+                needCount = data.dwSpecialItemNum;
             }
  
             // An empty id or zero count hides the slot so the grid closes the gap.
-            if (id == 0 || num ==0)
+            if (id == 0 || needCount ==0)
             {
                 itemList.GetChild(j).gameObject.SetActive(false);
                 continue;
@@ -139,7 +139,7 @@ public class UIDeployUpgradePanel : MonoBehaviour
 
             UIDeployUpgradeItem needItem = itemList.GetChild(j).GetComponent<UIDeployUpgradeItem>();
 
-            var baseItem = BaseGoodsUtil.CreateBaseItem(id, num);
+            var baseItem = BaseGoodsUtil.CreateBaseItem(id, needCount);
             if (baseItem != null && needItem != null)
             {
                 needItem.RefreshContent(baseItem);
@@ -158,10 +158,10 @@ public class UIDeployUpgradePanel : MonoBehaviour
             var deploy = DeployManager.GetInstance().GetCurrentDeploy(false);
             if (deploy != null)
             {
-                var type = DeployStateManager.GetInstance().GetMatrixType(deploy.GetDeployType());
+                var matrixType = DeployStateManager.GetInstance().GetMatrixType(deploy.GetDeployType());
 
-                if (type != null)
-                    deployTypeNameLabel.text = StringHelper.BytesToString(type.szName);
+                if (matrixType != null)
+                    deployTypeNameLabel.text = StringHelper.BytesToString(matrixType.szName);
             }
                 
         }
@@ -183,7 +183,7 @@ public class UIDeployUpgradePanel : MonoBehaviour
         {
             uint id = DeployStateManager.GetInstance().DeployCostItems[i];
 
-            uint num = BackpackManager.GetInstance().GetBaseItemNum(id);
+            uint ownedCount = BackpackManager.GetInstance().GetBaseItemNum(id);
 
             // The owned count is looked up before this check, but a zero id still hides the slot.
             if (id == 0)
@@ -194,7 +194,7 @@ public class UIDeployUpgradePanel : MonoBehaviour
 
             ownItem = ownList.GetChild(i).GetComponent<UIDeployUpgradeItem>();
 
-            baseItem = BaseGoodsUtil.CreateBaseItem(id, num);
+            baseItem = BaseGoodsUtil.CreateBaseItem(id, ownedCount);
             if (baseItem != null && ownItem != null)
             {
                 ownItem.RefreshContent(baseItem);
@@ -224,9 +224,9 @@ public class UIDeployUpgradePanel : MonoBehaviour
             return;
         }
 
-        DungeonAwardType type = (DungeonAwardType)data.bCurrencyCostType;
+        DungeonAwardType currencyType = (DungeonAwardType)data.bCurrencyCostType;
 
-        switch (type)
+        switch (currencyType)
         {
             case DungeonAwardType.DUNGEON_AWARD_TYPE_GOLD:
                 moneyIcon.SetActive(true);
