@@ -119,8 +119,8 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 						{
 						case PkgData.ItemType.EQUIP_PIECE:
 						{
-							PkgData.EquipDetailConf pair = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)baseGoods.id);
-							if(null == pair)
+							PkgData.EquipDetailConf equipConf = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)baseGoods.id);
+							if(null == equipConf)
 							{
 								isGray = !isOwn;
 
@@ -135,7 +135,7 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 								baseData = baseGoods;
 								return;
 							}
-							Equipment equip = new Equipment((uint)pair.wID, 1);
+							Equipment equip = new Equipment((uint)equipConf.wID, 1);
 							isGray = !isOwn;
 							if(icon != null)
 							{
@@ -143,29 +143,29 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 							}
 							if(equip.data != null && equip.data.iPieceId != 0)
 							{
-								uint num = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum((uint)equip.data.iPieceId);
+								uint ownedCount = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum((uint)equip.data.iPieceId);
 								// The count comes from the backpack by the equipment's piece id
 								// and has the selection subtracted; the other item types below
 								// show the raw count.
-								numLabel.text = (num - selectCount) + string.Empty;
+								numLabel.text = (ownedCount - selectCount) + string.Empty;
 								numLabel.gameObject.SetActive(true);
  							}
 						}
 							break;
 						case PkgData.ItemType.IT_CHAR_PIECE:
 						{
-							PkgData.CharacterData pair = Singleton<TeammateCombineDataManager>.GetInstance().GetPetInfobyPieceID((int)baseGoods.id);
-							if(pair != null)
+							PkgData.CharacterData characterData = Singleton<TeammateCombineDataManager>.GetInstance().GetPetInfobyPieceID((int)baseGoods.id);
+							if(characterData != null)
 							{
-								Character character = MonoSingleton<CharacterManager>.GetInstance().CreateCharacter((uint)pair.wID, 1, 0, 1, null, 1, 0);
+								Character character = MonoSingleton<CharacterManager>.GetInstance().CreateCharacter((uint)characterData.wID, 1, 0, 1, null, 1, 0);
 								if(null != character && icon != null)
 								{
 									icon.mainTexture = character.GetIconTextrue();
 								}
 							}
 							isGray = !isOwn;
-							uint num = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
-							numLabel.text = num + string.Empty;
+							uint ownedCount = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
+							numLabel.text = ownedCount + string.Empty;
 							numLabel.gameObject.SetActive(true);
 						}
 							break;
@@ -176,8 +176,8 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 								icon.mainTexture = baseItem.GetIconTextrue();
 							}
 
-							uint num = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
-							numLabel.text = num + string.Empty;
+							uint ownedCount = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
+							numLabel.text = ownedCount + string.Empty;
 							numLabel.gameObject.SetActive(true);
 						}
 							break;
@@ -188,8 +188,8 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 								icon.mainTexture = baseItem.GetIconTextrue();
 							}
 							
-							uint num = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
-							numLabel.text = num + string.Empty;
+							uint ownedCount = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
+							numLabel.text = ownedCount + string.Empty;
 							numLabel.gameObject.SetActive(true);
 						}
 							break;
@@ -198,8 +198,8 @@ public class UIFusionCollectionBagItem : UIBaseBagItem
 							{
 								icon.mainTexture = baseItem.GetIconTextrue();
 							}
-							uint n = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
-							numLabel.text = n + string.Empty;
+							uint itemCount = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(baseGoods.id);
+							numLabel.text = itemCount + string.Empty;
 							numLabel.gameObject.SetActive(true);
 							break;
 						}
