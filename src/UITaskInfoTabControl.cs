@@ -185,10 +185,10 @@ public class UITaskInfoTabControl : UIBaseTabBarControl
 		{
 			this.tabBar.StopEvent();
 		}
-		int num = index + 1;
+		int viewTypeValue = index + 1;
 		// Index 3 maps to ViewType.task; the switch is refused with a short bubble when no quest
 		// is available to show.
-		if (num == 4)
+		if (viewTypeValue == 4)
 		{
 			if (!MonoSingleton<NewTaskManager>.GetInstance().GetTaskCollection().IsThereTaskForShow())
 			{
@@ -239,8 +239,8 @@ public class UITaskInfoTabControl : UIBaseTabBarControl
 		}
 		else
 		{
-			bool flag = MonoSingleton<UIHallManager>.GetInstance().BackToDungeonDetail();
-			if (!flag)
+			bool backToDungeon = MonoSingleton<UIHallManager>.GetInstance().BackToDungeonDetail();
+			if (!backToDungeon)
 			{
 				MonoSingleton<UIHallManager>.GetInstance().BackToLastViewType();
 			}
@@ -267,17 +267,17 @@ public class UITaskInfoTabControl : UIBaseTabBarControl
 		if (null != this.tabBar && this.tabBar.list != null)
 		{
 			int count = this.tabBar.list.Count;
-			int num = 0;
+			int shownIndex = 0;
 			for (int i = 0; i < count; i++)
 			{
-				GameObject gameObject = this.tabBar.list[i].gameObject;
-				if ((gameObject && gameObject.activeSelf) || checkVisible)
+				GameObject tabObject = this.tabBar.list[i].gameObject;
+				if ((tabObject && tabObject.activeSelf) || checkVisible)
 				{
-					if (num == (long)((ulong)index))
+					if (shownIndex == index)
 					{
-						return gameObject;
+						return tabObject;
 					}
-					num++;
+					shownIndex++;
 				}
 			}
 		}
@@ -339,10 +339,10 @@ public class UITaskInfoTabControl : UIBaseTabBarControl
 				}
 			}
 		}
-		UIGridExtended uIGridExtended = this.tabBar.GetComponent(typeof(UIGridExtended)) as UIGridExtended;
-		if (uIGridExtended != null)
+		UIGridExtended grid = this.tabBar.GetComponent(typeof(UIGridExtended)) as UIGridExtended;
+		if (grid != null)
 		{
-			uIGridExtended.Reposition();
+			grid.Reposition();
 		}
 	}
 }
