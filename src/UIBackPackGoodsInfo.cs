@@ -239,7 +239,7 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		{
 			return;
 		}
-		bool active = false;
+		bool pieced = false;
 		// Every refresh starts from a hidden open button and dungeon button, and each goods type
 		// below turns on only what it supports.
 		this.mItemCnt = -1;
@@ -283,7 +283,7 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 			BaseItem baseItem = baseGoods as BaseItem;
 			if (baseItem != null)
 			{
-				active = baseItem.isPieced;
+				pieced = baseItem.isPieced;
 				this.nameLabel.text = baseItem.name;
 				this.descLabel.text = ((baseItem.data != null) ? StringHelper.BytesToString(baseItem.data.szDesc) : string.Empty);
 				this.numLabel.text = string.Format(Localization.instance.Get("GetNum"), BackpackManager.GetInstance().GetBaseItemNum(baseItem.id).ToString());
@@ -300,10 +300,10 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 				{
 				case PkgData.ItemType.EQUIP_PIECE:
 				{
-					PkgData.EquipDetailConf databyPieceID = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)baseItem.id);
+					PkgData.EquipDetailConf equipConf = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)baseItem.id);
 					// Leaving early skips the border and sell-button updates below, so those keep
 					// the state of the previously shown goods.
-					if (databyPieceID == null)
+					if (equipConf == null)
 					{
 						this.icon.gameObject.SetActive(false);
 						this.nameLabel.text = baseItem.name;
@@ -311,21 +311,21 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 					}
 					// mItemCnt stays -1 except for pieces, where it carries the piece count
 					// needed; DungeonClickHandle passes it on so the drop view can show it.
-					this.mItemCnt = databyPieceID.iPieceNum;
-					string text = baseItem.id.ToString();
-					if (!string.IsNullOrEmpty(text))
+					this.mItemCnt = equipConf.iPieceNum;
+					string idText = baseItem.id.ToString();
+					if (!string.IsNullOrEmpty(idText))
 					{
 						// Takes substrings at index 0 and 1 of the id's decimal text, so an id
 						// below 10 throws ArgumentOutOfRangeException here before the
 						// leading-digit test runs.
-						ssLogger.Log(text.Substring(1, 1));
-						ssLogger.Log(text.Substring(0, 1));
+						ssLogger.Log(idText.Substring(1, 1));
+						ssLogger.Log(idText.Substring(0, 1));
 						// Only piece ids whose first decimal digit is 1 show the stats of the
 						// equipment they assemble into; other pieces keep whatever property rows
 						// were visible before. For example id 1205 passes, 2205 does not.
-						if (int.Parse(text.Substring(0, 1)) == 1)
+						if (int.Parse(idText.Substring(0, 1)) == 1)
 						{
-							this.showAttributeData(BaseGoodsUtil.CreateEquipment((uint)databyPieceID.wID));
+							this.showAttributeData(BaseGoodsUtil.CreateEquipment((uint)equipConf.wID));
 						}
 					}
 					break;
@@ -359,8 +359,8 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 				}
 			}
 		}
-		// active is true only for pieced items and is passed to the border as its first flag.
-		this.baseGoodsBorder.Formart(active, baseGoods.GetQuality());
+		// pieced is set only for pieced items and is passed to the border as its first flag.
+		this.baseGoodsBorder.Formart(pieced, baseGoods.GetQuality());
 		// The cast and the read of data assume every ITEM is a BaseItem with non-null data;
 		// equipment and coins always hide the button.
 		if (this.selllButton != null && this.mBaseGood.goodsType == BaseGoods.GoodsType.ITEM && ((BaseItem)this.mBaseGood).data.iCanSell == 1)
@@ -388,74 +388,74 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		{
 			return;
 		}
-		// num is the next free row in propertyLabels and is shared by both loops, so main
+		// row is the next free row in propertyLabels and is shared by both loops, so main
 		// properties fill the first rows and secondary ones follow. There is no bound check, so
 		// there must be at least as many rows as non-zero entries in MainProp and SlaveProp
 		// together.
-		int num = 0;
-		int num2 = 0;
-		num2 = equipment.data.MainProp.Length;
-		for (int i = 0; i < num2; i++)
+		int row = 0;
+		int count = 0;
+		count = equipment.data.MainProp.Length;
+		for (int i = 0; i < count; i++)
 		{
 			if (equipment.data.MainProp[i] != 0)
 			{
-				BattleEnum.FightProType proTypeByDataId = Equipment.GetProTypeByDataId((uint)equipment.data.MainProp[i]);
-				string fightProTypeString = Equipment.GetFightProTypeString(proTypeByDataId);
+				BattleEnum.FightProType propType = Equipment.GetProTypeByDataId((uint)equipment.data.MainProp[i]);
+				string fightProTypeString = Equipment.GetFightProTypeString(propType);
 				// Values are rounded to one decimal place before display, so 12.345 shows as 12.3.
-				float num3 = (float)Math.Round((double)equipment.GetPro(proTypeByDataId), 1);
-				this.propertyLabels[num].title.text = fightProTypeString + " +";
-				this.propertyLabels[num].preLabel.text = num3.ToString();
+				float value = (float)Math.Round(equipment.GetPro(propType), 1);
+				this.propertyLabels[row].title.text = fightProTypeString + " +";
+				this.propertyLabels[row].preLabel.text = value.ToString();
 				// The compare column is only filled when a target equipment is set and the row has
 				// a postLabel; otherwise it keeps its old text.
-				if (this.mTargetEquipment != null && null != this.propertyLabels[num].postLabel)
+				if (this.mTargetEquipment != null && null != this.propertyLabels[row].postLabel)
 				{
-					float num4 = (float)Math.Round((double)this.mTargetEquipment.GetPro(proTypeByDataId), 1);
-					this.propertyLabels[num].postLabel.text = num4.ToString();
+					float targetValue = (float)Math.Round(this.mTargetEquipment.GetPro(propType), 1);
+					this.propertyLabels[row].postLabel.text = targetValue.ToString();
 				}
-				this.propertyLabels[num].item.SetActive(true);
-				num++;
+				this.propertyLabels[row].item.SetActive(true);
+				row++;
 			}
 		}
-		num2 = equipment.data.SlaveProp.Length;
-		for (int j = 0; j < num2; j++)
+		count = equipment.data.SlaveProp.Length;
+		for (int j = 0; j < count; j++)
 		{
 			if (equipment.data.SlaveProp[j] != 0)
 			{
-				BattleEnum.FightProType proTypeByDataId2 = Equipment.GetProTypeByDataId((uint)equipment.data.SlaveProp[j]);
-				string text = Equipment.GetFightProTypeString(proTypeByDataId2) + " +";
-				float num5 = (float)Math.Round((double)equipment.GetPro(proTypeByDataId2), 1);
+				BattleEnum.FightProType propType = Equipment.GetProTypeByDataId((uint)equipment.data.SlaveProp[j]);
+				string title = Equipment.GetFightProTypeString(propType) + " +";
+				float value = (float)Math.Round(equipment.GetPro(propType), 1);
 				// Percentage properties are stored scaled by 100: a stored 1250 becomes 12.5,
 				// shown as "12.5%" after rounding to two decimals.
-				bool flag = Character.IsPrecentage(proTypeByDataId2);
-				this.propertyLabels[num].title.text = text;
-				if (flag)
+				bool isPercentage = Character.IsPrecentage(propType);
+				this.propertyLabels[row].title.text = title;
+				if (isPercentage)
 				{
-					this.propertyLabels[num].preLabel.text = Math.Round((double)(num5 / 100f), 2) + "%";
+					this.propertyLabels[row].preLabel.text = Math.Round(value / 100f, 2) + "%";
 				}
 				else
 				{
-					this.propertyLabels[num].preLabel.text = num5.ToString();
+					this.propertyLabels[row].preLabel.text = value.ToString();
 				}
-				if (this.mTargetEquipment != null && null != this.propertyLabels[num].postLabel)
+				if (this.mTargetEquipment != null && null != this.propertyLabels[row].postLabel)
 				{
-					float num6 = (float)Math.Round((double)this.mTargetEquipment.GetPro(proTypeByDataId2), 1);
-					if (flag)
+					float targetValue = (float)Math.Round(this.mTargetEquipment.GetPro(propType), 1);
+					if (isPercentage)
 					{
-						this.propertyLabels[num].postLabel.text = Math.Round((double)(num6 / 100f), 2) + "%";
+						this.propertyLabels[row].postLabel.text = Math.Round(targetValue / 100f, 2) + "%";
 					}
 					else
 					{
-						this.propertyLabels[num].postLabel.text = num6.ToString();
+						this.propertyLabels[row].postLabel.text = targetValue.ToString();
 					}
 				}
-				this.propertyLabels[num].item.SetActive(true);
-				num++;
+				this.propertyLabels[row].item.SetActive(true);
+				row++;
 			}
 		}
 		// Rows past the last filled one are hidden so stats from the previously shown equipment do
 		// not stay visible.
-		num2 = this.propertyLabels.Length;
-		for (int k = num; k < num2; k++)
+		count = this.propertyLabels.Length;
+		for (int k = row; k < count; k++)
 		{
 			this.propertyLabels[k].item.SetActive(false);
 		}
@@ -472,14 +472,14 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		PkgData.ItemPropertyConf itemData = Singleton<ItemDataManager>.GetInstance().GetItemData(baseItem.id);
 		if (baseItem.itemType == PkgData.ItemType.TREASURE_CHEST)
 		{
-			string text = string.Empty;
-			if (this.CheckUseable(ref text))
+			string reason = string.Empty;
+			if (this.CheckUseable(ref reason))
 			{
 				this.RequestUseChest();
 			}
 			else
 			{
-				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text, null, 1.5f, false);
+				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(reason, null, 1.5f, false);
 			}
 		}
 		else if (baseItem.itemType == PkgData.ItemType.EXPBOOK)
@@ -491,28 +491,28 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		}
 		else if (baseItem.itemType == PkgData.ItemType.SPIRITITEM_LIMITEDTIME)
 		{
-			string text2 = string.Empty;
-			if (this.CheckUseable(ref text2))
+			string reason = string.Empty;
+			if (this.CheckUseable(ref reason))
 			{
 				this.RequestUseItem();
 			}
 			else
 			{
-				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text2, null, 1.5f, false);
+				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(reason, null, 1.5f, false);
 			}
 		}
 		else if (baseItem.itemType == PkgData.ItemType.LEADER_USE_EXPITEM)
 		{
 			if (this.CheckLeaderMaxLevel())
 			{
-				string text3 = string.Empty;
+				string tip = string.Empty;
 				if (!baseItem.CheckLvLimitEnable(MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.Level))
 				{
-					text3 = Localization.instance.Get("UseItemLevelLimit", new object[]
+					tip = Localization.instance.Get("UseItemLevelLimit", new object[]
 					{
 						baseItem.data.wUseLvLowLimit
 					});
-					MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text3, null, 1.5f, false);
+					MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tip, null, 1.5f, false);
 				}
 				else
 				{
@@ -530,8 +530,8 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 		}
 		else if (baseItem.itemType == PkgData.ItemType.ADDTIMES_ITEM)
 		{
-			string text4 = string.Empty;
-			if (this.CheckUseable(ref text4))
+			string reason = string.Empty;
+			if (this.CheckUseable(ref reason))
 			{
 				// The extra parameter 151 is sent only for effect type 1; types 2 and 3 send 0.
 				// Any other effect type, or missing item data, sends nothing and gives no tip.
@@ -541,37 +541,37 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 				if (itemData != null && itemData.UseEffectParam[0] == 1)
 				{
 					MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy, "UseItemTips", false);
-					PkgCS.CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ);
-					PkgCS.CSUseAddTimesItemReq csUseAddTimesItemReq = cSPKG.stBody.stCSUseAddTimesItemReq;
-					csUseAddTimesItemReq.dwItemId = baseItem.data.wID;
-					csUseAddTimesItemReq.dwExtPara = extPara;
-					csUseAddTimesItemReq.dwCnt = 1u;
-					MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG, new CSMsgDelegate(this.OnRequestUseAddTimeItemRes), false, null);
+					PkgCS.CSPKG pkg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ);
+					PkgCS.CSUseAddTimesItemReq req = pkg.stBody.stCSUseAddTimesItemReq;
+					req.dwItemId = baseItem.data.wID;
+					req.dwExtPara = extPara;
+					req.dwCnt = 1u;
+					MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref pkg, new CSMsgDelegate(this.OnRequestUseAddTimeItemRes), false, null);
 				}
 				else if (itemData != null && itemData.UseEffectParam[0] == 2)
 				{
 					MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy, "UseItemTips", false);
-					PkgCS.CSPKG cSPKG2 = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ);
-					PkgCS.CSUseAddTimesItemReq csUseAddTimesItemReq2 = cSPKG2.stBody.stCSUseAddTimesItemReq;
-					csUseAddTimesItemReq2.dwItemId = baseItem.data.wID;
-					csUseAddTimesItemReq2.dwExtPara = 0u;
-					csUseAddTimesItemReq2.dwCnt = 1u;
-					MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG2, new CSMsgDelegate(this.OnRequestUseAddTimeItemRes), false, null);
+					PkgCS.CSPKG pkg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ);
+					PkgCS.CSUseAddTimesItemReq req = pkg.stBody.stCSUseAddTimesItemReq;
+					req.dwItemId = baseItem.data.wID;
+					req.dwExtPara = 0u;
+					req.dwCnt = 1u;
+					MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref pkg, new CSMsgDelegate(this.OnRequestUseAddTimeItemRes), false, null);
 				}
 				else if (itemData != null && itemData.UseEffectParam[0] == 3)
 				{
 					MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy, "UseItemTips", false);
-					PkgCS.CSPKG cSPKG3 = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ);
-					PkgCS.CSUseAddTimesItemReq csUseAddTimesItemReq3 = cSPKG3.stBody.stCSUseAddTimesItemReq;
-					csUseAddTimesItemReq3.dwItemId = baseItem.data.wID;
-					csUseAddTimesItemReq3.dwExtPara = 0u;
-					csUseAddTimesItemReq3.dwCnt = 1u;
-					MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG3, new CSMsgDelegate(this.OnRequestUseAddTimeItemRes), false, null);
+					PkgCS.CSPKG pkg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_USE_ADDTIMES_ITEM_REQ);
+					PkgCS.CSUseAddTimesItemReq req = pkg.stBody.stCSUseAddTimesItemReq;
+					req.dwItemId = baseItem.data.wID;
+					req.dwExtPara = 0u;
+					req.dwCnt = 1u;
+					MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref pkg, new CSMsgDelegate(this.OnRequestUseAddTimeItemRes), false, null);
 				}
 			}
 			else
 			{
-				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text4, null, 1.5f, false);
+				MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(reason, null, 1.5f, false);
 			}
 		}
 	}
@@ -622,39 +622,39 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 				{
 					if (baseItem.data.UseEffectParam[0] == 1)
 					{
-						string text = string.Format("增加困难关卡{0}可打次数{1}", stCSUseAddTimesItemRes.dwExtPara, baseItem.data.UseEffectParam[1]);
-						MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text, null, 1.5f, false);
+						string tip = string.Format("增加困难关卡{0}可打次数{1}", stCSUseAddTimesItemRes.dwExtPara, baseItem.data.UseEffectParam[1]);
+						MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tip, null, 1.5f, false);
 						// The local hard-dungeon record for the dungeon id the server returns is
 						// created on first use and then raised by UseEffectParam[1]. For example,
 						// a param of 3 adds 3 to both today's buy count and the total left.
-						PkgCS.DougeonTryTimesItem doougeonTryTimesItem = Singleton<DiamondConsumeMgr>.GetInstance().GetHardDungeonTryTimes(stCSUseAddTimesItemRes.dwExtPara);
-						if (doougeonTryTimesItem == null)
+						PkgCS.DougeonTryTimesItem tryTimesItem = Singleton<DiamondConsumeMgr>.GetInstance().GetHardDungeonTryTimes(stCSUseAddTimesItemRes.dwExtPara);
+						if (tryTimesItem == null)
 						{
-							doougeonTryTimesItem = new PkgCS.DougeonTryTimesItem();
-							doougeonTryTimesItem.wDougeonID = (ushort)stCSUseAddTimesItemRes.dwExtPara;
-							doougeonTryTimesItem.wTimes = 0;
-							doougeonTryTimesItem.wTodayBuyCnt = 0;
-							doougeonTryTimesItem.dwTotalLeftBoughtCnt = 0u;
-							Singleton<DiamondConsumeMgr>.GetInstance().mHardDungeonTryTimesDic[stCSUseAddTimesItemRes.dwExtPara] = doougeonTryTimesItem;
+							tryTimesItem = new PkgCS.DougeonTryTimesItem();
+							tryTimesItem.wDougeonID = (ushort)stCSUseAddTimesItemRes.dwExtPara;
+							tryTimesItem.wTimes = 0;
+							tryTimesItem.wTodayBuyCnt = 0;
+							tryTimesItem.dwTotalLeftBoughtCnt = 0u;
+							Singleton<DiamondConsumeMgr>.GetInstance().mHardDungeonTryTimesDic[stCSUseAddTimesItemRes.dwExtPara] = tryTimesItem;
 						}
 						// The ushort cast wraps if the sum goes past 65535.
-						doougeonTryTimesItem.wTodayBuyCnt += (ushort)baseItem.data.UseEffectParam[1];
-						doougeonTryTimesItem.dwTotalLeftBoughtCnt += (uint)baseItem.data.UseEffectParam[1];
+						tryTimesItem.wTodayBuyCnt += (ushort)baseItem.data.UseEffectParam[1];
+						tryTimesItem.dwTotalLeftBoughtCnt += (uint)baseItem.data.UseEffectParam[1];
 					}
 					else if (baseItem.data.UseEffectParam[0] == 2)
 					{
 						// The format string only uses placeholder {1}, so dwExtPara is passed but
 						// not shown.
-						string text2 = string.Format("增加竞技场可打次数{1}", stCSUseAddTimesItemRes.dwExtPara, baseItem.data.UseEffectParam[1]);
-						MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text2, null, 1.5f, false);
+						string tip = string.Format("增加竞技场可打次数{1}", stCSUseAddTimesItemRes.dwExtPara, baseItem.data.UseEffectParam[1]);
+						MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tip, null, 1.5f, false);
 						// The local arena counter is raised directly to match the server, without
 						// fetching it again.
 						Singleton<ArenaMgrHolder>.GetInstance().GetArenaMgr().selfArenaPlayer.remainChallengeCnt += (ushort)baseItem.data.UseEffectParam[1];
 					}
 					else if (baseItem.data.UseEffectParam[0] == 3)
 					{
-						string text3 = string.Format("增加武神竞技场可打次数{1}", stCSUseAddTimesItemRes.dwExtPara, baseItem.data.UseEffectParam[1]);
-						MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text3, null, 1.5f, false);
+						string tip = string.Format("增加武神竞技场可打次数{1}", stCSUseAddTimesItemRes.dwExtPara, baseItem.data.UseEffectParam[1]);
+						MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tip, null, 1.5f, false);
 						Singleton<ArenaMgrHolder>.GetInstance().GetWheelArenaMgr().selfArenaPlayer.remainChallengeCnt += (ushort)baseItem.data.UseEffectParam[1];
 					}
 				}
@@ -670,15 +670,15 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 	public bool CheckLeaderMaxLevel()
 	{
 		uint level = MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.Level;
-		uint constantValue = Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(PkgCS.CONF_CONSTANT_VALUE_ID_MACRO.LEADER_LEVEL_MAX_LIMIT);
+		uint maxLevel = Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(PkgCS.CONF_CONSTANT_VALUE_ID_MACRO.LEADER_LEVEL_MAX_LIMIT);
 		// The item can be used only below the configured maximum leader level; at the cap it shows
 		// a tip and returns false.
-		if (level < constantValue)
+		if (level < maxLevel)
 		{
 			return true;
 		}
-		string text = Localization.instance.Get("UseLeaderLevelLimit");
-		MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(text, null, 1.5f, false);
+		string tip = Localization.instance.Get("UseLeaderLevelLimit");
+		MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(tip, null, 1.5f, false);
 		return false;
 	}
 
@@ -723,11 +723,11 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 	private void RequestUseItem()
 	{
 		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy, "UseItemTips", false);
-		PkgCS.CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_ITEM_USE_REQ);
-		PkgCS.CSItemUseReq stCSItemUseReq = cSPKG.stBody.stCSItemUseReq;
+		PkgCS.CSPKG pkg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_ITEM_USE_REQ);
+		PkgCS.CSItemUseReq stCSItemUseReq = pkg.stBody.stCSItemUseReq;
 		stCSItemUseReq.iCount = 1;
 		stCSItemUseReq.ItemId[0] = ((BaseItem)this.mBaseGood).data.wID;
-		MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG, new CSMsgDelegate(this.OnRequestUseItemRes), false, null);
+		MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref pkg, new CSMsgDelegate(this.OnRequestUseItemRes), false, null);
 	}
 
 	private void OnRequestUseItemRes(CSMsgResult result, PkgCS.CSPKG msg)
@@ -817,10 +817,10 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 	private void RequestUseChest()
 	{
 		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy, "OpenTreasureTips", false);
-		PkgCS.CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_OPEN_TREASURE_CHEST_REQ);
-		PkgCS.CSOpenTreasureChestReq csOpenTreasureChestReq = cSPKG.stBody.stCSOpenTreasureChestReq;
+		PkgCS.CSPKG pkg = ssProtocolUtility.BuildCSPKG(PkgCS.CSCMDID.CSCMD_OPEN_TREASURE_CHEST_REQ);
+		PkgCS.CSOpenTreasureChestReq csOpenTreasureChestReq = pkg.stBody.stCSOpenTreasureChestReq;
 		csOpenTreasureChestReq.dwChestResID = ((BaseItem)this.mBaseGood).data.wID;
-		MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG, new CSMsgDelegate(this.OnRequestUseChestRes), false, null);
+		MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref pkg, new CSMsgDelegate(this.OnRequestUseChestRes), false, null);
 	}
 
 	private void OnRequestUseChestRes(CSMsgResult result, PkgCS.CSPKG msg)
@@ -868,8 +868,8 @@ public class UIBackPackGoodsInfo : MonoBehaviour
 				}
 				// Awards go to the family map's award view when that state is on top; in any other
 				// state they go to the hall's.
-				UIBaseControl uIBaseControl = (!(MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() is FamilyMapState)) ? Singleton<UIHallManagerRegister>.GetInstance().awardShowControl : MonoSingleton<UIFamilyManager>.GetInstance().awardShowControl;
-				uIBaseControl.CustomMethod(new object[]
+				UIBaseControl awardShowControl = (!(MonoSingleton<Boot>.GetInstance().RootStateMachine.TopState() is FamilyMapState)) ? Singleton<UIHallManagerRegister>.GetInstance().awardShowControl : MonoSingleton<UIFamilyManager>.GetInstance().awardShowControl;
+				awardShowControl.CustomMethod(new object[]
 				{
 					0,
 					stCSOpenTreasureChestRes.astAwardList,
