@@ -260,11 +260,11 @@ public class UIFamilyListTabControl : UIBaseTabBarControl
     /// </summary>
     private static Comparison<CreatedFamilyInfo> levelFightComparison = delegate(CreatedFamilyInfo p1, CreatedFamilyInfo p2)
     {
-        int num = p2.familyLevel.CompareTo(p1.familyLevel);
-        if (num == 0)
+        int levelOrder = p2.familyLevel.CompareTo(p1.familyLevel);
+        if (levelOrder == 0)
             return p2.fightPoint.CompareTo(p1.fightPoint);
         else
-            return num;
+            return levelOrder;
     };
 
     private void sortLevelFight()

@@ -202,19 +202,19 @@ public class UIFamilyShopConfirmPanel : MonoBehaviour
 
                     for (int i = 0; i < count; i++)
                     {
-                        var lst = Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[i];
-                        if (this.shopItem.baseShopGoods.id == lst.dwItemID)
+                        var row = Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[i];
+                        if (this.shopItem.baseShopGoods.id == row.dwItemID)
                         {
                             // An upper limit of 1000000 switches to the "_SPECIAL" text, which
                             // takes only the lower limit. For example, a row with limits 10 and
                             // 1000000 shows "10 and above" instead of a range.
-                            if (lst.dwExchangUpLimit == 1000000)
+                            if (row.dwExchangUpLimit == 1000000)
                             {
-                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM_SPECIAL", lst.dwExchangLowLimit, lst.dwHelpGong, lst.dwFamilyMoney);
+                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM_SPECIAL", row.dwExchangLowLimit, row.dwHelpGong, row.dwFamilyMoney);
                             }
                             else
                             {
-                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM", lst.dwExchangLowLimit, lst.dwExchangUpLimit, lst.dwHelpGong, lst.dwFamilyMoney);
+                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM", row.dwExchangLowLimit, row.dwExchangUpLimit, row.dwHelpGong, row.dwFamilyMoney);
                             }
                             txtDesc += "\n";
                         }
@@ -231,18 +231,18 @@ public class UIFamilyShopConfirmPanel : MonoBehaviour
 
                     for (int i = 0; i < count; i++)
                     {
-                        var lst = Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[i];
-                        if (this.shopItem.baseShopGoods.id == lst.dwItemID)
+                        var row = Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[i];
+                        if (this.shopItem.baseShopGoods.id == row.dwItemID)
                         {
-                            if (lst.dwExchangUpLimit == 1000000)
+                            if (row.dwExchangUpLimit == 1000000)
                             {
                                 // Same as the branch above, but this text shows build power
                                 // instead of family money.
-                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM_SPECIAL_2", lst.dwExchangLowLimit, lst.dwHelpGong, lst.dwBuildPower);
+                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM_SPECIAL_2", row.dwExchangLowLimit, row.dwHelpGong, row.dwBuildPower);
                             }
                             else
                             {
-                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM_2", lst.dwExchangLowLimit, lst.dwExchangUpLimit, lst.dwHelpGong, lst.dwBuildPower);
+                                txtDesc += Localization.instance.Get("FAMILY_EVERYDAY_CHANGE_EXPLAIN_ITEM_2", row.dwExchangLowLimit, row.dwExchangUpLimit, row.dwHelpGong, row.dwBuildPower);
                             }
                             txtDesc += "\n";
                         }

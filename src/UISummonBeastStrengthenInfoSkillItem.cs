@@ -132,7 +132,7 @@ public class UISummonBeastStrengthenInfoSkillItem : MonoBehaviour
             descLabel.text = oldSkill.GetValueDescribe(summonBeast);
             this.strengthenLabel.text = null;
             mDisplaySkill = oldSkill;
-            for (int i = oldSkill != null && oldSkill.SkillGroup != null && oldSkill.SkillGroup.Data != null && oldSkill.SkillGroup.Data.astStatus != null ? oldSkill.SkillGroup.Data.astStatus.Length : 0, j = 0; j < i; j++)
+            for (int statusCount = oldSkill != null && oldSkill.SkillGroup != null && oldSkill.SkillGroup.Data != null && oldSkill.SkillGroup.Data.astStatus != null ? oldSkill.SkillGroup.Data.astStatus.Length : 0, j = 0; j < statusCount; j++)
             {
                 if (oldSkill != null && oldSkill.SkillGroup != null && oldSkill.SkillGroup.Data != null && oldSkill.SkillGroup.Data.astStatus != null && oldSkill.SkillGroup.Data.astStatus[j].wStatuType != 0)
                 {
