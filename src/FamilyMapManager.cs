@@ -1228,7 +1228,7 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
 
     private void OnDanceRewardNTF(CSMsgResult result, CSPKG msg)
     {
-        bool flag = false;
+        bool addedGoods = false;
         if (result == CSMsgResult.Success)
         {
             if (msg != null && msg.stHead.dwCmd == (ushort)CSCMDID.CS_CMD_DANCE_REWARD_NTF)
@@ -1250,13 +1250,13 @@ public class FamilyMapManager : Assets.Scripts.Common.MonoSingleton<FamilyMapMan
                                 if (rewardGoods[i] != null)
                                 {
                                     Assets.Scripts.Common.MonoSingleton<BackpackManager>.GetInstance().AddGoods(rewardGoods[i]);
-                                    flag = true;
+                                    addedGoods = true;
                                 }
                             }
                         }
 
                         //成功，才报钱
-                        if (ntf.bShowType == 1 && flag)
+                        if (ntf.bShowType == 1 && addedGoods)
                         {
                             //非最终奖励,播飞钱的动画
                             if (PlayerRewardCoinActionEvent != null)

@@ -36,10 +36,10 @@ public class UIFamilyLibraryIllustrationBox : MonoBehaviour
             GameObject item = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(ItemPrefabPathID, illustrationListGrid);
             if (null != item)
             {
-                UIFamilyLibraryInfoListItem playerScript = item.GetComponent<UIFamilyLibraryInfoListItem>();
-                if (null != playerScript)
+                UIFamilyLibraryInfoListItem infoListItem = item.GetComponent<UIFamilyLibraryInfoListItem>();
+                if (null != infoListItem)
                 {
-                    playerScript.RefreshContent(list[i]);
+                    infoListItem.RefreshContent(list[i]);
                 }
             }
         }
