@@ -54,10 +54,10 @@ public class PlayerTalkControl : MonoBehaviour
 		backGround.height = textAndFaceItem.height + 40;
 		float y = initChatPosY + (float)textAndFaceItem.height + 20f;
 		backGround.transform.localPosition = new Vector3(backGround.transform.localPosition.x, y, backGround.transform.localPosition.z);
-		UIAnchor component = textAndFaceItem.GetComponent<UIAnchor>();
-		if (component != null)
+		UIAnchor anchor = textAndFaceItem.GetComponent<UIAnchor>();
+		if (anchor != null)
 		{
-			component.enabled = true;
+			anchor.enabled = true;
 		}
 		playerTalkTips.SetActive(value: true);
 	}

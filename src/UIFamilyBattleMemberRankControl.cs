@@ -56,15 +56,15 @@ public class UIFamilyBattleMemberRankControl : UIBaseControl
                 ranked.Insert(at, members[i]);
             }
         }
-        string text = string.Empty;
+        string rankText = string.Empty;
         for (int i = 0; i < ranked.Count; i++)
         {
             if (i > 0)
             {
-                text += "\n";
+                rankText += "\n";
             }
-            text += (i + 1) + ". " + ranked[i].roleName + " " + ranked[i].fightPoint;
+            rankText += (i + 1) + ". " + ranked[i].roleName + " " + ranked[i].fightPoint;
         }
-        rankListLabel.text = text;
+        rankListLabel.text = rankText;
     }
 }

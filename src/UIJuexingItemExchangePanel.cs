@@ -39,18 +39,18 @@ public class UIJuexingItemExchangePanel : MonoBehaviour
     {
         if (commonExchangePanel != null)
         {
-            int num = 0;
+            int maxExchangeNum = 0;
             // The owned count is read from resource id 100.
-            uint num2 = 100u;
-            uint baseItemNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(num2);
+            uint ownedItemID = 100u;
+            uint baseItemNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(ownedItemID);
             uint mainConfUintVal = Singleton<JuexingDataManager>.GetInstance().GetMainConfUintVal(PkgCS.JUEXING_MAIN_CONTROL_DATA.JUEXING_PIECE_2_ITEM_EXCHANGE_RATIO);
             if (mainConfUintVal > 0u)
             {
                 // Integer division: for example, 25 owned at a ratio of 10 allows 2 exchanges. A
                 // ratio of 0 leaves the maximum at 0.
-                num = (int)baseItemNum / (int)mainConfUintVal;
+                maxExchangeNum = (int)baseItemNum / (int)mainConfUintVal;
             }
-            commonExchangePanel.RefreshControl(0, num, 0, 1);
+            commonExchangePanel.RefreshControl(0, maxExchangeNum, 0, 1);
             ownNumLabel.text = baseItemNum.ToString();
         }
     }

@@ -66,8 +66,8 @@ public class UILoginSvrControl : UIBaseControl
         }
         else
         {
-            string text = string.Format(Localization.instance.Get("UpdateErrorForceIntoGame"), "0");
-            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(text,
+            string message = string.Format(Localization.instance.Get("UpdateErrorForceIntoGame"), "0");
+            MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(message,
                 (UIMessageBox mb) =>
                 {
                     MonoSingleton<UpdateStrtegy>.GetInstance().onFinishUpdate();

@@ -13,12 +13,12 @@ public class UISummonBeastPropItem : MonoBehaviour
 
 	public void ShowProp(BattleEnum.FightProType type, uint val)
 	{
-		string text = string.Empty;
+		string propText = string.Empty;
 		// Percentage stats are stored in units of 1/10000; for example 250 becomes 0.025, shown as
 		// 2.5.
 		if (Character.IsPrecentage(type))
 		{
-			text = Localization.instance.Get("SummonBeastPropPercent", new object[]
+			propText = Localization.instance.Get("SummonBeastPropPercent", new object[]
 			{
 				Equipment.GetFightProTypeString(type),
 				val * 0.0001f * 100f
@@ -26,12 +26,12 @@ public class UISummonBeastPropItem : MonoBehaviour
 		}
 		else
 		{
-			text = Localization.instance.Get("SummonBeastProp", new object[]
+			propText = Localization.instance.Get("SummonBeastProp", new object[]
 			{
 				Equipment.GetFightProTypeString(type),
 				val
 			});
 		}
-		this.label.text = text;
+		this.label.text = propText;
 	}
 }

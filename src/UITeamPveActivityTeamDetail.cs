@@ -33,15 +33,15 @@ public class UITeamPveActivityTeamDetail : UIBaseControl
             return;
         }
         ListView<TeamPveMemberStatus> members = Singleton<TeamPVEManager>.GetInstance().m_TeamPveMemberStatus;
-        string text = string.Empty;
+        string membersText = string.Empty;
         for (int i = 0; i < members.Count; i++)
         {
             if (i > 0)
             {
-                text += "\n";
+                membersText += "\n";
             }
-            text += members[i].name + " " + (members[i].isOffline ? Localization.instance.Get("Team_PVE_Offline") : members[i].statusName);
+            membersText += members[i].name + " " + (members[i].isOffline ? Localization.instance.Get("Team_PVE_Offline") : members[i].statusName);
         }
-        membersLabel.text = text;
+        membersLabel.text = membersText;
     }
 }
