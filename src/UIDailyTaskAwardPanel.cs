@@ -58,11 +58,10 @@ public class UIDailyTaskAwardPanel : MonoBehaviour
             {
                 MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(scrollView.transform.GetChild(0).gameObject);
             }
-            var array = award.astAward;
-            var num = array.Length;
-            for (var i = 0; i < num; i++)
+            var awardItems = award.astAward;
+            for (var i = 0; i < awardItems.Length; i++)
             {
-                var livenesAwardItem = array[i];
+                var livenesAwardItem = awardItems[i];
                 BaseGoods baseGoods = null;
                 // Type 0 marks an empty slot; such entries and unhandled types produce no row.
                 if (null != livenesAwardItem && livenesAwardItem.dwType != 0)
@@ -99,11 +98,11 @@ public class UIDailyTaskAwardPanel : MonoBehaviour
                 }
                 if (null != baseGoods)
                 {
-                    var component = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mPrefabID, scrollView.transform)
+                    var listItem = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mPrefabID, scrollView.transform)
                         .GetComponent<UIDailyTaskAwardListItem>();
-                    if (null != component)
+                    if (null != listItem)
                     {
-                        component.Refresh(baseGoods);
+                        listItem.Refresh(baseGoods);
                     }
                 }
             }

@@ -19,7 +19,7 @@ public class UIFamilySetPositionBoxItem : MonoBehaviour {
 
     UnityEngine.Color orginColor = new UnityEngine.Color(0.133f, 0.05f, 0f, 1f);
 
-    public void Init(OfficerPositionNum num)
+    public void Init(OfficerPositionNum positionNum)
     {
         // fullFlag and the toggle are reset before the early returns, so a row without data never
         // reads as full or stays selected.
@@ -31,7 +31,7 @@ public class UIFamilySetPositionBoxItem : MonoBehaviour {
             toggle.value = false;
         }
 
-        if (num == null || countLabel == null)
+        if (positionNum == null || countLabel == null)
         {
             ssLogger.LogError("UIFamilySetPositionBoxItem OfficerPositionNum || countLabel null");
             return;
@@ -43,10 +43,10 @@ public class UIFamilySetPositionBoxItem : MonoBehaviour {
             countLabel.text = Localization.instance.Get("FAMILY_MEMBER_NO_LIMIT");
             return;
         }
-        countLabel.text = string.Format("{0}/{1}",num.curNum,num.maxNum);
+        countLabel.text = string.Format("{0}/{1}",positionNum.curNum,positionNum.maxNum);
         // A row is full only when current equals max exactly. A count above max stays selectable
         // and keeps the normal colour.
-        if (num.curNum == num.maxNum)
+        if (positionNum.curNum == positionNum.maxNum)
         {
             if (countLabel != null)
             {
