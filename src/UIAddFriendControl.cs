@@ -181,10 +181,10 @@ public class UIAddFriendControl : UIBaseControl
             GameObject prefab = ResourceLoader.Load(findFriendPanelPath) as GameObject;
             if (null != prefab)
             {
-                GameObject go1 = UITools.Instantiate(prefab, transform) as GameObject;
-                if (null != go1)
+                GameObject panelObject = UITools.Instantiate(prefab, transform) as GameObject;
+                if (null != panelObject)
                 {
-                    findFriendPanel = go1.GetComponent<UIFindFriendPanel>();
+                    findFriendPanel = panelObject.GetComponent<UIFindFriendPanel>();
                     findFriendPanel.CloseDelegate = CloseFindFriendPanel;
                 }
             }

@@ -191,10 +191,10 @@ public class UICreateRoleControl : UIRoleGroupControl
             return;
         }
 
-        var role = MonoSingleton<LeaderCharacterManager>.GetInstance().GetAllRoles();
+        var roles = MonoSingleton<LeaderCharacterManager>.GetInstance().GetAllRoles();
         // An empty role list means this is the player's first hero, which is what the tracking
         // call records.
-        if( role.Count == 0)
+        if( roles.Count == 0)
         {
             // 后台接口
             MonoSingleton<MetapsManager>.GetInstance().TrackFirstCharacterChoice();
@@ -330,8 +330,8 @@ public class UICreateRoleControl : UIRoleGroupControl
 
 				// The first-character check runs before AddLeader, so a count of zero still means
 				// this is the first hero.
-				var role = MonoSingleton<LeaderCharacterManager>.GetInstance().GetAllRoles();
-				if (role.Count == 0)
+				var roles = MonoSingleton<LeaderCharacterManager>.GetInstance().GetAllRoles();
+				if (roles.Count == 0)
 				{
 					// 后台接口 
 					MonoSingleton<MetapsManager>.GetInstance().TrackFirstCharacterCheck();
@@ -348,13 +348,13 @@ public class UICreateRoleControl : UIRoleGroupControl
                 tempRole = null;
 				ssLogger.Log("Create Role by SRV[Success]");
 
-                CSPKG msg1 = ssProtocolUtility.BuildCSPKG(CSCMDID.CMD_ROLE_LOGIN_REQ);
-                CSPlayerRoleLoginReq req = msg1.stBody.stCSPlayerRoleLoginReq;
+                CSPKG loginMsg = ssProtocolUtility.BuildCSPKG(CSCMDID.CMD_ROLE_LOGIN_REQ);
+                CSPlayerRoleLoginReq req = loginMsg.stBody.stCSPlayerRoleLoginReq;
                 req.ullHeroID = res.ullRoleID;
 				// Locks again for the login request; RoleLoginbySrv on the choose-role control
 				// gets the reply.
 				MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.TRANSPARENT);
-                MonoSingleton<SSNetwork>.instance.SendCSMsg(ref msg1, MonoSingleton<ChooseRoleManager>.instance.ChooseRoleControl.RoleLoginbySrv);
+                MonoSingleton<SSNetwork>.instance.SendCSMsg(ref loginMsg, MonoSingleton<ChooseRoleManager>.instance.ChooseRoleControl.RoleLoginbySrv);
 			}
 			else
 			{

@@ -155,11 +155,11 @@ public class UIFamilyInMapPanel:MonoBehaviour
         }
     }
 
-    void OnShowingListNumChange(int num)
+    void OnShowingListNumChange(int showingNum)
     {
         if (currentShowNum != null)
         {
-            currentShowNum.text = num.ToString();
+            currentShowNum.text = showingNum.ToString();
         }
     }
 
