@@ -88,22 +88,22 @@ public class UIBackPackCollectionBagItem : UIBaseBagItem
                             Character character = MonoSingleton<CharacterManager>.GetInstance().CreateCharacter((uint)cConf.wID, 1, 0, 1, null, 1, 0);
                             isMask = true;
                             icon.mainTexture = character == null ? null : character.GetIconTextrue();
-                            uint curCount1 = item.num;
-                            lvLabel.text = curCount1 + "";
+                            uint pieceCount = item.num;
+                            lvLabel.text = pieceCount + "";
                             lvLabel.gameObject.SetActive(true);
                             break;
 
                         case PkgData.ItemType.TREASURE_CHEST:
                             icon.mainTexture = item.GetIconTextrue();
-                            uint curCount3 = item.num;
-                            lvLabel.text = curCount3 + "";
+                            uint chestCount = item.num;
+                            lvLabel.text = chestCount + "";
                             lvLabel.gameObject.SetActive(true);
                             break;
 
                         default:
                             icon.mainTexture = item.GetIconTextrue();
-                            uint curCount2 = item.num;
-                            lvLabel.text = curCount2 + "";
+                            uint itemCount = item.num;
+                            lvLabel.text = itemCount + "";
                             lvLabel.gameObject.SetActive(true);
                             break;
                     }

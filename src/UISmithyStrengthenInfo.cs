@@ -53,10 +53,10 @@ public class UISmithyStrengthenInfo : UISmithyBaseInfo
 		} else {
 			targetLevelLabel.text = (equipment.strengthenLv + 1) + string.Empty;
 			maxLevelLabel.text = equipment.maxStrengthenLv.ToString ();
-			uint mMoney = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney;
+			uint ownedMoney = (uint)MonoSingleton<LeaderCharacterManager>.GetInstance().mMoney;
 			uint cost = Singleton<EquipmentStrengthenDataManager>.GetInstance ().GetStrengthenMoney (equipment.strengthenLv, equipment.quality);
 			costLabel.text = cost.ToString ();
-			costLabel.color = UITools.GetMoneyColor (mMoney >= cost);
+			costLabel.color = UITools.GetMoneyColor (ownedMoney >= cost);
 			uint allCost = 0;
 			// Sums per-level costs from the current level up to but not including the cap. For
 			// example, at level 3 with cap 5 it adds the costs of levels 3 and 4.
@@ -64,13 +64,13 @@ public class UISmithyStrengthenInfo : UISmithyBaseInfo
 				allCost += Singleton<EquipmentStrengthenDataManager>.GetInstance ().GetStrengthenMoney (i, equipment.quality);
 			}
 			maxCostLabel.text = allCost.ToString ();
-			maxCostLabel.color = UITools.GetMoneyColor (mMoney >= allCost);
+			maxCostLabel.color = UITools.GetMoneyColor (ownedMoney >= allCost);
 		}
-        Equipment tmp = new Equipment(equipment.id);
+        Equipment previewEquipment = new Equipment(equipment.id);
         if (equipment.strengthenLv < equipment.maxStrengthenLv) {
-            tmp.strengthenLv = equipment.strengthenLv + 1;
+            previewEquipment.strengthenLv = equipment.strengthenLv + 1;
         } else {
-            tmp.strengthenLv = equipment.strengthenLv;
+            previewEquipment.strengthenLv = equipment.strengthenLv;
         }
 		// The added amount is 1 below the cap and 0 at the cap, because it comes from the clamped
 		// preview level.
