@@ -61,13 +61,13 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     }
 
     /// <summary>
-    /// Another player's leader, from the first of the num filled entries of its attribute pile
+    /// Another player's leader, from the first of the infoCount filled entries of its attribute pile
     /// (the leader's: its character table ID and level), with its role ID and name; null when the
     /// pile has no entry.
     /// </summary>
-    public Character CreateLeaderCharacter(ulong code, string roleName, uint num, ref RoleAttrInfo[] infos)
+    public Character CreateLeaderCharacter(ulong code, string roleName, uint infoCount, ref RoleAttrInfo[] infos)
     {
-        if (infos == null || num == 0 || infos.Length == 0 || infos[0] == null)
+        if (infos == null || infoCount == 0 || infos.Length == 0 || infos[0] == null)
         {
             return null;
         }
@@ -80,12 +80,12 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     }
 
     /// <summary>
-    /// As CreateLeaderCharacter(code, roleName, num, infos); withAvatar gives the leader a look
+    /// As CreateLeaderCharacter(code, roleName, infoCount, infos); withAvatar gives the leader a look
     /// (every slot empty: the pile carries none) for the maps to show and dress, e.g. in wings.
     /// </summary>
-    public Character CreateLeaderCharacter(ulong code, string roleName, uint num, ref RoleAttrInfo[] infos, bool withAvatar)
+    public Character CreateLeaderCharacter(ulong code, string roleName, uint infoCount, ref RoleAttrInfo[] infos, bool withAvatar)
     {
-        Character leader = CreateLeaderCharacter(code, roleName, num, ref infos);
+        Character leader = CreateLeaderCharacter(code, roleName, infoCount, ref infos);
         if (leader != null && withAvatar)
         {
             AvatarInfo look = new AvatarInfo();

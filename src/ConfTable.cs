@@ -73,12 +73,12 @@ public static class ConfTable
             Type element = type.GetElementType();
             bool isRow = element.IsClass && element != typeof(string) && element != typeof(byte[]);
             string[] parts = text.Length == 0 ? new string[0] : text.Split(isRow ? ';' : ',');
-            Array array = Array.CreateInstance(element, parts.Length);
+            Array values = Array.CreateInstance(element, parts.Length);
             for (int i = 0; i < parts.Length; i++)
             {
-                array.SetValue(isRow ? ParseRow(parts[i], element) : Parse(parts[i].Trim(), element), i);
+                values.SetValue(isRow ? ParseRow(parts[i], element) : Parse(parts[i].Trim(), element), i);
             }
-            return array;
+            return values;
         }
         if (text.Length == 0)
         {

@@ -55,12 +55,12 @@ public class UIFusionTargetPanel : UIBasePanel
         // The embedded recipe item routes its exchange requests through this panel's single-fusion
         // path.
         this.recipeItem.RequestFusionRecipe = new UIFusionRecipeItem.UIFusionRecipeItemEvent(this.RequestFusionRecipe);
-        UnityEngine.Object @object = MonoSingleton<ResourceLoader>.GetInstance().LoadObject(this.effectPath);
-        if (@object != null)
+        UnityEngine.Object effectPrefab = MonoSingleton<ResourceLoader>.GetInstance().LoadObject(this.effectPath);
+        if (effectPrefab != null)
         {
             // The effect is created once here and only toggled afterwards, shown when the target
             // can be fused.
-            this.mEffect = (UnityEngine.Object.Instantiate(@object) as GameObject);
+            this.mEffect = (UnityEngine.Object.Instantiate(effectPrefab) as GameObject);
             if (this.mEffect != null)
             {
                 this.mEffect.transform.parent = this.effectParent.transform;
@@ -151,8 +151,8 @@ public class UIFusionTargetPanel : UIBasePanel
             return false;
         }
         uint baseItemNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(item.id);
-        EquipDetailConf databyPieceID = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)item.id);
-        return databyPieceID != null && (long)baseItemNum >= databyPieceID.iPieceNum;
+        EquipDetailConf pieceConf = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)item.id);
+        return pieceConf != null && baseItemNum >= pieceConf.iPieceNum;
     }
 
     public bool Refresh(BaseItem item)
@@ -169,10 +169,10 @@ public class UIFusionTargetPanel : UIBasePanel
         {
             return false;
         }
-        UIBaseButton component = this.fusionBtn.GetComponent<UIBaseButton>();
-        if (component != null)
+        UIBaseButton fusionButton = this.fusionBtn.GetComponent<UIBaseButton>();
+        if (fusionButton != null)
         {
-            component.SetEnable(this.CanFusionTarget(item), true);
+            fusionButton.SetEnable(this.CanFusionTarget(item), true);
         }
         this.fusionPointItem.RefreshContentByBaseGood(new FusionPointGoods(0u), false);
         this.RefreshFusionPoint(item);
@@ -180,33 +180,33 @@ public class UIFusionTargetPanel : UIBasePanel
         if (this.fusionItem.labelNum != null)
         {
             uint baseItemNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseItemNum(item.id);
-            EquipDetailConf databyPieceID = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)item.id);
+            EquipDetailConf pieceConf = Singleton<EquipmentDataManager>.GetInstance().GetDatabyPieceID((int)item.id);
             // Without a piece requirement only the owned count is shown and the progress bar is
             // hidden; this also avoids dividing by zero.
-            if (databyPieceID == null || databyPieceID.iPieceNum == 0)
+            if (pieceConf == null || pieceConf.iPieceNum == 0)
             {
                 this.fusionItem.labelNum.text = baseItemNum.ToString();
                 this.progress.gameObject.SetActive(false);
             }
             else
             {
-                this.fusionItem.labelNum.text = baseItemNum + "/" + databyPieceID.iPieceNum;
+                this.fusionItem.labelNum.text = baseItemNum + "/" + pieceConf.iPieceNum;
                 if (!this.progress.gameObject.activeSelf)
                 {
                     this.progress.gameObject.SetActive(true);
                 }
                 // For example, 3 owned of 10 needed gives a fill of 0.3; above the target it
                 // exceeds 1.
-                this.progress.fillAmount = baseItemNum * 1f / databyPieceID.iPieceNum;
+                this.progress.fillAmount = baseItemNum * 1f / pieceConf.iPieceNum;
             }
-            if (databyPieceID != null)
+            if (pieceConf != null)
             {
                 // Exactly one of the single and total buttons is visible: single while owned <
                 // needed, total once reached.
-                this.fusionBtn.gameObject.SetActive(baseItemNum < databyPieceID.iPieceNum);
-                this.fusionTotalBtn.gameObject.SetActive(baseItemNum >= databyPieceID.iPieceNum);
-                this.mIsCanLongPress = (baseItemNum < databyPieceID.iPieceNum);
-                if (baseItemNum >= databyPieceID.iPieceNum)
+                this.fusionBtn.gameObject.SetActive(baseItemNum < pieceConf.iPieceNum);
+                this.fusionTotalBtn.gameObject.SetActive(baseItemNum >= pieceConf.iPieceNum);
+                this.mIsCanLongPress = (baseItemNum < pieceConf.iPieceNum);
+                if (baseItemNum >= pieceConf.iPieceNum)
                 {
                     // Releases any press held when the button hides mid long-press.
                     this.fusionBtn.ForcePress(false);
