@@ -153,11 +153,11 @@ public class UIMonthSignInControl : UIBaseControl
                 GameObject itemObj = UIResourcesPool.GetInstance().GetPrefabInstance(mPrefabID, mAwardList.transform) as GameObject;
                 if (null != itemObj)
                 {
-                    UIDragScrollView script = itemObj.GetComponent<UIDragScrollView>();
-                    if (null != script)
+                    UIDragScrollView dragScrollView = itemObj.GetComponent<UIDragScrollView>();
+                    if (null != dragScrollView)
                     {
                         // Pooled items must drag this scroll view to scroll the list.
-                        script.scrollView = scrollView;
+                        dragScrollView.scrollView = scrollView;
                     }
 
                     itemList.Add(itemObj.GetComponent<UICommAwardItem>());
@@ -260,10 +260,10 @@ public class UIMonthSignInControl : UIBaseControl
         }
     }
 
-    void OnClickAward(UICommAwardItem go)
+    void OnClickAward(UICommAwardItem awardItem)
     {
         // A tap sends a sign request only on the item showing the claimable flag.
-        if (null != go && go.IsFlagShow((uint)UICommAwardItem.ItemFlags.ItemFlag_Reward))
+        if (null != awardItem && awardItem.IsFlagShow((uint)UICommAwardItem.ItemFlags.ItemFlag_Reward))
         {
             DailySignInMgr.GetInst(mSignInID).ReqSign();
         }
