@@ -161,30 +161,30 @@ public class UIFriendList : MonoBehaviour
 
 	private UIFriendListItem CreateItem()
 	{
-		UIFriendListItem component = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(this.friendPrefabID, base.transform, true, true, true, true).GetComponent<UIFriendListItem>();
-		if (component != null)
+		UIFriendListItem friendItem = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(this.friendPrefabID, base.transform, true, true, true, true).GetComponent<UIFriendListItem>();
+		if (friendItem != null)
 		{
-			UIEventListener.Get(component.gameObject).onClick = new UIEventListener.VoidDelegate(this.FriendItemClickHandler);
+			UIEventListener.Get(friendItem.gameObject).onClick = new UIEventListener.VoidDelegate(this.FriendItemClickHandler);
 		}
-		return component;
+		return friendItem;
 	}
 
 	private UIFriendListItem InitItem(int index)
 	{
-		UIFriendListItem uIFriendListItem = this.CreateItem();
-		if (uIFriendListItem != null)
+		UIFriendListItem friendItem = this.CreateItem();
+		if (friendItem != null)
 		{
-			uIFriendListItem.RefreshContent(this.mFriends[index], this.mIsReady, this.mIsSocialFriend);
+			friendItem.RefreshContent(this.mFriends[index], this.mIsReady, this.mIsSocialFriend);
 		}
-		return uIFriendListItem;
+		return friendItem;
 	}
 
 	private void ItemRefreshContent(ScrollViewAdapterItemBase adapterItem, int dataIndex)
 	{
-		UIFriendListItem uIFriendListItem = adapterItem as UIFriendListItem;
-		if (uIFriendListItem != null)
+		UIFriendListItem friendItem = adapterItem as UIFriendListItem;
+		if (friendItem != null)
 		{
-			uIFriendListItem.RefreshContent(this.mFriends[dataIndex], this.mIsReady, this.mIsSocialFriend);
+			friendItem.RefreshContent(this.mFriends[dataIndex], this.mIsReady, this.mIsSocialFriend);
 		}
 		// Only the last data row places the next-page item, right below the rows.
 		if (dataIndex + 1 == this.mFriends.Count)
@@ -216,33 +216,33 @@ public class UIFriendList : MonoBehaviour
 					GameObject nextPageItem = this.mListPage._nextPageItem;
 					if (nextPageItem != null)
 					{
-						nextPageItem.transform.localPosition = new Vector3(nextPageItem.transform.localPosition.x, (float)offset, 0f);
+						nextPageItem.transform.localPosition = new Vector3(nextPageItem.transform.localPosition.x, offset, 0f);
 						nextPageItem.SetActive(true);
 					}
 				}
 			}
 			else if (this.CurPage < Singleton<RankMgr>.GetInstance().GameFriendRankPageNum - 1 && this.mListPage.HasNextPage())
 			{
-				int offset2 = 0;
-				int itemCount2 = this.mFriends.Count - 1;
+				int offset = 0;
+				int itemCount = this.mFriends.Count - 1;
 				int j = 0;
-				while (j < itemCount2)
+				while (j < itemCount)
 				{
-					offset2 += this.itemHeight;
+					offset += this.itemHeight;
 					j++;
 				}
-				offset2 += 50;
+				offset += 50;
 				if (this.mCurPage > 0)
 				{
-					offset2 += UIFriendList.CONF_PIXEL_POSITION;
-					offset2 += 10;
+					offset += UIFriendList.CONF_PIXEL_POSITION;
+					offset += 10;
 				}
-				offset2 *= -1;
-				GameObject nextPageItem2 = this.mListPage._nextPageItem;
-				if (nextPageItem2 != null)
+				offset *= -1;
+				GameObject nextPageItem = this.mListPage._nextPageItem;
+				if (nextPageItem != null)
 				{
-					nextPageItem2.transform.localPosition = new Vector3(nextPageItem2.transform.localPosition.x, (float)offset2, 0f);
-					nextPageItem2.SetActive(true);
+					nextPageItem.transform.localPosition = new Vector3(nextPageItem.transform.localPosition.x, offset, 0f);
+					nextPageItem.SetActive(true);
 				}
 			}
 		}
@@ -260,10 +260,10 @@ public class UIFriendList : MonoBehaviour
 		int childCount = base.transform.childCount;
 		for (int i = 0; i < childCount; i++)
 		{
-			UIFriendListItem component = base.transform.GetChild(i).gameObject.GetComponent<UIFriendListItem>();
-			if (component != null)
+			UIFriendListItem friendItem = base.transform.GetChild(i).gameObject.GetComponent<UIFriendListItem>();
+			if (friendItem != null)
 			{
-				component.RefreshCD();
+				friendItem.RefreshCD();
 			}
 		}
 	}
@@ -273,10 +273,10 @@ public class UIFriendList : MonoBehaviour
 		int childCount = base.transform.childCount;
 		for (int i = 0; i < childCount; i++)
 		{
-			UIFriendListItem component = base.transform.GetChild(i).gameObject.GetComponent<UIFriendListItem>();
-			if (component != null)
+			UIFriendListItem friendItem = base.transform.GetChild(i).gameObject.GetComponent<UIFriendListItem>();
+			if (friendItem != null)
 			{
-				component.ReadyToDeleteFriend(isReady);
+				friendItem.ReadyToDeleteFriend(isReady);
 			}
 		}
 	}

@@ -192,7 +192,7 @@ public class UIFriendListControl : UIBaseControl
 			this.deleteBtn.gameObject.SetActive(true);
 		}
 		// The total counts the player; it drops by one when the player shows up in this page.
-		int num = Singleton<RankMgr>.GetInstance().GameFriendRankTotalNum;
+		int friendCount = Singleton<RankMgr>.GetInstance().GameFriendRankTotalNum;
 		ListView<HallRankGameFriend> gameFriendRankList = Singleton<RankMgr>.GetInstance().GetGameFriendRankList(this.friendList.CurPage);
 		this._sortFriendList = new List<HallRankFriend>();
 		if (gameFriendRankList != null)
@@ -202,12 +202,12 @@ public class UIFriendListControl : UIBaseControl
 				HallRankGameFriend hallRankGameFriend = gameFriendRankList[i];
 				if (hallRankGameFriend != null)
 				{
-					string text = StringHelper.UTF8BytesToString(ref hallRankGameFriend.openID);
+					string openID = StringHelper.UTF8BytesToString(ref hallRankGameFriend.openID);
 					// The player is matched by either the login OpenID or the platform auth
 					// OpenID, since both can be the player's.
-					if (text == Singleton<AuthManager>.GetInstance().OpenID || (WgPlatform.Instance.AuthRet != null && text == WgPlatform.Instance.AuthRet.OpenID))
+					if (openID == Singleton<AuthManager>.GetInstance().OpenID || (WgPlatform.Instance.AuthRet != null && openID == WgPlatform.Instance.AuthRet.OpenID))
 					{
-						num--;
+						friendCount--;
 					}
 					else
 					{
@@ -218,23 +218,23 @@ public class UIFriendListControl : UIBaseControl
 		}
 		if (null != this.deleteBtn)
 		{
-			UIBaseButton component = this.deleteBtn.GetComponent<UIBaseButton>();
-			if (null != component)
+			UIBaseButton deleteButton = this.deleteBtn.GetComponent<UIBaseButton>();
+			if (null != deleteButton)
 			{
 				// With no other friends on this page, delete is disabled.
 				if (this._sortFriendList.Count == 0)
 				{
-					component.SetEnable(false, true);
+					deleteButton.SetEnable(false, true);
 				}
 				else
 				{
-					component.SetEnable(true, false);
+					deleteButton.SetEnable(true, false);
 				}
 			}
 		}
 		// Friend limit is the base constant plus the VIP bonus, for example 100 + 20 shows as
 		// "n/120".
-		uint num2 = MonoSingleton<VipMgr>.GetInstance().GetCurVipRightValueS(VIP_RIGHT_TYPE.VIP_RIGHT_FRIEND_NUM_ADD) + Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(CONF_CONSTANT_VALUE_ID_MACRO.CONF_CONSTANT_FRIEND_MAX_NUM);
+		uint friendLimit = MonoSingleton<VipMgr>.GetInstance().GetCurVipRightValueS(VIP_RIGHT_TYPE.VIP_RIGHT_FRIEND_NUM_ADD) + Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(CONF_CONSTANT_VALUE_ID_MACRO.CONF_CONSTANT_FRIEND_MAX_NUM);
 		if (null != this.maxRemovePerDayLbl)
 		{
 			this.maxRemovePerDayLbl.text = Localization.instance.Get("FriendDeleteMax", new object[]
@@ -246,8 +246,8 @@ public class UIFriendListControl : UIBaseControl
 		{
 			this.friendNumLbl.text = Localization.instance.Get("FriendCount", new object[]
 			{
-				num,
-				num2
+				friendCount,
+				friendLimit
 			});
 		}
 		this.SetFriendTipsActive();
