@@ -104,11 +104,11 @@ public class SubmitFamilyTaskControl : UIBaseControl
 		int index = 0;
 		while (index < count)
 		{
-			UIFamilyShopListItem component = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mListItemPrefabID, listTransform, true, true, true, true).GetComponent<UIFamilyShopListItem>();
-			UIEventListener.Get(component.gameObject).onClick = ItemClickHandler;
-			component.GetComponent<UIDragScrollView>().scrollView = mScrollView;
-			component.selected = false;
-			component.RefreshContent(showItem[index]);
+			UIFamilyShopListItem listItem = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mListItemPrefabID, listTransform, true, true, true, true).GetComponent<UIFamilyShopListItem>();
+			UIEventListener.Get(listItem.gameObject).onClick = ItemClickHandler;
+			listItem.GetComponent<UIDragScrollView>().scrollView = mScrollView;
+			listItem.selected = false;
+			listItem.RefreshContent(showItem[index]);
 			index++;
 		}
 		// Reposition raises CompleteEvent, and GridRepositionComplete then scrolls the view back
@@ -121,21 +121,21 @@ public class SubmitFamilyTaskControl : UIBaseControl
 	/// </summary>
 	private void SetShowItem()
 	{
-		ListView<BaseGoods> baseGoodsByType = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsByType(BaseGoods.GoodsType.EQUIPMENT);
+		ListView<BaseGoods> equipments = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsByType(BaseGoods.GoodsType.EQUIPMENT);
 		int i = 0;
-		while (i < baseGoodsByType.Count)
+		while (i < equipments.Count)
 		{
 			int j = 0;
 			while (j < Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList().Count)
 			{
 				// Only entries whose dwExchangLowLimit is 0 or 1 match owned items. Each bag stack
 				// becomes its own row, so two stacks of one item give two rows.
-				if (baseGoodsByType[i].id == Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwItemID && (Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwExchangLowLimit == 1u || Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwExchangLowLimit == 0u))
+				if (equipments[i].id == Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwItemID && (Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwExchangLowLimit == 1u || Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwExchangLowLimit == 0u))
 				{
-					BaseShopGoods baseShopGoods = BaseGoodsUtil.CreateBaseItem(baseGoodsByType[i].id, baseGoodsByType[i].num);
+					BaseShopGoods baseShopGoods = BaseGoodsUtil.CreateBaseItem(equipments[i].id, equipments[i].num);
 					if (baseShopGoods != null)
 					{
-						FamilyShopItem item = new FamilyShopItem(((Equipment)baseGoodsByType[i]).code, baseShopGoods, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwHelpGong, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwFamilyMoney);
+						FamilyShopItem item = new FamilyShopItem(((Equipment)equipments[i]).code, baseShopGoods, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwHelpGong, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[j].dwFamilyMoney);
 						this.showItem.Add(item);
 					}
 				}
@@ -146,26 +146,26 @@ public class SubmitFamilyTaskControl : UIBaseControl
 		int k = 0;
 		while (k < Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList().Count)
 		{
-			bool flag = false;
+			bool hasRow = false;
 			int l = 0;
 			while (l < this.showItem.Count)
 			{
 				if (this.showItem[l].baseShopGoods.id == Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwItemID)
 				{
-					flag = true;
+					hasRow = true;
 					break;
 				}
 				l++;
 			}
-			if (!flag)
+			if (!hasRow)
 			{
 				// These rows carry code 0 and count 0, so the task's item still shows when the
 				// player owns none.
-				BaseShopGoods baseShopGoods2 = BaseGoodsUtil.CreateBaseItem(Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwItemID, 0u);
-				if (baseShopGoods2 != null)
+				BaseShopGoods baseShopGoods = BaseGoodsUtil.CreateBaseItem(Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwItemID, 0u);
+				if (baseShopGoods != null)
 				{
-					FamilyShopItem item2 = new FamilyShopItem(0uL, baseShopGoods2, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwHelpGong, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwFamilyMoney);
-					this.showItem.Add(item2);
+					FamilyShopItem item = new FamilyShopItem(0uL, baseShopGoods, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwHelpGong, Singleton<FamilyManager>.GetInstance().GetCurFamilyMaintenList()[k].dwFamilyMoney);
+					this.showItem.Add(item);
 				}
 			}
 			k++;
@@ -181,10 +181,10 @@ public class SubmitFamilyTaskControl : UIBaseControl
 	/// </summary>
 	private void ItemClickHandler(GameObject go)
 	{
-		UIFamilyShopListItem component = go.GetComponent<UIFamilyShopListItem>();
-		if (!component.data.isSell)
+		UIFamilyShopListItem listItem = go.GetComponent<UIFamilyShopListItem>();
+		if (!listItem.data.isSell)
 		{
-			if (component == mSelectedItem)
+			if (listItem == mSelectedItem)
 			{
 				if (!confirmPanel.gameObject.activeSelf)
 				{
@@ -192,9 +192,9 @@ public class SubmitFamilyTaskControl : UIBaseControl
 					{
 						mSelectedItem.selected = false;
 					}
-					mSelectedItem = component;
-					component.selected = true;
-					this.confirmPanel.RefreshContent(component.data);
+					mSelectedItem = listItem;
+					listItem.selected = true;
+					this.confirmPanel.RefreshContent(listItem.data);
 					confirmPanel.gameObject.SetActive(true);
 				}
 				else
@@ -208,9 +208,9 @@ public class SubmitFamilyTaskControl : UIBaseControl
 				{
 					mSelectedItem.selected = false;
 				}
-				mSelectedItem = component;
-				component.selected = true;
-				this.confirmPanel.RefreshContent(component.data);
+				mSelectedItem = listItem;
+				listItem.selected = true;
+				this.confirmPanel.RefreshContent(listItem.data);
 				confirmPanel.gameObject.SetActive(true);
 			}
 		}
