@@ -379,30 +379,30 @@ public class UIMyFamilyTabControl : UIBaseTabBarControl
 	/// </summary>
 	private string CombineAutoJoinString()
 	{
-		string text = string.Empty;
+		string autoJoinText = string.Empty;
 		if (Singleton<FamilyManager>.GetInstance().autoJoinCondition[0u] == 0 && Singleton<FamilyManager>.GetInstance().autoJoinCondition[1u] == 0 && Singleton<FamilyManager>.GetInstance().autoJoinCondition[2u] == 0 && Singleton<FamilyManager>.GetInstance().autoJoinCondition[3u] == 0)
 		{
-			text += Localization.instance.Get("FAMILY_AUTO_JOIN_NO_CONDITION");
-			return text;
+			autoJoinText += Localization.instance.Get("FAMILY_AUTO_JOIN_NO_CONDITION");
+			return autoJoinText;
 		}
-		text += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_TITLE");
-		text += "\n";
+		autoJoinText += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_TITLE");
+		autoJoinText += "\n";
 		if (Singleton<FamilyManager>.GetInstance().autoJoinCondition[0u] != 0)
 		{
-			text += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_LEVEL", Singleton<FamilyManager>.GetInstance().autoJoinCondition[0u]);
-			text += "\n";
+			autoJoinText += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_LEVEL", Singleton<FamilyManager>.GetInstance().autoJoinCondition[0u]);
+			autoJoinText += "\n";
 		}
 		if (Singleton<FamilyManager>.GetInstance().autoJoinCondition[1u] != 0)
 		{
-			text += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_BATTLEPOWER", Singleton<FamilyManager>.GetInstance().autoJoinCondition[1u]);
-			text += "\n";
+			autoJoinText += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_BATTLEPOWER", Singleton<FamilyManager>.GetInstance().autoJoinCondition[1u]);
+			autoJoinText += "\n";
 		}
 		if (Singleton<FamilyManager>.GetInstance().autoJoinCondition[2u] != 0)
 		{
-			text += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_JJCRANK", Singleton<FamilyManager>.GetInstance().autoJoinCondition[2u]);
-			text += "\n";
+			autoJoinText += Localization.instance.Get("FAMILY_AUTO_JOIN_CONFIRM_JJCRANK", Singleton<FamilyManager>.GetInstance().autoJoinCondition[2u]);
+			autoJoinText += "\n";
 		}
-		return text;
+		return autoJoinText;
 	}
 
 	private void OnCancelSetting(GameObject go)
@@ -532,9 +532,9 @@ public class UIMyFamilyTabControl : UIBaseTabBarControl
 		{
 			return 0u;
 		}
-		int num = 31 - index;
-		uint num2 = input << num;
-		return num2 >> 31;
+		int leftShift = 31 - index;
+		uint shifted = input << leftShift;
+		return shifted >> 31;
 	}
 
 	/// <summary>
@@ -548,13 +548,13 @@ public class UIMyFamilyTabControl : UIBaseTabBarControl
 			memberRankControl.gameObject.SetActive(value: true);
 			return;
 		}
-		GameObject gameObject = ResourceLoader.Load(memberRankPrefabPath) as GameObject;
-		if (null != gameObject)
+		GameObject prefab = ResourceLoader.Load(memberRankPrefabPath) as GameObject;
+		if (null != prefab)
 		{
-			GameObject gameObject2 = UITools.Instantiate(gameObject, base.transform);
-			if (null != gameObject2)
+			GameObject rankControlObject = UITools.Instantiate(prefab, base.transform);
+			if (null != rankControlObject)
 			{
-				memberRankControl = gameObject2.GetComponent<UIFamilyBattleMemberRankControl>();
+				memberRankControl = rankControlObject.GetComponent<UIFamilyBattleMemberRankControl>();
 			}
 		}
 	}
