@@ -90,16 +90,16 @@ public class UIFamilyShopControl : UIBaseControl
         switchTalk.onClick = SwitchTalkState;
         string normalLabel = Localization.instance.Get("FAMILY_SHOP_NOMALSHOP_NAME");
         string backpatLabel = Localization.instance.Get("FAMILY_SHOP_BACKPAT_NAME");
-        UITabBarItem item1 = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mTabbarItemPrefabID, tabbar.transform).GetComponent<UITabBarItem>();
-        item1.SetText(normalLabel);
-        tabbar.AddItem(item1);
+        UITabBarItem normalTab = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mTabbarItemPrefabID, tabbar.transform).GetComponent<UITabBarItem>();
+        normalTab.SetText(normalLabel);
+        tabbar.AddItem(normalTab);
         // The auction tab exists only when the guild has it enabled, so tabbar index 1 can be
         // missing.
         if (FamilyManager.Instance.myfamilyBriefInfo.isOpenBackPat != 0)
         {
-            UITabBarItem item2 = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mTabbarItemPrefabID, tabbar.transform).GetComponent<UITabBarItem>();
-            item2.SetText(backpatLabel);
-            tabbar.AddItem(item2);
+            UITabBarItem backpatTab = MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(mTabbarItemPrefabID, tabbar.transform).GetComponent<UITabBarItem>();
+            backpatTab.SetText(backpatLabel);
+            tabbar.AddItem(backpatTab);
         }
         tabbar.GetComponent<UIGridExtended>().Reposition();
         tabbar.PreStateChangeEvent += TabbarPreChangeHandler;
@@ -256,20 +256,20 @@ public class UIFamilyShopControl : UIBaseControl
             UIResourcesPool.GetInstance().FreePrefab(listTransform.GetChild(0).gameObject);
         }
 
-        FamilyShop itemList = FamilyShopManager.Instance.GetBackpatShop();
+        FamilyShop shop = FamilyShopManager.Instance.GetBackpatShop();
 
-        if (itemList == null)
+        if (shop == null)
             return;
 
-        for (int i = 0, imax = itemList.itemList.Count; i < imax; i++)
+        for (int i = 0, imax = shop.itemList.Count; i < imax; i++)
         {
-            FamilyShopItem tmpFamilyShopItem = itemList.itemList[i];
-            UIFamilyBackpatShopListItem tmpBackShopListComponent;
-            tmpBackShopListComponent = UIResourcesPool.GetInstance().GetPrefabInstance(mBackpatItemPrefabID, listTransform).GetComponent<UIFamilyBackpatShopListItem>();
-            UIEventListener.Get(tmpBackShopListComponent.gameObject).onClick = BackpatItemClickHandler;
-            tmpBackShopListComponent.GetComponent<UIDragScrollView>().scrollView = mScrollView;
-            tmpBackShopListComponent.selected = false;
-            tmpBackShopListComponent.RefreshContent(tmpFamilyShopItem);
+            FamilyShopItem shopItem = shop.itemList[i];
+            UIFamilyBackpatShopListItem listItem;
+            listItem = UIResourcesPool.GetInstance().GetPrefabInstance(mBackpatItemPrefabID, listTransform).GetComponent<UIFamilyBackpatShopListItem>();
+            UIEventListener.Get(listItem.gameObject).onClick = BackpatItemClickHandler;
+            listItem.GetComponent<UIDragScrollView>().scrollView = mScrollView;
+            listItem.selected = false;
+            listItem.RefreshContent(shopItem);
 
         }
 
@@ -437,20 +437,20 @@ public class UIFamilyShopControl : UIBaseControl
         {
             UIResourcesPool.GetInstance().FreePrefab(listTransform.GetChild(0).gameObject);
         }
-        FamilyShop itemList = FamilyShopManager.Instance.GetFamilyNormalShop();
+        FamilyShop shop = FamilyShopManager.Instance.GetFamilyNormalShop();
 
-        if (itemList == null)
+        if (shop == null)
             return;
 
-        for (int i = 0, imax = itemList.itemList.Count; i < imax; i++)
+        for (int i = 0, imax = shop.itemList.Count; i < imax; i++)
         {
-            FamilyShopItem tmpFamilyShopItem = itemList.itemList[i];
-            UIFamilyShopListItem tmpShopListComponent;
-            tmpShopListComponent = UIResourcesPool.GetInstance().GetPrefabInstance(mListItemPrefabID, listTransform).GetComponent<UIFamilyShopListItem>();
-            UIEventListener.Get(tmpShopListComponent.gameObject).onClick = ItemClickHandler;
-            tmpShopListComponent.GetComponent<UIDragScrollView>().scrollView = mScrollView;
-            tmpShopListComponent.selected = false;
-            tmpShopListComponent.RefreshContent(tmpFamilyShopItem);
+            FamilyShopItem shopItem = shop.itemList[i];
+            UIFamilyShopListItem listItem;
+            listItem = UIResourcesPool.GetInstance().GetPrefabInstance(mListItemPrefabID, listTransform).GetComponent<UIFamilyShopListItem>();
+            UIEventListener.Get(listItem.gameObject).onClick = ItemClickHandler;
+            listItem.GetComponent<UIDragScrollView>().scrollView = mScrollView;
+            listItem.selected = false;
+            listItem.RefreshContent(shopItem);
 
         }
         listTransform.GetComponent<UIGridExtended>().Reposition();
@@ -465,17 +465,17 @@ public class UIFamilyShopControl : UIBaseControl
     DateTime StampToDateTime(string timeStamp)
     {
         DateTime dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        long lTime = long.Parse(timeStamp + "0000000");
-        TimeSpan toNow = new TimeSpan(lTime);
+        long ticks = long.Parse(timeStamp + "0000000");
+        TimeSpan toNow = new TimeSpan(ticks);
         return dateTimeStart.Add(toNow);
     }
 
     void CheckRefreshTime()
     {
-        ulong tmps = FamilyShopManager.Instance.GetFamilyNormalShop().AutoRefreshTime;
+        ulong autoRefreshTime = FamilyShopManager.Instance.GetFamilyNormalShop().AutoRefreshTime;
         // The local clock offset is taken away so the restock time can be shown as a local clock
         // time, not as a countdown.
-        ulong timeStamp = tmps - (ulong)(HeartBeat.Instance.GetLocalTimeDelta());
+        ulong timeStamp = autoRefreshTime - (ulong)(HeartBeat.Instance.GetLocalTimeDelta());
         System.DateTime dt = StampToDateTime(timeStamp.ToString());
         refreshTimeLabel.text = dt.Hour.ToString().PadLeft(2, '0') + ":" +
             dt.Minute.ToString().PadLeft(2, '0') + ":" +
@@ -504,13 +504,13 @@ public class UIFamilyShopControl : UIBaseControl
         {
             return;
         }
-        UIFamilyBackpatShopListItem tmpShopListComponent = go.GetComponent<UIFamilyBackpatShopListItem>();
+        UIFamilyBackpatShopListItem listItem = go.GetComponent<UIFamilyBackpatShopListItem>();
 
-        if (!tmpShopListComponent.data.isSell)
+        if (!listItem.data.isSell)
         {
             // Clicking the selected item again deselects it and closes the panel. Sold items
             // ignore clicks.
-            if (tmpShopListComponent == mSelectedBackpatItem)
+            if (listItem == mSelectedBackpatItem)
             {
                 CancelPatHandler();
             }
@@ -520,9 +520,9 @@ public class UIFamilyShopControl : UIBaseControl
                 {
                     mSelectedBackpatItem.selected = false;
                 }
-                mSelectedBackpatItem = tmpShopListComponent;
-                tmpShopListComponent.selected = true;
-                backpatPanel.RefreshContent(tmpShopListComponent.data);
+                mSelectedBackpatItem = listItem;
+                listItem.selected = true;
+                backpatPanel.RefreshContent(listItem.data);
                 backpatPanel.gameObject.SetActive(true);
             }
         }
@@ -530,11 +530,11 @@ public class UIFamilyShopControl : UIBaseControl
 
     void ItemClickHandler(GameObject go)
     {
-        UIFamilyShopListItem tmpShopListComponent = go.GetComponent<UIFamilyShopListItem>();
+        UIFamilyShopListItem listItem = go.GetComponent<UIFamilyShopListItem>();
 
-        if (!tmpShopListComponent.data.isSell)
+        if (!listItem.data.isSell)
         {
-            if (tmpShopListComponent == mSelectedItem)
+            if (listItem == mSelectedItem)
             {
                 CancelBuyHandler();
             }
@@ -544,9 +544,9 @@ public class UIFamilyShopControl : UIBaseControl
                 {
                     mSelectedItem.selected = false;
                 }
-                mSelectedItem = tmpShopListComponent;
-                tmpShopListComponent.selected = true;
-                confirmPanel.RefreshContent(tmpShopListComponent.data);
+                mSelectedItem = listItem;
+                listItem.selected = true;
+                confirmPanel.RefreshContent(listItem.data);
                 confirmPanel.gameObject.SetActive(true);
             }
         }
