@@ -119,10 +119,10 @@ public class FamilyManager : Singleton<FamilyManager>
         }
         for (int i = 0; i < myfamilyBriefInfo.positionNums.Length; i++)
         {
-            OfficerPositionNum num = myfamilyBriefInfo.positionNums[i];
-            if (num != null && num.position == position)
+            OfficerPositionNum positionNum = myfamilyBriefInfo.positionNums[i];
+            if (positionNum != null && positionNum.position == position)
             {
-                return num;
+                return positionNum;
             }
         }
         return null;
@@ -185,10 +185,10 @@ public class FamilyManager : Singleton<FamilyManager>
     }
 
     /// <summary>Sets the guild manifesto; on success the overview shows it.</summary>
-    public void RequestSetFamilyXuanyan(string text)
+    public void RequestSetFamilyXuanyan(string manifesto)
     {
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_SET_MANIFESTO_REQ);
-        msg.stBody.stCSFamilySetManifestoReq.szManifesto = StringHelper.StringToUTF8Bytes(text);
+        msg.stBody.stCSFamilySetManifestoReq.szManifesto = StringHelper.StringToUTF8Bytes(manifesto);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
         {
             if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_SET_MANIFESTO_RES) || res.stBody.stCSFamilySetManifestoRes == null)
@@ -197,17 +197,17 @@ public class FamilyManager : Singleton<FamilyManager>
             }
             if (CheckResult(res.stBody.stCSFamilySetManifestoRes.iResult) && myfamilyBriefInfo != null)
             {
-                myfamilyBriefInfo.manifesto = text;
+                myfamilyBriefInfo.manifesto = manifesto;
                 RaiseBriefInfoChanged();
             }
         });
     }
 
     /// <summary>Posts a guild notice; on success the notice list shows it.</summary>
-    public void RequestSetFamilyNotice(string text)
+    public void RequestSetFamilyNotice(string notice)
     {
         CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CS_CMD_FAMILY_ADD_NOTICE_REQ);
-        msg.stBody.stCSFamilyAddNoticeReq.szContent = StringHelper.StringToUTF8Bytes(text);
+        msg.stBody.stCSFamilyAddNoticeReq.szContent = StringHelper.StringToUTF8Bytes(notice);
         MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, delegate (CSMsgResult result, CSPKG res)
         {
             if (!IsAnswer(result, res, CSCMDID.CS_CMD_FAMILY_ADD_NOTICE_RES) || res.stBody.stCSFamilyAddNoticeRes == null)
@@ -989,8 +989,8 @@ public class FamilyManager : Singleton<FamilyManager>
     /// <summary>How many of the item the player has handed in today (0 before any hand-in reply).</summary>
     public uint GetCurPutOnByID(uint itemId)
     {
-        uint num;
-        return mCurPutOn.TryGetValue(itemId, out num) ? num : 0u;
+        uint putOnNum;
+        return mCurPutOn.TryGetValue(itemId, out putOnNum) ? putOnNum : 0u;
     }
 
     /// <summary>
