@@ -162,10 +162,10 @@ public class UICharacterListControl : UIBaseControl
         // The panel may close only in a friend's hall or when the current formation type is
         // unlocked. Otherwise the type is switched back to mInitDeployType, and the response
         // closes the panel.
-        bool flag = false;
+        bool canClose = false;
         if (FriendHallManager.IsFriendHall)
         {
-            flag = true;
+            canClose = true;
         }
         else
         {
@@ -175,11 +175,11 @@ public class UICharacterListControl : UIBaseControl
                 DeployState deployState = MonoSingleton<DeployStateManager>.GetInstance().GetDeployState(currentDeploy.GetDeployType());
                 if (deployState != null)
                 {
-                    flag = deployState.isUnlock;
+                    canClose = deployState.isUnlock;
                 }
             }
         }
-        if (flag)
+        if (canClose)
         {
             this.Close();
         }
@@ -205,10 +205,10 @@ public class UICharacterListControl : UIBaseControl
         this.RefreshFightValue();
         // If btnDel has a button component it is always shown and only disabled in a friend's
         // hall. Without one it is hidden there.
-        UIBaseButton component = this.btnDel.GetComponent<UIBaseButton>();
-        if (component != null)
+        UIBaseButton delButton = this.btnDel.GetComponent<UIBaseButton>();
+        if (delButton != null)
         {
-            component.SetEnable(!FriendHallManager.IsFriendHall, false);
+            delButton.SetEnable(!FriendHallManager.IsFriendHall, false);
             this.btnDel.SetActive(true);
             return;
         }
@@ -241,45 +241,45 @@ public class UICharacterListControl : UIBaseControl
 
     private uint GetFightVal()
     {
-        uint num = 0u;
+        uint fightVal = 0u;
         Deploy.Deploy currentDeploy = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(true);
         if (currentDeploy != null)
         {
             // Sums positions 0 to 4 of the current deploy and divides by 10 as the other labels
             // do. Empty positions add nothing.
-            for (uint num2 = 0u; num2 < 5u; num2 += 1u)
+            for (uint pos = 0u; pos < 5u; pos += 1u)
             {
-                Character posCharacter = currentDeploy.GetPosCharacter(num2);
+                Character posCharacter = currentDeploy.GetPosCharacter(pos);
                 if (posCharacter != null)
                 {
-                    num += posCharacter.GetTotalFightValue(true);
+                    fightVal += posCharacter.GetTotalFightValue(true);
                 }
             }
         }
-        return num / 10u;
+        return fightVal / 10u;
     }
 
     private List<ulong> FiltList(List<ulong> listAll)
     {
-        List<ulong> list = new List<ulong>();
+        List<ulong> filtered = new List<ulong>();
         for (int i = 0; i < listAll.Count; i++)
         {
-            ulong num = listAll[i];
+            ulong roleID = listAll[i];
             // Ids with no known character are dropped even when no profession filter is set.
-            Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(num, false);
+            Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(roleID, false);
             if (character != null)
             {
                 if (!this.mIsFilt)
                 {
-                    list.Add(num);
+                    filtered.Add(roleID);
                 }
                 else if (character.ProfessionType == this.mFiltProfession)
                 {
-                    list.Add(num);
+                    filtered.Add(roleID);
                 }
             }
         }
-        return list;
+        return filtered;
     }
 
     private void SortList()
@@ -296,20 +296,20 @@ public class UICharacterListControl : UIBaseControl
     /// </summary>
     private int CmpCharacterDefault(ulong src, ulong dst)
     {
-        int num = this.CmpCharacterFightValue(src, dst);
-        if (num != 0)
+        int result = this.CmpCharacterFightValue(src, dst);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
-        num = this.CmpCharaterLV(src, dst);
-        if (num != 0)
+        result = this.CmpCharaterLV(src, dst);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
-        num = this.CmpCharaterQuality(src, dst);
-        if (num != 0)
+        result = this.CmpCharaterQuality(src, dst);
+        if (result != 0)
         {
-            return num;
+            return result;
         }
         if (src > dst)
         {
@@ -320,18 +320,18 @@ public class UICharacterListControl : UIBaseControl
 
     private int CmpCharacterFightValue(ulong src, ulong dst)
     {
-        Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(src, false);
-        Character character2 = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(dst, false);
+        Character srcCharacter = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(src, false);
+        Character dstCharacter = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(dst, false);
         // If either character is missing this key counts as equal and the next key decides.
-        if (character != null && character2 != null)
+        if (srcCharacter != null && dstCharacter != null)
         {
-            uint fightValue = character.GetFightValue(false);
-            uint fightValue2 = character2.GetFightValue(false);
-            if (fightValue > fightValue2)
+            uint srcFightValue = srcCharacter.GetFightValue(false);
+            uint dstFightValue = dstCharacter.GetFightValue(false);
+            if (srcFightValue > dstFightValue)
             {
                 return -1;
             }
-            if (fightValue < fightValue2)
+            if (srcFightValue < dstFightValue)
             {
                 return 1;
             }
@@ -341,17 +341,17 @@ public class UICharacterListControl : UIBaseControl
 
     private int CmpCharaterLV(ulong src, ulong dst)
     {
-        Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(src, false);
-        Character character2 = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(dst, false);
-        if (character != null && character2 != null)
+        Character srcCharacter = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(src, false);
+        Character dstCharacter = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(dst, false);
+        if (srcCharacter != null && dstCharacter != null)
         {
-            int num = (int)character.Level;
-            int num2 = (int)character2.Level;
-            if (num > num2)
+            int srcLevel = (int)srcCharacter.Level;
+            int dstLevel = (int)dstCharacter.Level;
+            if (srcLevel > dstLevel)
             {
                 return -1;
             }
-            if (num < num2)
+            if (srcLevel < dstLevel)
             {
                 return 1;
             }
@@ -361,17 +361,17 @@ public class UICharacterListControl : UIBaseControl
 
     private int CmpCharaterQuality(ulong src, ulong dst)
     {
-        Character character = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(src, false);
-        Character character2 = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(dst, false);
-        if (character != null && character2 != null)
+        Character srcCharacter = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(src, false);
+        Character dstCharacter = MonoSingleton<CharacterManager>.GetInstance().GetCharacter(dst, false);
+        if (srcCharacter != null && dstCharacter != null)
         {
-            int num = (int)character.QualityType;
-            int num2 = (int)character2.QualityType;
-            if (num > num2)
+            int srcQuality = (int)srcCharacter.QualityType;
+            int dstQuality = (int)dstCharacter.QualityType;
+            if (srcQuality > dstQuality)
             {
                 return -1;
             }
-            if (num < num2)
+            if (srcQuality < dstQuality)
             {
                 return 1;
             }
@@ -391,33 +391,33 @@ public class UICharacterListControl : UIBaseControl
         {
             return;
         }
-        int num = -1;
-        int num2 = -1;
+        int prevIndex = -1;
+        int selIndex = -1;
         for (int i = 0; i < this.mRoleIDListFilted.Count; i++)
         {
             if (this.mRoleIDListFilted[i] == this.curSelRole)
             {
-                num = i;
+                prevIndex = i;
             }
             if (this.mRoleIDListFilted[i] == selOffRoleID)
             {
-                num2 = i;
+                selIndex = i;
             }
         }
-        if (0 <= num)
+        if (0 <= prevIndex)
         {
-            UICharacterListItem component = this.characterList.transform.GetChild(num).gameObject.GetComponent<UICharacterListItem>();
-            if (component != null)
+            UICharacterListItem listItem = this.characterList.transform.GetChild(prevIndex).gameObject.GetComponent<UICharacterListItem>();
+            if (listItem != null)
             {
-                component.OnSel(false);
+                listItem.OnSel(false);
             }
         }
-        if (0 <= num2)
+        if (0 <= selIndex)
         {
-            UICharacterListItem component = this.characterList.transform.GetChild(num2).gameObject.GetComponent<UICharacterListItem>();
-            if (component != null)
+            UICharacterListItem listItem = this.characterList.transform.GetChild(selIndex).gameObject.GetComponent<UICharacterListItem>();
+            if (listItem != null)
             {
-                component.OnSel(true);
+                listItem.OnSel(true);
             }
         }
         // Stored even when the role is not in the filtered list, so a later change can still try
@@ -591,12 +591,12 @@ public class UICharacterListControl : UIBaseControl
     {
         this.mIsAutoClose = isAutoClose;
         MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.NETWORK, string.Empty, false);
-        CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSID_MATRIX_SWITCH_TYPE_REQ);
-        CSMatrixSwitchTypeReq switchTypeReq = cSPKG.stBody.stCSMatrixSwitchTypeReq;
+        CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSID_MATRIX_SWITCH_TYPE_REQ);
+        CSMatrixSwitchTypeReq switchTypeReq = msg.stBody.stCSMatrixSwitchTypeReq;
         // Always targets save slot 0.
         switchTypeReq.iMatrixSaveDataIndex = 0;
         switchTypeReq.iMatrixType = (int)type;
-        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG, new CSMsgDelegate(this.ResponseChangeDeployType), false, null);
+        MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, new CSMsgDelegate(this.ResponseChangeDeployType), false, null);
     }
 
     private void ResponseChangeDeployType(CSMsgResult result, CSPKG msg)
@@ -606,14 +606,14 @@ public class UICharacterListControl : UIBaseControl
         // leaves the local deploy type unchanged, and the screen lock is released either way.
         if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == 905u)
         {
-            CSMatrixSwitchTypeRes stCSMatrixSwitchTypeRes = msg.stBody.stCSMatrixSwitchTypeRes;
-            if (stCSMatrixSwitchTypeRes == null)
+            CSMatrixSwitchTypeRes res = msg.stBody.stCSMatrixSwitchTypeRes;
+            if (res == null)
             {
                 ssLogger.LogError("res is null");
                 return;
             }
-            ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, stCSMatrixSwitchTypeRes.iResult));
-            if (stCSMatrixSwitchTypeRes.iResult == 0)
+            ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, res.iResult));
+            if (res.iResult == 0)
             {
                 if (!this.mIsAutoClose)
                 {
