@@ -61,9 +61,9 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     }
 
     /// <summary>
-    /// Another player's leader, from the first of the infoCount filled entries of its attribute pile
-    /// (the leader's: its character table ID and level), with its role ID and name; null when the
-    /// pile has no entry.
+    /// Another player's leader, from the first of the infoCount filled entries of its attribute
+    /// pile (the leader's: its character table ID and level), with its role ID and name; null when
+    /// the pile has no entry.
     /// </summary>
     public Character CreateLeaderCharacter(ulong code, string roleName, uint infoCount, ref RoleAttrInfo[] infos)
     {
@@ -80,8 +80,9 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     }
 
     /// <summary>
-    /// As CreateLeaderCharacter(code, roleName, infoCount, infos); withAvatar gives the leader a look
-    /// (every slot empty: the pile carries none) for the maps to show and dress, e.g. in wings.
+    /// As CreateLeaderCharacter(code, roleName, infoCount, infos); withAvatar gives the leader a
+    /// look (every slot empty: the pile carries none) for the maps to show and dress, e.g. in
+    /// wings.
     /// </summary>
     public Character CreateLeaderCharacter(ulong code, string roleName, uint infoCount, ref RoleAttrInfo[] infos, bool withAvatar)
     {
