@@ -53,14 +53,11 @@ public class UIDeployControl : UIBaseControl
         this.upgradePanel.Initialize();
         this.upgradePanel.ConfirmEvent += new UIDeployUpgradePanel.DeployUpgradePanelDelegate(this.ConfirmUpgrade);
         this.upgradeTipPanel.Initialize();
-        DeployModifer deployModifer = DeployModifer.Instance;
         // These subscriptions must be mirrored in OnDispose, or the singleton keeps calling this
         // control after it is gone.
-        deployModifer.mOnShowPosFunc = (OnShowPosPosFunc)Delegate.Combine(deployModifer.mOnShowPosFunc, new OnShowPosPosFunc(this.OnShowPos));
-        DeployModiferBase deployModiferBase = DeployModifer.Instance;
-        deployModiferBase.OnPosPropChange = (DeployModiferBase.PosPropChange)Delegate.Combine(deployModiferBase.OnPosPropChange, new DeployModiferBase.PosPropChange(this.PosPropChange));
-        DeployModiferBase deployModiferBase2 = DeployModifer.Instance;
-        deployModiferBase2.OnDeploySelChange = (DeployModiferBase.NotiryDeploySelChange)Delegate.Combine(deployModiferBase2.OnDeploySelChange, new DeployModiferBase.NotiryDeploySelChange(this.OnSelChange));
+        DeployModifer.Instance.mOnShowPosFunc += new OnShowPosPosFunc(this.OnShowPos);
+        DeployModifer.Instance.OnPosPropChange += new DeployModiferBase.PosPropChange(this.PosPropChange);
+        DeployModifer.Instance.OnDeploySelChange += new DeployModiferBase.NotiryDeploySelChange(this.OnSelChange);
         DeployModifer.Instance.UpgradeCompleteEvent += new DeployModiferBase.DeployUpgradeComplete(this.UpgradeCompleteHandler);
         DeployModifer.Instance.ChangeCompleteEvent += new DeployModiferBase.DeployChangeComplete(this.ChangeCompleteHandler);
 
@@ -109,20 +106,20 @@ public class UIDeployControl : UIBaseControl
         }
         for (int i = 0; i < this.upgradeButton.Length; i++)
         {
-            bool flag2 = enable && MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock(i, false);
-            this.upgradeButton[i].SetActive(flag2);
-            this.labels[i].color = (flag2 ? this.unlockLabelColor : this.lockLabelColor);
+            bool upgradable = enable && MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock(i, false);
+            this.upgradeButton[i].SetActive(upgradable);
+            this.labels[i].color = (upgradable ? this.unlockLabelColor : this.lockLabelColor);
         }
         if (null != this.svrLockStates)
         {
             for (int j = 0; j < this.svrLockStates.Length; j++)
             {
-                GameObject gameObject = this.svrLockStates[j];
-                if (null != gameObject)
+                GameObject lockState = this.svrLockStates[j];
+                if (null != lockState)
                 {
                     // Server lock and unlock markers are exact opposites; each null entry is
                     // skipped on its own.
-                    gameObject.SetActive(!MonoSingleton<DeployStateManager>.GetInstance().CheckPositionSrvUnlock(j));
+                    lockState.SetActive(!MonoSingleton<DeployStateManager>.GetInstance().CheckPositionSrvUnlock(j));
                 }
             }
         }
@@ -130,10 +127,10 @@ public class UIDeployControl : UIBaseControl
         {
             for (int k = 0; k < this.svrUnlockStates.Length; k++)
             {
-                GameObject gameObject2 = this.svrUnlockStates[k];
-                if (null != gameObject2)
+                GameObject unlockState = this.svrUnlockStates[k];
+                if (null != unlockState)
                 {
-                    gameObject2.SetActive(MonoSingleton<DeployStateManager>.GetInstance().CheckPositionSrvUnlock(k));
+                    unlockState.SetActive(MonoSingleton<DeployStateManager>.GetInstance().CheckPositionSrvUnlock(k));
                 }
             }
         }
@@ -143,8 +140,8 @@ public class UIDeployControl : UIBaseControl
             {
                 if (null != this.lockStates[l])
                 {
-                    bool active = MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock(l, false);
-                    this.lockStates[l].SetActive(!active);
+                    bool unlocked = MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock(l, false);
+                    this.lockStates[l].SetActive(!unlocked);
                 }
             }
         }
@@ -154,12 +151,9 @@ public class UIDeployControl : UIBaseControl
     {
         if (null != DeployModifer.Instance)
         {
-            DeployModifer deployModifer = DeployModifer.Instance;
-            deployModifer.mOnShowPosFunc = (OnShowPosPosFunc)Delegate.Remove(deployModifer.mOnShowPosFunc, new OnShowPosPosFunc(this.OnShowPos));
-            DeployModiferBase deployModiferBase = DeployModifer.Instance;
-            deployModiferBase.OnPosPropChange = (DeployModiferBase.PosPropChange)Delegate.Remove(deployModiferBase.OnPosPropChange, new DeployModiferBase.PosPropChange(this.PosPropChange));
-            DeployModiferBase deployModiferBase2 = DeployModifer.Instance;
-            deployModiferBase2.OnDeploySelChange = (DeployModiferBase.NotiryDeploySelChange)Delegate.Remove(deployModiferBase2.OnDeploySelChange, new DeployModiferBase.NotiryDeploySelChange(this.OnSelChange));
+            DeployModifer.Instance.mOnShowPosFunc -= new OnShowPosPosFunc(this.OnShowPos);
+            DeployModifer.Instance.OnPosPropChange -= new DeployModiferBase.PosPropChange(this.PosPropChange);
+            DeployModifer.Instance.OnDeploySelChange -= new DeployModiferBase.NotiryDeploySelChange(this.OnSelChange);
             DeployModifer.Instance.UpgradeCompleteEvent -= new DeployModiferBase.DeployUpgradeComplete(this.UpgradeCompleteHandler);
             DeployModifer.Instance.ChangeCompleteEvent -= new DeployModiferBase.DeployChangeComplete(this.ChangeCompleteHandler);
         }
@@ -170,7 +164,7 @@ public class UIDeployControl : UIBaseControl
 
     }
     /// <summary>
-    /// flag is set when a slot is picked and either a role is being taken off or a target exists.
+    /// picking is set when a slot is picked and either a role is being taken off or a target exists.
     /// Then only the picked slot is marked, and only when no role is being taken off.
     /// </summary>
     public void OnSelChange(int curPos, int dstPos, ulong selOffRoleID)
@@ -180,45 +174,45 @@ public class UIDeployControl : UIBaseControl
         {
             return;
         }
-        bool flag = false;
+        bool picking = false;
         if (0 <= curPos && (selOffRoleID != 0uL || 0 <= dstPos))
         {
-            flag = true;
+            picking = true;
         }
         // All flags are reset first, so locked slots always end up with no flags.
-        for (uint num = 0u; num < 5u; num += 1u)
+        for (uint pos = 0u; pos < 5u; pos += 1u)
         {
-            this.selFlag[num].SetActive(false);
-            this.dstFlag[num].SetActive(false);
+            this.selFlag[pos].SetActive(false);
+            this.dstFlag[pos].SetActive(false);
         }
-        for (uint num2 = 0u; num2 < 5u; num2 += 1u)
+        for (uint pos = 0u; pos < 5u; pos += 1u)
         {
-            if (MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock((int)num2, false))
+            if (MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock((int)pos, false))
             {
-                if (flag)
+                if (picking)
                 {
-                    this.selFlag[num2].SetActive((int)num2 == curPos && 0uL == selOffRoleID);
+                    this.selFlag[pos].SetActive((int)pos == curPos && 0uL == selOffRoleID);
                 }
                 else
                 {
                     if (selOffRoleID != 0uL)
                     {
-                        ulong num3 = 0uL;
-                        if (currentDeploy.GetRoleID(num2, out num3))
+                        ulong roleID = 0uL;
+                        if (currentDeploy.GetRoleID(pos, out roleID))
                         {
                             // Slots holding the leader are never offered as targets, since the
                             // leader cannot be moved off; empty slots always are.
-                            this.dstFlag[(int)num2].SetActive(num3 != MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.code);
+                            this.dstFlag[pos].SetActive(roleID != MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter.code);
                         }
                         else
                         {
-                            this.dstFlag[(int)num2].SetActive(true);
+                            this.dstFlag[pos].SetActive(true);
                         }
                     }
                     else if (0 <= curPos)
                     {
-                        this.selFlag[num2].SetActive((int)num2 == curPos);
-                        this.dstFlag[num2].SetActive((int)num2 != curPos);
+                        this.selFlag[pos].SetActive((int)pos == curPos);
+                        this.dstFlag[pos].SetActive((int)pos != curPos);
                     }
                 }
             }
@@ -258,24 +252,24 @@ public class UIDeployControl : UIBaseControl
         }
         desc = string.Empty;
         DungeonAwardType dungeonAwardType = DungeonAwardType.TYPE_INVALID;
-        float num = 0f;
+        float money = 0f;
         // Money text is built here, but desc is overwritten by the threat text below before it is
         // shown.
-        if (currentDeploy.GetMoney(pos, out num) && currentDeploy.GetMoneyType(pos, out dungeonAwardType))
+        if (currentDeploy.GetMoney(pos, out money) && currentDeploy.GetMoneyType(pos, out dungeonAwardType))
         {
-            desc += num;
+            desc += money;
         }
-        uint num2 = currentDeploy.GetDisplayHatred(pos);
+        uint hatred = currentDeploy.GetDisplayHatred(pos);
         Color textColor;
         Color textColormin;
         // Threat above 2500 gets a warm gradient, below gets green, and exactly 2500 stays white.
         // The shown value is divided by 100, so 2500 reads as 25.
-        if (2500u < num2)
+        if (2500u < hatred)
         {
             textColor = new Color(1f, 0.6901961f, 0.2f);
             textColormin = new Color(1f, 0.32941177f, 0f);
         }
-        else if (2500u > num2)
+        else if (2500u > hatred)
         {
             textColor = new Color(0.9254902f, 0.99215686f, 0.41960785f);
             textColormin = new Color(0.4627451f, 0.7411765f, 0.011764706f);
@@ -287,7 +281,7 @@ public class UIDeployControl : UIBaseControl
         }
         desc = Localization.instance.Get("CommModifyHatredLabelLow", new object[]
 		{
-			num2 / 100f
+			hatred / 100f
 		});
         this.hatredLabels[pos].text = desc;
         this.hatredLabels[pos].color = new Color(1f, 1f, 1f);
@@ -339,7 +333,7 @@ public class UIDeployControl : UIBaseControl
         // Reads the level without the true flag given elsewhere and does no null check, so it
         // relies on a current formation existing.
         uint posLevel = MonoSingleton<DeployManager>.GetInstance().GetCurrentDeploy(false).GetPosLevel((uint)pos);
-        string text = null;
+        string tip = null;
         // state 1 is success, 0 keeps the level, and any other value is a failure.
         if (state == 1)
         {
@@ -353,25 +347,25 @@ public class UIDeployControl : UIBaseControl
             {
                 // Splits the "name: value" text built with the same ": " separator. The +2 skips
                 // that separator, e.g. "Attack: 5%" gives "Attack" and "5%".
-                int num = posAddtionDescription.IndexOf(": ");
-                text = string.Format(Localization.instance.Get("DeployUpgradeSuccessTip"), new object[]
+                int separatorIndex = posAddtionDescription.IndexOf(": ");
+                tip = string.Format(Localization.instance.Get("DeployUpgradeSuccessTip"), new object[]
 				{
 					pos + 1,
 					posLevel,
-					posAddtionDescription.Substring(0, num),
-					posAddtionDescription.Substring(num + 2)
+					posAddtionDescription.Substring(0, separatorIndex),
+					posAddtionDescription.Substring(separatorIndex + 2)
 				});
             }
         }
         else if (state == 0)
         {
-            text = string.Format(Localization.instance.Get("DeployUpgradeKeepTip"), pos + 1, posLevel);
+            tip = string.Format(Localization.instance.Get("DeployUpgradeKeepTip"), pos + 1, posLevel);
         }
         else
         {
-            text = string.Format(Localization.instance.Get("DeployUpgradeFailedTip"), pos + 1, posLevel);
+            tip = string.Format(Localization.instance.Get("DeployUpgradeFailedTip"), pos + 1, posLevel);
         }
-        this.upgradeTipPanel.ShowTips(text, state);
+        this.upgradeTipPanel.ShowTips(tip, state);
     }
 
     private void ChangeCompleteHandler()
@@ -381,16 +375,16 @@ public class UIDeployControl : UIBaseControl
         {
             return;
         }
-        for (uint num = 0u; num < 5u; num += 1u)
+        for (uint pos = 0u; pos < 5u; pos += 1u)
         {
-            Character character = currentDeploy.GetPosCharacter(num);
+            Character character = currentDeploy.GetPosCharacter(pos);
             if (character == null)
             {
-                this.jobSprites[num].spriteName = string.Empty;
+                this.jobSprites[pos].spriteName = string.Empty;
             }
             else
             {
-                this.jobSprites[num].spriteName = character.ProfessionIcon;
+                this.jobSprites[pos].spriteName = character.ProfessionIcon;
             }
         }
     }
