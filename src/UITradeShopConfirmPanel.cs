@@ -109,10 +109,10 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 		this.m_confirmPrice = shopItem.cost;
 		this.m_moneyType = shopItem.currencyType;
 		this.costLabel.color = UITools.GetMoneyColor(this.IsCurrencyEnough(shopItem));
-		bool flag = false;
+		bool isPieced = false;
 		if (this.shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.ITEM)
 		{
-			flag = (this.shopItem.baseShopGoods as BaseItem).isPieced;
+			isPieced = (this.shopItem.baseShopGoods as BaseItem).isPieced;
 		}
 		if (this.shopItem.baseShopGoods.goodsType == BaseGoods.GoodsType.GT_SIGIL)
 		{
@@ -133,14 +133,14 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 			}
 			if (this.shopItem.baseShopGoods != null && null != this.baseGoodsBorder)
 			{
-				this.baseGoodsBorder.Formart(flag, this.shopItem.baseShopGoods.GetQuality());
+				this.baseGoodsBorder.Formart(isPieced, this.shopItem.baseShopGoods.GetQuality());
 			}
 			this.icon.gameObject.SetActive(true);
 		}
 		if (this.currencyTypeLabel != null)
 		{
-			int num = this.currencyTypeLabel.Length;
-			for (int i = 0; i < num; i++)
+			int labelCount = this.currencyTypeLabel.Length;
+			for (int i = 0; i < labelCount; i++)
 			{
 				// Currency icons are indexed from MONEY_TYPE_MONEY. Example: the type right after
 				// money selects icon 1.
@@ -232,47 +232,46 @@ public class UITradeShopConfirmPanel : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		int num = equipment.data.MainProp.Length;
-		for (int i = 0; i < num; i++)
+		int propCount = equipment.data.MainProp.Length;
+		for (int i = 0; i < propCount; i++)
 		{
 			if (equipment.data.MainProp[i] != 0)
 			{
-				BattleEnum.FightProType proTypeByDataId = Equipment.GetProTypeByDataId((uint)equipment.data.MainProp[i]);
-				if (!Equipment.IsHideProperty(proTypeByDataId))
+				BattleEnum.FightProType mainProType = Equipment.GetProTypeByDataId((uint)equipment.data.MainProp[i]);
+				if (!Equipment.IsHideProperty(mainProType))
 				{
-					string text = Equipment.GetFightProTypeString(proTypeByDataId) + " :";
-					float f = (float)Math.Round((double)equipment.GetPro(proTypeByDataId), 1);
+					string propName = Equipment.GetFightProTypeString(mainProType) + " :";
+					float value = (float)Math.Round((double)equipment.GetPro(mainProType), 1);
 					if (result != null)
 					{
 						result += "\n";
 					}
-					result = result + text + f;
+					result = result + propName + value;
 				}
 			}
 		}
-		num = equipment.data.SlaveProp.Length;
-		for (int j = 0; j < num; j++)
+		propCount = equipment.data.SlaveProp.Length;
+		for (int j = 0; j < propCount; j++)
 		{
 			if (equipment.data.SlaveProp[j] != 0)
 			{
-				BattleEnum.FightProType proTypeByDataId2 = Equipment.GetProTypeByDataId((uint)equipment.data.SlaveProp[j]);
-				if (!Equipment.IsHideProperty(proTypeByDataId2))
+				BattleEnum.FightProType slaveProType = Equipment.GetProTypeByDataId((uint)equipment.data.SlaveProp[j]);
+				if (!Equipment.IsHideProperty(slaveProType))
 				{
-					string text2 = Equipment.GetFightProTypeString(proTypeByDataId2) + " :";
-					float f2 = (float)Math.Round((double)equipment.GetPro(proTypeByDataId2), 1);
-					bool flag = Character.IsPrecentage(proTypeByDataId2);
+					string slavePropName = Equipment.GetFightProTypeString(slaveProType) + " :";
+					float slaveValue = (float)Math.Round((double)equipment.GetPro(slaveProType), 1);
+					bool isPercentage = Character.IsPrecentage(slaveProType);
 					if (result != null)
 					{
 						result += "\n";
 					}
-					if (flag)
+					if (isPercentage)
 					{
-						string text3 = result;
-						result = text3 + text2 + Math.Round((double)(f2 / 100f), 2) + "%";
+						result = result + slavePropName + Math.Round((double)(slaveValue / 100f), 2) + "%";
 					}
 					else
 					{
-						result = result + text2 + f2;
+						result = result + slavePropName + slaveValue;
 					}
 				}
 			}
