@@ -52,13 +52,13 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 	/// </summary>
 	protected override void OnIntializeRepeat()
 	{
-		UIBaseButton component = this.doUpgradeQualityBtn.GetComponent<UIBaseButton>();
-		if (null != component)
+		UIBaseButton upgradeButton = this.doUpgradeQualityBtn.GetComponent<UIBaseButton>();
+		if (null != upgradeButton)
 		{
-			bool flag = true;
-			string text = string.Empty;
-			flag = MonoSingleton<FamilyWingMgr>.GetInstance().CanUpgradeQualityNow(ref text);
-			component.SetEnable(flag, true);
+			bool canUpgrade = true;
+			string reason = string.Empty;
+			canUpgrade = MonoSingleton<FamilyWingMgr>.GetInstance().CanUpgradeQualityNow(ref reason);
+			upgradeButton.SetEnable(canUpgrade, true);
 		}
 	}
 
@@ -73,10 +73,8 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 	/// </summary>
 	protected override void OnControlEnable()
 	{
-		FamilyWingMgr instance = MonoSingleton<FamilyWingMgr>.GetInstance();
-		instance.onBuyItemEvent = (FamilyWingMgr.OnBuyItem)Delegate.Combine(instance.onBuyItemEvent, new FamilyWingMgr.OnBuyItem(this.BuyItemSuccessHandler));
-		FamilyWingMgr instance2 = MonoSingleton<FamilyWingMgr>.GetInstance();
-		instance2.onBuyItemErrorEvent = (FamilyWingMgr.OnBuyItemError)Delegate.Combine(instance2.onBuyItemErrorEvent, new FamilyWingMgr.OnBuyItemError(this.BuyItemErrorHandler));
+		MonoSingleton<FamilyWingMgr>.GetInstance().onBuyItemEvent += new FamilyWingMgr.OnBuyItem(this.BuyItemSuccessHandler);
+		MonoSingleton<FamilyWingMgr>.GetInstance().onBuyItemErrorEvent += new FamilyWingMgr.OnBuyItemError(this.BuyItemErrorHandler);
 		this.DispAvatar();
 		this.propPanel.controlEnabled = false;
 		this.RefreshNames();
@@ -84,10 +82,8 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 
 	protected override void OnControlDisable()
 	{
-		FamilyWingMgr instance = MonoSingleton<FamilyWingMgr>.GetInstance();
-		instance.onBuyItemEvent = (FamilyWingMgr.OnBuyItem)Delegate.Remove(instance.onBuyItemEvent, new FamilyWingMgr.OnBuyItem(this.BuyItemSuccessHandler));
-		FamilyWingMgr instance2 = MonoSingleton<FamilyWingMgr>.GetInstance();
-		instance2.onBuyItemErrorEvent = (FamilyWingMgr.OnBuyItemError)Delegate.Remove(instance2.onBuyItemErrorEvent, new FamilyWingMgr.OnBuyItemError(this.BuyItemErrorHandler));
+		MonoSingleton<FamilyWingMgr>.GetInstance().onBuyItemEvent -= new FamilyWingMgr.OnBuyItem(this.BuyItemSuccessHandler);
+		MonoSingleton<FamilyWingMgr>.GetInstance().onBuyItemErrorEvent -= new FamilyWingMgr.OnBuyItemError(this.BuyItemErrorHandler);
 	}
 
 	private void RefreshNames()
@@ -121,18 +117,18 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 	/// </summary>
 	private void DoUpgradeQualityEvent(GameObject go)
 	{
-		string empty = string.Empty;
-		if (MonoSingleton<FamilyWingMgr>.GetInstance().UpgradeQuality(ref empty))
+		string reason = string.Empty;
+		if (MonoSingleton<FamilyWingMgr>.GetInstance().UpgradeQuality(ref reason))
 		{
 			Singleton<FMODSoundManager>.GetInstance().PlayConfirmYuYiUp(MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter);
 		}
-		else if (empty.Equals(Localization.instance.Get("FWING_UPGRADE_LACK_GOLD")))
+		else if (reason.Equals(Localization.instance.Get("FWING_UPGRADE_LACK_GOLD")))
 		{
 			UITools.ShowMoneyBuyMsg();
 		}
-		else if (!empty.Equals(Localization.instance.Get("FWING_UPGRADE_LACK_ITEM")))
+		else if (!reason.Equals(Localization.instance.Get("FWING_UPGRADE_LACK_ITEM")))
 		{
-			MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(empty, null, 3f, false);
+			MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(reason, null, 3f, false);
 		}
 	}
 
@@ -224,20 +220,20 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 			// must be loaded before CreateCharacterMesh.
 			if (leaderLeft.data.wID > 0)
 			{
-				string bunleName = StringHelper.BytesToString(leaderLeft.data.szAssetBundle);
-				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayer, bunleName, ELoadBundleType.SYNC, null, null));
-				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayer, bunleName));
-				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, bunleName + "_anim", ELoadBundleType.SYNC, null, null));
-				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayerAnim, bunleName + "_anim"));
+				string leftBundleName = StringHelper.BytesToString(leaderLeft.data.szAssetBundle);
+				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayer, leftBundleName, ELoadBundleType.SYNC, null, null));
+				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayer, leftBundleName));
+				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, leftBundleName + "_anim", ELoadBundleType.SYNC, null, null));
+				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayerAnim, leftBundleName + "_anim"));
 				MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(leaderLeft, this.leftMeshPosition.transform, 1, "Idle", Vector3.zero, Vector3.zero, 1f, -1, true, false, true, new CharacterManager.CreateCharMeshDelegate(this.MeshCreated), true, true, null, true);
 			}
 			if (leaderRight.data.wID > 0)
 			{
-				string bunleName2 = StringHelper.BytesToString(leaderRight.data.szAssetBundle);
-				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayer, bunleName2, ELoadBundleType.SYNC, null, null));
-				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayer, bunleName2));
-				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, bunleName2 + "_anim", ELoadBundleType.SYNC, null, null));
-				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayerAnim, bunleName2 + "_anim"));
+				string rightBundleName = StringHelper.BytesToString(leaderRight.data.szAssetBundle);
+				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayer, rightBundleName, ELoadBundleType.SYNC, null, null));
+				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayer, rightBundleName));
+				yield return Boot.StartGlobalCoroutine(MonoSingleton<BundleMgr>.GetInstance().LoadBundleCoroutine(EBundleType.EBundlePlayerAnim, rightBundleName + "_anim", ELoadBundleType.SYNC, null, null));
+				bundleList.Add(BundleMgr.GenerateBundleFullPath(EBundleType.EBundlePlayerAnim, rightBundleName + "_anim"));
 				MonoSingleton<CharacterManager>.GetInstance().CreateCharacterMesh(leaderRight, this.rightMeshPosition.transform, 1, "Idle", Vector3.zero, Vector3.zero, 1f, -1, true, false, true, new CharacterManager.CreateCharMeshDelegate(this.MeshCreated), true, true, null, true);
 			}
 		}
@@ -269,19 +265,19 @@ public class UIDoUpgradeQualityPanel : UIBaseControl
 		rotation.y = 156f;
 		mesh.transform.rotation = rotation;
 		mesh.gameObject.SetActive(true);
-		ParticleSystem[] componentsInChildren = mesh.gameObject.GetComponentsInChildren<ParticleSystem>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		ParticleSystem[] particleSystems = mesh.gameObject.GetComponentsInChildren<ParticleSystem>();
+		for (int i = 0; i < particleSystems.Length; i++)
 		{
 			// Only wing particle systems, identified by the name prefix, get a ParticleScaler at
 			// half scale to match the enlarged mesh.
-			if (componentsInChildren[i] != null && componentsInChildren[i].gameObject.name.Contains("N_chibang_"))
+			if (particleSystems[i] != null && particleSystems[i].gameObject.name.Contains("N_chibang_"))
 			{
-				componentsInChildren[i].gameObject.AddComponent<ParticleScaler>();
-				ParticleScaler component = componentsInChildren[i].gameObject.GetComponent<ParticleScaler>();
-				if (null != component)
+				particleSystems[i].gameObject.AddComponent<ParticleScaler>();
+				ParticleScaler scaler = particleSystems[i].gameObject.GetComponent<ParticleScaler>();
+				if (null != scaler)
 				{
-					component.scriptGenerated = true;
-					component.particleScale = 0.5f;
+					scaler.scriptGenerated = true;
+					scaler.particleScale = 0.5f;
 				}
 			}
 		}
