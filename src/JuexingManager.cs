@@ -199,8 +199,8 @@ public class JuexingManager : MonoSingleton<JuexingManager>
     /// <summary>The text of an error (Localization key JuexingError_&lt;name&gt;), with its number when withCode.</summary>
     public string GetErrorStringInfo(EJuexingErrorCodeDef errorCode, bool withCode)
     {
-        string text = Localization.instance.Get("JuexingError_" + errorCode);
-        return withCode ? text + "(" + (int)errorCode + ")" : text;
+        string message = Localization.instance.Get("JuexingError_" + errorCode);
+        return withCode ? message + "(" + (int)errorCode + ")" : message;
     }
 
     /// <summary>Asks the server for an upgrade attempt of the character's awakening.</summary>
