@@ -228,35 +228,35 @@ public class UIFamilyNPCTaskControl : UIBaseControl
             UIResourcesPool.GetInstance().FreePrefab(this.childList.GetChild(0).gameObject);
         }
         UITaskItem taskItem = null;
-        ListView<NewTaskData> getTasks = TaskConfigDataManager.GetInstance().GetTaskClassification(m_classification);
-        Task tempTask = null;
-        NewTaskData newTaskData = null;
-        for (int i = 0; i < getTasks.Count; i++)
+        ListView<NewTaskData> tasks = TaskConfigDataManager.GetInstance().GetTaskClassification(m_classification);
+        Task heldTask = null;
+        NewTaskData heldTaskData = null;
+        for (int i = 0; i < tasks.Count; i++)
         {
-            for (int j = 0; j < getTasks[i].astAcceptRequirement.Length; j++)
+            for (int j = 0; j < tasks[i].astAcceptRequirement.Length; j++)
             {
                 // A task is listed only when one of its accept requirements has wType 4 and
                 // dwPara1 equal to the guild's current level; a task with several such matching
                 // requirements gets one row per match.
-                if (getTasks[i].astAcceptRequirement[j].wType == 4
-                    && FamilyManager.GetInstance().myfamilyBriefInfo.familyLevel == getTasks[i].astAcceptRequirement[j].dwPara1)
+                if (tasks[i].astAcceptRequirement[j].wType == 4
+                    && FamilyManager.GetInstance().myfamilyBriefInfo.familyLevel == tasks[i].astAcceptRequirement[j].dwPara1)
                 {
                     taskItem = UIResourcesPool.GetInstance().GetPrefabInstance(taskItemID, childList, true, true, true, true).GetComponent<UITaskItem>();
                     // When the player already holds a task from the same group, the row shows that
                     // held task's title, id and version instead of the configured one; if its
                     // config is missing, the row is created but left unfilled.
-                    tempTask = MonoSingleton<NewTaskManager>.GetInstance().GetSameGroupTask(getTasks[i]);
-                    if (tempTask != null)
+                    heldTask = MonoSingleton<NewTaskManager>.GetInstance().GetSameGroupTask(tasks[i]);
+                    if (heldTask != null)
                     {
-                        newTaskData = TaskConfigDataManager.GetInstance().GetTaskDataByID(tempTask.taskID);
-                        if (newTaskData != null)
+                        heldTaskData = TaskConfigDataManager.GetInstance().GetTaskDataByID(heldTask.taskID);
+                        if (heldTaskData != null)
                         {
-                            taskItem.RefreshItem(StringHelper.BytesToString(newTaskData.szTaskTitle), newTaskData.wTaskID, newTaskData.wVersion);
+                            taskItem.RefreshItem(StringHelper.BytesToString(heldTaskData.szTaskTitle), heldTaskData.wTaskID, heldTaskData.wVersion);
                         }
                     }
                     else
                     {
-                        taskItem.RefreshItem(StringHelper.BytesToString(getTasks[i].szTaskTitle), getTasks[i].wTaskID, getTasks[i].wVersion);
+                        taskItem.RefreshItem(StringHelper.BytesToString(tasks[i].szTaskTitle), tasks[i].wTaskID, tasks[i].wVersion);
                     }
                 }
             }
@@ -264,10 +264,10 @@ public class UIFamilyNPCTaskControl : UIBaseControl
 
         // The quick-accept row is added after the task rows, so it always sits last in the grid,
         // even when no task matched.
-        UIEventListener temp = (UIResourcesPool.GetInstance().GetPrefabInstance(quickAcceptID, childList, true, true, true, true).transform.Find("Btn")).GetComponent<UIEventListener>();
-        if (temp != null)
+        UIEventListener quickAcceptBtn = (UIResourcesPool.GetInstance().GetPrefabInstance(quickAcceptID, childList, true, true, true, true).transform.Find("Btn")).GetComponent<UIEventListener>();
+        if (quickAcceptBtn != null)
         {
-            temp.onClick = OnQuickAccept;
+            quickAcceptBtn.onClick = OnQuickAccept;
         }
 
         // Reposition runs once after all rows are added so the grid lays out the final set, not
@@ -280,38 +280,38 @@ public class UIFamilyNPCTaskControl : UIBaseControl
     /// </summary>
     private void OnQuickAccept(GameObject go)
     {
-        ListView<NewTaskData> getTasks = TaskConfigDataManager.GetInstance().GetTaskClassification(m_classification);
-        Task tempTask = null;
+        ListView<NewTaskData> tasks = TaskConfigDataManager.GetInstance().GetTaskClassification(m_classification);
+        Task heldTask = null;
         NewTaskData newTaskData = null;
         Task singleTask;
-        bool isNotHaveTask = false;
-        for (int i = 0; i < getTasks.Count; i++)
+        bool requestSent = false;
+        for (int i = 0; i < tasks.Count; i++)
         {
-            for (int j = 0; j < getTasks[i].astAcceptRequirement.Length; j++)
+            for (int j = 0; j < tasks[i].astAcceptRequirement.Length; j++)
             {
-                if (getTasks[i].astAcceptRequirement[j].wType == 4
-                    && FamilyManager.GetInstance().myfamilyBriefInfo.familyLevel == getTasks[i].astAcceptRequirement[j].dwPara1)
+                if (tasks[i].astAcceptRequirement[j].wType == 4
+                    && FamilyManager.GetInstance().myfamilyBriefInfo.familyLevel == tasks[i].astAcceptRequirement[j].dwPara1)
                 {
                     // Tasks whose group already has a held task are skipped, so quick accept never
                     // asks for a second task from the same group.
-                    tempTask = MonoSingleton<NewTaskManager>.GetInstance().GetSameGroupTask(getTasks[i]);
-                    if (tempTask != null)
+                    heldTask = MonoSingleton<NewTaskManager>.GetInstance().GetSameGroupTask(tasks[i]);
+                    if (heldTask != null)
                     {
                         continue;
                     }
-                    singleTask = MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(getTasks[i].wTaskID, getTasks[i].wVersion);
+                    singleTask = MonoSingleton<NewTaskManager>.GetInstance().GetTaskInfoByTaskID(tasks[i].wTaskID, tasks[i].wVersion);
                     // Only tasks whose state is ACCEPTABLE are requested; each one sends its own
                     // accept request, so several requests can go out in one tap.
                     if (singleTask.curState == taskState.TASK_STATE_CAN_ACCEPT)
                     {
-                        MonoSingleton<NewTaskManager>.GetInstance().RequestAcceptTask((uint)getTasks[i].wTaskID, (uint)getTasks[i].wVersion);
-                        isNotHaveTask = true;
+                        MonoSingleton<NewTaskManager>.GetInstance().RequestAcceptTask((uint)tasks[i].wTaskID, (uint)tasks[i].wVersion);
+                        requestSent = true;
                     }
                 }
             }
         }
         // The flag is true once any request was sent; with none, a tip says there is no task.
-        if (!isNotHaveTask)
+        if (!requestSent)
         {
             MonoSingleton<UICommonManager>.GetInstance().bubbleTipsControl.ShowTips(Localization.instance.Get("FAMILY_THERE_IS_NO_TASK"), null);
         }
