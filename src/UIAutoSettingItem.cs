@@ -267,26 +267,26 @@ public class UIAutoSettingItem : MonoBehaviour
 	{
 		if (!string.IsNullOrEmpty(this.mInputNum.value))
 		{
-			uint num;
+			uint inputValue;
 			try
 			{
 				// Text that cannot be parsed or is negative gives 0 and turns the condition off;
 				// values too big for uint are capped.
-				num = Convert.ToUInt32(this.mInputNum.value);
+				inputValue = Convert.ToUInt32(this.mInputNum.value);
 			}
 			catch (FormatException)
 			{
-				num = 0u;
+				inputValue = 0u;
 				this.mIsSelectToggle.value = false;
 			}
 			catch (OverflowException)
 			{
-				num = this.mInputNum.value.TrimStart().StartsWith("-") ? 0u : uint.MaxValue;
+				inputValue = this.mInputNum.value.TrimStart().StartsWith("-") ? 0u : uint.MaxValue;
 			}
-			if (num <= 0u)
+			if (inputValue <= 0u)
 			{
 				this.mInputNum.value = "0";
-				num = 0u;
+				inputValue = 0u;
 				this.mIsSelectToggle.value = false;
 			}
 			else
@@ -294,10 +294,10 @@ public class UIAutoSettingItem : MonoBehaviour
 				this.mIsSelectToggle.value = true;
 				// Positive input is clamped to the per-condition maximum and written back, so the
 				// field shows the clamped value.
-				num = this.CheckInputCondition(num);
-				this.mInputNum.value = num.ToString();
+				inputValue = this.CheckInputCondition(inputValue);
+				this.mInputNum.value = inputValue.ToString();
 			}
-			this.mCurNum = num;
+			this.mCurNum = inputValue;
 		}
 		// An empty field leaves mCurNum as it was; the stored value still follows the master
 		// toggle.
@@ -393,34 +393,34 @@ public class UIAutoSettingItem : MonoBehaviour
 		}
 		return result;
 	}
-	private uint CheckInputCondition(uint num)
+	private uint CheckInputCondition(uint value)
 	{
 		if (this.joinCondition == Enum_AutoJoin_Condition.Enum_TaxLv)
 		{
-			if (num >= Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(CONF_CONSTANT_VALUE_ID_MACRO._CONF_CONSTANT_VALUE_ID_MAX__))
+			if (value >= Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(CONF_CONSTANT_VALUE_ID_MACRO._CONF_CONSTANT_VALUE_ID_MAX__))
 			{
-				num = Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(CONF_CONSTANT_VALUE_ID_MACRO._CONF_CONSTANT_VALUE_ID_MAX__);
+				value = Singleton<GlobalConstantDataManager>.GetInstance().GetConstantValue(CONF_CONSTANT_VALUE_ID_MACRO._CONF_CONSTANT_VALUE_ID_MAX__);
 			}
 		}
 		else if (this.joinCondition == Enum_AutoJoin_Condition.Enum_BattlePower)
 		{
-			if (num >= 500000u)
+			if (value >= 500000u)
 			{
-				num = 500000u;
+				value = 500000u;
 			}
 		}
 		else if (this.joinCondition == Enum_AutoJoin_Condition.Enum_JJC_Rank)
 		{
-			if (num >= 2000u)
+			if (value >= 2000u)
 			{
-				num = 2000u;
+				value = 2000u;
 			}
 		}
-		else if (num >= 10000000u)
+		else if (value >= 10000000u)
 		{
-			num = 10000000u;
+			value = 10000000u;
 		}
-		return num;
+		return value;
 	}
 	/// <summary>
 	/// The uint subtraction would wrap below zero, so the guard sets the result to 0 instead. For
@@ -473,9 +473,9 @@ public class UIAutoSettingItem : MonoBehaviour
 		{
 			return 0u;
 		}
-		uint num = (uint)(8 * 4 - 1);
-		uint num2 = input << ( (int)num - index);
-		num2 >>= (int)num;
-		return num2;
+		int topBit = 8 * 4 - 1;
+		uint bit = input << (topBit - index);
+		bit >>= topBit;
+		return bit;
 	}
 }
