@@ -25,7 +25,7 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
         this.mSummonBeast = summonBeast;
         if (MonoSingleton<SummonBeastManager>.GetInstance().HasSummonBeast(summonBeast.summonBeastId))
         {
-            bool flag = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeastId() == summonBeast.summonBeastId;
+            bool equipped = MonoSingleton<SummonBeastManager>.GetInstance().GetCurrentSummonBeastId() == summonBeast.summonBeastId;
             // An owned beast gets the strengthen label. An unowned one gets the summon label, and
             // its equip button is hidden.
             this.confirmButton.GetComponent<UIBaseButton>().SetText("強化");
@@ -38,8 +38,8 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
         }
         SummonBeastUpgrade summonBeastUpgrade = null;
         uint summonBeastMaxLevel = Singleton<SummonBeastDataManager>.GetInstance().GetSummonBeastMaxLevel(summonBeast.summonBeastId);
-        bool flag2 = MonoSingleton<SummonBeastManager>.GetInstance().HasSummonBeast(summonBeast.summonBeastId);
-        if (flag2)
+        bool owned = MonoSingleton<SummonBeastManager>.GetInstance().HasSummonBeast(summonBeast.summonBeastId);
+        if (owned)
         {
             // At max level the current level's entry is looked up, because there is no entry for
             // the next level.
@@ -60,7 +60,7 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
         // null so the base class shows them empty.
         if (this.mSelectedDataList != null)
         {
-            for (int i = this.mSelectedDataList.Length, j = 0; j < i; j++)
+            for (int count = this.mSelectedDataList.Length, j = 0; j < count; j++)
             {
                 if (summonBeastUpgrade != null && j < summonBeastUpgrade.astFragment.Length)
                 {
@@ -69,7 +69,7 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
                     {
                         uint baseGoodsNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(summonBeastFragmentItem.dwID, BaseGoods.GoodsType.kSummonChip);
                         // summonBeast.Level == summonBeastMaxLevel 增加限制，可能出现召唤兽等级超过配置表上限
-                        if (summonBeast.Level == summonBeastMaxLevel && flag2)
+                        if (summonBeast.Level == summonBeastMaxLevel && owned)
                         {
                             // An owned beast at max level shows its fragments with a required
                             // count of 0, since there is nothing left to upgrade.
@@ -97,12 +97,12 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
 
     public override void ShowEffect()
     {
-        for (int i = this.itemList.Length, j = 0; j < i; j++)
+        for (int count = this.itemList.Length, j = 0; j < count; j++)
         {
-            UISummonBeastBaseMaterialListItem uISummonBeastBaseMaterialListItem = this.itemList[j];
-            if (uISummonBeastBaseMaterialListItem != null && uISummonBeastBaseMaterialListItem.data != null)
+            UISummonBeastBaseMaterialListItem item = this.itemList[j];
+            if (item != null && item.data != null)
             {
-                uISummonBeastBaseMaterialListItem.SetEffectVisible(true);
+                item.SetEffectVisible(true);
             }
         }
         // Enabling the Animator plays the fly animation; FlyCompleteHandler turns it off again.
@@ -116,12 +116,12 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
     private void FlyCompleteHandler()
     {
         base.GetComponent<Animator>().enabled = false;
-        for (int i = this.itemList.Length, j = 0; j < i; j++)
+        for (int count = this.itemList.Length, j = 0; j < count; j++)
         {
-            UISummonBeastBaseMaterialListItem uISummonBeastBaseMaterialListItem = this.itemList[j];
-            if (uISummonBeastBaseMaterialListItem != null && uISummonBeastBaseMaterialListItem.data != null)
+            UISummonBeastBaseMaterialListItem item = this.itemList[j];
+            if (item != null && item.data != null)
             {
-                uISummonBeastBaseMaterialListItem.SetEffectVisible(false);
+                item.SetEffectVisible(false);
             }
         }
         this.CompleteHandler();
@@ -134,15 +134,15 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
         // the existing child instead.
         if (index >= 0 && index < this.mIsParticleInit.Length && !this.mIsParticleInit[index])
         {
-            GameObject gameObject = ResourceLoader.Load(this.particlePath[index]) as GameObject;
-            if (gameObject != null)
+            GameObject particlePrefab = ResourceLoader.Load(this.particlePath[index]) as GameObject;
+            if (particlePrefab != null)
             {
-                UIParticleWidget uIParticleWidget = gameObject.AddComponent<UIParticleWidget>();
-                if (uIParticleWidget != null)
+                UIParticleWidget particleWidget = particlePrefab.AddComponent<UIParticleWidget>();
+                if (particleWidget != null)
                 {
-                    uIParticleWidget.depth = 20;
-                    uIParticleWidget.Refresh();
-                    UITools.Instantiate(gameObject, this.effectPoint, false, true, true);
+                    particleWidget.depth = 20;
+                    particleWidget.Refresh();
+                    UITools.Instantiate(particlePrefab, this.effectPoint, false, true, true);
                     this.mIsParticleInit[index] = true;
                 }
             }
@@ -178,21 +178,21 @@ public class UISummonBeastStrengthenMaterialList : UISummonBeastBaseMaterialList
     /// </summary>
     public void Clear()
     {
-        int num = this.itemList.Length;
-        for (int i = 0; i < num; i++)
+        int count = this.itemList.Length;
+        for (int i = 0; i < count; i++)
         {
-            UISummonBeastBaseMaterialListItem uISummonBeastBaseMaterialListItem = this.itemList[i];
-            if (null != uISummonBeastBaseMaterialListItem)
+            UISummonBeastBaseMaterialListItem item = this.itemList[i];
+            if (null != item)
             {
-                uISummonBeastBaseMaterialListItem.Clear();
+                item.Clear();
             }
         }
         for (int j = 0; j < this.effectPoint.childCount; j++)
         {
             Object.Destroy(this.effectPoint.GetChild(j).gameObject);
         }
-        num = this.mIsParticleInit.Length;
-        for (int k = 0; k < num; k++)
+        count = this.mIsParticleInit.Length;
+        for (int k = 0; k < count; k++)
         {
             this.mIsParticleInit[k] = false;
         }
