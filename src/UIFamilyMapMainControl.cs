@@ -477,11 +477,11 @@ public class UIFamilyMapMainControl : UIBaseControl
     /// The NPC title label carries its UIFollowTarget. The handler goes through the target's
     /// transform, so the name switch below sees the NPC object and not the label.
     /// </summary>
-    private void OnNPCTitleClick(GameObject gameObject)
+    private void OnNPCTitleClick(GameObject title)
     {
-        if (gameObject != null)
+        if (title != null)
         {
-            UIFollowTarget followTarget = gameObject.GetComponent<UIFollowTarget>();
+            UIFollowTarget followTarget = title.GetComponent<UIFollowTarget>();
             if(followTarget != null && followTarget.target != null)
             {
                 OnNPCClick(followTarget.target.gameObject);
@@ -493,20 +493,20 @@ public class UIFamilyMapMainControl : UIBaseControl
     /// Dispatch is by scene object name, so renaming an NPC object in the scene silently breaks its
     /// entry. Unknown names, and activityNPC, do nothing.
     /// </summary>
-    private void OnNPCClick(GameObject gameObject)
+    private void OnNPCClick(GameObject npc)
     {
-        switch (gameObject.name)
+        switch (npc.name)
         {
             case "interNPC":
-                OnInteralNPCBtnClick(gameObject);
+                OnInteralNPCBtnClick(npc);
                 Singleton<FMODSoundManager>.GetInstance().PlayVoiceGlobalData(GlobalVoiceEnum.GVE_Familytask_NaughtyChild_1);
                 break;
             case "shopNPC":
-                OnFamilyShopBtnClick(gameObject);
+                OnFamilyShopBtnClick(npc);
                 Singleton<FMODSoundManager>.GetInstance().PlayVoiceGlobalData(GlobalVoiceEnum.GVE_Familytask_Seller_1);
                 break;
             case "taskNPC":
-                OnFamilyTaskClick(gameObject);
+                OnFamilyTaskClick(npc);
                 Singleton<FMODSoundManager>.GetInstance().PlayVoiceGlobalData(GlobalVoiceEnum.GVE_Familytask_Receptionist_1);
                 break;
             case "noticeNPC":
