@@ -39,46 +39,46 @@ public class UIFusionRecipePanel : UIBasePanel
     protected override void OnInitializeRepeat()
     {
         this.fusionPointItem.RefreshContentByBaseGood(new FusionPointGoods(0u), false);
-        ListView<ItemPropertyConf> listView = new ListView<ItemPropertyConf>();
-        Singleton<FusionRecipeDataManager>.GetInstance().GetFusionRecipesExchange(out listView);
-        Transform transform = this.fusionRecipeGrid.transform;
-        if (transform == null)
+        ListView<ItemPropertyConf> recipes = new ListView<ItemPropertyConf>();
+        Singleton<FusionRecipeDataManager>.GetInstance().GetFusionRecipesExchange(out recipes);
+        Transform grid = this.fusionRecipeGrid.transform;
+        if (grid == null)
         {
             return;
         }
         // Grows or shrinks the grid one child at a time until it matches the recipe count, or until
         // the pool gives nothing; freeing always removes the first child.
-        while ((long)listView.Count != (long)((ulong)transform.childCount))
+        while (recipes.Count != grid.childCount)
         {
-            if ((long)listView.Count < (long)((ulong)transform.childCount))
+            if (recipes.Count < grid.childCount)
             {
-                MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(transform.GetChild(0).gameObject);
+                MonoSingleton<UIResourcesPool>.GetInstance().FreePrefab(grid.GetChild(0).gameObject);
             }
-            else if (MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(this.mPrefabID, transform, true, true, true, true) == null)
+            else if (MonoSingleton<UIResourcesPool>.GetInstance().GetPrefabInstance(this.mPrefabID, grid, true, true, true, true) == null)
             {
                 break;
             }
         }
-        UIScrollView component = this.fusionRecipeGrid.GetComponent<UIScrollView>();
+        UIScrollView scrollView = this.fusionRecipeGrid.GetComponent<UIScrollView>();
         // Both bounds are checked so that a child count still short of the list cannot index past
         // the grid.
-        for (int i = 0; i < listView.Count && i < transform.childCount; i++)
+        for (int i = 0; i < recipes.Count && i < grid.childCount; i++)
         {
-            if (listView[i] != null)
+            if (recipes[i] != null)
             {
-                UIFusionRecipeItem uIFusionRecipeItem = transform.GetChild(i).GetComponent(typeof(UIFusionRecipeItem)) as UIFusionRecipeItem;
-                if (uIFusionRecipeItem != null)
+                UIFusionRecipeItem recipeItem = grid.GetChild(i).GetComponent(typeof(UIFusionRecipeItem)) as UIFusionRecipeItem;
+                if (recipeItem != null)
                 {
-                    uIFusionRecipeItem.RefreshContentByBaseGood(BaseGoodsUtil.CreateBaseItem((uint)listView[i].wID, MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum((uint)listView[i].wID, BaseGoods.GoodsType.ITEM)), false);
+                    recipeItem.RefreshContentByBaseGood(BaseGoodsUtil.CreateBaseItem((uint)recipes[i].wID, MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum((uint)recipes[i].wID, BaseGoods.GoodsType.ITEM)), false);
                     // Rebinding on each refresh replaces any handler left from a pooled instance's
                     // previous use.
-                    uIFusionRecipeItem.RequestFusionRecipe = new UIFusionRecipeItem.UIFusionRecipeItemEvent(this.RequestFusionRecipe);
-                    UIDragScrollView component2 = uIFusionRecipeItem.GetComponent<UIDragScrollView>();
-                    if (component2 != null && component != null)
+                    recipeItem.RequestFusionRecipe = new UIFusionRecipeItem.UIFusionRecipeItemEvent(this.RequestFusionRecipe);
+                    UIDragScrollView dragScrollView = recipeItem.GetComponent<UIDragScrollView>();
+                    if (dragScrollView != null && scrollView != null)
                     {
                         // Pooled children must be pointed at this grid's scroll view so dragging
                         // them scrolls the list.
-                        component2.scrollView = component;
+                        dragScrollView.scrollView = scrollView;
                     }
                 }
             }
@@ -128,17 +128,17 @@ public class UIFusionRecipePanel : UIBasePanel
     /// </summary>
     public GameObject GetCurrentItem()
     {
-        Transform transform = this.fusionRecipeGrid.transform;
-        if (transform == null)
+        Transform grid = this.fusionRecipeGrid.transform;
+        if (grid == null)
         {
             return null;
         }
-        for (int i = 0; i < transform.childCount; i++)
+        for (int i = 0; i < grid.childCount; i++)
         {
-            UIFusionRecipeItem uIFusionRecipeItem = transform.GetChild(i).GetComponent(typeof(UIFusionRecipeItem)) as UIFusionRecipeItem;
-            if (!(uIFusionRecipeItem == null) && uIFusionRecipeItem.baseGoods == this.currentGood)
+            UIFusionRecipeItem recipeItem = grid.GetChild(i).GetComponent(typeof(UIFusionRecipeItem)) as UIFusionRecipeItem;
+            if (recipeItem != null && recipeItem.baseGoods == this.currentGood)
             {
-                return uIFusionRecipeItem.gameObject;
+                return recipeItem.gameObject;
             }
         }
         return null;
