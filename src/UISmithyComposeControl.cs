@@ -39,16 +39,14 @@ public class UISmithyComposeControl : UIBaseControl
 
 	protected override void OnControlEnable()
 	{
-		UIHallManager instance = MonoSingleton<UIHallManager>.GetInstance();
 		// Paired with the removal in OnControlDisable; Delegate.Remove matches on target and
 		// method, so a fresh delegate instance removes this subscription.
-		instance.closeFusionCommonEvent = (UIHallManager.UIHallManagerEvent)Delegate.Combine(instance.closeFusionCommonEvent, new UIHallManager.UIHallManagerEvent(Refresh));
+		MonoSingleton<UIHallManager>.GetInstance().closeFusionCommonEvent += new UIHallManager.UIHallManagerEvent(Refresh);
 	}
 
 	protected override void OnControlDisable()
 	{
-		UIHallManager instance = MonoSingleton<UIHallManager>.GetInstance();
-		instance.closeFusionCommonEvent = (UIHallManager.UIHallManagerEvent)Delegate.Remove(instance.closeFusionCommonEvent, new UIHallManager.UIHallManagerEvent(Refresh));
+		MonoSingleton<UIHallManager>.GetInstance().closeFusionCommonEvent -= new UIHallManager.UIHallManagerEvent(Refresh);
 	}
 
 	public override void Refresh()
@@ -108,32 +106,32 @@ public class UISmithyComposeControl : UIBaseControl
 		}
 		// Sums every backpack stack of the fragment item, since it may be split across several
 		// entries; e.g. stacks of 3 and 4 against a cost of 6 pass.
-		uint num = 0u;
-		ListView<BaseGoods> listCopy = MonoSingleton<BackpackManager>.GetInstance().GetListCopy(BaseGoods.GoodsType.ITEM);
-		if (listCopy != null)
+		uint ownedPieces = 0u;
+		ListView<BaseGoods> items = MonoSingleton<BackpackManager>.GetInstance().GetListCopy(BaseGoods.GoodsType.ITEM);
+		if (items != null)
 		{
-			for (int i = 0; i < listCopy.Count; i++)
+			for (int i = 0; i < items.Count; i++)
 			{
-				BaseItem baseItem = listCopy[i] as BaseItem;
-				if (baseItem != null && (long)baseItem.id == equipment.pieceId)
+				BaseItem baseItem = items[i] as BaseItem;
+				if (baseItem != null && baseItem.id == equipment.pieceId)
 				{
-					num += baseItem.num;
+					ownedPieces += baseItem.num;
 				}
 			}
 		}
-		if (num < equipment.pieceNum)
+		if (ownedPieces < equipment.pieceNum)
 		{
 			MonoSingleton<UICommonManager>.GetInstance().bubbleLoopTipsControl.ShowTips(Localization.instance.Get("FragmentShortagePleaseCollect"));
 			return;
 		}
 		// Locks input until ResponseCompose unlocks it, so the request is not sent twice.
 		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Default, "ComposeEquipTips");
-		CSPKG cSPKG = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_COMPOSE_EQUIP_REQ);
-		CSComposeEquipReq stCSComposeEquipReq = cSPKG.stBody.stCSComposeEquipReq;
-		if (stCSComposeEquipReq != null)
+		CSPKG msg = ssProtocolUtility.BuildCSPKG(CSCMDID.CSCMD_COMPOSE_EQUIP_REQ);
+		CSComposeEquipReq req = msg.stBody.stCSComposeEquipReq;
+		if (req != null)
 		{
-			stCSComposeEquipReq.dwItemID = equipment.id;
-			MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref cSPKG, ResponseCompose);
+			req.dwItemID = equipment.id;
+			MonoSingleton<SSNetwork>.GetInstance().SendCSMsg(ref msg, ResponseCompose);
 		}
 	}
 
@@ -144,35 +142,35 @@ public class UISmithyComposeControl : UIBaseControl
 		// failed forge.
 		if (result == CSMsgResult.Success && msg != null && msg.stHead.dwCmd == 731)
 		{
-			CSComposeEquipRes stCSComposeEquipRes = msg.stBody.stCSComposeEquipRes;
-			if (stCSComposeEquipRes == null)
+			CSComposeEquipRes res = msg.stBody.stCSComposeEquipRes;
+			if (res == null)
 			{
 				return;
 			}
-			ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, stCSComposeEquipRes.iResult));
-			if (stCSComposeEquipRes.iResult == 0)
+			ssLogger.Log(string.Format("cmd is {0}, result is {1}", msg.stHead.dwCmd, res.iResult));
+			if (res.iResult == 0)
 			{
 				ssLogger.Log("ResponseCompose");
 				// The reward is held until the effect ends; ComposeComplete adds it to the
 				// backpack.
-				mAward = stCSComposeEquipRes.stComposedEquipInfo;
+				mAward = res.stComposedEquipInfo;
 				ShowEffect();
 			}
-			else if (stCSComposeEquipRes.iResult == 10019)
+			else if (res.iResult == 10019)
 			{
 				// 10019 reports a locked feature, shown by the unlock manager rather than a
 				// message box.
 				Singleton<UnlockDataManager>.GetInstance().ShowLockMsg(UNLOCK_ID_MACRO.UNLOCK_ID_TEAMNUM_CTRL);
 			}
-			else if (stCSComposeEquipRes.iResult == -4)
+			else if (res.iResult == -4)
 			{
 				MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("FragmentShortage"));
 			}
-			else if (stCSComposeEquipRes.iResult == -6)
+			else if (res.iResult == -6)
 			{
 				MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("EquipmentNumReachTop"));
 			}
-			else if (stCSComposeEquipRes.iResult == 10900)
+			else if (res.iResult == 10900)
 			{
 				MonoSingleton<UICommonManager>.GetInstance().messageBoxControl.ShowMessage(Localization.instance.Get("DungeonDeny"));
 			}
@@ -241,10 +239,10 @@ public class UISmithyComposeControl : UIBaseControl
 	public override void OnBack()
 	{
 		Debug.Log("activity onback");
-		UISmithyTabControl uISmithyTabControl = (UISmithyTabControl)MonoSingleton<UIHallManager>.GetInstance().smithyTabControl;
-		if ((bool)uISmithyTabControl)
+		UISmithyTabControl smithyTab = (UISmithyTabControl)MonoSingleton<UIHallManager>.GetInstance().smithyTabControl;
+		if ((bool)smithyTab)
 		{
-			uISmithyTabControl.BackToLastUIHandler(null);
+			smithyTab.BackToLastUIHandler(null);
 		}
 		// Counts the close so the window bookkeeping in Boot stays in step with back presses.
 		MonoSingleton<Boot>.GetInstance().CloseWindowFlag++;
