@@ -425,14 +425,14 @@ public class TeamPVEManager : Singleton<TeamPVEManager>
             return;
         }
         CSTeamPvePlayerPosNtf ntf = msg.stBody.stCSTeamPvePlayerPosNtf;
-        uint num = ntf.dwNum;
-        if (num > ntf.astPlayerPos.Length)
+        uint playerCount = ntf.dwNum;
+        if (playerCount > ntf.astPlayerPos.Length)
         {
-            num = (uint)ntf.astPlayerPos.Length;
+            playerCount = (uint)ntf.astPlayerPos.Length;
         }
         if (onRefreshPosEvent != null)
         {
-            onRefreshPosEvent(num, ntf.astPlayerPos);
+            onRefreshPosEvent(playerCount, ntf.astPlayerPos);
         }
     }
 
