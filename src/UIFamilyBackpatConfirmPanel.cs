@@ -203,7 +203,7 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
     /// </summary>
     private string GetEquipmentPropertyDesc(Equipment equipment)
     {
-        string text = null;
+        string desc = null;
         int len = equipment.data.MainProp.Length;
         for (int i = 0; i < len; i++)
         {
@@ -216,8 +216,8 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
                 string name = Equipment.GetFightProTypeString(ntype) + " :";
                 // Rounded to one decimal, e.g. 12.34 shows as 12.3.
                 float ptnum = (float)System.Math.Round(equipment.GetPro(ntype), 1);
-                if (text != null) text += "\n";
-                text += name + ptnum;
+                if (desc != null) desc += "\n";
+                desc += name + ptnum;
             }
         }
 
@@ -234,22 +234,22 @@ public class UIFamilyBackpatConfirmPanel : MonoBehaviour
                 string name = Equipment.GetFightProTypeString(stype) + " :";
                 float ptnum = (float)System.Math.Round(equipment.GetPro(stype), 1);
                 bool precent = Character.IsPrecentage(stype);
-                if (text != null) text += "\n";
+                if (desc != null) desc += "\n";
 
                 if (precent)
                 {
                     // Percentage stats are divided by 100 for display, e.g. a value of 1250 shows
                     // as 12.5%.
-                    text += name + System.Math.Round((ptnum / 100), 2) + "%";
+                    desc += name + System.Math.Round((ptnum / 100), 2) + "%";
                 }
                 else
                 {
-                    text += name + ptnum;
+                    desc += name + ptnum;
                 }
             }
         }
 
-        return text;
+        return desc;
     }
 
     /// <summary>
