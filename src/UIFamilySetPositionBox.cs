@@ -51,26 +51,26 @@ public class UIFamilySetPositionBox : MonoBehaviour {
         
         if (positionItems != null)
         {
-            UIFamilySetPositionBoxItem toSetInfo = null;
+            UIFamilySetPositionBoxItem currentRankItem = null;
             for (int i = 0; i < positionItems.Length; ++i)
             {
                 UIFamilySetPositionBoxItem item = positionItems[i];
                 if (item != null)
                 {
-                    OfficerPositionNum num = Assets.Scripts.Common.Singleton<FamilyManager>.GetInstance().GetPositionNum(item.position);
-                    if (num != null)
+                    OfficerPositionNum positionNum = Assets.Scripts.Common.Singleton<FamilyManager>.GetInstance().GetPositionNum(item.position);
+                    if (positionNum != null)
                     {
-                        item.Init(num);
+                        item.Init(positionNum);
                     }
                     if (info.position == item.position)
                     {
-                        toSetInfo = item;
+                        currentRankItem = item;
                     }
                 }
             }
-            if (toSetInfo != null)
+            if (currentRankItem != null)
             {
-                toSetInfo.toggle.value = true;
+                currentRankItem.toggle.value = true;
             }
         }
     }
