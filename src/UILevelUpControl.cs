@@ -76,16 +76,16 @@ public class UILevelUpControl : UIBaseControl
         mTo = to;
         fromLevelLabel.text = from.level.ToString();
         toLevelLabel.text = to.level.ToString();
-        string text = string.Empty;
+        string unlockText = string.Empty;
         for (int i = 0; i < to.unlocked.Count; i++)
         {
             if (!from.unlocked.Contains(to.unlocked[i]))
             {
                 string tip = Singleton<UnlockDataManager>.GetInstance().GetUnlockTip(to.unlocked[i]);
-                text += (text.Length > 0 ? "\n" : string.Empty) + tip;
+                unlockText += (unlockText.Length > 0 ? "\n" : string.Empty) + tip;
             }
         }
-        unlockLabel.text = text;
+        unlockLabel.text = unlockText;
     }
 
     /// <summary>Opens the screen when the last Refresh showed a higher level; callback runs on confirm.</summary>

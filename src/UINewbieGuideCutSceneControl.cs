@@ -59,10 +59,10 @@ public class UINewbieGuideCutSceneControl : UIBaseControl
     {
         mPage++;
         string key = string.Format("NewbieGuideCutScene_{0}_{1}", mCutSceneId, mPage);
-        string text = Localization.instance.Get(key);
-        if (text != key)
+        string pageText = Localization.instance.Get(key);
+        if (pageText != key)
         {
-            textLabel.text = text;
+            textLabel.text = pageText;
             return;
         }
         mPlaying = false;

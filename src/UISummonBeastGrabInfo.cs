@@ -120,7 +120,7 @@ public class UISummonBeastGrabInfo : MonoBehaviour {
                 PkgData.SummonBeastFragmentItem fragment = data.astFragment[i];
                 if (fragment != null && fragment.dwID != 0)
                 {
-                    uint num = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(fragment.dwID, BaseGoods.GoodsType.kSummonChip);
+                    uint ownedNum = MonoSingleton<BackpackManager>.GetInstance().GetBaseGoodsNum(fragment.dwID, BaseGoods.GoodsType.kSummonChip);
                     // An owned beast at max level shows its fragments with count 0, since nothing
                     // more is required.
                     if (maxLevel == summonBeast.Level && hasSummon)
