@@ -219,14 +219,7 @@ public class GuildBuildingTests
         Assert.Contains(Main + "pageIndexLabel \"2/2\"", screen);
         Assert.DoesNotContain("itemNumLabel \"3\"", screen);
         // The page's slots are empty: a long press on any of them shows no tip.
-        foreach (UIFamilyStoreItem slot in Engine.FindByPath(Main + "itemsScrollView").GetComponentsInChildren<UIFamilyStoreItem>())
-        {
-            slot.itemCLickedListener.ForcePress(true);
-            Engine.Run(1f);
-            slot.itemCLickedListener.ForcePress(false);
-            GameHost.Settle();
-        }
-        Assert.DoesNotContain("/UIItemTipsControl", GameHost.Screen());
+        AssertALongPressOnEachSlotShowsNoTip(Main);
     }
 
     [Fact]
@@ -236,7 +229,12 @@ public class GuildBuildingTests
         OpenStore();
         GameHost.Tap(Main + "manageOrRecordEventListener");
         GameHost.Tap(Manage + "rightPageBtnListener");
-        foreach (UIFamilyStoreItem slot in Engine.FindByPath(Manage + "itemsScrollView").GetComponentsInChildren<UIFamilyStoreItem>())
+        AssertALongPressOnEachSlotShowsNoTip(Manage);
+    }
+
+    private static void AssertALongPressOnEachSlotShowsNoTip(string panel)
+    {
+        foreach (UIFamilyStoreItem slot in Engine.FindByPath(panel + "itemsScrollView").GetComponentsInChildren<UIFamilyStoreItem>())
         {
             slot.itemCLickedListener.ForcePress(true);
             Engine.Run(1f);
