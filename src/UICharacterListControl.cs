@@ -247,7 +247,7 @@ public class UICharacterListControl : UIBaseControl
         {
             // Sums positions 0 to 4 of the current deploy and divides by 10 as the other labels
             // do. Empty positions add nothing.
-            for (uint pos = 0u; pos < 5u; pos += 1u)
+            for (uint pos = 0u; pos < DeployModifer.PosCount; pos += 1u)
             {
                 Character posCharacter = currentDeploy.GetPosCharacter(pos);
                 if (posCharacter != null)

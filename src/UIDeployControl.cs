@@ -41,7 +41,7 @@ public class UIDeployControl : UIBaseControl
         
         // Every per-slot array must hold five entries; a missing button here throws when the
         // listener is attached.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < DeployModifer.PosCount; i++)
         {
             UIEventListener.Get(this.delButton[i]).onClick = new UIEventListener.VoidDelegate(this.DelClickHandler);
             UIEventListener.Get(this.upgradeButton[i]).onClick = new UIEventListener.VoidDelegate(this.UpgradeClickHandler);
@@ -61,7 +61,7 @@ public class UIDeployControl : UIBaseControl
         DeployModifer.Instance.UpgradeCompleteEvent += new DeployModiferBase.DeployUpgradeComplete(this.UpgradeCompleteHandler);
         DeployModifer.Instance.ChangeCompleteEvent += new DeployModiferBase.DeployChangeComplete(this.ChangeCompleteHandler);
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < DeployModifer.PosCount; i++)
         {
             this.followTargets[i].gameCamera = Camera.main;
             this.followTargets[i].uiCamera = MonoSingleton<UIHallManager>.GetInstance().uiCamera;
@@ -180,12 +180,12 @@ public class UIDeployControl : UIBaseControl
             picking = true;
         }
         // All flags are reset first, so locked slots always end up with no flags.
-        for (uint pos = 0u; pos < 5u; pos += 1u)
+        for (uint pos = 0u; pos < DeployModifer.PosCount; pos += 1u)
         {
             this.selFlag[pos].SetActive(false);
             this.dstFlag[pos].SetActive(false);
         }
-        for (uint pos = 0u; pos < 5u; pos += 1u)
+        for (uint pos = 0u; pos < DeployModifer.PosCount; pos += 1u)
         {
             if (MonoSingleton<DeployStateManager>.GetInstance().CheckPositionUnlock((int)pos, false))
             {
@@ -375,7 +375,7 @@ public class UIDeployControl : UIBaseControl
         {
             return;
         }
-        for (uint pos = 0u; pos < 5u; pos += 1u)
+        for (uint pos = 0u; pos < DeployModifer.PosCount; pos += 1u)
         {
             Character character = currentDeploy.GetPosCharacter(pos);
             if (character == null)
