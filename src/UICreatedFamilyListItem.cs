@@ -61,11 +61,12 @@ public class UICreatedFamilyListItem : ScrollViewAdapterItemBase
         leaderName.text = item.ownerRoleName;
         memberCountAndMax.text = string.Format("{0}/{1}", item.familyCurMemberNum, item.familyMaxMemberNum);
 
-        // Rows are pooled and rebound, so every optional element is hidden first and only the
-        // current state turns it back on.
+        // Rows are pooled and rebound, so every optional element is hidden and the invited flag
+        // cleared first; only the current state turns them back on.
         applyStatus.gameObject.SetActive(false);
         ApplyButton.gameObject.SetActive(false);
         CheckButton.gameObject.SetActive(false);
+        beInvited = false;
 
         switch ((PkgCS.FAMILY_CAN_APPLY_STATE)item.applyState)
         {

@@ -75,6 +75,23 @@ public class GuildTests
     }
 
     [Fact]
+    public void ARowThatShowedAnInvitingGuildAppliesOnceItShowsAnotherGuild()
+    {
+        GameHost.EnterHall();
+        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", Created.Replace("\"szFamilyName\":\"Elms\"", "\"szFamilyName\":\"Elms\",\"bApplyState\":4"));
+        GameHost.Tap("/UIRoot/UIFamilyControl/familyList");
+        FamilyManager family = Singleton<FamilyManager>.GetInstance();
+        family.status = PkgCS.FAMILY_STATUS_TYPE.FAMILY_STATUS_FULFILLED;
+        family.belongInfo.memberState = (byte)PkgCS.family_member_state.FAMILY_MEMBER_STATE_MEMBER;
+        GameHost.Tap(List + "levelBtn");
+        GameHost.Tap(List + "fightPointBtn");
+        Assert.Contains(Rows + "/familyName \"Oaks\"", GameHost.Screen());
+        GameHost.Tap(Rows + "/ApplyButton");
+        Assert.Contains("\"ullFamilyGUID\":7", GameServer.Server.RequestsOf("CS_CMD_FAMILY_JOIN_REQ")[0].Json);
+    }
+
+    [Fact]
     public void CreatingAGuildBelowTheSignLevelShowsTheLevelTip()
     {
         GameHost.EnterHall();
