@@ -151,8 +151,8 @@ public class UIBackPackTabControl : UIBaseTabBarControl
         {
             return null;
         }
-        // The leader is appended to the list returned by the manager, so that list gains an entry
-        // on each call.
+        // The leader is appended to a copy of the manager's list, so that list is left as it was.
+        chars = new ListView<Character>(chars);
         chars.Add(MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter);
         for (int i = 0; i < chars.Count; ++i)
         {

@@ -102,8 +102,9 @@ public class UIFusionTabControl : UIBaseTabBarControl
         {
             return null;
         }
-        // Adds the leader to the returned list, so the leader is also searched; a null leader is
-        // skipped by the loop.
+        // Adds the leader to a copy of the returned list, so the leader is also searched; a null
+        // leader is skipped by the loop.
+        allCharacter = new ListView<Character>(allCharacter);
         allCharacter.Add(MonoSingleton<LeaderCharacterManager>.GetInstance().LeaderCharacter);
         for (int i = 0; i < allCharacter.Count; i++)
         {
