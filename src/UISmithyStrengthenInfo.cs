@@ -21,11 +21,12 @@ public class UISmithyStrengthenInfo : UISmithyBaseInfo
 	}
 
 	/// <summary>
-	/// Does nothing when either argument is null, so labels keep their previous values.
+	/// Does nothing when the equipment is null, so labels keep their previous values; a null
+	/// character is an equipment nobody wears.
 	/// </summary>
 	public void RefreshContent(Character character, Equipment equipment)
 	{
-		if (character == null || equipment == null)
+		if (equipment == null)
 		{
 			return;
 		}
