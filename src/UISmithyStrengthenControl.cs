@@ -146,9 +146,6 @@ public class UISmithyStrengthenControl : UIBaseControl
 		if (null == mEquipment) {
 			return;	
 		}
-		// Stays locked until StrengthenEffectAllComplete. The early returns below leave the screen
-		// locked.
-		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy);
 		if (mEquipment.strengthenLv >= mEquipment.maxStrengthenLv)
 		{
 			return;
@@ -243,6 +240,8 @@ public class UISmithyStrengthenControl : UIBaseControl
 			}
 		}
 
+		// Stays locked until StrengthenEffectAllComplete, which the animation below calls.
+		MonoSingleton<UICommonManager>.GetInstance().screenLockControl.LockScreen(UIScreenLockControl.LockType.Fuzzy);
 		// The level is written only after tips are computed, because the tips compare the old
 		// level with the preview.
 		mEquipment.strengthenLv = levelup;
