@@ -109,11 +109,11 @@ public class UISummonGrabFail : MonoBehaviour
             {
                 mailPanel.controlEnabled = true;
                 mailPanel.ChangeViewType(UIHallMailTabControl.ViewType.SummonChipMailView);
-                Singleton<UIHallManagerRegister>.GetInstance().summonBeastGrabResultControl.controlEnabled = false;
-
-                MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
-                MonoSingleton<UIHallManager>.GetInstance().UnRegisterSummonBeastGrabResultControl();
             }
+            Singleton<UIHallManagerRegister>.GetInstance().summonBeastGrabResultControl.controlEnabled = false;
+
+            MonoSingleton<UICommonManager>.GetInstance().screenLockControl.UnlockScreen();
+            MonoSingleton<UIHallManager>.GetInstance().UnRegisterSummonBeastGrabResultControl();
         }
         else
         {
