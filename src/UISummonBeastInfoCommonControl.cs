@@ -538,7 +538,7 @@ public class UISummonBeastInfoCommonControl : UIBaseInfoCommonControl
 
 	/// <summary>
 	/// Returns the tab bar entry at the index of the first type the player can afford and has
-	/// materials for. This relies on tab entries lining up with the type list.
+	/// materials for, or null when the tab bar has no entry at that index.
 	/// </summary>
 	public GameObject GetNewbieGuideCombineEnableTabbarGameObject()
 	{
@@ -558,7 +558,7 @@ public class UISummonBeastInfoCommonControl : UIBaseInfoCommonControl
 				uint summonBeastCostMoney = Singleton<SummonBeastDataManager>.GetInstance().GetSummonBeastCostMoney(typeID, 1u);
 				if (money >= summonBeastCostMoney)
 				{
-					if (this.mUICommonTabBar.tabBar != null && this.mUICommonTabBar.tabBar.list != null)
+					if (this.mUICommonTabBar.tabBar != null && this.mUICommonTabBar.tabBar.list != null && i < this.mUICommonTabBar.tabBar.list.Count)
 					{
 						return this.mUICommonTabBar.tabBar.list[i].gameObject;
 					}
