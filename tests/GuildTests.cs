@@ -16,12 +16,12 @@ public class GuildTests
         "{\"ullFamilyGUID\":11,\"szFamilyName\":\"Pines\",\"ullOwnerRoleID\":5,\"szOwnerRoleName\":\"Dave\",\"dwSignCount\":2,\"dwNeedSignCount\":5}," +
         "{\"ullFamilyGUID\":12,\"szFamilyName\":\"Firs\",\"ullOwnerRoleID\":6,\"szOwnerRoleName\":\"Erin\",\"dwSignCount\":4,\"dwNeedSignCount\":5}]}}}";
 
-    /// <summary>From the hall's guild button to the founded guilds list.</summary>
-    private static void OpenGuildList()
+    /// <summary>From the hall's guild button to the founded guilds list (the server's list reply may be given).</summary>
+    private static void OpenGuildList(string created = Created)
     {
         GameHost.EnterHall();
         GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
-        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", Created);
+        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", created);
         GameHost.Tap("/UIRoot/UIFamilyControl/familyList");
     }
 
@@ -77,10 +77,7 @@ public class GuildTests
     [Fact]
     public void ARowThatShowedAnInvitingGuildAppliesOnceItShowsAnotherGuild()
     {
-        GameHost.EnterHall();
-        GameHost.Tap("/UIRoot/UIHallMainControl/SociatyBtn");
-        GameServer.Server.SetReply("CS_CMD_FAMILY_CREATED_LIST_REQ", Created.Replace("\"szFamilyName\":\"Elms\"", "\"szFamilyName\":\"Elms\",\"bApplyState\":4"));
-        GameHost.Tap("/UIRoot/UIFamilyControl/familyList");
+        OpenGuildList(Created.Replace("\"szFamilyName\":\"Elms\"", "\"szFamilyName\":\"Elms\",\"bApplyState\":4"));
         FamilyManager family = Singleton<FamilyManager>.GetInstance();
         family.status = PkgCS.FAMILY_STATUS_TYPE.FAMILY_STATUS_FULFILLED;
         family.belongInfo.memberState = (byte)PkgCS.family_member_state.FAMILY_MEMBER_STATE_MEMBER;
